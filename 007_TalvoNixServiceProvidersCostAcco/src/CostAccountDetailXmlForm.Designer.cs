@@ -1,0 +1,46 @@
+using TalvoNix.ServiceProviders.Common.SimpleXmlProvider;
+
+namespace TalvoNix.ServiceProviders.CostAccountDetailXmlImport
+{
+    partial class CostAccountDetailXmlForm
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CostAccountDetailXmlForm));
+            this.SuspendLayout();
+            // 
+            // $this
+            // 
+            resources.ApplyResources(this, "$this");
+            this.Name = "CostAccountDetailXmlForm";
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}
