@@ -21,7 +21,7 @@ namespace IIS7Manager
 
         static int Main(string[] args)
         {
-            var logFilePath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "ElraLia IISManager Log.txt");
+            var logFilePath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), "ElraLia IISManager Log.txt");
             if (File.Exists(logFilePath))
             {
                 WriteToLog(logFilePath, Environment.NewLine);
