@@ -47,8 +47,8 @@ public class PluginLoader
     {
         get
         {
-            // CodeBase is a file URI; Uri turns its directory back into a local path.
-            var result = new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) ?? string.Empty);
+            // CodeBase is a file URI; its local path gives the directory, which Uri takes as a file URI.
+            var result = new Uri(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) ?? string.Empty);
 
             if (result.IsAbsoluteUri)
             {

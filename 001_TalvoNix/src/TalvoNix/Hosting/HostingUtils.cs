@@ -4,7 +4,7 @@ using System.Configuration;
 using System.Linq;
 using System.Web;
 
-using TalvoNix.CommonStrings.Tokens;
+using static TalvoNix.CommonStrings.Tokens;
 
 namespace TalvoNix.Hosting {
 	public static class HostingUtils {

@@ -27,7 +27,29 @@ namespace TalvoNix.UtilityServices.Configuration
         Config = 0x00000040,
         Info = 0x00000200,
         Warning = 0x00001000,
-        Exception = 0x00008000
+        Exception = 0x00008000,
+        // Other names the callers use; each shares the value of the level it means.
+        DEBUG = Debug,
+        Minimum = Debug,
+        NetworkDebug = Debug,
+        Trace = Verbose,
+        Finest = Verbose,
+        Detail = Verbose,
+        Data = Verbose,
+        Request = Verbose,
+        RequestLogging = Verbose,
+        NetworkRequest = Verbose,
+        Information = Info,
+        Informative = Info,
+        System = Info,
+        Warn = Warning,
+        Alert = Warning,
+        Security = Warning,
+        Error = Exception,
+        Exceptional = Exception,
+        Critical = Exception,
+        Fatal = Exception,
+        PRODUCTION = Exception
     }
 
     public static class LogManager

@@ -6,7 +6,7 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Runtime.InteropServices;
 using TalvoNix.CommonStrings;
-using TalvoNix.CommonStrings.Tokens;
+using static TalvoNix.CommonStrings.Tokens;
 
 namespace TalvoNix.UtilityServices.Configuration
 {

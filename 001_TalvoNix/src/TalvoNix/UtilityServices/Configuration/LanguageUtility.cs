@@ -120,7 +120,7 @@ namespace TalvoNix.UtilityServices.Configuration
                             continue;
                         }
 
-                        string languageName = Path.GetDirectoryName(directory.Name + @"\");
+                        string languageName = Path.GetDirectoryName(directory.Name + Path.DirectorySeparatorChar);
                         //Double-check and make sure this isn't the factory language
                         if (string.Compare(languageName, DefaultId, true) == 0)
                         {
