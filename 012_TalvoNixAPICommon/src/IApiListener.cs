@@ -20,6 +20,7 @@ namespace TalvoNix.API.Common
 	public enum Protocol
 	{
 		Tcp = 1,
+		Socket = Tcp,
 		Http,
 		AspNetHttp
 	}

@@ -4,6 +4,7 @@ using System.IO.IsolatedStorage;
 using System.Windows.Forms;
 using System.Xml;
 using TalvoNix.API.Common;
+using TalvoNix.ServiceProviders.Common.Controls;
 
 namespace Tester
 {

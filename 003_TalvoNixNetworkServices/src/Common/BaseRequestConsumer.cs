@@ -440,7 +440,7 @@ namespace TalvoNix.NetworkServices.Common
 
         private bool ProcessRequestInternal(IRequest request)
         {
-            using (HDMethodDependencyLogger dependency = new HDMethodDependencyLogger(GetType().Name + ".ProcessRequestInternal", "Code", request.Type, parentRequest: true))
+            using (HDMethodDependencyLogger dependency = new HDMethodDependencyLogger(GetType().Name + ".ProcessRequestInternal", "Code", request.Type, isTopLevelActivity: true))
             {
                 dependency.AddCustomRequestTelemetry(request, false);
 

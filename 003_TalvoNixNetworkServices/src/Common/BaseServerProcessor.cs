@@ -236,11 +236,11 @@ namespace TalvoNix.NetworkServices.Common
 			return jobUids;
 		}
 
-		public ArrayList GetConsumers(string requestType, bool clone)
+		public ArrayList GetConsumers(string requestType, bool includeLocal)
 		{
 			lock(mConsumersByType)
 			{
-				return GetArrayList(mConsumersByType, requestType, clone);
+				return GetArrayList(mConsumersByType, requestType, includeLocal);
 			}
 		}
 

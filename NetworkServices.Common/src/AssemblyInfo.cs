@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// LocalConsumerProxy (TalvoNix.NetworkServices) hands inbound requests to BaseServerProxy.ReceiveInbound.
+[assembly: InternalsVisibleTo("TalvoNix.NetworkServices")]
