@@ -236,11 +236,11 @@ namespace TalvoNix.NetworkServices.Common
 			return jobUids;
 		}
 
-		public ArrayList GetConsumers(string requestType, bool includeLocal)
+		public ArrayList GetConsumers(string requestType, bool clone)
 		{
 			lock(mConsumersByType)
 			{
-				return GetArrayList(mConsumersByType, requestType, includeLocal);
+				return GetArrayList(mConsumersByType, requestType, clone);
 			}
 		}
 

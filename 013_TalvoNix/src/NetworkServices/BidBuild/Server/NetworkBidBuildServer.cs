@@ -146,7 +146,7 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
 
 		int HandleAreConsumersConnected(string requestType)
 		{
-			var consumers = mServerProcessor.GetConsumers(requestType, includeLocal: true);
+			var consumers = mServerProcessor.GetConsumers(requestType, clone: true);
 			if (consumers != null)
 				foreach (IRequestConsumer consumer in consumers)
 					mNetworkServer.DropDisconnectedRemoteConsumer(consumer.UID,
