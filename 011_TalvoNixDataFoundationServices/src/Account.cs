@@ -29,7 +29,7 @@ namespace TalvoNix.DataFoundationServices
         protected internal Account(
 			JobServices.Job job, string code, string description, double quantity,
 			UnitConversionServices.UnitOfMeasure um, UnitConversionServices.Currency currency,
-			int accountLevel, Account.AccountFactory factory)
+			int accountLevel, AccountFactory factory)
             : base(job, factory)
 		{
 			mSecondaryUmProvider = JobServices.SecondaryUnitFactory.GetFactory().CreateSecondaryUnit(this);
@@ -50,12 +50,12 @@ namespace TalvoNix.DataFoundationServices
 
 			mFactory.EndBatchOperation(job);
 		}
-        protected internal Account(JobServices.Job job, object[] columnValues, Account.AccountFactory factory)
+        protected internal Account(JobServices.Job job, object[] columnValues, AccountFactory factory)
             : base(job, columnValues, factory)
 		{
 			mSecondaryUmProvider = JobServices.SecondaryUnitFactory.GetFactory().CreateSecondaryUnit(this);
 		}
-        protected internal Account(JobServices.Job job, Account.AccountFactory factory)
+        protected internal Account(JobServices.Job job, AccountFactory factory)
             : base(job, factory)
 		{
 			mSecondaryUmProvider = JobServices.SecondaryUnitFactory.GetFactory().CreateSecondaryUnit(this);
@@ -102,7 +102,7 @@ namespace TalvoNix.DataFoundationServices
 
 		public override JobServices.BusinessObject GetLikeInstance(JobServices.Job job, JobServices.BusinessObject parent)
         {
-            return ((Account.AccountFactory)mFactory).GetAccount(job, Code);
+            return ((AccountFactory)mFactory).GetAccount(job, Code);
 		}
 
 		/// <summary>
@@ -465,7 +465,7 @@ namespace TalvoNix.DataFoundationServices
 			// rebuilds the hierarchy.
 			set
 			{
-				if (Account.AccountFactory.GetFactory().OnIsMoveAllowed(mJob, this, value))
+				if (AccountFactory.GetFactory().OnIsMoveAllowed(mJob, this, value))
 				{
 					SetColumnValueDirect("Code", value);
 					AccountFactory.GetFactory().UpdateHierarchy(mJob);

@@ -2,7 +2,7 @@ using System;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices.GUI;
 using TalvoNix.JobServices;
-using TalvoNix.CommonStrings.Tokens;
+using static TalvoNix.CommonStrings.Tokens;
 
 namespace TalvoNix.DataFoundationServices
 {

@@ -1,8 +1,7 @@
 using System;
-using TalvoNix.JobServices.DynamicQuery;
 using TalvoNix.DataFoundationServices.GUI;
 using TalvoNix.JobServices;
-using TalvoNix.CommonStrings.Tokens;
+using static TalvoNix.CommonStrings.Tokens;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using TalvoNix.UtilityServices.Configuration;
 using TalvoNix.UserInterface;
 
-using TalvoNix.JobServices.Collections;
 
 using TalvoNix.DataFoundationServices.GUI;
 using TalvoNix.JobServices;

@@ -7,6 +7,7 @@ using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 using TalvoNix.SecurityServices;
 using TalvoNix.UserInterface;
+using Action = TalvoNix.SecurityServices.Action;
 
 namespace TalvoNix.DataFoundationServices
 {
@@ -138,7 +139,7 @@ namespace TalvoNix.DataFoundationServices
 
 			// The batch covers both the Wbs factory and the detail factory so that cloned details
 			// are committed with their parents; ending the batch also rebuilds the UID index.
-			using (new BatchHelper(job, new[] { this, WbsDetailFactory.GetFactory() }))
+			using (new BatchHelper(job, new BusinessObjectFactory[] { this, WbsDetailFactory.GetFactory() }))
 			{
 				foreach (object obj in objects)
 				{

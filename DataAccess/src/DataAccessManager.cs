@@ -1,0 +1,77 @@
+using System;
+using System.Data;
+using System.IO;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.DataAccess
+{
+	/// <summary>
+	/// Access to the databases the product names (a job, "HDLibrary", ...). SQL Server cannot run here,
+	/// so each database is one DataSet, kept as one XML file with its schema in the jobs folder
+	/// (AppConfiguration.LocalDatabasesPath).
+	/// </summary>
+	public static class DataAccessManager
+	{
+		private const string kDatabaseFileExtension = ".xml";
+
+		#region Safe values
+
+		/// <summary>
+		/// A Guid from a column value; DBNull, null or anything that is not a Guid gives Guid.Empty.
+		/// </summary>
+		public static Guid GetSafeDbGuid(object value)
+		{
+			if (value is Guid)
+			{
+				return (Guid)value;
+			}
+			if (value is string && Guid.TryParse((string)value, out Guid parsed))
+			{
+				return parsed;
+			}
+			return Guid.Empty;
+		}
+
+		#endregion
+
+		#region Databases
+
+		/// <summary>
+		/// The file that holds the database: &lt;jobs folder&gt;\&lt;database&gt;.xml.
+		/// </summary>
+		private static string GetDatabaseFileName(string database)
+		{
+			return Path.Combine(AppConfiguration.Instance.LocalDatabasesPath, database + kDatabaseFileExtension);
+		}
+
+		/// <summary>
+		/// Reads the database's DataSet with the schema it was saved with; null when no file exists.
+		/// </summary>
+		public static DataSet LoadDataSet(string database)
+		{
+			string fileName = GetDatabaseFileName(database);
+			if (!File.Exists(fileName))
+			{
+				return null;
+			}
+
+			DataSet dataSet = new DataSet(database);
+			dataSet.ReadXml(fileName, XmlReadMode.ReadSchema);
+			dataSet.AcceptChanges();
+			return dataSet;
+		}
+
+		/// <summary>
+		/// Writes the DataSet, schema included, as the file of the database its DataSetName names.
+		/// </summary>
+		public static void SaveDataSet(DataSet dataSet)
+		{
+			string fileName = GetDatabaseFileName(dataSet.DataSetName);
+			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+			dataSet.WriteXml(fileName, XmlWriteMode.WriteSchema);
+			dataSet.AcceptChanges();
+		}
+
+		#endregion
+	}
+}

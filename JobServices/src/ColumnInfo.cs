@@ -1,0 +1,101 @@
+using System;
+using System.Data;
+using System.Reflection;
+
+namespace TalvoNix.JobServices
+{
+	/// <summary>
+	/// One column of a factory's table, read from a [DatabaseColumn] property of the prototype.
+	/// </summary>
+	public class ColumnInfo
+	{
+		public string mColumnName;
+		public string mCaption;
+		/// <summary>Index of the column in a business object's column values.</summary>
+		public int mColumnIndex;
+		/// <summary>.NET type of the stored value.</summary>
+		public Type mDotNetType;
+		public bool mIsUnitOfMeasureDependentColumn;
+		public bool mIsCurrencyDependentColumn;
+
+		internal PropertyInfo mProperty;
+		internal DatabaseColumnAttribute mAttribute;
+		internal ViewDependentColumnAttribute mViewDependency;
+
+		internal ColumnInfo(PropertyInfo property, DatabaseColumnAttribute attribute, ViewDependentColumnAttribute viewDependency, int index)
+		{
+			mProperty = property;
+			mAttribute = attribute;
+			mViewDependency = viewDependency;
+			mColumnName = attribute.Name;
+			mCaption = attribute.Name;
+			mColumnIndex = index;
+			mDotNetType = GetDotNetType(attribute.Type);
+			mIsUnitOfMeasureDependentColumn = (viewDependency != null);
+		}
+
+		public bool IsDatabaseColumn
+		{
+			get { return mAttribute.IsDatabaseColumn; }
+		}
+
+		public bool IsOwner
+		{
+			get { return mAttribute.IsOwner; }
+		}
+
+		public float HumanReadableIndex
+		{
+			get { return mAttribute.HumanReadableIndex; }
+		}
+
+		public string SummaryFormat
+		{
+			get { return mAttribute.SummaryFormat; }
+		}
+
+		internal bool IsViewDependent
+		{
+			get { return mViewDependency != null; }
+		}
+
+		/// <summary>
+		/// The type a DataTable column of this SQL type holds.
+		/// </summary>
+		internal static Type GetDotNetType(SqlDbType type)
+		{
+			switch (type)
+			{
+				case SqlDbType.UniqueIdentifier:
+					return typeof(Guid);
+				case SqlDbType.Bit:
+					return typeof(bool);
+				case SqlDbType.Int:
+					return typeof(int);
+				case SqlDbType.SmallInt:
+					return typeof(short);
+				case SqlDbType.TinyInt:
+					return typeof(byte);
+				case SqlDbType.BigInt:
+					return typeof(long);
+				case SqlDbType.Float:
+					return typeof(double);
+				case SqlDbType.Real:
+					return typeof(float);
+				case SqlDbType.Decimal:
+				case SqlDbType.Money:
+					return typeof(decimal);
+				case SqlDbType.DateTime:
+				case SqlDbType.SmallDateTime:
+				case SqlDbType.Date:
+					return typeof(DateTime);
+				case SqlDbType.Image:
+				case SqlDbType.VarBinary:
+				case SqlDbType.Binary:
+					return typeof(byte[]);
+				default:
+					return typeof(string);
+			}
+		}
+	}
+}

@@ -1,0 +1,222 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using TalvoNix.DataAccess;
+using TalvoNix.UserInterface;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.JobServices
+{
+	/// <summary>
+	/// Loads, saves and closes jobs. A job's data is one DataSet kept by DataAccessManager: a table
+	/// per factory plus the "Jobs" table with the job's own row.
+	/// </summary>
+	public class JobFactory : BusinessObjectFactory
+	{
+		private static readonly JobFactory mInstance = new JobFactory();
+
+		private readonly Dictionary<string, Job> mLoadedJobs = new Dictionary<string, Job>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<Job, DataSet> mJobData = new Dictionary<Job, DataSet>();
+
+		private JobFactory()
+		{
+		}
+
+		public static JobFactory GetFactory()
+		{
+			return mInstance;
+		}
+
+		public static void Initialize()
+		{
+			mInstance.Init(new Job(), "Jobs");
+		}
+
+		/// <summary>True while data is being imported into a job.</summary>
+		public bool IsImporting { get; private set; }
+
+		public Job[] GetLoadedJobs()
+		{
+			lock (mLoadedJobs)
+			{
+				return mLoadedJobs.Values.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// The loaded job of that code, or the job read from its file: each factory upgrades its raw
+		/// table when the job was saved by an older version, then makes its objects; then every
+		/// factory is told the job is loaded and ready. Null when the job has no file.
+		/// </summary>
+		internal Job LoadJob(string code)
+		{
+			lock (mLoadedJobs)
+			{
+				Job loaded;
+				if (mLoadedJobs.TryGetValue(code, out loaded))
+				{
+					return loaded;
+				}
+			}
+
+			DataSet data = DataAccessManager.LoadDataSet(code);
+			if (data == null)
+			{
+				return null;
+			}
+
+			DataTable jobTable = data.Tables[TableName];
+			if (jobTable == null || jobTable.Rows.Count == 0)
+			{
+				throw new DataException(String.Format(UIContent.JobDataHasNoJobRow, code));
+			}
+			DataRow jobRow = jobTable.Rows[0];
+			object[] jobValues = new object[ColumnInfos.Count()];
+			foreach (ColumnInfo info in ColumnInfos)
+			{
+				jobValues[info.mColumnIndex] = (jobTable.Columns.Contains(info.mColumnName) && !(jobRow[info.mColumnName] is DBNull) ? jobRow[info.mColumnName] : null);
+			}
+			if (jobValues[mKeyColumnIndex] == null)
+			{
+				jobValues[mKeyColumnIndex] = Guid.NewGuid();
+			}
+			jobValues[(int)mColumnValueIndices["Code"]] = code;
+			Job job = new Job(jobValues, this);
+			string version = job.OriginalVersionNumber;
+
+			List<BusinessObjectFactory> factories = BusinessObjectManager.Instance.Factories.Where(f => f != this).ToList();
+			foreach (BusinessObjectFactory factory in factories)
+			{
+				DataTable table = data.Tables[factory.TableName];
+				if (table == null)
+				{
+					table = factory.CreateDataTable();
+					data.Tables.Add(table);
+				}
+				else
+				{
+					factory.AddMissingColumns(table);
+				}
+			}
+
+			BusinessObjectManager.Instance.SetJobUpgrading(code, BidBuildVersion.IsVersionOlder(version, BidBuildVersion.CurrentVersion));
+			try
+			{
+				if (BusinessObjectManager.Instance.IsJobUpgrading(code))
+				{
+					foreach (BusinessObjectFactory factory in factories)
+					{
+						factory.UpgradeDataInternal(job, version, data.Tables[factory.TableName]);
+					}
+				}
+
+				lock (mLoadedJobs)
+				{
+					mLoadedJobs[code] = job;
+					mJobData[job] = data;
+				}
+
+				CompleteJobState jobState = new CompleteJobState();
+				foreach (BusinessObjectFactory factory in factories)
+				{
+					factory.HandleJobLoadedInternal(job, jobState);
+				}
+				foreach (BusinessObjectFactory factory in factories)
+				{
+					factory.LoadBusinessObjects(job, data.Tables[factory.TableName]);
+				}
+				job.IsLoaded = true;
+				foreach (BusinessObjectFactory factory in factories)
+				{
+					factory.PostJobLoaded(job);
+				}
+				foreach (BusinessObjectFactory factory in factories)
+				{
+					factory.HandlePostJobReady(job);
+				}
+			}
+			finally
+			{
+				BusinessObjectManager.Instance.SetJobUpgrading(code, false);
+			}
+
+			if (BidBuildVersion.IsVersionOlder(version, BidBuildVersion.CurrentVersion))
+			{
+				job.SetDirty();
+			}
+			else
+			{
+				job.ClearJobDirty();
+			}
+			return job;
+		}
+
+		/// <summary>
+		/// Writes every factory's objects of the job, and the job's row with the current version,
+		/// into the job's file. Tables of factories that are not loaded are kept as read.
+		/// </summary>
+		internal void SaveJob(Job job)
+		{
+			DataSet data;
+			lock (mLoadedJobs)
+			{
+				data = mJobData[job];
+			}
+
+			foreach (BusinessObjectFactory factory in BusinessObjectManager.Instance.Factories.Where(f => f != this))
+			{
+				DataTable table = data.Tables[factory.TableName];
+				if (table == null)
+				{
+					table = factory.CreateDataTable();
+					data.Tables.Add(table);
+				}
+				factory.FillDataTable(job, table);
+			}
+
+			job.SetColumnValueDirect("VersionNumber", BidBuildVersion.CurrentVersion);
+			DataTable jobTable = data.Tables[TableName];
+			if (jobTable == null)
+			{
+				jobTable = CreateDataTable();
+				data.Tables.Add(jobTable);
+			}
+			AddMissingColumns(jobTable);
+			jobTable.Rows.Clear();
+			DataRow row = jobTable.NewRow();
+			foreach (ColumnInfo info in ColumnInfos.Where(c => c.IsDatabaseColumn))
+			{
+				row[info.mColumnName] = (job.ColumnValues[info.mColumnIndex] ?? DBNull.Value);
+			}
+			jobTable.Rows.Add(row);
+
+			DataAccessManager.SaveDataSet(data);
+			job.ClearDirty();
+			job.ClearJobDirty();
+		}
+
+		/// <summary>
+		/// Tells every factory the job closes, then drops its objects. Unsaved changes are lost.
+		/// </summary>
+		internal void CloseJob(Job job)
+		{
+			List<BusinessObjectFactory> factories = BusinessObjectManager.Instance.Factories.Where(f => f != this).ToList();
+			foreach (BusinessObjectFactory factory in factories)
+			{
+				factory.HandleJobClosing(job);
+			}
+			foreach (BusinessObjectFactory factory in factories)
+			{
+				factory.ReleaseJob(job);
+			}
+			lock (mLoadedJobs)
+			{
+				mLoadedJobs.Remove(job.Code);
+				mJobData.Remove(job);
+			}
+			job.IsLoaded = false;
+		}
+	}
+}

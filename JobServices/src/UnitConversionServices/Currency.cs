@@ -1,0 +1,72 @@
+using System;
+using System.Data;
+using TalvoNix.JobServices;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.UnitConversionServices
+{
+	/// <summary>A currency of a job; one is the job's default.</summary>
+	public class Currency : BusinessObject, ICurrency
+	{
+		protected internal Currency()
+		{
+		}
+
+		protected internal Currency(Job job, object[] columnValues, CurrencyFactory factory)
+			: base(job, columnValues, factory)
+		{
+		}
+
+		[DatabaseColumn("Name", SqlDbType.NVarChar, 50, IsUnique = true, IsDisplayField = true)]
+		public string Name
+		{
+			get { return GetColumnString("Name"); }
+		}
+
+		[DatabaseColumn("IsJobDefault", SqlDbType.Bit, 1)]
+		public bool IsJobDefault
+		{
+			get { return GetColumnBool("IsJobDefault"); }
+		}
+
+		public override string ToString()
+		{
+			return Name;
+		}
+	}
+
+	public class CurrencyFactory : BusinessObjectFactory
+	{
+		private static readonly CurrencyFactory mInstance = new CurrencyFactory();
+
+		private CurrencyFactory()
+		{
+		}
+
+		public static CurrencyFactory GetFactory()
+		{
+			return mInstance;
+		}
+
+		public static void Initialize()
+		{
+			mInstance.Init(new Currency(), "Currencies");
+		}
+
+		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)
+		{
+			return new Currency(job, columnValues, this);
+		}
+
+		public Currency GetCurrency(Job job, Guid uid)
+		{
+			return (Currency)GetBusinessObject(job, uid);
+		}
+
+		/// <summary>The job's default currency.</summary>
+		public Currency GetDefaultCurrency(Job job)
+		{
+			return (Currency)GetBusinessObject(job, "IsJobDefault", true);
+		}
+	}
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using TalvoNix.DataAccess;
+using TalvoNix.JobServices;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>Decimal places a column is shown with.</summary>
+	public enum DecimalPrecision
+	{
+		Quantity = 1,
+		ProgressQuantity,
+		Financial,
+	}
+
+	/// <summary>The outcome of checking an entered value.</summary>
+	public class ValidationResult
+	{
+	}
+
+	/// <summary>Shows errors to the user and logs them.</summary>
+	public class ErrorHandler
+	{
+		private static readonly ErrorHandler mInstance = new ErrorHandler();
+
+		public static ErrorHandler Instance
+		{
+			get { return mInstance; }
+		}
+
+		public void ShowError(string message, string details)
+		{
+			ShowError(UIContent.Attention, message, details);
+		}
+
+		public void ShowError(string title, string message, string details)
+		{
+			LogManager.Log(Level.Warning, message + (details == null ? String.Empty : Environment.NewLine + details));
+			if (UIHelper.IsUserInteractionAllowed)
+			{
+				MessageBox.Show(details == null ? message : message + Environment.NewLine + Environment.NewLine + details, title,
+					MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+		}
+	}
+
+	/// <summary>A one-time tip shown to the user near the active window.</summary>
+	public static class BubbleHelp
+	{
+		private static readonly System.Collections.Generic.HashSet<string> mShown = new System.Collections.Generic.HashSet<string>();
+
+		public static void Show(string id, string message, Control control)
+		{
+			if (!UIHelper.IsUserInteractionAllowed || !mShown.Add(id))
+			{
+				return;
+			}
+			Control owner = control ?? Form.ActiveForm;
+			if (owner != null)
+			{
+				new ToolTip { IsBalloon = true }.Show(message, owner, 10, 10, 8000);
+			}
+		}
+	}
+
+	public static class Utility
+	{
+		private const string kSettingsTable = "ApplicationSettings";
+
+		/// <summary>
+		/// The separator of the levels of account codes (the "Account Codes" setting); null when no
+		/// separator is set.
+		/// </summary>
+		public static string AccountHierarchySeparator
+		{
+			get
+			{
+				DataSet data = DataAccessManager.LoadDataSet(BidMaster.StaticCode);
+				DataTable table = (data == null ? null : data.Tables[kSettingsTable]);
+				DataRow row = (table == null ? null : table.Rows.Cast<DataRow>().FirstOrDefault(r =>
+					"Account Codes".Equals(r["Category"]) && "AccountHierarchySeparator".Equals(r["Name"])));
+				return (row == null || row["Setting"] is DBNull ? null : (string)row["Setting"]);
+			}
+		}
+
+		/// <summary>
+		/// Writes the setting into the BidMaster database, replacing one of the same category and name.
+		/// </summary>
+		public static void SaveApplicationSetting(ApplicationSetting setting)
+		{
+			DataSet data = DataAccessManager.LoadDataSet(BidMaster.StaticCode) ?? new DataSet(BidMaster.StaticCode);
+			DataTable table = data.Tables[kSettingsTable];
+			if (table == null)
+			{
+				table = data.Tables.Add(kSettingsTable);
+				table.Columns.Add("Category", typeof(string));
+				table.Columns.Add("Name", typeof(string));
+				table.Columns.Add("Setting", typeof(string));
+			}
+			DataRow row = table.Rows.Cast<DataRow>().FirstOrDefault(r => setting.Category.Equals(r["Category"]) && setting.Name.Equals(r["Name"]));
+			if (row == null)
+			{
+				row = table.NewRow();
+				row["Category"] = setting.Category;
+				row["Name"] = setting.Name;
+				table.Rows.Add(row);
+			}
+			row["Setting"] = (object)setting.Setting ?? DBNull.Value;
+			DataAccessManager.SaveDataSet(data);
+		}
+	}
+}
