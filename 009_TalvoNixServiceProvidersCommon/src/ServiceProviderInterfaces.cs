@@ -58,6 +58,9 @@ namespace TalvoNix.ServiceProviders.Common
         Insert,
         Update,
         Delete,
-        InsertOrUpdate
+        InsertOrUpdate,
+        // Values of their own: a name is also the request XML's element name (ToString).
+        CreateOrUpdate,
+        Move
     }
 }
