@@ -1,0 +1,7 @@
+// Stand-in for DevExpress.Utils (DevExpress WinForms), written from the callers in this tree: not DevExpress code.
+// The stand-in's own helpers are shared with its other assemblies only.
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("DevExpress.XtraEditors")]
+[assembly: InternalsVisibleTo("DevExpress.XtraGrid")]
+[assembly: InternalsVisibleTo("DevExpress.XtraTreeList")]
