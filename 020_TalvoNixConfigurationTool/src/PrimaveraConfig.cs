@@ -134,6 +134,14 @@ namespace TalvoNix.ConfigurationTool
         }
 
         /// <summary>
+        /// The default sections wrapped in the configuration element.
+        /// </summary>
+        protected override string DefaultConfig
+        {
+            get { return string.Format("<{0}>{1}</{0}>", ConfigurationTag, GetDefaultConfigSections()); }
+        }
+
+        /// <summary>
         /// Adds the default sections to a configuration file that has none, then lets loading
         /// proceed. Returns false only when the file does not exist. A file that already has
         /// configSections is left untouched.

@@ -123,5 +123,91 @@ namespace TalvoNix.UserInterface
 		{
 			get { return ResourceManager.GetString("WbsDetailAssignmentToString", Culture); }
 		}
+	
+
+		public static string AttachmentFactoryErrorCopy
+		{
+			get { return ResourceManager.GetString("AttachmentFactoryErrorCopy", Culture); }
+		}
+
+		public static string AttachmentFactoryErrorMove
+		{
+			get { return ResourceManager.GetString("AttachmentFactoryErrorMove", Culture); }
+		}
+
+		public static string AttachmentFactoryPromptCopyFiles
+		{
+			get { return ResourceManager.GetString("AttachmentFactoryPromptCopyFiles", Culture); }
+		}
+
+		public static string Error
+		{
+			get { return ResourceManager.GetString("Error", Culture); }
+		}
+
+		public static string FileDescriptionArchivesBacpac
+		{
+			get { return ResourceManager.GetString("FileDescriptionArchivesBacpac", Culture); }
+		}
+
+		public static string FileDescriptionArchivesMdf
+		{
+			get { return ResourceManager.GetString("FileDescriptionArchivesMdf", Culture); }
+		}
+
+		public static string OptionsDialogExBrowseDataPath
+		{
+			get { return ResourceManager.GetString("OptionsDialogExBrowseDataPath", Culture); }
+		}
+
+		public static string OptionsDialogExBrowseLogPath
+		{
+			get { return ResourceManager.GetString("OptionsDialogExBrowseLogPath", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotBlank
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotBlank", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotDatabase
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotDatabase", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotInstall
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotInstall", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotLog
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotLog", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotQualified
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotQualified", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotShared
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotShared", Culture); }
+		}
+
+		public static string OptionsDialogExValidateAttachmentPathNotUNC
+		{
+			get { return ResourceManager.GetString("OptionsDialogExValidateAttachmentPathNotUNC", Culture); }
+		}
+
+		public static string SpreadsheetApplicationBuiltinSpreadsheet
+		{
+			get { return ResourceManager.GetString("SpreadsheetApplicationBuiltinSpreadsheet", Culture); }
+		}
+
+		public static string SpreadsheetApplicationMSExcel
+		{
+			get { return ResourceManager.GetString("SpreadsheetApplicationMSExcel", Culture); }
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using TalvoNix.CommonStrings;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 using TalvoNix.UtilityServices.Configuration;
@@ -29,6 +30,11 @@ namespace TalvoNix.UserInterface
 		public static ErrorHandler Instance
 		{
 			get { return mInstance; }
+		}
+
+		public void ShowError(string message)
+		{
+			ShowError(UIContent.Error, message, null);
 		}
 
 		public void ShowError(string message, string details)
@@ -69,6 +75,55 @@ namespace TalvoNix.UserInterface
 	public static class Utility
 	{
 		private const string kSettingsTable = "ApplicationSettings";
+
+		/// <summary>
+		/// Asks for a folder. Returns null when the user cancels.
+		/// </summary>
+		public static string PromptFolderPath(IWin32Window owner, string description)
+		{
+			return PromptFolderPath(owner, description, null);
+		}
+
+		/// <summary>
+		/// Asks for a folder, starting at selectedPath when it is given. Returns null when the
+		/// user cancels.
+		/// </summary>
+		public static string PromptFolderPath(IWin32Window owner, string description, string selectedPath)
+		{
+			using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+			{
+				dialog.Description = description ?? string.Empty;
+
+				if (!string.IsNullOrWhiteSpace(selectedPath))
+				{
+					dialog.SelectedPath = selectedPath;
+				}
+
+				return dialog.ShowDialog(owner) == DialogResult.OK ? dialog.SelectedPath : null;
+			}
+		}
+
+		/// <summary>
+		/// The window icon of the named image. The product's images are not in this build, so each
+		/// name gives the same blank placeholder icon.
+		/// </summary>
+		public static System.Drawing.Icon GetIcon(string imageName)
+		{
+			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(16, 16))
+			{
+				return System.Drawing.Icon.FromHandle(bitmap.GetHicon());
+			}
+		}
+
+		public static DialogResult MessageBoxShow(string text)
+		{
+			return MessageBoxShow(text, Tokens.Components.ProductNameEstimate, MessageBoxButtons.OK);
+		}
+
+		public static DialogResult MessageBoxShow(string text, string caption, MessageBoxButtons buttons)
+		{
+			return MessageBox.Show(text, caption, buttons);
+		}
 
 		/// <summary>
 		/// The separator of the levels of account codes (the "Account Codes" setting); null when no

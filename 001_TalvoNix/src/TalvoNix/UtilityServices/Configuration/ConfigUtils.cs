@@ -36,7 +36,7 @@ namespace TalvoNix.UtilityServices.Configuration
         /// <summary>
         /// An empty string for null, else the value's text.
         /// </summary>
-        public static string ConvertToString<T>(T value)
+        public static string ConvertToString<T>(this T value)
         {
             return value == null ? string.Empty : Convert.ToString(value);
         }
