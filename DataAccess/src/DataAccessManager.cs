@@ -14,6 +14,12 @@ namespace TalvoNix.DataAccess
 	{
 		private const string kDatabaseFileExtension = ".xml";
 
+		/// <summary>
+		/// The text ("'{0}' is not a valid value for {1}.") the program gives for a column value that
+		/// is not valid.
+		/// </summary>
+		public static string InvalidColumnValueError { get; set; }
+
 		#region Safe values
 
 		/// <summary>

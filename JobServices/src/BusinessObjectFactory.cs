@@ -838,6 +838,47 @@ namespace TalvoNix.JobServices
 			return null;
 		}
 
+		/// <summary>
+		/// Makes new objects under the default parents (e.g. a WBS detail under its WBS): the
+		/// factory's PreCreateBusinessObjects may make them itself or abort (null); otherwise its
+		/// default object is made while DefaultParentBusinessObjects holds the parents. A given
+		/// column takes the proposed value. An empty list when the factory makes none.
+		/// </summary>
+		public List<BusinessObject> InsertNewObjects(Job job, ArrayList defaultParents, string columnName, object proposedValue, bool askUser)
+		{
+			bool aborted;
+			List<BusinessObject> created = PreCreateBusinessObjects(job, defaultParents ?? new ArrayList(), columnName, ref proposedValue, out aborted);
+			if (aborted)
+			{
+				return null;
+			}
+			if (created == null)
+			{
+				created = new List<BusinessObject>();
+				DefaultParentBusinessObjects = (defaultParents == null || defaultParents.Count == 0 ? null : defaultParents.OfType<BusinessObject>().ToList());
+				try
+				{
+					BusinessObject bo = CreateDefaultBusinessObject(job);
+					if (bo != null)
+					{
+						created.Add(bo);
+					}
+				}
+				finally
+				{
+					DefaultParentBusinessObjects = null;
+				}
+			}
+			if (columnName != null)
+			{
+				foreach (BusinessObject bo in created)
+				{
+					bo.SetColumnValue(columnName, proposedValue, -1, true, false);
+				}
+			}
+			return created;
+		}
+
 		public virtual ArrayList ProcessDragDrop(DragDropData dragDropData)
 		{
 			return InsertBusinessObjects(dragDropData.Job, dragDropData.ParentBusinessObjects, dragDropData.BusinessObjects, dragDropData.InsertAction, false);
@@ -869,6 +910,21 @@ namespace TalvoNix.JobServices
 
 		protected virtual void VerifyIsActionVisible(SecurityServices.Action action, bool isDetail, InterfaceFlags chosenInterface, ref bool isVisible)
 		{
+		}
+
+		internal void VerifyIsActionVisibleInternal(SecurityServices.Action action, bool isDetail, InterfaceFlags chosenInterface, ref bool isVisible)
+		{
+			VerifyIsActionVisible(action, isDetail, chosenInterface, ref isVisible);
+		}
+
+		private BusinessObjectFactoryActionConsumer mActionConsumer;
+
+		/// <summary>
+		/// The consumer that decides which user actions apply to the factory's objects.
+		/// </summary>
+		public BusinessObjectFactoryActionConsumer ActionConsumer
+		{
+			get { return mActionConsumer ?? (mActionConsumer = CreateActionConsumer()); }
 		}
 
 		public virtual bool AllowSelectionRegisterMultiSelect(ArrayList parentObjects, BusinessObjectFactory selectionRegisterFactory)
@@ -941,6 +997,50 @@ namespace TalvoNix.JobServices
 			lock (mJobLocks)
 			{
 				mJobLocks.Remove(jobCode);
+			}
+		}
+
+		#endregion
+
+		#region Static: server connection
+
+		private const int kConnectTimeout = 30000;
+		private const int kShutdownTimeout = 3000;
+
+		/// <summary>
+		/// The proxy through which this process sends requests to the BID server.
+		/// </summary>
+		public static TalvoNix.NetworkServices.Common.IServerProxy ServerProxy { get; private set; }
+
+		/// <summary>
+		/// Connects this process to the BID server through serverProxy, or (null) through a
+		/// NetworkServerProxy to AppConfiguration's BidServerConnectionString, and registers its
+		/// consumers there. The handler is told when the business-object thread dies. Throws
+		/// SocketException when the server cannot be reached.
+		/// </summary>
+		public static void InitializeClientService(TalvoNix.NetworkServices.Common.BaseServerProxy serverProxy, Action<Exception> businessObjectThreadTerminatingHandler)
+		{
+			BusinessObjectRequestManager.ThreadTerminatingHandler = businessObjectThreadTerminatingHandler;
+			if (serverProxy == null)
+			{
+				serverProxy = new TalvoNix.NetworkServices.Client.NetworkServerProxy(new TalvoNix.NetworkServices.Transports.Common.ConnectionString(AppConfiguration.Instance.BidServerConnectionString));
+			}
+			if (!serverProxy.Connect(kConnectTimeout))
+			{
+				serverProxy.Shutdown(kShutdownTimeout);
+				throw new System.Net.Sockets.SocketException((int)System.Net.Sockets.SocketError.ConnectionRefused);
+			}
+			serverProxy.RegisterConsumers(new TalvoNix.NetworkServices.Client.RemoteExecutionClient(serverProxy));
+			ServerProxy = serverProxy;
+		}
+
+		public static void DisconnectFromServer()
+		{
+			TalvoNix.NetworkServices.Common.BaseServerProxy serverProxy = ServerProxy as TalvoNix.NetworkServices.Common.BaseServerProxy;
+			ServerProxy = null;
+			if (serverProxy != null)
+			{
+				serverProxy.Shutdown(kShutdownTimeout);
 			}
 		}
 

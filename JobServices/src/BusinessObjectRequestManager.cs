@@ -33,6 +33,11 @@ namespace TalvoNix.JobServices
 		}
 
 		/// <summary>
+		/// Told of the exception that ends the business-object thread.
+		/// </summary>
+		public static Action<Exception> ThreadTerminatingHandler { get; set; }
+
+		/// <summary>
 		/// Queues the named method of the target for the jobs without waiting for it.
 		/// </summary>
 		public static void RequestWork(Job[] jobs, object targetOrType, string methodName, string taskName, params object[] args)
@@ -108,7 +113,7 @@ namespace TalvoNix.JobServices
 					}
 					request = mQueue.Dequeue();
 				}
-				Run(request);
+				try { Run(request); } catch (Exception ex) { ThreadTerminatingHandler?.Invoke(ex); throw; }
 			}
 		}
 	}

@@ -44,6 +44,17 @@ namespace TalvoNix.JobServices
 			get { return mAttribute.IsOwner; }
 		}
 
+		/// <summary>The factory whose objects the column's Guid refers to; null for other columns.</summary>
+		public BusinessObjectFactory ReferencedFactory
+		{
+			get { return (mAttribute.FactoryName == null ? null : BusinessObjectManager.Instance.GetFactoryByTypeName(mAttribute.FactoryName)); }
+		}
+
+		public bool IsUnique
+		{
+			get { return mAttribute.IsUnique; }
+		}
+
 		public float HumanReadableIndex
 		{
 			get { return mAttribute.HumanReadableIndex; }

@@ -84,6 +84,7 @@ namespace TalvoNix.JobServices
 	{
 		Script,
 		Imported,
+		User,
 	}
 
 	/// <summary>How a grid keeps a column in place.</summary>

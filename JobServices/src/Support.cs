@@ -244,6 +244,14 @@ namespace TalvoNix.JobServices
 		/// True when messages may be shown to a user; the program's start sets it.
 		/// </summary>
 		public static bool IsUserInteractionAllowed { get; set; }
+
+		/// <summary>
+		/// For a program without a user (a service): no message is shown, only logged.
+		/// </summary>
+		public static void DisableUserInteraction()
+		{
+			IsUserInteractionAllowed = false;
+		}
 	}
 
 	/// <summary>
@@ -323,10 +331,36 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The system database "BidMaster".</summary>
-	public static class BidMaster
+	public sealed class BidMaster
 	{
 		public static readonly string StaticCode = "BidMaster";
 		public static readonly Guid StaticUID = Guid.Empty;
+
+		public static readonly BidMaster Instance = new BidMaster();
+
+		private BidMaster()
+		{
+		}
+
+		/// <summary>True once Load has read the database (one not yet written has no rows).</summary>
+		public bool IsLoaded { get; private set; }
+
+		/// <summary>
+		/// Reads the BidMaster database; IsLoaded tells whether it could be read.
+		/// </summary>
+		public void Load()
+		{
+			try
+			{
+				TalvoNix.DataAccess.DataAccessManager.LoadDataSet(StaticCode);
+				IsLoaded = true;
+			}
+			catch (Exception ex)
+			{
+				TalvoNix.UtilityServices.Configuration.LogManager.Log(ex);
+				IsLoaded = false;
+			}
+		}
 	}
 
 	/// <summary>A setting of the application, kept in the BidMaster database.</summary>

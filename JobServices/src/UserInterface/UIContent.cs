@@ -44,6 +44,51 @@ namespace TalvoNix.UserInterface
 			get { return ResourceManager.GetString("AccountDeleteOriginalBudgetExists", Culture); }
 		}
 
+		public static string ApiErrorDatabaseError
+		{
+			get { return ResourceManager.GetString("ApiErrorDatabaseError", Culture); }
+		}
+
+		public static string ApiErrorGeneralError
+		{
+			get { return ResourceManager.GetString("ApiErrorGeneralError", Culture); }
+		}
+
+		public static string ApiErrorInvalidRequestID
+		{
+			get { return ResourceManager.GetString("ApiErrorInvalidRequestID", Culture); }
+		}
+
+		public static string ApiErrorInvalidResponseReceiver
+		{
+			get { return ResourceManager.GetString("ApiErrorInvalidResponseReceiver", Culture); }
+		}
+
+		public static string ApiErrorRequestHasFailedValidation
+		{
+			get { return ResourceManager.GetString("ApiErrorRequestHasFailedValidation", Culture); }
+		}
+
+		public static string ApiErrorRequestStatusNot
+		{
+			get { return ResourceManager.GetString("ApiErrorRequestStatusNot", Culture); }
+		}
+
+		public static string ApiErrorRequestWillNotBeProcessedDueToError
+		{
+			get { return ResourceManager.GetString("ApiErrorRequestWillNotBeProcessedDueToError", Culture); }
+		}
+
+		public static string ApiErrorUnableToDetermineUsernameOrPassword
+		{
+			get { return ResourceManager.GetString("ApiErrorUnableToDetermineUsernameOrPassword", Culture); }
+		}
+
+		public static string ApiNewRequestIDCreated
+		{
+			get { return ResourceManager.GetString("ApiNewRequestIDCreated", Culture); }
+		}
+
 		public static string Attention
 		{
 			get { return ResourceManager.GetString("Attention", Culture); }
@@ -74,6 +119,11 @@ namespace TalvoNix.UserInterface
 			get { return ResourceManager.GetString("ErrorAccountHierarchyDisabledReloadJob", Culture); }
 		}
 
+		public static string InvalidColumnValue
+		{
+			get { return ResourceManager.GetString("InvalidColumnValue", Culture); }
+		}
+
 		public static string JobDataHasNoJobRow
 		{
 			get { return ResourceManager.GetString("JobDataHasNoJobRow", Culture); }
@@ -92,6 +142,11 @@ namespace TalvoNix.UserInterface
 		public static string JobPropertiesValidation
 		{
 			get { return ResourceManager.GetString("JobPropertiesValidation", Culture); }
+		}
+
+		public static string LicenseNotAvailable
+		{
+			get { return ResourceManager.GetString("LicenseNotAvailable", Culture); }
 		}
 
 		public static string OriginalBudgetTitle
@@ -208,6 +263,96 @@ namespace TalvoNix.UserInterface
 		public static string SpreadsheetApplicationMSExcel
 		{
 			get { return ResourceManager.GetString("SpreadsheetApplicationMSExcel", Culture); }
+		}
+
+		public static string ActivateNetworkDialogNetworkClientCannotChangeLicenseServer
+		{
+			get { return ResourceManager.GetString("ActivateNetworkDialogNetworkClientCannotChangeLicenseServer", Culture); }
+		}
+
+		public static string DownloadingLicense
+		{
+			get { return ResourceManager.GetString("DownloadingLicense", Culture); }
+		}
+
+		public static string ErrorLaunchingDemoWebsite
+		{
+			get { return ResourceManager.GetString("ErrorLaunchingDemoWebsite", Culture); }
+		}
+
+		public static string FileDescriptionAllFiles
+		{
+			get { return ResourceManager.GetString("FileDescriptionAllFiles", Culture); }
+		}
+
+		public static string FileDescriptionLicenses
+		{
+			get { return ResourceManager.GetString("FileDescriptionLicenses", Culture); }
+		}
+
+		public static string InvalidFileName
+		{
+			get { return ResourceManager.GetString("InvalidFileName", Culture); }
+		}
+
+		public static string InvalidFileNameLong
+		{
+			get { return ResourceManager.GetString("InvalidFileNameLong", Culture); }
+		}
+
+		public static string InvalidHost
+		{
+			get { return ResourceManager.GetString("InvalidHost", Culture); }
+		}
+
+		public static string InvalidHostLong
+		{
+			get { return ResourceManager.GetString("InvalidHostLong", Culture); }
+		}
+
+		public static string InvalidNetworkCredentials
+		{
+			get { return ResourceManager.GetString("InvalidNetworkCredentials", Culture); }
+		}
+
+		public static string InvalidPort
+		{
+			get { return ResourceManager.GetString("InvalidPort", Culture); }
+		}
+
+		public static string InvalidPortLong
+		{
+			get { return ResourceManager.GetString("InvalidPortLong", Culture); }
+		}
+
+		public static string LicenseIndividualHelp
+		{
+			get { return ResourceManager.GetString("LicenseIndividualHelp", Culture); }
+		}
+
+		public static string LicenseNetworkHelp
+		{
+			get { return ResourceManager.GetString("LicenseNetworkHelp", Culture); }
+		}
+
+		public static string PreparingForDownload
+		{
+			get { return ResourceManager.GetString("PreparingForDownload", Culture); }
+		}
+
+		public static string Retry
+		{
+			get { return ResourceManager.GetString("Retry", Culture); }
+		}
+
+		public static string SuccessExclamation
+		{
+			get { return ResourceManager.GetString("SuccessExclamation", Culture); }
+		}
+
+		public static string UnableToContactLicenseActivationServer
+		{
+			get { return ResourceManager.GetString("UnableToContactLicenseActivationServer", Culture); }
 		}
 	}
 }

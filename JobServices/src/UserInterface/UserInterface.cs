@@ -15,6 +15,13 @@ namespace TalvoNix.UserInterface
 		Quantity = 1,
 		ProgressQuantity,
 		Financial,
+		DisplayDefault,
+	}
+
+	/// <summary>How a number field is shown.</summary>
+	public enum FieldFormat
+	{
+		DisplayDefault,
 	}
 
 	/// <summary>The outcome of checking an entered value.</summary>
@@ -70,6 +77,22 @@ namespace TalvoNix.UserInterface
 				new ToolTip { IsBalloon = true }.Show(message, owner, 10, 10, 8000);
 			}
 		}
+
+		/// <summary>
+		/// isShownAgain shows the tip even when it was shown before (e.g. a help link clicked again).
+		/// </summary>
+		public static void Show(string id, string message, Control control, bool isShownAgain, bool isBalloon)
+		{
+			if (!UIHelper.IsUserInteractionAllowed || (!mShown.Add(id ?? message) && !isShownAgain))
+			{
+				return;
+			}
+			Control owner = control ?? Form.ActiveForm;
+			if (owner != null)
+			{
+				new ToolTip { IsBalloon = isBalloon }.Show(message, owner, 10, 10, 8000);
+			}
+		}
 	}
 
 	public static class Utility
@@ -123,6 +146,26 @@ namespace TalvoNix.UserInterface
 		public static DialogResult MessageBoxShow(string text, string caption, MessageBoxButtons buttons)
 		{
 			return MessageBox.Show(text, caption, buttons);
+		}
+
+		public static DialogResult MessageBoxShow(string text, string caption)
+		{
+			return MessageBox.Show(text, caption);
+		}
+
+		public static DialogResult MessageBoxShow(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+		{
+			return MessageBox.Show(text, caption, buttons, icon);
+		}
+
+		public static DialogResult MessageBoxShow(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+		{
+			return MessageBox.Show(text, caption, buttons, icon, defaultButton);
+		}
+
+		public static DialogResult MessageBoxShow(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+		{
+			return MessageBox.Show(owner, text, caption, buttons, icon);
 		}
 
 		/// <summary>

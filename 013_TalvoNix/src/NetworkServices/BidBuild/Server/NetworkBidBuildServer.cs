@@ -1,4 +1,4 @@
-using TalvoNix.CommonStrings.Tokens;
+using static TalvoNix.CommonStrings.Tokens;
 using TalvoNix.DataAccess;
 using TalvoNix.Hosting;
 using TalvoNix.NetworkServices.BidBuild.Common;
