@@ -101,7 +101,7 @@ namespace TalvoNix.ServiceProviders.BidBuild
 
             protected override string[] XMLRequestSchemaPaths
             {
-                get { return base.XMLRequestSchemaPaths; }
+                get { return XmlSchemaPaths; }
             }
 
             protected override System.Collections.Generic.SortedDictionary<string, IJobUnitOfWork> ParseInternal( System.Xml.XmlNode root, string jobCode )

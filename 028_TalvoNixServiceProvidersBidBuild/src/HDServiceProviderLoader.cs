@@ -278,7 +278,7 @@ namespace TalvoNix.ServiceProviders.BidBuild
                 {
                     candidates = new List<Type>();
                 }
-                foreach (string file in Directory.GetFiles(dirPath, "*.DLL"))
+                foreach (string file in Directory.GetFiles(dirPath, "*.dll"))
                 {
                     try
                     {

@@ -118,7 +118,7 @@ namespace TalvoNix.ServiceProviders.BidBuild
         private const string kXmlIDAttrName = "XmlID";
         private const string kOriginalKeyAttrName = "OrigKey";
         private const string kSuccessAttrName = "Success";
-        private const string kRefResultName = "ObjectRef";
+        private const string kRefResultName = "Ref";
         private const string kUIDResultName = "UID";
         private const string kDescriptorResultName = "Descriptor";
         private const string kErrorResultName = "Error";

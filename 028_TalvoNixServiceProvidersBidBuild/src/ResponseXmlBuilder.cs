@@ -18,7 +18,7 @@ namespace TalvoNix.ServiceProviders.BidBuild
         /// <param name="xmlErrors">Any errors found while validating and parsing the request document.</param>
         /// <param name="xmlWarnings">Any warning found while validating and parsing the request document.</param>
         /// <returns>The returned root <see cref="XElement"/> element.</returns>
-        public static XElement GetRootXml(List<string> xmlErrors, List<string> xmlWarnings)
+        public static XElement GetRootXml(List<string> xmlErrors = null, List<string> xmlWarnings = null)
         {
             return new XElement(kRootElementName, GetTimestampXml(), GetErrorsXml(xmlErrors), GetWarningsXml(xmlWarnings));
         }

@@ -130,14 +130,13 @@ namespace TalvoNix.ServiceProviders.BidBuild
                                     RecordData record;
                                     if (recordsByID.TryGetValue(recordID, out record) && record != null)
                                     {
-                                        // Each Record built here is not stored in jobStatus, so
-                                        // record-level data does not reach the Result.
                                         Record result = new Record(record.Type, record.UID, record.XmlID, record.OriginalKey,
                                            record.Reference, record.Descriptor);
                                         if (!string.IsNullOrEmpty(record.Error))
                                             result.Error = record.Error;
                                         if (!string.IsNullOrEmpty(record.Warning))
                                             result.Warning = record.Warning;
+                                        opStatus.AddRecord(result);
                                     }
                                 }
                             }
@@ -387,9 +386,6 @@ namespace TalvoNix.ServiceProviders.BidBuild
             public string OriginalKey { get; set; }
             [XmlPropertyMapping]
             public Guid UID { get; set; }
-            /// <summary>
-            /// The element is named Ref in the reply, but Record.GetXml writes ObjectRef.
-            /// </summary>
             [XmlPropertyMapping(XmlName = "Ref")]
             public string Reference { get; set; }
             [XmlPropertyMapping]
@@ -414,10 +410,12 @@ namespace TalvoNix.ServiceProviders.BidBuild
             public DocumentXmlParser(XmlParser parent) : base(parent) { }
 
             /// <summary>
-            /// Only Errors, Warnings and Jobs children are read; any other child is ignored.
+            /// The mapped Timestamp is read through its binding, then the Errors, Warnings and Jobs
+            /// children; any other child is ignored.
             /// </summary>
             public override void Parse(XmlNode node)
             {
+                base.Parse(node);
                 foreach (XmlNode child in node.ChildNodes)
                 {
                     switch (child.LocalName)

@@ -842,7 +842,8 @@ namespace TalvoNix.JobServices
 		/// Makes new objects under the default parents (e.g. a WBS detail under its WBS): the
 		/// factory's PreCreateBusinessObjects may make them itself or abort (null); otherwise its
 		/// default object is made while DefaultParentBusinessObjects holds the parents. A given
-		/// column takes the proposed value. An empty list when the factory makes none.
+		/// column takes the proposed value within the same batch, so the factory's end-of-batch work
+		/// sees it. An empty list when the factory makes none.
 		/// </summary>
 		public List<BusinessObject> InsertNewObjects(Job job, ArrayList defaultParents, string columnName, object proposedValue, bool askUser)
 		{
@@ -852,29 +853,37 @@ namespace TalvoNix.JobServices
 			{
 				return null;
 			}
-			if (created == null)
+			BeginBatchOperation(job);
+			try
 			{
-				created = new List<BusinessObject>();
-				DefaultParentBusinessObjects = (defaultParents == null || defaultParents.Count == 0 ? null : defaultParents.OfType<BusinessObject>().ToList());
-				try
+				if (created == null)
 				{
-					BusinessObject bo = CreateDefaultBusinessObject(job);
-					if (bo != null)
+					created = new List<BusinessObject>();
+					DefaultParentBusinessObjects = (defaultParents == null || defaultParents.Count == 0 ? null : defaultParents.OfType<BusinessObject>().ToList());
+					try
 					{
-						created.Add(bo);
+						BusinessObject bo = CreateDefaultBusinessObject(job);
+						if (bo != null)
+						{
+							created.Add(bo);
+						}
+					}
+					finally
+					{
+						DefaultParentBusinessObjects = null;
 					}
 				}
-				finally
+				if (columnName != null)
 				{
-					DefaultParentBusinessObjects = null;
+					foreach (BusinessObject bo in created)
+					{
+						bo.SetColumnValue(columnName, proposedValue, -1, true, false);
+					}
 				}
 			}
-			if (columnName != null)
+			finally
 			{
-				foreach (BusinessObject bo in created)
-				{
-					bo.SetColumnValue(columnName, proposedValue, -1, true, false);
-				}
+				EndBatchOperation(job);
 			}
 			return created;
 		}

@@ -50,6 +50,12 @@ namespace TalvoNix.JobServices
 			get { return (mAttribute.FactoryName == null ? null : BusinessObjectManager.Instance.GetFactoryByTypeName(mAttribute.FactoryName)); }
 		}
 
+		/// <summary>True for the column that names an object to the user (e.g. its code).</summary>
+		public bool IsDisplayField
+		{
+			get { return mAttribute.IsDisplayField; }
+		}
+
 		public bool IsUnique
 		{
 			get { return mAttribute.IsUnique; }

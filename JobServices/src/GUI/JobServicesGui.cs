@@ -1,4 +1,7 @@
+using System;
 using System.Collections;
+using System.Windows.Forms;
+using TalvoNix.SecurityServices;
 
 namespace TalvoNix.JobServices.GUI
 {
@@ -14,7 +17,7 @@ namespace TalvoNix.JobServices.GUI
 	/// <summary>
 	/// Decides which user actions apply to a factory's objects.
 	/// </summary>
-	public class BusinessObjectFactoryActionConsumer
+	public class BusinessObjectFactoryActionConsumer : IActionConsumer
 	{
 		protected BusinessObjectFactory mFactory;
 
@@ -22,5 +25,32 @@ namespace TalvoNix.JobServices.GUI
 		{
 			mFactory = factory;
 		}
+
+		/// <summary>
+		/// Visible unless the factory hides the action.
+		/// </summary>
+		public virtual bool IsActionVisible(SecurityServices.Action action, ActionEventArgs e)
+		{
+			bool isVisible = true;
+			mFactory.VerifyIsActionVisibleInternal(action, false, e.ChosenInterface, ref isVisible);
+			return isVisible;
+		}
+
+		public virtual bool IsActionEnabled(SecurityServices.Action action, ActionEventArgs e)
+		{
+			return true;
+		}
+	}
+}
+
+namespace TalvoNix.SecurityServices
+{
+	/// <summary>
+	/// Something that decides whether a user action is shown and may be used.
+	/// </summary>
+	public interface IActionConsumer
+	{
+		bool IsActionVisible(Action action, ActionEventArgs e);
+		bool IsActionEnabled(Action action, ActionEventArgs e);
 	}
 }
