@@ -91,7 +91,7 @@ namespace TalvoNix.SAPWebServices
          string InsertInitializedLogEntry(string jobCode, string interfaceName, string username);
 
         void UpdateLogEntryAsError(string jobCode, string interfaceName, string username, string transactionID, List<string> messages,
-                                  string interfaceLogMessage);
+                                  string interfaceLogMessage = null);
 
         void UpdateLogEntry(string jobCode, string interfaceName, string username, string transactionID, string status);
 

@@ -63,6 +63,143 @@ namespace TalvoNix.JobServices
 			}
 		}
 
+		private const string kWorkRequestType = "BusinessObjectWork";
+
+		/// <summary>
+		/// What a work request made by CreateWorkRequest carries: the method to run, and whether
+		/// running it is logged under its task name.
+		/// </summary>
+		private class BusinessObjectWork
+		{
+			public TalvoNix.NetworkServices.Common.WorkRequest Work;
+			public string TaskName;
+			public bool IsLogged;
+		}
+
+		/// <summary>
+		/// A request (not yet sent) to run the named method of the target, or of a type for a static
+		/// method, with the arguments on the business-object thread. The jobs the work reads and the
+		/// jobs it changes go with it by UID; a logged request is written to the log, with its task
+		/// name and run time, once it ran. The undo stack and the BID server's library lock, which
+		/// isUndoSupported, isInLibraryJob and preExecute are for, take no requests in this build.
+		/// </summary>
+		public static TalvoNix.NetworkServices.Common.IRequest CreateWorkRequest(Job[] affectedJobs, Job[] mutatedJobs, object targetOrType, string methodName,
+			bool isLogged, bool isUndoSupported, bool isInLibraryJob, bool preExecute, string taskName, params object[] args)
+		{
+			TalvoNix.NetworkServices.Common.Request request = new TalvoNix.NetworkServices.Common.Request(Guid.Empty, kWorkRequestType, false, null, null,
+				GetJobUIDs(affectedJobs), GetJobUIDs(mutatedJobs));
+			request.Data = new BusinessObjectWork
+			{
+				Work = new TalvoNix.NetworkServices.Common.WorkRequest(targetOrType, methodName, null, null, args),
+				TaskName = taskName ?? methodName,
+				IsLogged = isLogged
+			};
+			return request;
+		}
+
+		private static Guid[] GetJobUIDs(Job[] jobs)
+		{
+			return (jobs == null ? null : Array.ConvertAll(jobs, job => job.UID));
+		}
+
+		/// <summary>
+		/// Runs a request made by CreateWorkRequest on the business-object thread. Without a handler
+		/// the caller waits and gets the method's result (its exception is thrown to the caller);
+		/// with one, the call returns null at once and the handler gets the context and the result
+		/// when the work has run (an exception is then only logged).
+		/// </summary>
+		public static object SendRequestCommon(TalvoNix.NetworkServices.Common.IRequest request, TalvoNix.NetworkServices.Common.AsyncResponseEventHandler responseHandler, object context)
+		{
+			SentRequest sent = new SentRequest(request, responseHandler, context);
+			RequestWork(null, sent, "Execute", ((BusinessObjectWork)request.Data).TaskName);
+			if (responseHandler != null)
+			{
+				return null;
+			}
+			return sent.WaitForResult();
+		}
+
+		/// <summary>
+		/// Sets the target's property to the value in a work request on the business-object thread,
+		/// and waits until it is set.
+		/// </summary>
+		public static void RequestWorkOnProperty(Job[] jobs, object target, string propertyName, object value)
+		{
+			SendRequestCommon(CreateWorkRequest(jobs, jobs, typeof(BusinessObjectRequestManager), "SetPropertyValue", false, true, false, true, null,
+				target, propertyName, value), null, null);
+		}
+
+		private static void SetPropertyValue(object target, string propertyName, object value)
+		{
+			PropertyInfo property = target.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			if (property == null)
+			{
+				throw new MissingMemberException(target.GetType().FullName, propertyName);
+			}
+			property.SetValue(target, value, null);
+		}
+
+		/// <summary>
+		/// A sent request: it runs on the business-object thread, then wakes the waiting sender or
+		/// calls the sender's handler.
+		/// </summary>
+		private class SentRequest
+		{
+			private readonly TalvoNix.NetworkServices.Common.IRequest mRequest;
+			private readonly TalvoNix.NetworkServices.Common.AsyncResponseEventHandler mResponseHandler;
+			private readonly object mContext;
+			private readonly ManualResetEvent mDone = new ManualResetEvent(false);
+			private object mResult;
+			private Exception mError;
+
+			public SentRequest(TalvoNix.NetworkServices.Common.IRequest request, TalvoNix.NetworkServices.Common.AsyncResponseEventHandler responseHandler, object context)
+			{
+				mRequest = request;
+				mResponseHandler = responseHandler;
+				mContext = context;
+			}
+
+			private void Execute()
+			{
+				BusinessObjectWork work = (BusinessObjectWork)mRequest.Data;
+				TalvoNix.NetworkServices.Common.Request timed = mRequest as TalvoNix.NetworkServices.Common.Request;
+				timed?.StartExecutionTimer();
+				try
+				{
+					mResult = work.Work.Invoke();
+				}
+				catch (TargetInvocationException e)
+				{
+					mError = e.InnerException ?? e;
+				}
+				catch (Exception e)
+				{
+					mError = e;
+				}
+				timed?.StopExecutionTimer();
+				if (work.IsLogged)
+				{
+					LogManager.Log(Level.Info, "{0}: {1}", work.TaskName, mRequest);
+				}
+				if (mError != null && mResponseHandler != null)
+				{
+					LogManager.Log(mError);
+				}
+				mDone.Set();
+				mResponseHandler?.Invoke(mContext, mResult);
+			}
+
+			public object WaitForResult()
+			{
+				mDone.WaitOne();
+				if (mError != null)
+				{
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(mError).Throw();
+				}
+				return mResult;
+			}
+		}
+
 		private static WorkRequest CreateRequest(object targetOrType, string methodName, object[] args)
 		{
 			Type type = (targetOrType as Type) ?? targetOrType.GetType();

@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Linq;
+using TalvoNix.DataAccess;
+using TalvoNix.UnitConversionServices;
 
 namespace TalvoNix.JobServices
 {
@@ -42,6 +45,15 @@ namespace TalvoNix.JobServices
 			JobFactory.GetFactory().CloseJob(this);
 		}
 
+		/// <summary>
+		/// Reads the data of this job (one JobFactory.GetJob gave, not loaded yet) into it; IsLoaded
+		/// tells whether it could. See JobFactory.LoadJob(Job, bool, bool, bool) for the flags.
+		/// </summary>
+		public void Load(bool isSilent, bool isReadOnly, bool isLocked)
+		{
+			JobFactory.GetFactory().LoadJob(this, isSilent, isReadOnly, isLocked);
+		}
+
 		[DatabaseColumn("Code", SqlDbType.NVarChar, 50, IsUnique = true, IsDisplayField = true)]
 		public string Code
 		{
@@ -59,6 +71,39 @@ namespace TalvoNix.JobServices
 		public bool IsOriginalBudgetEstablished
 		{
 			get { return GetColumnBool("IsOriginalBudgetEstablished"); }
+		}
+
+		/// <summary>True once the job's tracking method may no longer be changed (e.g. after its WBS was sent to SAP).</summary>
+		[DatabaseColumn("IsTrackingMethodReadOnly", SqlDbType.Bit, 1)]
+		public bool IsTrackingMethodReadOnly
+		{
+			get { return GetColumnBool("IsTrackingMethodReadOnly"); }
+			set { SetColumnValueDirect("IsTrackingMethodReadOnly", value); }
+		}
+
+		/// <summary>
+		/// The name of the job's default currency, read from the job's data when the job is not
+		/// loaded; null when it has none.
+		/// </summary>
+		public string DefaultCurrencyName
+		{
+			get
+			{
+				CurrencyFactory factory = CurrencyFactory.GetFactory();
+				if (IsLoaded)
+				{
+					Currency currency = factory.GetDefaultCurrency(this);
+					return (currency == null ? null : currency.Name);
+				}
+				DataSet data = DataAccessManager.LoadDataSet(Code);
+				DataTable table = (data == null ? null : data.Tables[factory.TableName]);
+				if (table == null || !table.Columns.Contains("IsJobDefault"))
+				{
+					return null;
+				}
+				DataRow row = table.Rows.Cast<DataRow>().FirstOrDefault(r => true.Equals(r["IsJobDefault"]));
+				return (row == null ? null : row["Name"] as string);
+			}
 		}
 
 		public string ReadableCode

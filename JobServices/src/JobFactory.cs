@@ -19,6 +19,7 @@ namespace TalvoNix.JobServices
 
 		private readonly Dictionary<string, Job> mLoadedJobs = new Dictionary<string, Job>(StringComparer.OrdinalIgnoreCase);
 		private readonly Dictionary<Job, DataSet> mJobData = new Dictionary<Job, DataSet>();
+		private readonly HashSet<Job> mJobsLockedByLoad = new HashSet<Job>();
 
 		private JobFactory()
 		{
@@ -46,11 +47,91 @@ namespace TalvoNix.JobServices
 		}
 
 		/// <summary>
+		/// The loaded job of that code, or a job of that code that is not loaded yet (its Load reads
+		/// its data).
+		/// </summary>
+		public Job GetJob(string code)
+		{
+			lock (mLoadedJobs)
+			{
+				Job loaded;
+				if (mLoadedJobs.TryGetValue(code, out loaded))
+				{
+					return loaded;
+				}
+			}
+			object[] jobValues = new object[ColumnInfos.Count()];
+			jobValues[(int)mColumnValueIndices["Code"]] = code;
+			return new Job(jobValues, this);
+		}
+
+		/// <summary>
+		/// Reads the data of a job that is not loaded into it, as LoadJob(code) does; a job that has
+		/// no data stays unloaded, as does one whose code another loaded job has. isSilent: an error
+		/// reading the data is logged, not thrown. isReadOnly: what the load itself changed (the
+		/// upgrade of data saved by an older version) is not a change to save. isLocked: the job is
+		/// locked (RequestJobLock) until it is closed; a job that another task has locked is not
+		/// loaded.
+		/// </summary>
+		internal void LoadJob(Job job, bool isSilent, bool isReadOnly, bool isLocked)
+		{
+			if (job.IsLoaded)
+			{
+				return;
+			}
+			bool isLockTaken = false;
+			try
+			{
+				if (isLocked)
+				{
+					isLockTaken = RequestJobLock(job.Code, job.UID, UIContent.JobLoadLockReason, false);
+					if (!isLockTaken)
+					{
+						throw new DataAccessException(String.Format(UIContent.JobLockedByAnotherTask, job.Code));
+					}
+				}
+				if (LoadJob(job.Code, job) == job)
+				{
+					if (isLockTaken)
+					{
+						lock (mLoadedJobs)
+						{
+							mJobsLockedByLoad.Add(job);
+						}
+					}
+					if (isReadOnly)
+					{
+						job.ClearJobDirty();
+					}
+				}
+			}
+			catch (Exception e) when (isSilent)
+			{
+				LogManager.Log(e);
+			}
+			finally
+			{
+				if (isLockTaken && !job.IsLoaded)
+				{
+					UnlockJob(job.Code);
+				}
+			}
+		}
+
+		/// <summary>
 		/// The loaded job of that code, or the job read from its file: each factory upgrades its raw
 		/// table when the job was saved by an older version, then makes its objects; then every
 		/// factory is told the job is loaded and ready. Null when the job has no file.
 		/// </summary>
 		internal Job LoadJob(string code)
+		{
+			return LoadJob(code, null);
+		}
+
+		/// <summary>
+		/// As LoadJob(code); the data is read into unloadedJob when one is given.
+		/// </summary>
+		private Job LoadJob(string code, Job unloadedJob)
 		{
 			lock (mLoadedJobs)
 			{
@@ -83,7 +164,11 @@ namespace TalvoNix.JobServices
 				jobValues[mKeyColumnIndex] = Guid.NewGuid();
 			}
 			jobValues[(int)mColumnValueIndices["Code"]] = code;
-			Job job = new Job(jobValues, this);
+			Job job = unloadedJob ?? new Job(jobValues, this);
+			if (unloadedJob != null)
+			{
+				jobValues.CopyTo(unloadedJob.ColumnValues, 0);
+			}
 			string version = job.OriginalVersionNumber;
 
 			List<BusinessObjectFactory> factories = BusinessObjectManager.Instance.Factories.Where(f => f != this).ToList();
@@ -215,6 +300,10 @@ namespace TalvoNix.JobServices
 			{
 				mLoadedJobs.Remove(job.Code);
 				mJobData.Remove(job);
+				if (mJobsLockedByLoad.Remove(job))
+				{
+					UnlockJob(job.Code);
+				}
 			}
 			job.IsLoaded = false;
 		}

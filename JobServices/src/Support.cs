@@ -338,6 +338,12 @@ namespace TalvoNix.JobServices
 
 		public static readonly BidMaster Instance = new BidMaster();
 
+		/// <summary>
+		/// The jobs a work request on the BidMaster database (e.g. on a job's entry there) concerns:
+		/// none of the jobs' own data.
+		/// </summary>
+		public static readonly Job[] JobArray = new Job[0];
+
 		private BidMaster()
 		{
 		}

@@ -506,7 +506,7 @@ namespace SyncProxy {
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://vendor.example/pi/TALVONIX/WebServices/13.1", ConfigurationName="TalvoNix_Sync_Out")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://vendor.example/pi/TALVONIX/WebServices/13.1", ConfigurationName="SyncProxy.TalvoNix_Sync_Out")]
     public interface TalvoNix_Sync_Out {
         [System.ServiceModel.OperationContractAttribute(Action="http://sap.com/xi/WebService/soap1.1", ReplyAction="*")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(DataContractObject))]

@@ -59,6 +59,12 @@ namespace TalvoNix.UnitConversionServices
 			get { return GetColumnDouble("Factor"); }
 		}
 
+		/// <summary>True for the job's unit "Each".</summary>
+		public bool IsEach
+		{
+			get { return this == ((UnitOfMeasureFactory)mFactory).GetEachUM(mJob); }
+		}
+
 		public override string ToString()
 		{
 			return Name;

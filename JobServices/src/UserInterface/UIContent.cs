@@ -139,6 +139,16 @@ namespace TalvoNix.UserInterface
 			get { return ResourceManager.GetString("JobFactoryLockReasonUpdateAccountHierarchySeparator", Culture); }
 		}
 
+		public static string JobLoadLockReason
+		{
+			get { return ResourceManager.GetString("JobLoadLockReason", Culture); }
+		}
+
+		public static string JobLockedByAnotherTask
+		{
+			get { return ResourceManager.GetString("JobLockedByAnotherTask", Culture); }
+		}
+
 		public static string JobPropertiesValidation
 		{
 			get { return ResourceManager.GetString("JobPropertiesValidation", Culture); }

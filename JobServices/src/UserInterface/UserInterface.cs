@@ -185,6 +185,26 @@ namespace TalvoNix.UserInterface
 		}
 
 		/// <summary>
+		/// The setting of that name in the BidMaster database; null when there is none.
+		/// </summary>
+		public static ApplicationSetting GetApplicationSetting(string name)
+		{
+			DataSet data = DataAccessManager.LoadDataSet(BidMaster.StaticCode);
+			DataTable table = (data == null ? null : data.Tables[kSettingsTable]);
+			DataRow row = (table == null ? null : table.Rows.Cast<DataRow>().FirstOrDefault(r => name.Equals(r["Name"])));
+			if (row == null)
+			{
+				return null;
+			}
+			return new ApplicationSetting
+			{
+				Category = row["Category"] as string,
+				Name = name,
+				Setting = row["Setting"] as string
+			};
+		}
+
+		/// <summary>
 		/// Writes the setting into the BidMaster database, replacing one of the same category and name.
 		/// </summary>
 		public static void SaveApplicationSetting(ApplicationSetting setting)

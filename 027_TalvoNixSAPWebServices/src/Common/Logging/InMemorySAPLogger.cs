@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TalvoNix.SAPWebServices.Common.Shared;
 using System.ServiceModel;
 
 namespace TalvoNix.SAPWebServices.Common.Logging

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using TalvoNix.JobServices;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.WebServices
+{
+	/// <summary>
+	/// Gives a request the job of a code: the loaded job, or the job loaded for the scope and closed
+	/// again when the scope ends. While a job is entered (Enter .. Exit, e.g. a batch of SAP
+	/// interfaces) the scopes leave it loaded. Job is null when the job can't be loaded.
+	/// </summary>
+	public class JobScope : IDisposable
+	{
+		private static readonly Dictionary<string, int> mEnteredJobs = new Dictionary<string, int>();
+
+		private readonly string mJobCode;
+		private readonly bool mIsReadOnly;
+		private readonly Job mJob;
+		private readonly bool mLoadedByScope;
+
+		public JobScope(string jobCode, bool isReadOnly)
+		{
+			mJobCode = jobCode;
+			mIsReadOnly = isReadOnly;
+			mLoadedByScope = Array.Find(JobFactory.GetFactory().GetLoadedJobs(), job => job.Code == jobCode) == null;
+			try
+			{
+				mJob = Job.LoadJob(jobCode);
+			}
+			catch (Exception e)
+			{
+				LogManager.Log(Level.Error, string.Format("Unable to load job {0}: {1}", jobCode, e.Message));
+				mJob = null;
+			}
+		}
+
+		public Job Job
+		{
+			get { return mJob; }
+		}
+
+		/// <summary>
+		/// Keeps the job loaded for the scopes opened until the matching Exit.
+		/// </summary>
+		public static void Enter(string jobCode)
+		{
+			lock (mEnteredJobs)
+			{
+				int count;
+				mEnteredJobs.TryGetValue(jobCode, out count);
+				mEnteredJobs[jobCode] = count + 1;
+			}
+		}
+
+		public static void Exit(string jobCode)
+		{
+			lock (mEnteredJobs)
+			{
+				int count;
+				if (mEnteredJobs.TryGetValue(jobCode, out count))
+				{
+					if (count <= 1)
+					{
+						mEnteredJobs.Remove(jobCode);
+					}
+					else
+					{
+						mEnteredJobs[jobCode] = count - 1;
+					}
+				}
+			}
+		}
+
+		private static bool IsEntered(string jobCode)
+		{
+			lock (mEnteredJobs)
+			{
+				return mEnteredJobs.ContainsKey(jobCode);
+			}
+		}
+
+		/// <summary>
+		/// A job the scope loaded is closed unless it is entered; a writable scope saves it first
+		/// when it changed.
+		/// </summary>
+		public void Dispose()
+		{
+			if (mJob == null || !mLoadedByScope || IsEntered(mJobCode) || !mJob.IsLoaded)
+			{
+				return;
+			}
+
+			if (!mIsReadOnly && mJob.IsJobDirty)
+			{
+				mJob.Save();
+			}
+			mJob.Close();
+		}
+	}
+}
