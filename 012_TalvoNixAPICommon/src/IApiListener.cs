@@ -21,7 +21,9 @@ namespace TalvoNix.API.Common
 	{
 		Tcp = 1,
 		Socket = Tcp,
+		NetTcp = Tcp,
 		Http,
-		AspNetHttp
+		AspNetHttp,
+		AspNet = AspNetHttp
 	}
 }

@@ -15,7 +15,7 @@ namespace SOAIntegrationServerPlugin
 		private const string INTEGRATION_ENABLED_KEY = "SOAIntegrationEnabled";
 		private static Configuration GetConfiguration()
 		{
-			return ConfigurationManager.OpenExeConfiguration(Assembly.GetEntryAssembly()?.CodeBase);
+			return ConfigurationManager.OpenExeConfiguration(Assembly.GetEntryAssembly()?.Location);
 		}
 
 		public static bool IntegrationIsConfigured()

@@ -161,7 +161,7 @@ namespace SOAIntegrationServerPlugin
 			var proxy = BusinessObjectFactory.ServerProxy;
 			// The service's interface name is used as the request's target type. The request data
 			// names the method, and proxy.Send delivers it.
-			var request = new Request(proxy.ClientUID, typeof(ISOAIntegrationService).FullName, false, null, new Guid[0], null, null);
+			var request = new Request(proxy.ClientUID, typeof(ISOAIntegrationService).FullName, false, null, new[] { proxy.ClientUID }, null, null);
 			request.Data = new WorkRequest(null, methodName, null, null, args);
 			return proxy.Send(request, false);
 		}

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Xml.Linq;
 using TalvoNix.API.Common;
 using TalvoNix.API.Data;
+using TalvoNix.API.Server.Extensions;
 using TalvoNix.NetworkServices.Common;
 using TalvoNix.ServiceProviders.Api;
 using TalvoNix.ServiceProviders.BidBuild;

@@ -340,6 +340,10 @@ namespace TalvoNix.JobServices
 				{
 					values[info.mColumnIndex] = 0.0;
 				}
+				else if (info.mDotNetType == typeof(string))
+				{
+					values[info.mColumnIndex] = string.Empty;
+				}
 			}
 			values[mKeyColumnIndex] = Guid.NewGuid();
 			PrepareColumnValues(bo, values);

@@ -9,7 +9,9 @@ namespace TalvoNix.API.Data
 		Queued = 1125,
 		SavedToDatabase = 1200,
 		SendingToHDServer = 1400,
+		Processing = SendingToHDServer,
 		Completed = 1800,
 		Error = 1900,
+		CompletedWithErrors = Error,
 	}
 }

@@ -6,9 +6,14 @@ namespace TalvoNix.API.Data
 	public enum ResponseStatus
 	{
 		ReturningResponse = 2100,
+		SentToCallingClient = ReturningResponse,
 		ResponseSentSuccessfully = 2200,
+		SentToCallingClientSuccess = ResponseSentSuccessfully,
 		ResponseSentToResponseReceiver = 2500,
+		SentToResponseReceiver = ResponseSentToResponseReceiver,
 		ResponseSentFailure = 2800,
+		SentToCallingClientFail = ResponseSentFailure,
 		ResponseSentToResponseReceiverFailure = 2900,
+		SentToResponseReceiverFail = ResponseSentToResponseReceiverFailure,
 	}
 }

@@ -3,6 +3,7 @@ using System;
 using TalvoNix.SecurityServices;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
+using Action = TalvoNix.SecurityServices.Action;
 
 namespace TalvoNix.DataFoundationServices.GUI
 {

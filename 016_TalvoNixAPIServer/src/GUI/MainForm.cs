@@ -8,19 +8,13 @@ namespace TalvoNix.API.Server.GUI
 
 	using TalvoNix.API.Data;
 	using TalvoNix.AppInitializationServices;
-	using TalvoNix.AuditServices;
-	using TalvoNix.BidBuild.DataAccess;
 	using TalvoNix.CommonStrings;
 	using TalvoNix.DataAccess;
 	using TalvoNix.JobServices;
 	using TalvoNix.JobServices.GUI;
 	using TalvoNix.NetworkServices.Common;
-	using TalvoNix.ServicingServices;
 	using TalvoNix.UtilityServices.Configuration;
 	using TalvoNix.UserInterface;
-	using TalvoNix.UtilityServices.Implementation;
-	using TalvoNix.Utils;
-	using TalvoNix.UtilityServices.Network;
 	using TalvoNix.SecurityServices;
 	using TalvoNix.UtilityServices;
 	using TalvoNix.API.Server.Extensions;

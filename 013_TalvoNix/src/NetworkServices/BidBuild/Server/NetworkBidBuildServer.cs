@@ -4,6 +4,7 @@ using TalvoNix.Hosting;
 using TalvoNix.NetworkServices.BidBuild.Common;
 using TalvoNix.NetworkServices.Common;
 using TalvoNix.NetworkServices.Server;
+using TalvoNix.PluginServices;
 using TalvoNix.DataAccessStandardSql;
 using TalvoNix.JobServices;
 using TalvoNix.UtilityServices.Configuration;
@@ -70,6 +71,7 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
 				RemoteClientSyncManager.Initialize();
 				mLocalConsumers.Add(RemoteClientSyncManager.Instance);
 			}
+			mLocalConsumers.AddRange(PluginManager.LoadRequestConsumers(PluginManager.ServerPluginFolder));
 
 			foreach (IRequestConsumer consumer in mLocalConsumers)
 				mServerProcessor.RegisterConsumers(null, consumer);

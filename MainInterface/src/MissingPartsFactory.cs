@@ -1,0 +1,78 @@
+using System;
+using System.Data;
+using TalvoNix.DataFoundationServices;
+using TalvoNix.JobServices;
+
+namespace TalvoNix.MainInterface
+{
+	/// <summary>
+	/// The tables of the parts that are not in this build (cost items, account utilizations,
+	/// progress, employments, budgets), which 011's objects look up by table name: each holds
+	/// just the columns 011 reads, and the jobs hold no rows of them.
+	/// </summary>
+	internal class MissingPartsFactory : BusinessObjectFactory, IAccountBudgetItemFactory
+	{
+		private MissingPartsFactory()
+		{
+		}
+
+		public static void InitializeAll()
+		{
+			new MissingPartsFactory().Init(new CostItemRow(), "CostItems");
+			new MissingPartsFactory().Init(new AccountRow(), "AccountUtilizations");
+			new MissingPartsFactory().Init(new ProgressItemRow(), "ProgressItems");
+			new MissingPartsFactory().Init(new ProgressItemDetailRow(), "ProgressItemDetails");
+			new MissingPartsFactory().Init(new BusinessObjectRow(), "ResourceEmployments");
+			new MissingPartsFactory().Init(new BusinessObjectRow(), "AccountBudgetItems");
+		}
+
+		/// <summary>No account has budget items while the budget part is not in the build.</summary>
+		public IAccountBudgetItem GetIAccountBudgetItem(Job job, Account account)
+		{
+			return null;
+		}
+
+		private class BusinessObjectRow : BusinessObject
+		{
+		}
+
+		private class AccountRow : BusinessObject
+		{
+			[DatabaseColumn("AccountUID", SqlDbType.UniqueIdentifier, 16)]
+			public Guid AccountUID => GetColumnGuid("AccountUID");
+		}
+
+		private class ProgressItemRow : AccountRow
+		{
+			[DatabaseColumn("CostItemUID", SqlDbType.UniqueIdentifier, 16)]
+			public Guid CostItemUID => GetColumnGuid("CostItemUID");
+
+			[DatabaseColumn("HasDetails", SqlDbType.Bit, 1)]
+			public bool HasDetails => GetColumnBool("HasDetails");
+		}
+
+		private class ProgressItemDetailRow : BusinessObject
+		{
+			[DatabaseColumn("ProgressItemUID", SqlDbType.UniqueIdentifier, 16)]
+			public Guid ProgressItemUID => GetColumnGuid("ProgressItemUID");
+		}
+
+		private class CostItemRow : BusinessObject
+		{
+			[DatabaseColumn("IsLeaf", SqlDbType.Bit, 1)]
+			public bool IsLeaf => GetColumnBool("IsLeaf");
+
+			[DatabaseColumn("IsCBSItem", SqlDbType.Bit, 1)]
+			public bool IsCBSItem => GetColumnBool("IsCBSItem");
+
+			[DatabaseColumn("IsSuspended", SqlDbType.Bit, 1)]
+			public bool IsSuspended => GetColumnBool("IsSuspended");
+
+			[DatabaseColumn("UnitCost", SqlDbType.Float, 8)]
+			public double UnitCost => GetColumnDouble("UnitCost");
+
+			[DatabaseColumn("TakeOffQuantity", SqlDbType.Float, 8)]
+			public double TakeOffQuantity => GetColumnDouble("TakeOffQuantity");
+		}
+	}
+}

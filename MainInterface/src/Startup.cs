@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TalvoNix.DataAccess;
+using TalvoNix.DataFoundationServices;
+using TalvoNix.JobServices;
+using TalvoNix.UnitConversionServices;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.MainInterface
+{
+	/// <summary>
+	/// What the program's start sets going: the factories of the parts in the build, and the jobs
+	/// (the library job "HDLibrary" and the user's jobs) in the jobs folder of the configuration.
+	/// </summary>
+	public static class Startup
+	{
+		public const string kLibraryJobCode = "HDLibrary";
+
+		private static BusinessObjectFactory[] mFactories;
+
+		/// <summary>The factories of the parts in the build, in the order they were initialised.</summary>
+		public static BusinessObjectFactory[] Factories
+		{
+			get { return mFactories; }
+		}
+
+		/// <summary>
+		/// Calls every factory's Initialize(), registers the tables of the parts not in the build,
+		/// and tells the factories that all of them are there.
+		/// </summary>
+		public static void InitializeFactories()
+		{
+			if (mFactories != null)
+			{
+				return;
+			}
+			JobFactory.Initialize();
+			SecondaryUnitFactory.Initialize();
+			UnitOfMeasureFactory.Initialize();
+			CurrencyFactory.Initialize();
+			AccountFactory.Initialize();
+			WbsFactory.Initialize();
+			WbsDetailFactory.Initialize();
+			WbsDetailAssignmentFactory.Initialize();
+			PriceCategoryFactory.Initialize();
+			PriceCategoryAssignmentFactory.Initialize();
+			QuantityRollUpFactory.Initialize();
+			LaborBurdenClassFactory.Initialize();
+			MissingPartsFactory.InitializeAll();
+			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
+
+			mFactories = new BusinessObjectFactory[]
+			{
+				JobFactory.GetFactory(), UnitOfMeasureFactory.GetFactory(), CurrencyFactory.GetFactory(),
+				AccountFactory.GetFactory(), WbsFactory.GetFactory(), WbsDetailFactory.GetFactory(),
+				WbsDetailAssignmentFactory.GetFactory(), PriceCategoryFactory.GetFactory(),
+				PriceCategoryAssignmentFactory.GetFactory(), QuantityRollUpFactory.GetFactory(),
+				LaborBurdenClassFactory.GetFactory(),
+			};
+			BusinessObjectManager.Instance.Initialize();
+		}
+
+		/// <summary>
+		/// Stands in for the handler of the cost-item part, which is not in the build: a job holds no
+		/// cost items, so an account's calculated quantity is what its child accounts contribute
+		/// (their primary quantity to the primary; their secondary quantity, and the primary of those
+		/// contributing it, to the secondary).
+		/// </summary>
+		private static Quantity CalculateAccountQuantity(Account account, UnitOfMeasure accountUnit, string columnName, out bool hasMismatchedUnits)
+		{
+			hasMismatchedUnits = false;
+			IEnumerable<Account> children = account.Children.Cast<Account>();
+			double sum = (columnName == "Quantity"
+				? children.Where(c => c.IsQuantityContributorPrimary).Sum(c => c.Quantity.StoredValue)
+				: children.Where(c => c.IsQuantityContributorSecondary).Sum(c => c.SecondaryQuantity.StoredValue)
+					+ children.Where(c => c.IsQuantityContributorPrimaryToSecondary).Sum(c => c.Quantity.StoredValue));
+			return new Quantity(account, sum, ViewDependentValueType.StoredValue);
+		}
+
+		/// <summary>The codes of the jobs in the jobs folder, the library job and system databases left out.</summary>
+		public static IEnumerable<string> GetJobCodes()
+		{
+			string folder = AppConfiguration.Instance.LocalDatabasesPath;
+			if (!Directory.Exists(folder))
+			{
+				return new string[0];
+			}
+			return Directory.GetFiles(folder, "*.xml")
+				.Select(f => Path.GetFileNameWithoutExtension(f))
+				.Where(c => !String.Equals(c, kLibraryJobCode, StringComparison.OrdinalIgnoreCase) && !String.Equals(c, BidMaster.StaticCode, StringComparison.OrdinalIgnoreCase))
+				.OrderBy(c => c, StringComparer.CurrentCultureIgnoreCase)
+				.ToList();
+		}
+
+		/// <summary>The library job, made with the reference data a job needs when the install has none.</summary>
+		public static Job OpenLibraryJob()
+		{
+			if (DataAccessManager.LoadDataSet(kLibraryJobCode) == null)
+			{
+				DataSet library = CreateJobData(kLibraryJobCode);
+
+				DataTable units = library.Tables.Add(UnitOfMeasureFactory.GetFactory().TableName);
+				units.Columns.Add("UID", typeof(Guid));
+				units.Columns.Add("Name", typeof(string));
+				units.Columns.Add("DefaultAlternateUID", typeof(Guid));
+				units.Columns.Add("IsUnitType", typeof(bool));
+				units.Columns.Add("MeasurementTypeUID", typeof(Guid));
+				units.Columns.Add("Factor", typeof(double));
+				Guid lengthUID = Guid.NewGuid();
+				foreach (var unit in new[] { new { Name = "Each", Type = Guid.Empty, IsUnit = true }, new { Name = "m", Type = lengthUID, IsUnit = false },
+					new { Name = "m2", Type = Guid.NewGuid(), IsUnit = false }, new { Name = "m3", Type = Guid.NewGuid(), IsUnit = false },
+					new { Name = "hr", Type = Guid.NewGuid(), IsUnit = false } })
+				{
+					Guid uid = Guid.NewGuid();
+					units.Rows.Add(uid, unit.Name, uid, unit.IsUnit, unit.Type, 1.0);
+				}
+
+				DataTable currencies = library.Tables.Add(CurrencyFactory.GetFactory().TableName);
+				currencies.Columns.Add("UID", typeof(Guid));
+				currencies.Columns.Add("Name", typeof(string));
+				currencies.Columns.Add("IsJobDefault", typeof(bool));
+				currencies.Rows.Add(Guid.NewGuid(), GetLocalCurrencyName(), true);
+				DataAccessManager.SaveDataSet(library);
+			}
+			return Job.LoadJob(kLibraryJobCode);
+		}
+
+		private static string GetLocalCurrencyName()
+		{
+			try
+			{
+				return new RegionInfo(CultureInfo.CurrentCulture.Name).ISOCurrencySymbol;
+			}
+			catch (ArgumentException)
+			{
+				return "USD";
+			}
+		}
+
+		/// <summary>
+		/// The job of that code: read from its file, or made from the library job (its units,
+		/// currencies and the data of the factories whose data is copied to new jobs).
+		/// </summary>
+		public static Job OpenOrCreateJob(string code)
+		{
+			Job job = Job.LoadJob(code);
+			if (job != null)
+			{
+				return job;
+			}
+			OpenLibraryJob();
+			DataSet libraryData = DataAccessManager.LoadDataSet(kLibraryJobCode);
+			DataSet data = CreateJobData(code);
+			HashSet<string> copiedTables = new HashSet<string>(mFactories
+				.Where(f => f.IsDataCopiedToNewJobs || f is UnitOfMeasureFactory || f is CurrencyFactory)
+				.Select(f => f.TableName));
+			foreach (DataTable table in libraryData.Tables)
+			{
+				if (copiedTables.Contains(table.TableName))
+				{
+					data.Tables.Add(table.Copy());
+				}
+			}
+			DataAccessManager.SaveDataSet(data);
+			return Job.LoadJob(code);
+		}
+
+		private static DataSet CreateJobData(string code)
+		{
+			DataSet data = new DataSet(code);
+			DataTable jobs = data.Tables.Add(JobFactory.GetFactory().TableName);
+			jobs.Columns.Add("UID", typeof(Guid));
+			jobs.Columns.Add("Code", typeof(string));
+			jobs.Columns.Add("VersionNumber", typeof(string));
+			jobs.Rows.Add(Guid.NewGuid(), code, BidBuildVersion.CurrentVersion);
+			return data;
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using TalvoNix.JobServices;
+using TalvoNix.JobServices.GUI;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// Opens the dialogs the business objects and factories name: a record dialog for objects
+	/// (BusinessObject.GetRecordDialogType), a register dialog for a factory's objects
+	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none).
+	/// </summary>
+	public static class DialogManager
+	{
+		/// <summary>
+		/// The record dialog of the objects, its controller holding them; null when they name no
+		/// dialog. navigationList gives the records Previous and Next step through.
+		/// </summary>
+		public static Form CreateRecordDialog(Job job, ArrayList businessObjects, ArrayList navigationList)
+		{
+			BusinessObject first = (businessObjects == null || businessObjects.Count == 0 ? null : businessObjects[0] as BusinessObject);
+			Type dialogType = (first == null ? null : first.GetRecordDialogType());
+			if (dialogType == null)
+			{
+				return null;
+			}
+			Form dialog = (Form)Activator.CreateInstance(dialogType);
+			RecordDialogController controller = new RecordDialogController(job, dialog, first.Factory, dialogType);
+			controller.NavigationList = navigationList;
+			controller.SetBusinessObjects(businessObjects);
+			return dialog;
+		}
+
+		/// <summary>Shows the record dialog of the objects; OK keeps the edits, Cancel takes them back.</summary>
+		public static DialogResult ShowRecordDialog(Job job, ArrayList businessObjects, IWin32Window owner, ArrayList navigationList)
+		{
+			Form dialog = CreateRecordDialog(job, businessObjects, navigationList);
+			if (dialog == null)
+			{
+				return DialogResult.None;
+			}
+			using (dialog)
+			{
+				return dialog.ShowDialog(owner);
+			}
+		}
+
+		/// <summary>The dialog of the given type (an IRegisterDialog) initialised for the factory's objects of the job.</summary>
+		public static Form CreateRegisterDialog(Job job, BusinessObjectFactory factory, Type dialogType)
+		{
+			Form dialog = (Form)Activator.CreateInstance(dialogType ?? typeof(StandardRegisterDialog));
+			((IRegisterDialog)dialog).Init(job, factory);
+			return dialog;
+		}
+	}
+}

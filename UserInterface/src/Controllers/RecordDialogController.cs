@@ -1,0 +1,500 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using TalvoNix.JobServices;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// Binds the controls of a record dialog to the columns of the business objects it shows, and
+	/// pushes the user's edits through the objects' rules (read-only, PreProcessDataColumnEvent,
+	/// unique columns). OK keeps the edits; Cancel or closing the dialog takes them back.
+	/// </summary>
+	public class RecordDialogController
+	{
+		public delegate BusinessObject NewBusinessObjectRequestHandler(RecordDialogController controller);
+
+		private readonly Job mJob;
+		private readonly Control mParent;
+		private readonly BusinessObjectFactory mFactory;
+		private readonly Type mDialogType;
+		private readonly List<ControlPropertyBinding> mBindings = new List<ControlPropertyBinding>();
+		private readonly UndoController mUndoController = new UndoController();
+		private ArrayList mBusinessObjects = new ArrayList();
+		private ArrayList mNavigationList;
+		private bool mIsRecordDirty;
+
+		public RecordDialogController(Job job, Control parent, BusinessObjectFactory factory, Type dialogType)
+		{
+			mJob = job;
+			mParent = parent;
+			mFactory = factory;
+			mDialogType = dialogType;
+			RecordForm form = parent as RecordForm;
+			if (form != null)
+			{
+				form.Attach(this);
+			}
+		}
+
+		/// <summary>Asked for the object that the dialog's New command makes; by default the factory makes one.</summary>
+		public event NewBusinessObjectRequestHandler NewBusinessObjectRequest;
+
+		public Job Job
+		{
+			get { return mJob; }
+		}
+
+		public BusinessObjectFactory Factory
+		{
+			get { return mFactory; }
+		}
+
+		public UndoController UndoController
+		{
+			get { return mUndoController; }
+		}
+
+		/// <summary>True once an edit was made through the dialog.</summary>
+		public bool IsRecordDirty
+		{
+			get { return mIsRecordDirty; }
+		}
+
+		internal Control Parent
+		{
+			get { return mParent; }
+		}
+
+		/// <summary>The objects the dialog edits (several are edited together).</summary>
+		public ArrayList GetBusinessObjects()
+		{
+			return new ArrayList(mBusinessObjects);
+		}
+
+		/// <summary>Shows the objects: the dialog is initialised for them and its controls show their values.</summary>
+		public void SetBusinessObjects(ArrayList businessObjects)
+		{
+			mBusinessObjects = new ArrayList(businessObjects ?? new ArrayList());
+			IRecordDialog dialog = mParent as IRecordDialog;
+			if (dialog != null)
+			{
+				dialog.Init(this);
+			}
+			UpdateControls();
+		}
+
+		/// <summary>The objects Previous and Next step through (a register's rows).</summary>
+		public ArrayList NavigationList
+		{
+			get { return mNavigationList; }
+			set { mNavigationList = value; }
+		}
+
+		public ControlPropertyBinding BindControlToProperty(Control control, string columnName)
+		{
+			return BindControlToProperty(control, columnName, null);
+		}
+
+		/// <summary>
+		/// The control shows and edits the column; the label (when given) takes the column's caption
+		/// when it has no text, and is enabled with the control.
+		/// </summary>
+		public ControlPropertyBinding BindControlToProperty(Control control, string columnName, Label label)
+		{
+			ColumnInfo info = mFactory.GetColumnInfo(columnName);
+			if (info == null)
+			{
+				throw new ArgumentException(String.Format(UIContent.UnknownColumn, columnName, mFactory.TableName));
+			}
+			ControlPropertyBinding binding = new ControlPropertyBinding(this, control, info, label);
+			mBindings.Add(binding);
+			binding.UpdateControl(true);
+			return binding;
+		}
+
+		public void UpdateControls()
+		{
+			foreach (ControlPropertyBinding binding in mBindings)
+			{
+				binding.UpdateControl(true);
+			}
+		}
+
+		public void SetRecordDirty()
+		{
+			mIsRecordDirty = true;
+		}
+
+		/// <summary>
+		/// Pushes every control's changed value into the objects; false when one was refused.
+		/// </summary>
+		public bool ValidateControls()
+		{
+			bool isValid = true;
+			foreach (ControlPropertyBinding binding in mBindings)
+			{
+				isValid &= binding.CommitControlValue();
+			}
+			return isValid;
+		}
+
+		/// <summary>
+		/// Sets the column of every shown object to the value. Refused (false, with the reason shown)
+		/// when an object's rules or a unique column say no; objects that hold the column read-only
+		/// are left alone.
+		/// </summary>
+		internal bool CommitValue(ColumnInfo info, object value)
+		{
+			string columnName = info.mColumnName;
+			foreach (BusinessObject bo in mBusinessObjects)
+			{
+				if (bo.IsColumnReadOnly(columnName, InputSource.User))
+				{
+					continue;
+				}
+				object proposedValue = value;
+				ValidationResult validationResult = new ValidationResult();
+				if (!bo.PreProcessDataColumnEvent(columnName, InputSource.User, ref proposedValue, ref validationResult))
+				{
+					return false;
+				}
+				if (info.IsUnique && proposedValue != null)
+				{
+					string violation = bo.GetUniqueConstraintViolatedText(columnName, proposedValue);
+					if (violation != null)
+					{
+						ErrorHandler.Instance.ShowError(UIContent.CommonValidation, violation, null);
+						return false;
+					}
+				}
+				object oldValue = bo.GetPropertyValue(info);
+				bo.SetColumnValue(columnName, proposedValue, -1, true, false);
+				mUndoController.RecordColumnChange(bo, columnName, oldValue);
+				SetRecordDirty();
+			}
+			foreach (ControlPropertyBinding binding in mBindings)
+			{
+				binding.UpdateControl(false);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Makes a new object (through NewBusinessObjectRequest, or the factory) and shows it.
+		/// </summary>
+		public BusinessObject CreateNewBusinessObject()
+		{
+			BusinessObject created;
+			try
+			{
+				if (NewBusinessObjectRequest != null)
+				{
+					created = NewBusinessObjectRequest(this);
+				}
+				else
+				{
+					List<BusinessObject> list = mFactory.InsertNewObjects(mJob, null, null, null, false);
+					created = (list == null ? null : list.FirstOrDefault());
+				}
+			}
+			catch (DataAccess.DataAccessException exception)
+			{
+				// The factory refuses the new object (e.g. one with the same key exists).
+				ErrorHandler.Instance.ShowError(exception.Message);
+				return null;
+			}
+			if (created != null)
+			{
+				mUndoController.RecordCreated(created);
+				SetRecordDirty();
+				if (mNavigationList != null)
+				{
+					mNavigationList.Add(created);
+				}
+				SetBusinessObjects(new ArrayList { created });
+			}
+			return created;
+		}
+
+		/// <summary>
+		/// Shows the object before (-1) or after (+1) the shown one in the navigation list, once the
+		/// shown values are accepted; false when there is none or a value was refused.
+		/// </summary>
+		public bool Navigate(int offset)
+		{
+			if (mNavigationList == null || mBusinessObjects.Count != 1 || !ValidateControls())
+			{
+				return false;
+			}
+			int index = mNavigationList.IndexOf(mBusinessObjects[0]) + offset;
+			if (index < 0 || index >= mNavigationList.Count)
+			{
+				return false;
+			}
+			SetBusinessObjects(new ArrayList { mNavigationList[index] });
+			return true;
+		}
+
+		/// <summary>Keeps the edits (OK).</summary>
+		public void Commit()
+		{
+			mUndoController.Clear();
+		}
+
+		/// <summary>Takes the edits back (Cancel).</summary>
+		public void Cancel()
+		{
+			mUndoController.UndoAll();
+			UpdateControls();
+		}
+	}
+
+	/// <summary>
+	/// One control bound to one column: a TextBox, CheckBox or LookUpEditEx.
+	/// </summary>
+	public class ControlPropertyBinding
+	{
+		private readonly RecordDialogController mController;
+		private readonly Control mControl;
+		private readonly ColumnInfo mInfo;
+		private readonly Label mLabel;
+		private string mShownText;
+		private bool mUpdating;
+
+		internal ControlPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
+		{
+			mController = controller;
+			mControl = control;
+			mInfo = info;
+			mLabel = label;
+			if (label != null && String.IsNullOrEmpty(label.Text))
+			{
+				label.Text = info.mCaption;
+			}
+
+			if (control is CheckBox)
+			{
+				((CheckBox)control).CheckedChanged += HandleValueChanged;
+			}
+			else if (control is LookUpEditEx)
+			{
+				((LookUpEditEx)control).Properties.DisplayMember = "Text";
+				((LookUpEditEx)control).Properties.ValueMember = "Value";
+				((LookUpEditEx)control).EditValueChanged += HandleValueChanged;
+			}
+			else
+			{
+				control.Validating += HandleValidating;
+			}
+		}
+
+		public Control Control
+		{
+			get { return mControl; }
+		}
+
+		public string ColumnName
+		{
+			get { return mInfo.mColumnName; }
+		}
+
+		/// <summary>
+		/// Shows the objects' value: blank (or an unset check box) when they differ. Without force,
+		/// a text the user changed and has not yet pushed stays.
+		/// </summary>
+		public void UpdateControl(bool force)
+		{
+			if (!force && !(mControl is CheckBox) && !(mControl is LookUpEditEx) && mControl.Text != mShownText)
+			{
+				return;
+			}
+			ArrayList objects = mController.GetBusinessObjects();
+			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
+			object value = (values.Count == 1 ? values[0] : null);
+			bool isReadOnly = objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+
+			mUpdating = true;
+			try
+			{
+				if (mControl is CheckBox)
+				{
+					CheckBox check = (CheckBox)mControl;
+					check.ThreeState = values.Count > 1;
+					check.CheckState = (values.Count > 1 ? CheckState.Indeterminate : (value is bool && (bool)value ? CheckState.Checked : CheckState.Unchecked));
+					check.Enabled = !isReadOnly;
+				}
+				else if (mControl is LookUpEditEx)
+				{
+					LookUpEditEx lookUp = (LookUpEditEx)mControl;
+					lookUp.Properties.DataSource = GetLookUpRows();
+					lookUp.EditValue = value;
+					lookUp.Enabled = !isReadOnly;
+				}
+				else
+				{
+					mShownText = FormatValue(value);
+					mControl.Text = mShownText;
+					if (mControl is TextBoxBase)
+					{
+						((TextBoxBase)mControl).ReadOnly = isReadOnly;
+					}
+					else
+					{
+						mControl.Enabled = !isReadOnly;
+					}
+				}
+				if (mLabel != null)
+				{
+					mLabel.Enabled = !isReadOnly;
+				}
+			}
+			finally
+			{
+				mUpdating = false;
+			}
+		}
+
+		/// <summary>
+		/// Pushes a changed text into the objects; a refused or unreadable value puts the objects'
+		/// value back. False when refused.
+		/// </summary>
+		public bool CommitControlValue()
+		{
+			if (mControl is CheckBox || mControl is LookUpEditEx || mControl.Text == mShownText)
+			{
+				return true;
+			}
+			object value;
+			if (!TryParse(mControl.Text, out value))
+			{
+				ErrorHandler.Instance.ShowError(UIContent.CommonValidation, String.Format(UIContent.InvalidColumnValue, mControl.Text, mInfo.mCaption), null);
+				UpdateControl(true);
+				return false;
+			}
+			bool isCommitted = mController.CommitValue(mInfo, value);
+			if (!isCommitted)
+			{
+				UpdateControl(true);
+			}
+			return isCommitted;
+		}
+
+		private void HandleValidating(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			CommitControlValue();
+		}
+
+		private void HandleValueChanged(object sender, EventArgs e)
+		{
+			if (mUpdating)
+			{
+				return;
+			}
+			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : ((LookUpEditEx)mControl).EditValue);
+			if (!mController.CommitValue(mInfo, value))
+			{
+				UpdateControl(true);
+			}
+		}
+
+		private object GetValue(BusinessObject bo)
+		{
+			object value = bo.GetDisplayColumnValue(mInfo.mColumnName);
+			if (value is IViewDependentValue)
+			{
+				value = ((IViewDependentValue)value).DisplayValue;
+			}
+			if (value is Guid && (Guid)value == Guid.Empty)
+			{
+				value = null;
+			}
+			return value;
+		}
+
+		private string FormatValue(object value)
+		{
+			if (value == null || (value is DateTime && (DateTime)value == DateTime.MinValue))
+			{
+				return String.Empty;
+			}
+			if (value is double)
+			{
+				RecordForm form = mController.Parent as RecordForm;
+				string format = (form == null ? null : form.DecimalPrecisionController.GetFormatString(mControl));
+				return ((double)value).ToString(format ?? "G", CultureInfo.CurrentCulture);
+			}
+			return Convert.ToString(value, CultureInfo.CurrentCulture);
+		}
+
+		private bool TryParse(string text, out object value)
+		{
+			value = null;
+			Type type = mInfo.mDotNetType;
+			if (String.IsNullOrEmpty(text))
+			{
+				if (type == typeof(double))
+				{
+					value = 0.0;
+				}
+				else if (type == typeof(int))
+				{
+					value = 0;
+				}
+				return true;
+			}
+			if (type == typeof(double))
+			{
+				double number;
+				bool parsed = Double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out number);
+				value = number;
+				return parsed;
+			}
+			if (type == typeof(int))
+			{
+				int number;
+				bool parsed = Int32.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out number);
+				value = number;
+				return parsed;
+			}
+			if (type == typeof(DateTime))
+			{
+				DateTime date;
+				bool parsed = DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out date);
+				value = date;
+				return parsed;
+			}
+			value = text;
+			return true;
+		}
+
+		/// <summary>The objects of the referenced factory in the job, by their text.</summary>
+		private IList GetLookUpRows()
+		{
+			BusinessObjectFactory factory = mInfo.ReferencedFactory;
+			if (factory == null || mController.Job == null)
+			{
+				return new LookUpRow[0];
+			}
+			return factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
+				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
+				.ToList();
+		}
+
+		private class LookUpRow
+		{
+			public LookUpRow(Guid value, string text)
+			{
+				Value = value;
+				Text = text;
+			}
+
+			public Guid Value { get; private set; }
+			public string Text { get; private set; }
+		}
+	}
+}
