@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
-using DevExpress.Data.Filtering;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 using TalvoNix.JobServices;
@@ -710,7 +709,7 @@ namespace TalvoNix.ImportExport.TimesheetRecordReport
 			// With no cost items, currency stays null and the all-equal flag stays true, so the
 			// format is requested with a null currency.
 			string displayFormat = (allCurrenciesEqual) 
-				? DecimalPrecisionController.GetFormatString(DecimalPrecision.TotalValue, FieldFormat.DisplayedCurrency, currency, ref format)
+				? DecimalPrecisionController.GetFormatString(DecimalPrecision.TotalValue, FieldFormat.DisplayedCurrency, currency, out format)
 				: Variation.VariationText;
 
 			// Top border
@@ -1317,7 +1316,7 @@ namespace TalvoNix.ImportExport.TimesheetRecordReport
 
 			if (detail != null)
 			{
-				BusinessObject[] eTime = ((BusinessObjectFactory)(EmployeeTimeFactory.GetFactory())).
+				ArrayList eTime = ((BusinessObjectFactory)(EmployeeTimeFactory.GetFactory())).
 					GetBusinessObjects(detail.JobAttachedTo, "TimesheetDetailUID", detail.UID);
 				foreach (EmployeeTime eTimeDetail in eTime)
 				{
@@ -1343,7 +1342,7 @@ namespace TalvoNix.ImportExport.TimesheetRecordReport
 			double total = 0;
 			if (detail != null)
 			{
-				BusinessObject[] eTimes = ((BusinessObjectFactory)(EmployeeTimeFactory.GetFactory())).
+				ArrayList eTimes = ((BusinessObjectFactory)(EmployeeTimeFactory.GetFactory())).
 					GetBusinessObjects(detail.JobAttachedTo, "TimesheetDetailUID", detail.UID);
 				foreach (EmployeeTime eTime in eTimes)
 				{
@@ -1404,13 +1403,13 @@ namespace TalvoNix.ImportExport.TimesheetRecordReport
 			// 0.
 			if (cip != null && cip.Timesheet != null)
 			{
-				BusinessObject[] eTimes = ((BusinessObjectFactory)(EmployeeTimeFactory.GetFactory())).GetBusinessObjects(cip.JobAttachedTo, "CostItemProgressUID", cip.UID);
+				ArrayList eTimes = ((BusinessObjectFactory)(EmployeeTimeFactory.GetFactory())).GetBusinessObjects(cip.JobAttachedTo, "CostItemProgressUID", cip.UID);
 				foreach (EmployeeTime eTime in eTimes)
 				{
 					total += GetEmployeeTimeBillingTotal(eTime);
 				}
 
-				BusinessObject[] expenseDetails = ((BusinessObjectFactory)(TimesheetExpenseDetailFactory.GetFactory())).GetBusinessObjects(cip.JobAttachedTo, "CostItemProgressUID", cip.UID);
+				ArrayList expenseDetails = ((BusinessObjectFactory)(TimesheetExpenseDetailFactory.GetFactory())).GetBusinessObjects(cip.JobAttachedTo, "CostItemProgressUID", cip.UID);
 				foreach (TimesheetExpenseDetail expenseDetail in expenseDetails)
 				{
 					total += GetExpenseDetailBillingTotal(expenseDetail);

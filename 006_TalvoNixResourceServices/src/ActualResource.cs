@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using TalvoNix.ActiveDirectoryServices;
-using TalvoNix.DatabaseManagement;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;

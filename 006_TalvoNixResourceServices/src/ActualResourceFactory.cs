@@ -6,7 +6,6 @@ using System.Data;
 using System.Linq;
 using TalvoNix.ActiveDirectoryServices;
 using TalvoNix.DataAccess;
-using TalvoNix.DatabaseManagement;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.ResourceServices.GUI;
@@ -19,6 +18,8 @@ namespace TalvoNix.ResourceServices
 {
 	public class ActualResourceFactory : BusinessObjectFactory, IMergeableFactory, ICloudObsoleteFactory
 	{
+		public const string kFactoryName = "TalvoNix.ResourceServices.ActualResourceFactory";
+
 		// This class is a singleton and implements a public "Get" method to retrieve the singleton
 		private static readonly ActualResourceFactory mInstance = new ActualResourceFactory();
 

@@ -1,11 +1,9 @@
 using System;
 using System.Data;
-using TalvoNix.CostServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UtilityServices;
 using TalvoNix.JobServices;
 using TalvoNix.SecurityServices;
-using TalvoNix.Export;
 using System.Windows.Forms;
 using ExDataType = System.Data.DataTable;
 using TalvoNix.ResourceServices;

@@ -9,12 +9,9 @@ using TalvoNix.UtilityServices.Configuration;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using TalvoNix.CommonStrings;
-using TalvoNix.JobErrorReportingServices;
 using TalvoNix.JobServices;
 using TalvoNix.DataAccess;
-using TalvoNix.DataAggregationServices;
 using TalvoNix.DataFoundationServices;
-using TalvoNix.CostingServices;
 using TalvoNix.ResourceServices.GUI;
 
 
@@ -27,6 +24,16 @@ namespace TalvoNix.ResourceServices
     [Serializable]
     public class FuelCost : BusinessObject
     {
+        public const string kType = "Type";
+        public const string kCost = "Cost";
+        public const string kCostText = "CostText";
+        public const string kUnitOfMeasureUID = UnitOfMeasure.kUnitOfMeasureUID;
+        public const string kAlternateUnitOfMeasureUID = UnitOfMeasure.kAlternateUnitOfMeasureUID;
+        public const string kCurrencyUID = "CurrencyUID";
+        public const string kIsCurrencyUIDEnabled = "IsCurrencyUIDEnabled";
+        public const string kAccountUID = "AccountUID";
+        public const string kAccountDescription = "AccountDescription";
+
         #region Constructors
 
         protected internal FuelCost()

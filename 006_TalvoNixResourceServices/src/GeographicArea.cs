@@ -6,11 +6,8 @@ using TalvoNix.UtilityServices.Configuration;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using TalvoNix.CommonStrings;
-using TalvoNix.JobErrorReportingServices;
 using TalvoNix.JobServices;
 using TalvoNix.DataAccess;
-using TalvoNix.DataAggregationServices;
-using TalvoNix.CostingServices;
 using TalvoNix.ResourceServices.GUI;
 
 

@@ -8,10 +8,8 @@ using TalvoNix.UtilityServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using TalvoNix.CommonStrings;
-using TalvoNix.JobErrorReportingServices;
 using TalvoNix.JobServices;
 using TalvoNix.DataAccess;
-using TalvoNix.DataAggregationServices;
 using TalvoNix.UtilityServices.Configuration;
 
 
@@ -24,6 +22,13 @@ namespace TalvoNix.ResourceServices
     [Serializable]
     public class Group : BusinessObject
     {
+        public const string kID = "ID";
+        public const string kLeaderUID = "LeaderUID";
+        public const string kLeaderID = "LeaderID";
+        public const string kColor = "Color";
+        public const string kIcon = "Icon";
+        public const string kResourceUID = "ResourceUID";
+
         #region Constructors
 
         protected internal Group()
@@ -115,6 +120,8 @@ namespace TalvoNix.ResourceServices
     /// </summary>
     public class GroupFactory : BusinessObjectFactory, IGroupFactory, ILockedFactory, ICloudObsoleteFactory
     {
+        public const string kFactoryName = "TalvoNix.ResourceServices.GroupFactory";
+
         #region Constructors and Initialization
 
         public static void Initialize()

@@ -7,10 +7,8 @@ using TalvoNix.UtilityServices.Configuration;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using TalvoNix.CommonStrings;
-using TalvoNix.JobErrorReportingServices;
 using TalvoNix.JobServices;
 using TalvoNix.DataAccess;
-using TalvoNix.DataAggregationServices;
 
 
 namespace TalvoNix.ResourceServices
@@ -22,6 +20,11 @@ namespace TalvoNix.ResourceServices
     [Serializable]
     public class GroupMember : BusinessObject
     {
+        public const string kRowNumber = "RowNumber";
+        public const string kParentGroupUID = "ParentGroupUID";
+        public const string kGroupUID = "GroupUID";
+        public const string kActualResourceUID = "ActualResourceUID";
+
         #region Member Variables
 
         private ActualResource mActualResource;

@@ -7,7 +7,6 @@ using System.Globalization;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraEditors.Repository;
 
 using TalvoNix.JobServices;

@@ -30,6 +30,7 @@ namespace TalvoNix.ResourceServices
 		public const string TotalCostCategoryName = "Total";
 		public const string UndefinedTotalCostCategoryName = "Undefined Total";
 		public const string UndefinedSubcontractCostCategoryName = "Undefined Subcontract";
+		public const string kFuelCostUID = "FuelCostUID";
 
 		public const string CostDataPercentFieldName		    = " Percent";
 		public const string CostDataIsPercentFieldName		    = " Is Percent";
@@ -1510,7 +1511,7 @@ namespace TalvoNix.ResourceServices
 		/// </summary>
 		public bool CanHaveWaste
 		{
-			get { return ResourceType != (int)ResourceFactory.Types.Labor && ResourceType != (int)ResourceFactory.Types.Equipment && ResourceType != (int)ResourceFactory.Types.ContractedEquipment; }
+			get { return ResourceType != (int)FilterableObjectTypes.Labor && ResourceType != (int)FilterableObjectTypes.Equipment && ResourceType != (int)FilterableObjectTypes.RentedEquipment; }
 		}
 
 
@@ -1553,7 +1554,7 @@ namespace TalvoNix.ResourceServices
 
 		public bool CanHaveProductivityFactor
 		{
-			get { return (ResourceType == (int)ResourceFactory.Types.Equipment || ResourceType == (int)ResourceFactory.Types.Labor || ResourceType == (int)ResourceFactory.Types.ContractedEquipment); }
+			get { return (ResourceType == (int)FilterableObjectTypes.Equipment || ResourceType == (int)FilterableObjectTypes.Labor || ResourceType == (int)FilterableObjectTypes.RentedEquipment); }
 		}
 
 		[DatabaseColumn("AlternateUnitOfMeasureUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.UnitConversionServices.UnitOfMeasureFactory", IsDisplayedInLookUpEdit = false)]
@@ -1786,7 +1787,7 @@ namespace TalvoNix.ResourceServices
             get
             {
                 // Only labor has wage scales. Index 1 is scale 2, and a missing scale gives 0.
-                if (ResourceType != (int)ResourceFactory.Types.Labor)
+                if (ResourceType != (int)FilterableObjectTypes.Labor)
                 {
                     return 0;
                 }
@@ -1802,7 +1803,7 @@ namespace TalvoNix.ResourceServices
             get
             {
                 // Index 2 is scale 3.
-                if (ResourceType != (int)ResourceFactory.Types.Labor)
+                if (ResourceType != (int)FilterableObjectTypes.Labor)
                 {
                     return 0;
                 }

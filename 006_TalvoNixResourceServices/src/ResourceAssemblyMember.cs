@@ -377,7 +377,7 @@ namespace TalvoNix.ResourceServices
 
 				// if the resource attached to the labor isn't a user return
 				if (this.GetResource() == null ||
-						this.GetResource().ResourceType != (int)ResourceType.User)
+						this.GetResource().ResourceType != (int)FilterableObjectTypes.Labor)
 				{
 					return false;
 				}
@@ -389,7 +389,7 @@ namespace TalvoNix.ResourceServices
 					// quantity does not keep the default maintenance assembly staffed.
 					if (otherMember != this &&
 							otherMember.GetResource() != null &&
-							otherMember.GetResource().ResourceType == (int)ResourceType.User &&
+							otherMember.GetResource().ResourceType == (int)FilterableObjectTypes.Labor &&
 							otherMember.Quantity.Value > 1e-08)
 					{
 						return false;

@@ -4,7 +4,6 @@ using System.Data;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
-using TalvoNix.NetworkServicesCommon;
 using TalvoNix.UserInterface;
 using DevExpress.XtraGrid.Views.Grid;
 using TalvoNix.UtilityServices;

@@ -1119,7 +1119,7 @@ namespace TalvoNix.ResourceServices
       }
     }
 
-    protected override BusinessObject CreateNewBusinessObject()
+    public override BusinessObject CreateNewBusinessObject()
     {
       return (BusinessObject)BusinessObjectFactory.RequestWork(mJobArray,
                                           GetType(),

@@ -8,7 +8,6 @@ using DevExpress.Utils;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 
 using TalvoNix.JobServices;
 using TalvoNix.ResourceServices.GUI;

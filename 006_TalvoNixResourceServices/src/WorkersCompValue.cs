@@ -39,7 +39,7 @@ namespace TalvoNix.ResourceServices
 
 
 		#region Properties
-		[DatabaseColumn("WorkersCompOverrideUID", SqlDbType.UniqueIdentifier, 16, FactoryName="TalvoNix.JobProgressServices.WorkersCompOverrideFactory", IsNullAllowed=false, IsOwner=true)]
+		[DatabaseColumn("WorkersCompOverrideUID", SqlDbType.UniqueIdentifier, 16, FactoryName="TalvoNix.ResourceServices.WorkersCompOverrideFactory", IsNullAllowed=false, IsOwner=true)]
 		public Guid WorkersCompOverrideUID
 		{
 			get {return GetColumnGuid("WorkersCompOverrideUID");}
@@ -50,7 +50,7 @@ namespace TalvoNix.ResourceServices
 		/// The area column allows null, unlike the override column; rows from the parameterless
 		/// create have no area.
 		/// </summary>
-		[DatabaseColumn("GeographicAreaUID", SqlDbType.UniqueIdentifier, 16, FactoryName="TalvoNix.ResourceServices.WorkersCompDetailFactory", IsNullAllowed=true, IsOwner=true)]
+		[DatabaseColumn("GeographicAreaUID", SqlDbType.UniqueIdentifier, 16, FactoryName="TalvoNix.ResourceServices.GeographicAreaFactory", IsNullAllowed=true, IsOwner=true)]
 		public Guid GeographicAreaUID
 		{
 			get { return GetColumnGuid("GeographicAreaUID"); }

@@ -267,7 +267,7 @@ namespace TalvoNix.CashFlowServices
 			CostItem masterCostItem = CostItemFactory.GetFactory().GetCostItemFromPredefinedId(mJob, CostItem.PredefinedItemIds.MasterCostItem);
 			DateTime masterStart;
 			DateTime masterFinish;
-			masterCostItem.GetDatesForCashFlow(out masterStart, out masterFinish);
+			if (masterCostItem != null) masterCostItem.GetDatesForCashFlow(out masterStart, out masterFinish); else masterStart = masterFinish = DataAccessManager.EmptyDateTime;
 			// Leaves mStartDay empty when the master item has no usable schedule. Callers can test
 			// that to see that there is no curve.
 			if (masterCostItem == null || !masterCostItem.IsScheduled || DataAccessManager.EmptyDateTime.Equals(masterStart) || DataAccessManager.EmptyDateTime.Equals(masterFinish))

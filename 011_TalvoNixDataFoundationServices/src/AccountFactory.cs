@@ -22,6 +22,8 @@ namespace TalvoNix.DataFoundationServices
 	/// </summary>
 	public class AccountFactory : BusinessObjectFactory, IMergeableFactory
 	{
+		public const string kFactoryName = "TalvoNix.DataFoundationServices.AccountFactory";
+
 		#region Instance Fields
 
 		/// <summary>

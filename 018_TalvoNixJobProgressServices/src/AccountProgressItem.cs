@@ -387,7 +387,7 @@ namespace TalvoNix.JobProgressServices
 
         protected override void SetDefaultValues()
         {
-            SetColumnValueDirect("PredefinedID", (int)ProgressItemType.PredefinedID.NotPredefined);
+            SetColumnValueDirect("PredefinedID", (int)PredefinedItemIds.Account);
             SetColumnValueDirect("IsSuspended", false);
 
             SetColumnValueDirect("AllowAsBuiltChoiceId", (int)AllowAsBuiltChoiceID.AllowAsBuiltByDefault);

@@ -13,11 +13,6 @@ using DevExpress.XtraEditors;
 using ArrayList = System.Collections.ArrayList;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobProgressServices.GUI;
-using TalvoNix.NetworkServicesCommon.DistributedX;
-using TalvoNix.Common.Localisation;
-using LocalisedMessages = TalvoNix.Common.Localisation.Messages;
-using LocalisedMessagesHelper = TalvoNix.Common.Localisation.MessagesHelper;
-using LocalisedButtonStrings = TalvoNix.Common.Localisation.ButtonStrings;
 using TalvoNix.PayItemServices;
 
 namespace TalvoNix.JobProgressServices

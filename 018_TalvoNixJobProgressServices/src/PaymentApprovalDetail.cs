@@ -3,7 +3,6 @@ using System.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTab;
-using DevExpress.XtraTabbedMdi;
 
 using TalvoNix.UserInterface;
 using TalvoNix.SecurityServices;

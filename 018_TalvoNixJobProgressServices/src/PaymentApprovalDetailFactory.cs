@@ -1,7 +1,6 @@
 using System;
 
 using TalvoNix.SecurityServices;
-using BusinessObjectStrings = TalvoNix.JobServices.Strings;
 
 namespace TalvoNix.JobProgressServices
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using TalvoNix.SecurityServices;
-using BusinessObjectStrings = TalvoNix.JobServices.Strings;
 
 namespace TalvoNix.JobProgressServices
 {

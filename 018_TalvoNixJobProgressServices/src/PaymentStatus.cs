@@ -15,7 +15,6 @@ using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.PayItemServices;
 using TalvoNix.QuoteServices;
-using TalvoNix.Security;
 using TalvoNix.ResourceServices;
 using TalvoNix.TimesheetServices;
 

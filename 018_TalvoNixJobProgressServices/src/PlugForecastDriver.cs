@@ -17,6 +17,7 @@ namespace TalvoNix.JobProgressServices
         /// Manipulate a total forecast measure (total quantity in forecast).
         /// </remarks>
         ForecastTotal = 0,
+        Forecast = ForecastTotal,
 
         /// <summary>
         /// ForecastPerUM

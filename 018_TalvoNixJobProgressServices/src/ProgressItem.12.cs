@@ -6,7 +6,6 @@ using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.JobServices;
 using TalvoNix.ResourceServices;
-using TalvoNix.SecurityServices.AD;
 using TalvoNix.UserInterface;
 
 namespace TalvoNix.JobProgressServices

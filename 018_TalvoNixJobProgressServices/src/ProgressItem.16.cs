@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Reflection;
 
-using CommonLogging;
 
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices.GUI;
@@ -20,7 +19,6 @@ using TalvoNix.JobServices;
 using TalvoNix.PayItemServices;
 using TalvoNix.SecurityServices;
 using TalvoNix.TimesheetServices;
-using DevExpress.Data.Filtering;
 
 namespace TalvoNix.JobProgressServices
 {

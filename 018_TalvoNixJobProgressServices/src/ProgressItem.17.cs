@@ -5,24 +5,10 @@ using DevExpress.Utils;
 using DevExpress.XtraTreeList.Columns;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
-using TalvoNix.JobServices.Extensions;
 using TalvoNix.JobServices.GUI;
-using TalvoNix.JobServices.PayApplicationServices;
-using TalvoNix.JobServices.ProgressServices;
 using TalvoNix.NetworkServices;
-using TalvoNix.NetworkServices.RelationshipStructures;
-using TalvoNix.NetworkServices.Sorters;
 using TalvoNix.SecurityServices;
-using TalvoNix.Services;
 using TalvoNix.UserInterface;
-using TalvoNix.UserInterface.DataGridHelpers.DevExpress;
-using TalvoNix.UserInterface.DataGridHelpers.DevExpress.ExcelExport;
-using TalvoNix.UserInterface.Notifications;
-using TalvoNix.Utilities;
-using TalvoNix.Utilities.CustomEventArgs;
-using TalvoNix.Utilities.MRUServices;
-using MessageBox = TalvoNix.UserInterface.MessageBox;
-using Settings = TalvoNix.Utilities.Settings;
 
 
 namespace TalvoNix.JobProgressServices

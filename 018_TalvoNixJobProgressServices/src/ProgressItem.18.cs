@@ -1,35 +1,17 @@
-using CERLT = TalvoNix.CostEstimateResourceLinkTypes;
 using CoIC = TalvoNix.CostItemServices;
-using DF = TalvoNix.DBFunctions;
-using DFT = TalvoNix.DataFoundationTypes;
-using EIC = TalvoNix.EquipmentItemServices;
-using HDE = TalvoNix.HDException;
 using JS = TalvoNix.JobServices;
-using LRIC = TalvoNix.LaborItemServices;
-using NSC = TalvoNix.NetworkServicesCommon;
-using OIC = TalvoNix.OtherItemServices;
 using PIC = TalvoNix.PayItemServices;
-using PMC = TalvoNix.ProgressMeasurementConsts;
 using QSC = TalvoNix.QuoteServices;
-using RIC = TalvoNix.ResourceItemServices;
-using RST = TalvoNix.ResourceServices.ResourceServicesTypes;
 using SSC = TalvoNix.SecurityServices;
 using TSC = TalvoNix.TimesheetServices;
-using UIC = TalvoNix.UserInterfaceServices.UserInterfaceConsts;
-using UIT = TalvoNix.UserInterfaceServices.UserInterfaceTexts;
 using TalvoNix.CostItemServices;
-using TalvoNix.DataFoundationTypes;
-using TalvoNix.DataLayer;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
-using ES = TalvoNix.ErrorMessageStrings;
-using RSC = TalvoNix.ResourceServices.Source.ResourceServicesConsts;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Permissions;
-using CoC = TalvoNix.CoreConstants;
 
 namespace TalvoNix.JobProgressServices
 {
@@ -210,7 +192,10 @@ namespace TalvoNix.JobProgressServices
         public enum PredefinedItemIds
         {
             Account,
-            CostItem
+            CostItem,
+            Leg = CostItem,
+            Sales = Account,
+            Costs = CostItem
         };
         public enum ForecastAverageRangeIntervalTypes
         {

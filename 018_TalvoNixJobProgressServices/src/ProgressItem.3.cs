@@ -12,7 +12,6 @@ using TalvoNix.ResourceServices;
 using TalvoNix.UserInterface;
 using TalvoNix.CostItemServices;
 using TalvoNix.PayItemServices;
-using TalvoNix.ActiveDirectoryServices;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.DataAccess;
 using TalvoNix.NetworkServices.Common;

@@ -9,17 +9,13 @@ using TalvoNix.CostItemServices;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
-using TalvoNix.JobServices.DynamicGUI;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.PayItemServices;
 using TalvoNix.QuoteServices;
 using TalvoNix.SecurityServices;
 using TalvoNix.UserInterface;
 using TalvoNix.ResourceServices;
-using TalvoNix.UserInterface.GUI.DynamicGUI;
-using TalvoNix.Configuration;
 
-using Common.Logging;
 
 namespace TalvoNix.JobProgressServices
 {

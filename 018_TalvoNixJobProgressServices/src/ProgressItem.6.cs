@@ -4,7 +4,6 @@ using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.QuoteServices;
 using TalvoNix.UserInterface;
-using TalvoNix.JobServices.BatchUpdateProcessor;
 
 namespace TalvoNix.JobProgressServices
 {

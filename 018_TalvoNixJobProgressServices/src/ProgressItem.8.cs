@@ -12,7 +12,6 @@ using TalvoNix.DataFoundationServices;
 using TalvoNix.QuoteServices;
 using TalvoNix.TimesheetServices;
 
-using CommonLogging;
 
 namespace TalvoNix.JobProgressServices
 {
@@ -25,7 +24,7 @@ namespace TalvoNix.JobProgressServices
         /// so they must not be renumbered. The gaps between them (no 3, 5, 7 or 9) are part of that
         /// code set; a new member needs its own case below.
         /// </summary>
-        private enum ProductionDriverId
+        internal enum ProductionDriverId
         {
             /// <summary>
             /// Members named "XPerUM" give time per unit and map to UnitQuantity in the switch.

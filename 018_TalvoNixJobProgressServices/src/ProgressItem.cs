@@ -21,15 +21,13 @@ using TalvoNix.SecurityServices;
 using TalvoNix.UserInterface;
 using TalvoNix.UtilityServices.Configuration;
 using TalvoNix.DataFoundationServices;
-using TalvoNix.JobProgressServices.Utility;
+using PredefinedProgressItemID = TalvoNix.JobProgressServices.ProgressItem.PredefinedItemIds;
 
 namespace TalvoNix.JobProgressServices
 {
     public partial class ProgressItem : BusinessObject, IComparable<ProgressItem>, ICollapsibleItem, IProductionValues
     {
         internal ProgressItemDateFilteredValues DateFilteredValues { get; set; }
-
-        private static Dictionary<string, MethodInfo> mDisplayCostMethods;
 
         private static LinkedHashSet<string> mAccrualColumnNames;
 

@@ -264,7 +264,7 @@ namespace TalvoNix.JobProgressServices
 
 			switch (progressItem.ProductionDriver)
 			{
-				case ProductionDriver.UMPerDay:
+				case (int)ProgressItem.ProductionDriverId.UMPerDay:
 					values.ProductionAverage = new Quantity(progressItem, values.UMPerDayAverage);
 					values.ProductionAverageVariance = new Quantity(progressItem, values.UMPerDayAverageVariance);
 					values.ProductionMostRecent = new Quantity(progressItem, values.UMPerDayMostRecent);
@@ -291,7 +291,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.UMPerShift:
+				case (int)ProgressItem.ProductionDriverId.UMPerShift:
 					values.ProductionAverage = new Quantity(progressItem, values.UMPerShiftAverage);
 					values.ProductionAverageVariance = new Quantity(progressItem, values.UMPerShiftAverageVariance);
 					values.ProductionMostRecent = new Quantity(progressItem, values.UMPerShiftMostRecent);
@@ -316,7 +316,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.UMPerHour:
+				case (int)ProgressItem.ProductionDriverId.UMPerHour:
 					values.ProductionAverage = new Quantity(progressItem, values.UMPerHourAverage);
 					values.ProductionAverageVariance = new Quantity(progressItem, values.UMPerHourAverageVariance);
 					values.ProductionMostRecent = new Quantity(progressItem, values.UMPerHourMostRecent);
@@ -341,7 +341,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.UMPerManHour:
+				case (int)ProgressItem.ProductionDriverId.UMPerManHour:
 					values.ProductionAverage = new Quantity(progressItem, values.UMPerManHourAverage);
 					values.ProductionAverageVariance = new Quantity(progressItem, values.UMPerManHourAverageVariance);
 					values.ProductionMostRecent = new Quantity(progressItem, values.UMPerManHourMostRecent);
@@ -366,7 +366,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.UMPerEquipHour:
+				case (int)ProgressItem.ProductionDriverId.UMPerEquipHour:
 					values.ProductionAverage = new Quantity(progressItem, values.UMPerEquipHourAverage);
 					values.ProductionAverageVariance = new Quantity(progressItem, values.UMPerEquipHourAverageVariance);
 					values.ProductionMostRecent = new Quantity(progressItem, values.UMPerEquipHourMostRecent);
@@ -391,7 +391,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.DaysPerUM:
+				case (int)ProgressItem.ProductionDriverId.DaysPerUM:
 					values.ProductionAverage = new UnitQuantity(progressItem, values.DaysPerUMAverage);
 					values.ProductionAverageVariance = new UnitQuantity(progressItem, values.DaysPerUMAverageVariance);
 					values.ProductionMostRecent = new UnitQuantity(progressItem, values.DaysPerUMMostRecent);
@@ -416,7 +416,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.ShiftsPerUM:
+				case (int)ProgressItem.ProductionDriverId.ShiftsPerUM:
 					values.ProductionAverage = new UnitQuantity(progressItem, values.ShiftsPerUMAverage);
 					values.ProductionAverageVariance = new UnitQuantity(progressItem, values.ShiftsPerUMAverageVariance);
 					values.ProductionMostRecent = new UnitQuantity(progressItem, values.ShiftsPerUMMostRecent);
@@ -441,7 +441,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.HoursPerUM:
+				case (int)ProgressItem.ProductionDriverId.HoursPerUM:
 					values.ProductionAverage = new UnitQuantity(progressItem, values.HoursPerUMAverage);
 					values.ProductionAverageVariance = new UnitQuantity(progressItem, values.HoursPerUMAverageVariance);
 					values.ProductionMostRecent = new UnitQuantity(progressItem, values.HoursPerUMMostRecent);
@@ -466,7 +466,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.ManHoursPerUM:
+				case (int)ProgressItem.ProductionDriverId.ManHoursPerUM:
 					values.ProductionAverage = new UnitQuantity(progressItem, values.ManHoursPerUMAverage);
 					values.ProductionAverageVariance = new UnitQuantity(progressItem, values.ManHoursPerUMAverageVariance);
 					values.ProductionMostRecent = new UnitQuantity(progressItem, values.ManHoursPerUMMostRecent);
@@ -491,7 +491,7 @@ namespace TalvoNix.JobProgressServices
 						values.ProductionMostRecentVariancePercentCurrentBudget = 0;
 					}
 					break;
-				case ProductionDriver.EquipHoursPerUM:
+				case (int)ProgressItem.ProductionDriverId.EquipHoursPerUM:
 					values.ProductionAverage = new UnitQuantity(progressItem, values.EquipHoursPerUMAverage);
 					values.ProductionAverageVariance = new UnitQuantity(progressItem, values.EquipHoursPerUMAverageVariance);
 					values.ProductionMostRecent = new UnitQuantity(progressItem, values.EquipHoursPerUMMostRecent);
@@ -678,7 +678,7 @@ namespace TalvoNix.JobProgressServices
 						}
 
 						// Calc range actual costs
-						if ((progressItem.ForecastMethod.IsAverage && progressItem.ForecastAverageRangeOption != ForecastAverageRangeOption.All) && detailIsInRange)
+						if ((progressItem.ForecastMethod.IsAverage && progressItem.ForecastAverageRangeOption != (int)ProgressItem.ForecastAverageRangeOptions.None) && detailIsInRange)
 						{
 							detail.GetCostContribution(ref leafActualTotalCostsRange, ref leafIgnoreAccrualTotalCostsRange, false /*calcIgnoreAccrual*/ );
 						}
@@ -1278,7 +1278,7 @@ namespace TalvoNix.JobProgressServices
 				forecastManHoursPerUM = progressItem.ManHoursPerUMCurrentBudget;
 				forecastEquipHoursPerUM = progressItem.EquipHoursPerUMCurrentBudget;
 			}
-			else if (forecastMethod.IsAverage && (progressItem.ForecastAverageRangeOption != ForecastAverageRangeOption.All))
+			else if (forecastMethod.IsAverage && (progressItem.ForecastAverageRangeOption != (int)ProgressItem.ForecastAverageRangeOptions.None))
 			{
 				values.DaysPerUMForecast = values.DaysPerUMAverageRange;
 				values.ShiftsPerUMForecast = values.ShiftsPerUMAverageRange;
@@ -1476,7 +1476,7 @@ namespace TalvoNix.JobProgressServices
 					else if (forecastMethod.IsAverage)
 					{
 						// The range option is set.
-						if (progressItem.ForecastAverageRangeOption == ForecastAverageRangeOption.All)
+						if (progressItem.ForecastAverageRangeOption == (int)ProgressItem.ForecastAverageRangeOptions.None)
 						{
 							forecastUnitCosts = values.ActualTotalCosts;
 							forecastUnitQuantity = values.QuantityComplete.StoredValue;

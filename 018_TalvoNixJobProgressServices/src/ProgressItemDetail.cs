@@ -14,9 +14,6 @@ namespace TalvoNix.JobProgressServices
 	using TalvoNix.DataAccess;
 	using TalvoNix.JobServices;
 	using TalvoNix.JobServices.GUI;
-	using TalvoNix.JobServices.GUI.FilterDialog;
-	using TalvoNix.JobServices.GUI.ModalDialog;
-	using TalvoNix.JobServices.GUI.ModelessDialog;
 	using TalvoNix.ResourceServices;
 	using TalvoNix.SecurityServices;
 	using TalvoNix.TimesheetServices;
@@ -42,7 +39,8 @@ namespace TalvoNix.JobProgressServices
 		public enum DetailTypes
 		{
 			Direct = 0,
-			Timesheet = 1
+			Timesheet = 1,
+			OTTimesheet = Timesheet
 		}
 
 		protected internal ProgressItemDetail(Job job, ProgressItem progressItem, DetailTypes type, ProgressItemDetailFactory factory)

@@ -10,6 +10,7 @@ using TalvoNix.UnitConversionServices;
 using TalvoNix.UtilityServices;
 using Action=TalvoNix.SecurityServices.Action;
 using TalvoNix.UserInterface;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.JobProgressServices
 {

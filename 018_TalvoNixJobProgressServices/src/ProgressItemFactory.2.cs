@@ -12,6 +12,7 @@ using TalvoNix.DataFoundationServices;
 using TalvoNix.UserInterface;
 using TalvoNix.JobProgressServices.GUI;
 using TalvoNix.QuoteServices;
+using ProgressItemPredefinedId = TalvoNix.JobProgressServices.ProgressItem.PredefinedItemIds;
 
 using System.Windows.Forms;
 

@@ -13,9 +13,6 @@ namespace TalvoNix.JobProgressServices
 	using TalvoNix.ResourceServices;
 	using TalvoNix.SecurityServices ;
 	using TalvoNix.UserInterface ;
-	using TalvoNix.Configuration;
-	using TalvoNix.JobProgressServices.Controls;
-	using TalvoNix.NetworkServicesCommon;
 	using TalvoNix.TimesheetServices;
 	
 	public partial class ProgressItemFactory : BusinessObjectFactory, ILockedFactory, ICloudObsoleteFactory

@@ -5,21 +5,17 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using CommonStrings;
 using TalvoNix.JobServices;
 using TalvoNix.CostItemServices;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.UserInterface;
 using TalvoNix.UtilityServices.Configuration;
-using TalvoNix.DataAccess.Converters;
 using TalvoNix.ResourceServices;
 using TalvoNix.PayItemServices;
 using TalvoNix.SecurityServices;
 using TalvoNix.TimesheetServices;
 using TalvoNix.NetworkServices.Common;
-using static CommonStrings.ConstantsCommon;
-using TalvoNix.DataAccess.Enumerations;
 
 
 namespace TalvoNix.JobProgressServices

@@ -6,16 +6,11 @@ using System.Linq;
 
 using TalvoNix.CostItemServices;
 using TalvoNix.DataAccess;
-using TalvoNix.JobProgressServices.TasksForecastStrategies;
-using TalvoNix.JobProgressServices.WeightingsForecastStrategies;
 using TalvoNix.JobServices;
-using TalvoNix.JobServices.ClassificationMethods;
 using TalvoNix.TimesheetServices;
 using TalvoNix.UtilityServices;
-using TalvoNix.UtilityServices.Comparisons;
 using TalvoNix.UtilityServices.Configuration;
-using TalvoNix.UtilityServices.Snapshots;
-using TalvoNix.UtilityServices.Snapshots.Descriptors;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.JobProgressServices
 {
@@ -32,10 +27,10 @@ namespace TalvoNix.JobProgressServices
 
                 // MAIN rows are handled first and NULL (printing) rows second, each limited to
                 // rows without recorded costs.
-                foreach (DataRow row in table.Select(string.Format("HasCostsRecorded = false AND PredefinedID = {0}", (int)ProgressItemSnapshot.Predefined.MAIN)))
+                foreach (DataRow row in table.Select(string.Format("HasCostsRecorded = false AND PredefinedID = {0}", (int)ProgressItem.PredefinedItemIds.Leg)))
                     UpgradePlannedToDateCosts(row, snapshotItems);
 
-                foreach (DataRow row in table.Select(string.Format("HasCostsRecorded = false AND PredefinedID = {0}", (int)ProgressItemSnapshot.Predefined.NULL)))
+                foreach (DataRow row in table.Select(string.Format("HasCostsRecorded = false AND PredefinedID = {0}", (int)ProgressItem.PredefinedItemIds.Account)))
                     UpgradePlannedToDateCosts(row, snapshotItems);
             }
             #endregion UpgradeData_asof_2005.2.0
@@ -43,7 +38,7 @@ namespace TalvoNix.JobProgressServices
             if (Configuration.BidBuildVersion.IsVersionOlder(originalVersionNumber, "12.0.0.22"))
             {
                 #region Set AllowAsBuiltChoice on printing prog items.
-                foreach (DataRow row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.NULL}"))
+                foreach (DataRow row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Account}"))
                 {
                     if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
                     {
@@ -93,7 +88,7 @@ namespace TalvoNix.JobProgressServices
 
                         // Map the CostItem.UID to MAIN ProgressItemRow.
                         var progressItemUidsMap
-                            = table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.MAIN}")
+                            = table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Leg}")
                                 .ToDictionary(row => DataAccessManager.GetSafeDbGuid(row["CostItemUID"]), row => row);
 
                         UpgradeAllowAsBuiltChoicesRecursively(
@@ -134,7 +129,7 @@ namespace TalvoNix.JobProgressServices
                 }
 
                 // Upgrade the printing rows.
-                foreach (var row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.NULL}"))
+                foreach (var row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Account}"))
                 {
                     // Printing rows take no part in the hierarchy walk, so their child flags are
                     // always cleared.
@@ -232,7 +227,7 @@ namespace TalvoNix.JobProgressServices
                     }
 
                     // Upgrade the printing rows.
-                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.NULL}"))
+                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Account}"))
                     {
                         if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
                         {
@@ -250,7 +245,7 @@ namespace TalvoNix.JobProgressServices
                 {
                     var upgradeHelper = new UpgradeHelper(table);
 
-                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.NULL}"))
+                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Account}"))
                     {
                         if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
                         {
@@ -279,7 +274,7 @@ namespace TalvoNix.JobProgressServices
                     // Printing rows are done before the hierarchy rows. The hierarchy rows are
                     // visited children first, so a parent's "Subordinates" check sees its
                     // children's updated methods.
-                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.NULL}"))
+                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Account}"))
                     {
                         if (row.RowState != DataRowState.Deleted
                             && row.RowState != DataRowState.Detached
@@ -307,7 +302,7 @@ namespace TalvoNix.JobProgressServices
             {
                 if (table.Rows.OfType<DataRow>().Any(r => r.RowState != DataRowState.Deleted && r.RowState != DataRowState.Detached))
                 {
-                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.NULL}"))
+                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Account}"))
                     {
                         if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
                         {
@@ -379,7 +374,7 @@ namespace TalvoNix.JobProgressServices
                     // IsAnySameLeg check reads the cost state as it was before this step.
                     var rowsWithCostsOrExpenses = upgradeHelper.GetProgressItemsWithCostsOrExpenses().ToList();
 
-                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItemSnapshot.Predefined.MAIN}"))
+                    foreach (var row in table.Select($"PredefinedID = {(int)ProgressItem.PredefinedItemIds.Leg}"))
                     {
                         if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached
                             && DataAccessManager.GetSafeDbBool(row["CanRecordCosts"]) == true

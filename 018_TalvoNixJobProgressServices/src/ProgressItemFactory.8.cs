@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using TalvoNix.UtilityServices.Configuration;
 using TalvoNix.CommonStrings;
-using TalvoNix.CommonStrings.DataDictionary;
 using TalvoNix.SecurityServices;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;

@@ -13,9 +13,9 @@ namespace TalvoNix.JobProgressServices
 {
     public partial class ProgressItemFactory : BusinessObjectFactory, ILockedFactory, ICloudObsoleteFactory
     {
-        private static readonly ProgressItemFactory mInstance;
+        private static readonly ProgressItemFactory mInstance = new ProgressItemFactory();
         private const string OpenFormCountsKey = "OpenFormCounts";
-        private static readonly string[] mPredefinedProductionDrivers;
+        private static readonly string[] mPredefinedProductionDrivers = new[] { CostItem.ProductionDrivers.LaborUnitPerDay, CostItem.ProductionDrivers.LaborUnitPerShift, CostItem.ProductionDrivers.LaborUnitPerHour, CostItem.ProductionDrivers.LaborUnitPerManHour, CostItem.ProductionDrivers.LaborUnitPerEquipmentHour, CostItem.ProductionDrivers.DaysPerLaborUnit, CostItem.ProductionDrivers.ShiftsPerLaborUnit, CostItem.ProductionDrivers.HoursPerLaborUnit, CostItem.ProductionDrivers.ManHoursPerLaborUnit, CostItem.ProductionDrivers.EquipmentHoursPerLaborUnit }.Select(driver => Enum.GetName(typeof(CostItem.ProductionDrivers), driver)).ToArray();
         private LinkedHashSet<string> mCurrentBudgetColumns;
         private LinkedHashSet<string> mOriginalBudgetColumns;
         private LinkedHashSet<string> mForecastColumns;

@@ -20,6 +20,11 @@ namespace TalvoNix.DataAccess
 		/// </summary>
 		public static string InvalidColumnValueError { get; set; }
 
+		/// <summary>
+		/// The date a date column holds when no date was set (a missing value reads as this too).
+		/// </summary>
+		public static readonly DateTime EmptyDateTime = DateTime.MinValue;
+
 		#region Safe values
 
 		/// <summary>

@@ -14,8 +14,10 @@ namespace TalvoNix.JobServices
 	/// factory's column indices give; the [DatabaseColumn] properties of the subclasses read and
 	/// write them through the GetColumn* / SetColumnValueDirect members.
 	/// </summary>
-	public class BusinessObject : IComparable
+	public partial class BusinessObject : PersistentBusinessObject, IComparable
 	{
+		public const string kDescription = "Description";
+
 		#region Fields
 
 		protected Job mJob;
@@ -52,6 +54,7 @@ namespace TalvoNix.JobServices
 			Init();
 			CacheValues();
 			SetDefaultValues();
+			factory.NoteBusinessObjectCreatedOrDeleted(job, this, true);
 		}
 
 		/// <summary>
@@ -197,7 +200,7 @@ namespace TalvoNix.JobServices
 			return (int)index;
 		}
 
-		private object GetColumnValue(string columnName)
+		public object GetColumnValue(string columnName)
 		{
 			return mCurrentColumnValues[GetColumnIndex(columnName)];
 		}
@@ -429,7 +432,7 @@ namespace TalvoNix.JobServices
 		/// <summary>
 		/// Gives a required column that has no value a unique one, e.g. "Account 3".
 		/// </summary>
-		protected void PopulateRequiredField(string columnName)
+		protected virtual void PopulateRequiredField(string columnName)
 		{
 			if (!String.IsNullOrEmpty(GetColumnValue(columnName) as string))
 			{
@@ -449,6 +452,9 @@ namespace TalvoNix.JobServices
 
 		#region Events
 
+		/// <summary>A column of this object changed.</summary>
+		public event BusinessObjectUpdatedEventHandler BusinessObjectUpdated;
+
 		public void OnBusinessObjectUpdated(string columnName, object newValue)
 		{
 			OnBusinessObjectUpdated(columnName, null, newValue, true);
@@ -467,6 +473,7 @@ namespace TalvoNix.JobServices
 		{
 			OnBusinessObjectUpdatedEx(columnName, oldValue, newValue, alwaysFireEvent);
 			BusinessObjectUpdatedEventArgs args = new BusinessObjectUpdatedEventArgs(this, columnName, oldValue, newValue);
+			BusinessObjectUpdated?.Invoke(args);
 			if (mEditLevel > 0)
 			{
 				mEditUpdates.Add(args);
@@ -490,6 +497,7 @@ namespace TalvoNix.JobServices
 			if (mEditLevel++ == 0)
 			{
 				mEditUpdates = new System.Collections.Generic.List<BusinessObjectUpdatedEventArgs>();
+				BeginEditEx();
 			}
 		}
 
@@ -497,6 +505,7 @@ namespace TalvoNix.JobServices
 		{
 			if (mEditLevel > 0 && --mEditLevel == 0)
 			{
+				EndEditEx();
 				var updates = mEditUpdates;
 				mEditUpdates = null;
 				mFactory.RaiseBusinessObjectsUpdated(mJob, updates);
@@ -713,6 +722,10 @@ namespace TalvoNix.JobServices
 				VerifyCanBeDeleted();
 			}
 
+			if (!PreDelete())
+			{
+				return;
+			}
 			mIsDeleting = true;
 			mFactory.BeginBatchOperation(mJob);
 			try
@@ -723,6 +736,7 @@ namespace TalvoNix.JobServices
 					mFactory.RemoveBusinessObject(mJob, this);
 				}
 				mIsDeleted = true;
+				mFactory.NoteBusinessObjectCreatedOrDeleted(mJob, this, false);
 				PostDelete(caller, args);
 			}
 			finally
@@ -763,7 +777,7 @@ namespace TalvoNix.JobServices
 			get { return false; }
 		}
 
-		public BusinessObject CloneTo(Job job, bool isMove)
+		public virtual BusinessObject CloneTo(Job job, bool isMove)
 		{
 			bool cloned;
 			return CloneTo(job, isMove, out cloned);
@@ -809,7 +823,7 @@ namespace TalvoNix.JobServices
 				{
 					BusinessObjectFactory factory = BusinessObjectManager.Instance.GetFactoryByTypeName(info.mAttribute.FactoryName);
 					BusinessObject referenced = (factory == null ? null : factory.GetBusinessObject(mJob, (Guid)value));
-					if (!mFactory.IsAllowedToCloneRelation(job, this, referenced, info.mColumnName))
+					if (!mFactory.IsAllowedToCloneRelation(job, this, referenced, info.mColumnName) || !IsAllowedToCloneRelation(job, referenced, info.mColumnName))
 					{
 						value = null;
 					}

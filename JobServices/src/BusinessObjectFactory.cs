@@ -17,7 +17,7 @@ namespace TalvoNix.JobServices
 	/// Creates, finds and keeps the business objects of one table, per job. Each domain factory is a
 	/// singleton whose static Initialize() calls Init(prototype, tableName).
 	/// </summary>
-	public abstract class BusinessObjectFactory
+	public abstract partial class BusinessObjectFactory
 	{
 		#region Nested types
 
@@ -56,6 +56,12 @@ namespace TalvoNix.JobServices
 		{
 			public abstract BusinessObject NewBusinessObject(BusinessObjectFactory factory);
 
+			/// <summary>True makes a new object without looking for one that exists already.</summary>
+			public virtual bool IsAlwaysCreateNew
+			{
+				get { return false; }
+			}
+
 			/// <summary>
 			/// The error for creating an object that already exists; null returns the existing one.
 			/// </summary>
@@ -66,6 +72,14 @@ namespace TalvoNix.JobServices
 		}
 
 		public delegate void BusinessObjectsChangedEventHandler(BusinessObjectsChangedEventArgs e);
+		public delegate void BusinessObjectsUpdatedEventHandler(BusinessObjectsUpdatedEventArgs e);
+
+		/// <summary>Changes of the factory's objects in any job, at the end of each batch.</summary>
+		public event BusinessObjectsUpdatedEventHandler BusinessObjectsUpdated;
+		/// <summary>Objects the factory made in a job, at the end of each batch.</summary>
+		public event BusinessObjectsCreatedEventHandler BusinessObjectsCreated;
+		/// <summary>Objects deleted from a job, at the end of each batch.</summary>
+		public event BusinessObjectsDeletedEventHandler BusinessObjectsDeleted;
 
 		/// <summary>The objects of one job, indexed by UID and by the fast-lookup columns.</summary>
 		private class JobObjects
@@ -76,6 +90,9 @@ namespace TalvoNix.JobServices
 			public int BatchLevel;
 			public List<BusinessObjectUpdatedEventArgs> PendingUpdates = new List<BusinessObjectUpdatedEventArgs>();
 			public BusinessObjectsChangedEventHandler ChangedHandlers;
+			public BusinessObjectsUpdatedEventHandler UpdatedHandlers;
+			public List<BusinessObject> PendingCreated = new List<BusinessObject>();
+			public List<BusinessObject> PendingDeleted = new List<BusinessObject>();
 		}
 
 		#endregion
@@ -132,6 +149,16 @@ namespace TalvoNix.JobServices
 					continue;
 				}
 				var viewDependency = (ViewDependentColumnAttribute)Attribute.GetCustomAttribute(item.Property, typeof(ViewDependentColumnAttribute), true);
+				if (item.Column.NumberOfIndices > 0)
+				{
+					for (int i = 0; i < item.Column.NumberOfIndices; i++)
+					{
+						ColumnInfo indexed = new ColumnInfo(item.Property, item.Column, viewDependency, mColumnInfos.Count, i);
+						mColumnInfos.Add(indexed);
+						mColumnValueIndices[indexed.mColumnName] = indexed.mColumnIndex;
+					}
+					continue;
+				}
 				ColumnInfo info = new ColumnInfo(item.Property, item.Column, viewDependency, mColumnInfos.Count);
 				mColumnInfos.Add(info);
 				mColumnValueIndices[info.mColumnName] = info.mColumnIndex;
@@ -139,6 +166,7 @@ namespace TalvoNix.JobServices
 
 			CacheColumnIndices();
 			BusinessObjectManager.Instance.RegisterFactory(this);
+			PostInit();
 		}
 
 		protected virtual void CacheColumnIndices()
@@ -465,7 +493,7 @@ namespace TalvoNix.JobServices
 		protected BusinessObject CreateBusinessObject(Job job, CreateBusinessObjectCommand createCommand, GetBusinessObjectCommand getCommand)
 		{
 			Hashtable key = getCommand.ColumnValues;
-			if (key.Count > 0 && key.Values.Cast<object>().All(v => NormalizeValue(v) != null))
+			if (!createCommand.IsAlwaysCreateNew && key.Count > 0 && key.Values.Cast<object>().All(v => NormalizeValue(v) != null))
 			{
 				BusinessObject existing = GetBusinessObject(job, getCommand);
 				if (existing != null)
@@ -634,6 +662,33 @@ namespace TalvoNix.JobServices
 			objects.ChangedHandlers -= handler;
 		}
 
+		public void AddBusinessObjectsUpdatedEventHandler(Job job, BusinessObjectsUpdatedEventHandler handler)
+		{
+			GetJobObjects(job).UpdatedHandlers += handler;
+		}
+
+		public void RemoveBusinessObjectsUpdatedEventHandler(Job job, BusinessObjectsUpdatedEventHandler handler)
+		{
+			GetJobObjects(job).UpdatedHandlers -= handler;
+		}
+
+		/// <summary>
+		/// Notes a new or a deleted object of the job; listeners hear of it at once or when the batch ends.
+		/// </summary>
+		internal void NoteBusinessObjectCreatedOrDeleted(Job job, BusinessObject bo, bool isCreated)
+		{
+			if (job == null)
+			{
+				return;
+			}
+			JobObjects objects = GetJobObjects(job);
+			(isCreated ? objects.PendingCreated : objects.PendingDeleted).Add(bo);
+			if (objects.BatchLevel == 0)
+			{
+				FirePendingUpdates(job, objects);
+			}
+		}
+
 		/// <summary>
 		/// Reports the updates to the job's changed handlers, at once or when the batch ends.
 		/// </summary>
@@ -653,13 +708,33 @@ namespace TalvoNix.JobServices
 
 		private void FirePendingUpdates(Job job, JobObjects objects)
 		{
-			if (objects.PendingUpdates.Count == 0)
+			if (objects.PendingUpdates.Count == 0 && objects.PendingCreated.Count == 0 && objects.PendingDeleted.Count == 0)
 			{
 				return;
 			}
 			List<BusinessObjectUpdatedEventArgs> updates = objects.PendingUpdates;
 			objects.PendingUpdates = new List<BusinessObjectUpdatedEventArgs>();
-			objects.ChangedHandlers?.Invoke(new BusinessObjectsChangedEventArgs(job, updates));
+			List<BusinessObject> created = objects.PendingCreated;
+			objects.PendingCreated = new List<BusinessObject>();
+			List<BusinessObject> deleted = objects.PendingDeleted;
+			objects.PendingDeleted = new List<BusinessObject>();
+			BusinessObjectsUpdatedEventArgs args = new BusinessObjectsUpdatedEventArgs(job, this, updates);
+			args.CreatedArgsList.AddRange(created.Select(bo => new BusinessObjectCreatedEventArgs(bo)));
+			args.DeletedArgsList.AddRange(deleted.Select(bo => new BusinessObjectDeletedEventArgs(bo)));
+			if (updates.Count > 0 || objects.ChangedHandlers != null && (created.Count > 0 || deleted.Count > 0))
+			{
+				objects.ChangedHandlers?.Invoke(args);
+			}
+			objects.UpdatedHandlers?.Invoke(args);
+			BusinessObjectsUpdated?.Invoke(args);
+			if (created.Count > 0)
+			{
+				BusinessObjectsCreated?.Invoke(new BusinessObjectsCreatedEventArgs(job, this, new ArrayList(created)));
+			}
+			if (deleted.Count > 0)
+			{
+				BusinessObjectsDeleted?.Invoke(new BusinessObjectsDeletedEventArgs(job, this, new ArrayList(deleted)));
+			}
 		}
 
 		#endregion
@@ -831,6 +906,17 @@ namespace TalvoNix.JobServices
 				return null;
 			}
 			return InsertBusinessObjects(job, parentObjects, objects, action, userResponses);
+		}
+
+		/// <summary>Inserts the objects with the answers the user already gave (e.g. in a copy dialog).</summary>
+		public ArrayList InsertBusinessObjects(Job job, ArrayList parentObjects, ArrayList objects, InsertActionFlags action, Hashtable userResponses, bool askUser)
+		{
+			Hashtable responses = (userResponses == null ? new Hashtable() : new Hashtable(userResponses));
+			if (!PreInsertBusinessObjects(job, parentObjects, objects, action, responses))
+			{
+				return null;
+			}
+			return InsertBusinessObjects(job, parentObjects, objects, action, responses);
 		}
 
 		/// <summary>

@@ -18,6 +18,8 @@ namespace TalvoNix.JobServices
 		public bool mIsUnitOfMeasureDependentColumn;
 		public bool mIsCurrencyDependentColumn;
 
+		/// <summary>Index of an expanded column ("_Name@i") within its property; -1 for other columns.</summary>
+		public int mIndex = -1;
 		internal PropertyInfo mProperty;
 		internal DatabaseColumnAttribute mAttribute;
 		internal ViewDependentColumnAttribute mViewDependency;
@@ -32,6 +34,21 @@ namespace TalvoNix.JobServices
 			mColumnIndex = index;
 			mDotNetType = GetDotNetType(attribute.Type);
 			mIsUnitOfMeasureDependentColumn = (viewDependency != null);
+		}
+
+		/// <summary>Column i of a property whose attribute gives NumberOfIndices: named "_Name@i".</summary>
+		internal ColumnInfo(PropertyInfo property, DatabaseColumnAttribute attribute, ViewDependentColumnAttribute viewDependency, int index, int indexInProperty)
+			: this(property, attribute, viewDependency, index)
+		{
+			mIndex = indexInProperty;
+			mColumnName = attribute.Name + indexInProperty;
+			mCaption = mColumnName;
+		}
+
+		/// <summary>The caption as text to show: without the '&amp;' of a menu accelerator.</summary>
+		public string CleanCaption
+		{
+			get { return (mCaption == null ? null : mCaption.Replace("&", String.Empty)); }
 		}
 
 		public bool IsDatabaseColumn

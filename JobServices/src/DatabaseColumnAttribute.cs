@@ -8,7 +8,7 @@ namespace TalvoNix.JobServices
 	/// Marks a business-object property as a column of its factory's table. IsDatabaseColumn = false
 	/// makes a computed column that is not stored.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
 	public class DatabaseColumnAttribute : Attribute
 	{
 		public DatabaseColumnAttribute(string name, SqlDbType type, int size)
@@ -48,12 +48,38 @@ namespace TalvoNix.JobServices
 		public string PickRegisterImageName { get; set; }
 		public bool IsPickSettingColumnValue { get; set; }
 		public bool UseMemoEditor { get; set; }
+		public FieldFormat FieldFormat { get; set; }
+		/// <summary>Full type name of the factory whose column gives this column's caption.</summary>
+		public string CaptionFactoryName { get; set; }
+		public string CaptionColumnName { get; set; }
+		public bool IsCaptionDynamic { get; set; }
+		/// <summary>More than 0 expands the column "_Name@" into "_Name@0" .. "_Name@N-1".</summary>
+		public int NumberOfIndices { get; set; }
+		public bool IsEnumeration { get; set; }
+		public bool IsCloneable { get; set; } = true;
+		public bool IsLocalized { get; set; }
+		public bool IsPlaceholder { get; set; }
+		public bool IsViewContextRequired { get; set; }
+		public bool IsExcelLinkingAllowed { get; set; } = true;
+		public bool IsDefaultSearchColumn { get; set; }
+		public bool IsAllCaps { get; set; }
+		public bool UsePredefinedValues { get; set; }
+		public bool UniqueAppliesToLibrary { get; set; } = true;
+		public bool OverrideFixed { get; set; } = true;
+		public bool IsCustomPopup { get; set; }
+		public bool UseLibraryJobInPickRegister { get; set; }
+		public string DisplayColumnName { get; set; }
+		public string LookUpEditDisplayColumnName { get; set; }
+		public bool IsCustomSummary { get; set; }
+		public bool UseDateTimeEditor { get; set; }
+		public bool IsDateOnly { get; set; }
+		public bool IsDelta { get; set; }
 	}
 
 	/// <summary>
 	/// Marks a column whose shown value depends on the view (unit of measure, weighted quantity).
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
 	public class ViewDependentColumnAttribute : Attribute
 	{
 		public ViewDependentColumnAttribute(string name, ViewDependency dependency)
@@ -64,12 +90,53 @@ namespace TalvoNix.JobServices
 
 		public string Name { get; private set; }
 		public ViewDependency Dependency { get; private set; }
+		public bool IsUnitValue { get; set; }
+		public int NumberOfIndices { get; set; }
 	}
 
 	public enum ViewDependency
 	{
 		UnitOfMeasure,
 		WeightedQuantity,
+		Currency,
+		CurrencyDependent = Currency,
+		CalculationRequired,
+		Upper,
+		Lower,
+		Session,
+		FuelType,
+		ViewTimeSpan,
+		Value,
+		UnitValue,
+		IsCurrencyDependent = Currency,
+		ViewCurrency = Currency,
+		IsUnitOfMeasureDependent = UnitOfMeasure,
+		Hidden,
+		ProductionModelViewKey,
+		ShowSidewalkColumn,
+		CurrentBudget,
+		TotalCost,
+		OriginalDataDependent,
+		ViewAndIsViewUnit,
+		ViewAndNotIsViewUnit,
+		UIOnly,
+		NonClaimView,
+		ForecastDataDependent,
+		ClassViewUnitAndCurrency,
+		PaymentStatus_ViewRevenue,
+		PaymentStatus_ViewQuantities,
+		Jobwise,
+		Job,
+		IsUnitOfMeasureAndCurrencyDependent,
+		StoredValue,
+		UnitCost,
+		TotalQuantityComplete,
+		Quantity,
+		DisplayValue,
+		QuantityCurrency,
+		IsDelta,
+		Cost,
+		Accounting,
 	}
 
 	public enum ViewDependentValueType
@@ -77,6 +144,20 @@ namespace TalvoNix.JobServices
 		StoredValue,
 		Displayed,
 		WeightedQuantity,
+		DisplayValue = Displayed,
+		StoredValueInStoredUnit = StoredValue,
+		ValueInDefaultUnit = StoredValue,
+		TypeInternal = StoredValue,
+		Default = StoredValue,
+		OriginalValue = StoredValue,
+		Money,
+		Cost = Money,
+		Accounting = Money,
+		HideUnits,
+		Physical,
+		Tentative,
+		TotalUnit,
+		Unit,
 	}
 
 	/// <summary>Where a column's new value comes from.</summary>
@@ -85,6 +166,7 @@ namespace TalvoNix.JobServices
 		Script,
 		Imported,
 		User,
+		Import = Imported,
 	}
 
 	/// <summary>How a grid keeps a column in place.</summary>
@@ -94,6 +176,11 @@ namespace TalvoNix.JobServices
 		Left,
 		Sortable,
 		FixedAfter,
+		Yes = True,
+		Row,
+		FixedWithAutoAssignment,
+		Fixed1 = True,
+		Always = True,
 	}
 
 	/// <summary>Display attributes of a cell; values combine.</summary>
@@ -120,5 +207,16 @@ namespace TalvoNix.JobServices
 		ForecolorBlue = 0x400000,
 		ForecolorCyan = 0x800000,
 		ForecolorGreen = 0x1000000,
+		Editable = 0x8,
+		IsInactiveSummaryColumn = 0x200,
+		IsLookUpDisplayField = 0x400,
+		Warning = 0x800,
+		Italic = 0x20000,
+		LongText = 0x40000,
+		ReadOnly = 0x80000,
+		Strikethrough = 0x2000000,
+		Gray = 0x4000000,
+		GrayBackground = Gray,
+		Grayed = Gray,
 	}
 }

@@ -10,7 +10,7 @@ namespace TalvoNix.JobServices
 	/// A job: itself a business object (one row of the "Jobs" table of its own data) that holds the
 	/// objects of every factory.
 	/// </summary>
-	public class Job : BusinessObject
+	public partial class Job : BusinessObject
 	{
 		private bool mIsLoaded;
 		private bool mIsJobDirty;

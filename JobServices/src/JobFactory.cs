@@ -13,7 +13,7 @@ namespace TalvoNix.JobServices
 	/// Loads, saves and closes jobs. A job's data is one DataSet kept by DataAccessManager: a table
 	/// per factory plus the "Jobs" table with the job's own row.
 	/// </summary>
-	public class JobFactory : BusinessObjectFactory
+	public partial class JobFactory : BusinessObjectFactory
 	{
 		private static readonly JobFactory mInstance = new JobFactory();
 

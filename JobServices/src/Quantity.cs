@@ -43,6 +43,12 @@ namespace TalvoNix.JobServices
 			get { return mOwner; }
 		}
 
+		/// <summary>The object that gives the quantity its unit of measure (by default its owner).</summary>
+		protected virtual BusinessObject UnitOfMeasureProvider
+		{
+			get { return mOwner; }
+		}
+
 		public object Clone()
 		{
 			return MemberwiseClone();

@@ -71,6 +71,11 @@ namespace TalvoNix.JobServices
 		public string ColumnName { get; private set; }
 		public object OldValue { get; private set; }
 		public object NewValue { get; private set; }
+
+		public bool IsChanged(string columnName)
+		{
+			return ColumnName == columnName;
+		}
 	}
 
 	/// <summary>
@@ -86,6 +91,8 @@ namespace TalvoNix.JobServices
 
 		public Job Job { get; private set; }
 		public List<BusinessObjectUpdatedEventArgs> UpdatedArgsList { get; private set; }
+		public List<BusinessObjectCreatedEventArgs> CreatedArgsList { get; } = new List<BusinessObjectCreatedEventArgs>();
+		public List<BusinessObjectDeletedEventArgs> DeletedArgsList { get; } = new List<BusinessObjectDeletedEventArgs>();
 	}
 
 	/// <summary>
@@ -223,6 +230,9 @@ namespace TalvoNix.JobServices
 
 	public static class DragDropHelper
 	{
+		/// <summary>Lets a register change the drop effect of objects dragged onto one of its rows.</summary>
+		public delegate void ModifyDragActionEventHandler(object sender, System.Windows.Forms.DragEventArgs e, BusinessObjectFactory factory, BusinessObject source, BusinessObject destination);
+
 		public static bool IsActionActive(BusinessObjectFactory.InsertActionFlags flag, BusinessObjectFactory.InsertActionFlags action)
 		{
 			return flag != 0 && (action & flag) == flag;

@@ -7,6 +7,11 @@ namespace TalvoNix.UtilityServices.Configuration
 	public interface ICurrency
 	{
 		Guid UID { get; }
+
+		string Name { get; }
+
+		/// <summary>Units of this currency to one unit of the job's default currency.</summary>
+		double ConversionRate { get; }
 	}
 
 	/// <summary>

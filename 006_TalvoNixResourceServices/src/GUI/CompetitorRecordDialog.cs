@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
-using TalvoNix.JobServices.BusinessUnits;
 using TalvoNix.DataAccess;
 using TalvoNixUILocalization = TalvoNix.UserInterface.UIContent;
 using TalvoNix.UserInterface;

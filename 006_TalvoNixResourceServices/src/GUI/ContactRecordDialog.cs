@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TalvoNix.ResourceServices.BusinessUnits;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.UtilityServices.Configuration;

@@ -2,18 +2,15 @@ using System;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
-using DevExpress.Utils.Frames;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Frames;
 using DevExpress.XtraGrid.Views.Base;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.UserInterface;
-using TalvoNix.UserInterface.Frames;
 using TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.ResourceServices.GUI

@@ -1,5 +1,6 @@
 using System;
 using TalvoNix.JobServices;
+using TalvoNix.UserInterface;
 using TalvoNix.DataAccess;
 
 namespace TalvoNix.ResourceServices.GUI

@@ -10,7 +10,6 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Base;
 using TalvoNix.JobServices;
-using TalvoNix.JobServices.BenchmarkServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.NetworkServices.Common;
 using TalvoNix.ResourceServices;
@@ -644,7 +643,7 @@ namespace TalvoNix.ResourceServices.GUI
 			BusinessObjectLookUpController lookUpController = mRecordDialogController.GetLookUpController(lkupDefaultMaintenanceLaborAssembly);
 			if (lookUpController != null)
 			{
-				TalvoNix.DataAccess.Filter filter = new TalvoNix.DataAccess.Filter();
+				TalvoNix.JobServices.Filter filter = new TalvoNix.JobServices.Filter();
 				// Assemblies with a ManCount of zero are hidden from the default maintenance-labor
 				// choices.
 				filter.AddCondition("ManCount", TalvoNix.DataAccess.Condition.OperatorType.NotEqual, 0);
@@ -1962,7 +1961,7 @@ namespace TalvoNix.ResourceServices.GUI
 		{
 			IBenchmarkDataSource benchmarkDataSourceAsEstimated = mFirstJob.GetBenchmarkDataSourceAsEstimated();
 			string text = "BenchmarkAsEstimatedCostItemFilter";
-			TalvoNix.DataAccess.Filter benchmarkAsEstimatedCostItemFilter = mFirstJob.BenchmarkAsEstimatedCostItemFilter;
+			TalvoNix.JobServices.Filter benchmarkAsEstimatedCostItemFilter = mFirstJob.BenchmarkAsEstimatedCostItemFilter;
 			System.ComponentModel.PropertyDescriptorCollection costItemMatchingColumns = ((benchmarkDataSourceAsEstimated != null) ? benchmarkDataSourceAsEstimated.GetCostItemMatchingColumns() : null);
 			EditBenchmarkFilter(benchmarkDataSourceAsEstimated, text, benchmarkAsEstimatedCostItemFilter, costItemMatchingColumns, null);
 		}
@@ -1971,7 +1970,7 @@ namespace TalvoNix.ResourceServices.GUI
 		{
 			IBenchmarkDataSource benchmarkDataSourceAsEstimated = mFirstJob.GetBenchmarkDataSourceAsEstimated();
 			string text = "BenchmarkAsEstimatedAccountFilter";
-			TalvoNix.DataAccess.Filter benchmarkAsEstimatedAccountFilter = mFirstJob.BenchmarkAsEstimatedAccountFilter;
+			TalvoNix.JobServices.Filter benchmarkAsEstimatedAccountFilter = mFirstJob.BenchmarkAsEstimatedAccountFilter;
 			System.ComponentModel.PropertyDescriptorCollection accountMatchingColumns = ((benchmarkDataSourceAsEstimated != null) ? benchmarkDataSourceAsEstimated.GetAccountMatchingColumns() : null);
 			EditBenchmarkFilter(benchmarkDataSourceAsEstimated, text, benchmarkAsEstimatedAccountFilter, accountMatchingColumns, null);
 		}
@@ -1980,7 +1979,7 @@ namespace TalvoNix.ResourceServices.GUI
 		{
 			IBenchmarkDataSource benchmarkDataSourceAsEstimated = mFirstJob.GetBenchmarkDataSourceAsEstimated();
 			string text = "BenchmarkAsEstimatedJobFilter";
-			TalvoNix.DataAccess.Filter benchmarkAsEstimatedJobFilter = mFirstJob.BenchmarkAsEstimatedJobFilter;
+			TalvoNix.JobServices.Filter benchmarkAsEstimatedJobFilter = mFirstJob.BenchmarkAsEstimatedJobFilter;
 			System.ComponentModel.PropertyDescriptorCollection jobFilterColumns = ((benchmarkDataSourceAsEstimated != null) ? benchmarkDataSourceAsEstimated.GetJobFilterColumns() : null);
 			EditBenchmarkFilter(benchmarkDataSourceAsEstimated, text, benchmarkAsEstimatedJobFilter, jobFilterColumns, HandleGetBenchmarkAsEstimatedFilterColumnValues);
 		}
@@ -1989,7 +1988,7 @@ namespace TalvoNix.ResourceServices.GUI
 		{
 			IBenchmarkDataSource benchmarkDataSourceAsBuilt = mFirstJob.GetBenchmarkDataSourceAsBuilt();
 			string text = "BenchmarkAsBuiltCostItemFilter";
-			TalvoNix.DataAccess.Filter benchmarkAsBuiltCostItemFilter = mFirstJob.BenchmarkAsBuiltCostItemFilter;
+			TalvoNix.JobServices.Filter benchmarkAsBuiltCostItemFilter = mFirstJob.BenchmarkAsBuiltCostItemFilter;
 			System.ComponentModel.PropertyDescriptorCollection costItemMatchingColumns = ((benchmarkDataSourceAsBuilt != null) ? benchmarkDataSourceAsBuilt.GetCostItemMatchingColumns() : null);
 			EditBenchmarkFilter(benchmarkDataSourceAsBuilt, text, benchmarkAsBuiltCostItemFilter, costItemMatchingColumns, null);
 		}
@@ -1998,7 +1997,7 @@ namespace TalvoNix.ResourceServices.GUI
 		{
 			IBenchmarkDataSource benchmarkDataSourceAsBuilt = mFirstJob.GetBenchmarkDataSourceAsBuilt();
 			string text = "BenchmarkAsBuiltAccountFilter";
-			TalvoNix.DataAccess.Filter benchmarkAsBuiltAccountFilter = mFirstJob.BenchmarkAsBuiltAccountFilter;
+			TalvoNix.JobServices.Filter benchmarkAsBuiltAccountFilter = mFirstJob.BenchmarkAsBuiltAccountFilter;
 			System.ComponentModel.PropertyDescriptorCollection accountMatchingColumns = ((benchmarkDataSourceAsBuilt != null) ? benchmarkDataSourceAsBuilt.GetAccountMatchingColumns() : null);
 			EditBenchmarkFilter(benchmarkDataSourceAsBuilt, text, benchmarkAsBuiltAccountFilter, accountMatchingColumns, null);
 		}
@@ -2007,12 +2006,12 @@ namespace TalvoNix.ResourceServices.GUI
 		{
 			IBenchmarkDataSource benchmarkDataSourceAsBuilt = mFirstJob.GetBenchmarkDataSourceAsBuilt();
 			string text = "BenchmarkAsBuiltJobFilter";
-			TalvoNix.DataAccess.Filter benchmarkAsBuiltJobFilter = mFirstJob.BenchmarkAsBuiltJobFilter;
+			TalvoNix.JobServices.Filter benchmarkAsBuiltJobFilter = mFirstJob.BenchmarkAsBuiltJobFilter;
 			System.ComponentModel.PropertyDescriptorCollection jobFilterColumns = ((benchmarkDataSourceAsBuilt != null) ? benchmarkDataSourceAsBuilt.GetJobFilterColumns() : null);
 			EditBenchmarkFilter(benchmarkDataSourceAsBuilt, text, benchmarkAsBuiltJobFilter, jobFilterColumns, HandleGetBenchmarkAsBuiltFilterColumnValues);
 		}
 
-		private void EditBenchmarkFilter(IBenchmarkDataSource benchmarkDataSource, string filterColumnName, TalvoNix.DataAccess.Filter currentFilter, System.ComponentModel.PropertyDescriptorCollection filterColumns, FilterForm.GetColumnValueChoicesHandler getColumnValuesHandler)
+		private void EditBenchmarkFilter(IBenchmarkDataSource benchmarkDataSource, string filterColumnName, TalvoNix.JobServices.Filter currentFilter, System.ComponentModel.PropertyDescriptorCollection filterColumns, FilterForm.GetColumnValueChoicesHandler getColumnValuesHandler)
 		{
 			if (filterColumns == null)
 			{

@@ -1,7 +1,5 @@
 using TalvoNix.JobServices;
-using TalvoNix.JobServices.BusinessUnits;
 using TalvoNix.JobServices.GUI;
-using TalvoNix.ResourceServices.BusinessUnits;
 
 namespace TalvoNix.ResourceServices.GUI
 {

@@ -1,4 +1,5 @@
 using TalvoNix.JobServices;
+using TalvoNix.UserInterface;
 
 namespace TalvoNix.ResourceServices.GUI
 {

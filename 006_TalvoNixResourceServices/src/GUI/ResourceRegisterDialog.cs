@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using TalvoNix.UserInterface;
 using TalvoNix.JobServices;
+using TalvoNix.JobServices.GUI;
 using TalvoNix.DataFoundationServices;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTab;
@@ -35,11 +36,11 @@ namespace TalvoNix.ResourceServices.GUI
 			resourceRegisterControl.mTabPageInstalledMaterial, resourceRegisterControl.mTabPageInstalledEquipment, resourceRegisterControl.mTabPageSupply, 
 			resourceRegisterControl.mTabPageUnique };
 			
-			// Index 0 pairs Employee with the All tab. Reordering either array hides or shows the
+			// Index 0 pairs None (no resource type) with the All tab. Reordering either array hides or shows the
 			// wrong tab.
-			mResourceTypes = new int[] { (int)Resource.ResourceTypes.Employee, (int)Resource.ResourceTypes.Labor, 
-			(int)Resource.ResourceTypes.Equipment, (int)Resource.ResourceTypes.RentedEquipment, (int)Resource.ResourceTypes.InstalledMaterial,
-			(int)Resource.ResourceTypes.InstalledEquipment, (int)Resource.ResourceTypes.Material, (int)Resource.ResourceTypes.Unique };
+			mResourceTypes = new int[] { (int)FilterableObjectTypes.None, (int)FilterableObjectTypes.Labor, 
+			(int)FilterableObjectTypes.Equipment, (int)FilterableObjectTypes.RentedEquipment, (int)FilterableObjectTypes.InstalledMaterial,
+			(int)FilterableObjectTypes.InstalledEquipment, (int)FilterableObjectTypes.Supply, (int)FilterableObjectTypes.Unique };
 		}
 
 		#region IRegisterDialog Members
@@ -95,7 +96,7 @@ namespace TalvoNix.ResourceServices.GUI
             }    
         }
 
-        public override void ActivateSelectionMode(bool allowMultiSelect, DataAccess.Filter filter)
+        public override void ActivateSelectionMode(bool allowMultiSelect, JobServices.Filter filter)
         {
             // The comparison must run before the base call, which updates mFilter. Otherwise the
             // change would never be seen.

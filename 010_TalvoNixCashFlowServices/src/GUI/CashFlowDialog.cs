@@ -110,7 +110,7 @@ namespace TalvoNix.CashFlowServices.GUI
 			deRangeStart.Validated += new EventHandler( DateEditValueChanged );
 			deRangeEnd.Validated += new EventHandler( DateEditValueChanged );
 
-			mJobUpdatedHandler = new BusinessObject.BusinessObjectUpdatedEventHandler( HandleJobUpdated );
+			mJobUpdatedHandler = new BusinessObjectUpdatedEventHandler( HandleJobUpdated );
 			mJob.BusinessObjectUpdated += mJobUpdatedHandler;
 			mCostItemsChangedHandler = new BusinessObjectFactory.BusinessObjectsChangedEventHandler( HandleCostItemsChanged );
 			CostItemFactory.GetFactory().AddBusinessObjectsChangedEventHandler( mJob, mCostItemsChangedHandler );
@@ -1993,7 +1993,7 @@ namespace TalvoNix.CashFlowServices.GUI
 		private BusinessObjectLookUpController.CustomPopupRequestHandler mCustomPopupRequestHandler;
 		private string mProposalOwner;
 		private PrintDialog mDlgPrint;
-		private BusinessObject.BusinessObjectUpdatedEventHandler mJobUpdatedHandler;
+		private BusinessObjectUpdatedEventHandler mJobUpdatedHandler;
 		private BusinessObjectFactory.BusinessObjectsChangedEventHandler mCostItemsChangedHandler;
 		private BusinessObjectFactory.BusinessObjectsChangedEventHandler mProgressItemsChangedHandler;
 		private BusinessObjectFactory.BusinessObjectsChangedEventHandler mCostCurvePointsChangedHandler;

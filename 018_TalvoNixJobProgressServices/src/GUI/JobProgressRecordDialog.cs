@@ -20,15 +20,12 @@ using TalvoNix.CostItemServices.GUI;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
-using TalvoNix.JobServices.Security;
 using TalvoNix.NetworkServices.Common;
 using TalvoNix.SecurityServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
-using TalvoNix.UtilityServices.Application;
 using TalvoNix.UtilityServices.Configuration;
 using Action = TalvoNix.SecurityServices.Action;
-using UnitOfMeasure = TalvoNix.JobServices.UnitOfMeasure;
 using Utility = TalvoNix.UserInterface.Utility;
 
 #endregion

@@ -14,6 +14,7 @@ using DevExpress.XtraGrid.Views.Grid;
 
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
+using TalvoNix.JobServices.GUI;
 using TalvoNix.PayItemServices;
 using TalvoNix.ResourceServices;
 using TalvoNix.SecurityServices;

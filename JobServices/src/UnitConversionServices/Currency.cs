@@ -29,6 +29,12 @@ namespace TalvoNix.UnitConversionServices
 			get { return GetColumnBool("IsJobDefault"); }
 		}
 
+		[DatabaseColumn("ConversionRate", SqlDbType.Float, 8)]
+		public double ConversionRate
+		{
+			get { return GetColumnDouble("ConversionRate"); }
+		}
+
 		public override string ToString()
 		{
 			return Name;
@@ -37,6 +43,7 @@ namespace TalvoNix.UnitConversionServices
 
 	public class CurrencyFactory : BusinessObjectFactory
 	{
+		public const string kFactoryName = "TalvoNix.UnitConversionServices.CurrencyFactory";
 		private static readonly CurrencyFactory mInstance = new CurrencyFactory();
 
 		private CurrencyFactory()

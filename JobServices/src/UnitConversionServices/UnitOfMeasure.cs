@@ -12,6 +12,10 @@ namespace TalvoNix.UnitConversionServices
 	/// </summary>
 	public class UnitOfMeasure : BusinessObject
 	{
+		public const string kUID = "UID";
+		public const string kUnitOfMeasureUID = "UnitOfMeasureUID";
+		public const string kAlternateUnitOfMeasureUID = "AlternateUnitOfMeasureUID";
+
 		protected internal UnitOfMeasure()
 		{
 		}
@@ -73,6 +77,7 @@ namespace TalvoNix.UnitConversionServices
 
 	public class UnitOfMeasureFactory : BusinessObjectFactory
 	{
+		public const string kFactoryName = "TalvoNix.UnitConversionServices.UnitOfMeasureFactory";
 		private const string kEachName = "Each";
 
 		private static readonly UnitOfMeasureFactory mInstance = new UnitOfMeasureFactory();

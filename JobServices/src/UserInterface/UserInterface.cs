@@ -16,12 +16,80 @@ namespace TalvoNix.UserInterface
 		ProgressQuantity,
 		Financial,
 		DisplayDefault,
+		Money = Financial,
+		Dollars = Financial,
+		CurrencyCost = Financial,
+		Price = Financial,
+		PricePerUnit = Financial,
+		UnitValue = Financial,
+		Productivity,
+		ProductiveFactor = Productivity,
+		Percent,
+		Percentage = Percent,
+		WastePercent = Percent,
+		Overhead = Percent,
+		Duration,
+		None,
+		Two = Financial,
+		TwoDecimalPlaces = Financial,
+		Cost = Financial,
+		Amount = Financial,
+		Accounting = Financial,
+		AccountingDollarsC = Financial,
+		CostPerUnit = Financial,
+		Three = Quantity,
+		ThreeDecimal = Quantity,
+		ThreeDecimalPlaces = Quantity,
+		QuantityDecimalsD = Quantity,
+		Zero = None,
+		ZERO = None,
+		NoDecimal = None,
+		NoDecimalPlaces = None,
+		Index = None,
+		One,
+		OneDecimalPlace = One,
+		Extended,
+		General,
+		Decimal,
+		Job,
+		Unformatted,
+		TotalValue = Financial,
+		Normal = DisplayDefault,
 	}
 
 	/// <summary>How a number field is shown.</summary>
 	public enum FieldFormat
 	{
 		DisplayDefault,
+		Currency,
+		Money = Currency,
+		Cost = Currency,
+		UnitValue = Currency,
+		Percent,
+		CurrencyPercent,
+		Number,
+		Quantity,
+		Percentage = Percent,
+		CurrencyDecimals = Currency,
+		MONEY = Currency,
+		FormatCurrency = Currency,
+		CurrencyFormat = Currency,
+		MoneyCommas = Currency,
+		Real = Number,
+		Numeric = Number,
+		Regular = Number,
+		Fraction,
+		OneHundredPercentIndicator,
+		DisplayedCurrency = Currency,
+		CalculatedPercent,
+		CommaDecimal,
+		PercentageToThreeDecimalPlaces,
+		Integer,
+		UnitData,
+		Unformatted,
+		PlainNumeric = Unformatted,
+		Formatted = DisplayDefault,
+		Standard = DisplayDefault,
 	}
 
 	/// <summary>The outcome of checking an entered value.</summary>
@@ -47,6 +115,13 @@ namespace TalvoNix.UserInterface
 		public void ShowError(string message, string details)
 		{
 			ShowError(UIContent.Attention, message, details);
+		}
+
+		/// <summary>Logs an unexpected fault and tells the user of it.</summary>
+		public void HandleException(Exception exception)
+		{
+			LogManager.Log(exception);
+			ShowError(UIContent.Error, exception.Message, exception.GetType().FullName);
 		}
 
 		public void ShowError(string title, string message, string details)

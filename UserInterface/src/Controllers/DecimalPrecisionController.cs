@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using TalvoNix.DataAccess;
+using TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.UserInterface
 {
@@ -27,6 +30,30 @@ namespace TalvoNix.UserInterface
 				return null;
 			}
 			return "N" + GetDecimals(precision);
+		}
+
+		/// <summary>
+		/// The composite format ("{0:C2}", "{0:N3}") of values of that precision and field format,
+		/// and the format provider for the currency (its symbol) to use it with.
+		/// </summary>
+		public static string GetFormatString(DecimalPrecision precision, FieldFormat format, ICurrency currency, out IFormatProvider formatProvider)
+		{
+			return GetFormatString(GetDecimals(precision), format, currency, out formatProvider);
+		}
+
+		/// <summary>The same for a number of decimals.</summary>
+		public static string GetFormatString(int decimals, FieldFormat format, ICurrency currency, out IFormatProvider formatProvider)
+		{
+			formatProvider = CurrencyUtils.CreateCurrencyFormatProvider(currency);
+			return "{0:" + (format == FieldFormat.Currency ? "C" : "N") + decimals + "}";
+		}
+
+		/// <summary>The value as text in the format of that precision, field format and currency.</summary>
+		public static string FormatValue(DecimalPrecision precision, FieldFormat format, ICurrency currency, double value)
+		{
+			IFormatProvider formatProvider;
+			string formatString = GetFormatString(precision, format, currency, out formatProvider);
+			return string.Format(formatProvider, formatString, value);
 		}
 
 		private static int GetDecimals(DecimalPrecision precision)

@@ -26,6 +26,7 @@ namespace TalvoNix.UserInterface
 		private ArrayList mBusinessObjects = new ArrayList();
 		private ArrayList mNavigationList;
 		private bool mIsRecordDirty;
+		private bool mIsInitialized;
 
 		public RecordDialogController(Job job, Control parent, BusinessObjectFactory factory, Type dialogType)
 		{
@@ -37,6 +38,10 @@ namespace TalvoNix.UserInterface
 			if (form != null)
 			{
 				form.Attach(this);
+			}
+			if (parent != null)
+			{
+				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
 			}
 		}
 
@@ -79,12 +84,68 @@ namespace TalvoNix.UserInterface
 		public void SetBusinessObjects(ArrayList businessObjects)
 		{
 			mBusinessObjects = new ArrayList(businessObjects ?? new ArrayList());
+			if (!mIsInitialized)
+			{
+				mIsInitialized = true;
+				Init();
+			}
 			IRecordDialog dialog = mParent as IRecordDialog;
 			if (dialog != null)
 			{
 				dialog.Init(this);
 			}
 			UpdateControls();
+			HandleBusinessObjectsSet();
+		}
+
+		/// <summary>Binds the controller's own controls; runs before the objects are first shown.</summary>
+		protected virtual void Init()
+		{
+		}
+
+		/// <summary>Runs each time the dialog was given its objects.</summary>
+		protected virtual void HandleBusinessObjectsSet()
+		{
+		}
+
+		/// <summary>Runs when one of the dialog's objects went away (deleted).</summary>
+		protected virtual void HandleBusinessObjectRemoved(BusinessObject businessObject)
+		{
+		}
+
+		/// <summary>Runs when one of the dialog's objects changed.</summary>
+		protected virtual void HandleBusinessObjectChanged(object sender, BusinessObject businessObject)
+		{
+		}
+
+		/// <summary>Runs when a bound control's value changed.</summary>
+		protected virtual void HandleValueChanged(object sender, EventArgs e)
+		{
+		}
+
+		/// <summary>A control asks which column its input goes to.</summary>
+		protected virtual void HandleInputControlInfoRequested(InputControlEventArgs e)
+		{
+		}
+
+		/// <summary>The input state of a control changed.</summary>
+		protected virtual void HandleInputStatusChanged(InputStatusEventArgs e)
+		{
+		}
+
+		/// <summary>Runs when the dialog's window is shown or hidden.</summary>
+		protected virtual void OnParentFormIsVisibleInternal()
+		{
+		}
+
+		/// <summary>Lets go of the controller's handlers when its window closes.</summary>
+		public virtual void HDDispose()
+		{
+		}
+
+		internal void OnBoundValueChanged(object sender, EventArgs e)
+		{
+			HandleValueChanged(sender, e);
 		}
 
 		/// <summary>The objects Previous and Next step through (a register's rows).</summary>
@@ -110,7 +171,7 @@ namespace TalvoNix.UserInterface
 			{
 				throw new ArgumentException(String.Format(UIContent.UnknownColumn, columnName, mFactory.TableName));
 			}
-			ControlPropertyBinding binding = new ControlPropertyBinding(this, control, info, label);
+			ControlPropertyBinding binding = ControlPropertyBinding.Create(this, control, info, label);
 			mBindings.Add(binding);
 			binding.UpdateControl(true);
 			return binding;
@@ -186,7 +247,7 @@ namespace TalvoNix.UserInterface
 		/// <summary>
 		/// Makes a new object (through NewBusinessObjectRequest, or the factory) and shows it.
 		/// </summary>
-		public BusinessObject CreateNewBusinessObject()
+		public virtual BusinessObject CreateNewBusinessObject()
 		{
 			BusinessObject created;
 			try
@@ -264,6 +325,24 @@ namespace TalvoNix.UserInterface
 		private readonly Label mLabel;
 		private string mShownText;
 		private bool mUpdating;
+
+		/// <summary>The binding for the kind of control (look-up, combo box, check box or other).</summary>
+		internal static ControlPropertyBinding Create(RecordDialogController controller, Control control, ColumnInfo info, Label label)
+		{
+			if (control is DevExpress.XtraEditors.LookUpEdit)
+			{
+				return new LookUpEditPropertyBinding(controller, control, info, label);
+			}
+			if (control is DevExpress.XtraEditors.ComboBoxEdit)
+			{
+				return new ComboBoxEditPropertyBinding(controller, control, info, label);
+			}
+			if (control is CheckBox)
+			{
+				return new CheckBoxPropertyBinding(controller, control, info, label);
+			}
+			return new ControlPropertyBinding(controller, control, info, label);
+		}
 
 		internal ControlPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 		{
@@ -399,6 +478,7 @@ namespace TalvoNix.UserInterface
 			{
 				UpdateControl(true);
 			}
+			mController.OnBoundValueChanged(mControl, e);
 		}
 
 		private object GetValue(BusinessObject bo)
@@ -495,6 +575,33 @@ namespace TalvoNix.UserInterface
 
 			public Guid Value { get; private set; }
 			public string Text { get; private set; }
+		}
+	}
+
+	/// <summary>The binding of a look-up editor.</summary>
+	public class LookUpEditPropertyBinding : ControlPropertyBinding
+	{
+		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
+			: base(controller, control, info, label)
+		{
+		}
+	}
+
+	/// <summary>The binding of a combo box editor.</summary>
+	public class ComboBoxEditPropertyBinding : ControlPropertyBinding
+	{
+		internal ComboBoxEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
+			: base(controller, control, info, label)
+		{
+		}
+	}
+
+	/// <summary>The binding of a check box.</summary>
+	public class CheckBoxPropertyBinding : ControlPropertyBinding
+	{
+		internal CheckBoxPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
+			: base(controller, control, info, label)
+		{
 		}
 	}
 }

@@ -17,6 +17,10 @@ namespace TalvoNix.UserInterface
 	public class RegisterController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RegisterController sender, BusinessObjectFactory factory, ArrayList defaultParents);
+		public delegate void OpenBusinessObjectsRequestEventHandler(object sender, ArrayList businessObjects, bool isNew);
+
+		/// <summary>When handled, the handler opens the selected objects instead of the standard record dialog.</summary>
+		public event OpenBusinessObjectsRequestEventHandler OpenBusinessObjectsRequest;
 
 		public static readonly SecurityServices.Action kNewAction = new SecurityServices.Action("EditNew");
 		public static readonly SecurityServices.Action kOpenAction = new SecurityServices.Action("EditOpen");
@@ -343,7 +347,17 @@ namespace TalvoNix.UserInterface
 		public void OpenSelectedBusinessObjects()
 		{
 			ArrayList selected = GetSelectedBusinessObjects();
-			if (selected.Count == 0 || ((BusinessObject)selected[0]).GetRecordDialogType() == null)
+			if (selected.Count == 0)
+			{
+				return;
+			}
+			if (OpenBusinessObjectsRequest != null)
+			{
+				OpenBusinessObjectsRequest(this, selected, false);
+				RefreshObjects();
+				return;
+			}
+			if (((BusinessObject)selected[0]).GetRecordDialogType() == null)
 			{
 				return;
 			}

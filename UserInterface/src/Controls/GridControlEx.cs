@@ -12,9 +12,26 @@ namespace TalvoNix.UserInterface
 	/// </summary>
 	public class GridControlEx : GridControl
 	{
+		public delegate void ViewLoadedHandler(GridControlEx grid);
+
+		private SavedViewManager mSavedViewManager;
+
 		public GridControlEx()
 		{
 			MainView = new GridViewEx();
+		}
+
+		/// <summary>The saved layouts (views) of the grid.</summary>
+		public SavedViewManager SavedViewManager
+		{
+			get
+			{
+				if (mSavedViewManager == null)
+				{
+					mSavedViewManager = new SavedViewManager(this);
+				}
+				return mSavedViewManager;
+			}
 		}
 
 		/// <summary>The grid's main view.</summary>

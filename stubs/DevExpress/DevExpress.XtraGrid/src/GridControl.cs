@@ -53,6 +53,9 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
+		/// <summary>A view was attached to the grid.</summary>
+		public event ViewOperationEventHandler ViewRegistered;
+
 		/// <summary>The view that shows the grid's rows.</summary>
 		public BaseView MainView
 		{
@@ -72,6 +75,7 @@ namespace DevExpress.XtraGrid
 						mViews.Add(value);
 					}
 					value.Attach(this);
+					ViewRegistered?.Invoke(this, new ViewOperationEventArgs(value));
 				}
 			}
 		}

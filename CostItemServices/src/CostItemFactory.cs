@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using TalvoNix.JobServices;
+
+namespace TalvoNix.CostItemServices
+{
+	/// <summary>
+	/// Creates and holds the cost items of each job (table CostItems).
+	/// </summary>
+	public partial class CostItemFactory : BusinessObjectFactory
+	{
+		private static readonly CostItemFactory mInstance = new CostItemFactory();
+
+		/// <summary>The as-built choices a cost item's AllowAsBuiltChoice column offers.</summary>
+		public static readonly object[] PredefinedAllowAsBuiltChoices =
+		{
+			CostItem.AllowAsBuiltChoices.CostsAndProgress.ToString("G"),
+			CostItem.AllowAsBuiltChoices.CostsOnly.ToString("G"),
+			CostItem.AllowAsBuiltChoices.ProgressOnly.ToString("G"),
+			CostItem.AllowAsBuiltChoices.None.ToString("G"),
+		};
+
+		/// <summary>
+		/// A schedule reports a cost item's percent complete; the answer is an error message, or
+		/// null when the progress was taken.
+		/// </summary>
+		public delegate string ScheduleProgressUpdatedEventHandler(Job job, string schedule, CostItem costItem, double percentComplete);
+
+		/// <summary>Lets the tracking parts refuse moving cost items under other parents.</summary>
+		public static event EventHandler<IsMoveAllowedEventArgs> IsMoveAllowed;
+
+		/// <summary>Lets the tracking parts refuse a new as-built choice for cost items.</summary>
+		public static event EventHandler<AllowAsBuiltChoiceEventArgs> IsAllowAsBuiltChoiceAllowed;
+
+		public static event ScheduleProgressUpdatedEventHandler ScheduleProgressUpdated;
+
+		private CostItemFactory()
+		{
+		}
+
+		public static CostItemFactory GetFactory()
+		{
+			return mInstance;
+		}
+
+		public static void Initialize()
+		{
+			mInstance.Init(new CostItem(), "CostItems");
+		}
+
+		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)
+		{
+			return new CostItem(job, columnValues, this);
+		}
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+
+namespace TalvoNix.JobServices
+{
+	/// <summary>
+	/// Job-tracking notifications: the parts that keep tracking data (job progress) answer them.
+	/// </summary>
+	public partial class JobFactory
+	{
+		public delegate void RemoveCostDetailsEventHandler(Job job);
+
+		/// <summary>Asks the tracking parts to switch the job's items to automatic as-built status.</summary>
+		public event EventHandler<SwitchJobTrackingToAutoStatusEventArgs> SwitchJobTrackingToAutoStatus;
+
+		/// <summary>Asks the tracking parts to remove the job's recorded costs (job tracking is turned off).</summary>
+		public event RemoveCostDetailsEventHandler RemoveCostDetails;
+
+		/// <summary>
+		/// Switches the job's tracking to automatic status (or only checks that it can be, when
+		/// validateOnly); returns the errors the tracking parts reported, none when it can.
+		/// </summary>
+		public string[] SwitchToAutoStatus(Job job, bool validateOnly)
+		{
+			SwitchJobTrackingToAutoStatusEventArgs e = new SwitchJobTrackingToAutoStatusEventArgs(job, validateOnly);
+			EventHandler<SwitchJobTrackingToAutoStatusEventArgs> handler = SwitchJobTrackingToAutoStatus;
+			if (handler != null)
+			{
+				handler(this, e);
+			}
+			return e.Errors;
+		}
+
+		/// <summary>Removes the job's recorded costs: job tracking is turned off for it.</summary>
+		public void RemoveJobCostDetails(Job job)
+		{
+			RemoveCostDetailsEventHandler handler = RemoveCostDetails;
+			if (handler != null)
+			{
+				handler(job);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Carries a switch of a job's tracking to automatic status and the errors that stop it.
+	/// </summary>
+	public class SwitchJobTrackingToAutoStatusEventArgs : EventArgs
+	{
+		private readonly List<string> mErrors = new List<string>();
+
+		public SwitchJobTrackingToAutoStatusEventArgs(Job job, bool validateOnly)
+		{
+			Job = job;
+			ValidateOnly = validateOnly;
+		}
+
+		public Job Job { get; private set; }
+
+		public bool ValidateOnly { get; private set; }
+
+		public string[] Errors
+		{
+			get { return mErrors.ToArray(); }
+		}
+
+		public void AddError(string message)
+		{
+			mErrors.Add(message);
+		}
+	}
+}

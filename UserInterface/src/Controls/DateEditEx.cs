@@ -1,0 +1,11 @@
+using DevExpress.XtraEditors;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// The product's date editor.
+	/// </summary>
+	public class DateEditEx : DateEdit
+	{
+	}
+}

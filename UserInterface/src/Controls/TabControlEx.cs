@@ -1,0 +1,20 @@
+using DevExpress.XtraTab;
+using DevExpress.XtraTreeList;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>The product's tab control.</summary>
+	public class TabControlEx : XtraTabControl
+	{
+	}
+
+	/// <summary>A page of a TabControlEx.</summary>
+	public class TabPageEx : XtraTabPage
+	{
+	}
+
+	/// <summary>The product's tree list.</summary>
+	public class TreeListEx : TreeList
+	{
+	}
+}

@@ -1,0 +1,54 @@
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Columns;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// The layout of the filter-by-account dialog.
+	/// </summary>
+	public class FilterByAccountForm : HDForm
+	{
+		public Panel pnlForm;
+		public RadioButton rbNoAccount;
+		public RadioButton rbAccount;
+		protected TableLayoutPanel pnlFields;
+
+		public FilterByAccountForm()
+		{
+			pnlFields = new TableLayoutPanel();
+			pnlFields.Dock = DockStyle.Fill;
+			pnlFields.AutoScroll = true;
+			pnlFields.ColumnCount = 2;
+			pnlFields.Padding = new Padding(6);
+			pnlForm = new Panel();
+			pnlForm.Name = "pnlForm";
+			pnlForm.Size = new Size(520, 200);
+			rbNoAccount = new RadioButton();
+			rbNoAccount.Name = "rbNoAccount";
+			rbNoAccount.Text = "No Account";
+			rbNoAccount.AutoSize = true;
+			rbAccount = new RadioButton();
+			rbAccount.Name = "rbAccount";
+			rbAccount.Text = "Account";
+			rbAccount.AutoSize = true;
+			AddRow(null, pnlForm);
+			AddRow(null, rbNoAccount);
+			AddRow(null, rbAccount);
+			Controls.Add(pnlFields);
+			ClientSize = new Size(640, 480);
+		}
+
+		private void AddRow(Control caption, Control control)
+		{
+			int row = pnlFields.RowCount++;
+			pnlFields.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+			if (caption != null)
+			{
+				pnlFields.Controls.Add(caption, 0, row);
+			}
+			pnlFields.Controls.Add(control, 1, row);
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Columns;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// The layout of the filter-by-quote-group dialog.
+	/// </summary>
+	public class FilterByQuoteGroupForm : HDForm
+	{
+		public Panel pnlForm;
+		protected TableLayoutPanel pnlFields;
+
+		public FilterByQuoteGroupForm()
+		{
+			pnlFields = new TableLayoutPanel();
+			pnlFields.Dock = DockStyle.Fill;
+			pnlFields.AutoScroll = true;
+			pnlFields.ColumnCount = 2;
+			pnlFields.Padding = new Padding(6);
+			pnlForm = new Panel();
+			pnlForm.Name = "pnlForm";
+			pnlForm.Size = new Size(520, 200);
+			AddRow(null, pnlForm);
+			Controls.Add(pnlFields);
+			ClientSize = new Size(640, 480);
+		}
+
+		private void AddRow(Control caption, Control control)
+		{
+			int row = pnlFields.RowCount++;
+			pnlFields.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+			if (caption != null)
+			{
+				pnlFields.Controls.Add(caption, 0, row);
+			}
+			pnlFields.Controls.Add(control, 1, row);
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Columns;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// The layout of the timesheet add-on record dialog.
+	/// </summary>
+	public class TimesheetAddOnRecordForm : RecordForm
+	{
+		public TextBox txtDescription;
+		public LookUpEditEx lkupCurrency;
+
+		public TimesheetAddOnRecordForm()
+		{
+			txtDescription = new TextBox();
+			txtDescription.Name = "txtDescription";
+			txtDescription.Width = 260;
+			lkupCurrency = new LookUpEditEx();
+			lkupCurrency.Name = "lkupCurrency";
+			lkupCurrency.Width = 260;
+			AddField(NewLabel("Description:"), txtDescription);
+			AddField(NewLabel("Currency:"), lkupCurrency);
+		}
+	}
+}
