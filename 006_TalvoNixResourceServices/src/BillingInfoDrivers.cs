@@ -13,5 +13,7 @@ namespace TalvoNix.ResourceServices
 		Markup = 3,
 		PercentMarkup = 4,
 		MarkupPercent = PercentMarkup,
+		BillingMarkup = Markup,
+		BillingMarkupPercent = PercentMarkup,
 	}
 }

@@ -10,6 +10,7 @@ using TalvoNix.CommonStrings;
 using TalvoNix.SecurityServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.UserInterface;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.ResourceServices
 {

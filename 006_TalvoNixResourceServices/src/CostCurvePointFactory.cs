@@ -5,6 +5,7 @@ using System.Collections;
 using TalvoNix.JobServices;
 using TalvoNix.UtilityServices;
 using TalvoNix.DataAccess;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.ResourceServices
 {

@@ -11,6 +11,7 @@ using TalvoNix.DataAccess;
 using TalvoNix.CommonStrings;
 using TalvoNix.SecurityServices;
 using TalvoNix.ResourceServices.GUI;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.ResourceServices
 {

@@ -9,6 +9,7 @@ using TalvoNix.UserInterface;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.DataAccess;
 using TalvoNix.ResourceServices.GUI;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.ResourceServices {
 	/// <summary>

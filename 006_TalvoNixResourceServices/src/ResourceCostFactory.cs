@@ -10,6 +10,7 @@ using TalvoNix.UtilityServices;
 using DevExpress.XtraGrid.Columns;
 using System.Collections.Generic;
 using DevExpress.XtraGrid.Views.Base;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.ResourceServices
 {

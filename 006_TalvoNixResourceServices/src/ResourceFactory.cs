@@ -14,6 +14,7 @@ using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using TalvoNix.UtilityServices;
 using TalvoNix.UtilityServices.Configuration;
+using Configuration = TalvoNix.UtilityServices.Configuration;
 	
 namespace TalvoNix.ResourceServices 		
 {

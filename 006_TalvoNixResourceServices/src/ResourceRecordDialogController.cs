@@ -22,6 +22,7 @@ using TalvoNix.UserInterface;
 using TalvoNix.UnitConversionServices;
 using Cnfg = TalvoNix.UtilityServices.Configuration;
 using TalvoNix.UtilityServices.Configuration;
+using BillingRateDriver = TalvoNix.ResourceServices.BillingInfoDrivers;
 
 namespace TalvoNix.ResourceServices
 {

@@ -50,6 +50,10 @@ namespace TalvoNix.CostItemServices
 
 		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)
 		{
+			if (GetStoredPredefinedId(columnValues) == (int)CostItem.PredefinedItemIds.BusinessTax)
+			{
+				return new BusinessTaxCostItem(job, columnValues, this);
+			}
 			return new CostItem(job, columnValues, this);
 		}
 	}

@@ -43,6 +43,42 @@ namespace TalvoNix.DataAccess
 			return Guid.Empty;
 		}
 
+		/// <summary>The Guid a Guid column holds when it refers to nothing.</summary>
+		public static readonly Guid EmptyGuid = Guid.Empty;
+
+		/// <summary>A string from a column value; DBNull or null gives an empty string.</summary>
+		public static string GetSafeDbString(object value)
+		{
+			return (value == null || value is DBNull ? string.Empty : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>An int from a column value; DBNull or null gives 0.</summary>
+		public static int GetSafeDbInt(object value)
+		{
+			return (value == null || value is DBNull ? 0 : Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>A double from a column value; DBNull or null gives 0.</summary>
+		public static double GetSafeDbDouble(object value)
+		{
+			return (value == null || value is DBNull ? 0.0 : Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>A bool from a column value; DBNull or null gives false.</summary>
+		public static bool GetSafeDbBool(object value)
+		{
+			return (value == null || value is DBNull ? false : Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>
+		/// The value as a quoted literal for a filter expression (DataTable.Select): its text in single
+		/// quotes, quotes inside doubled.
+		/// </summary>
+		public static string PrepForSql(object value)
+		{
+			return "'" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture).Replace("'", "''") + "'";
+		}
+
 		#endregion
 
 		#region Databases
@@ -70,6 +106,27 @@ namespace TalvoNix.DataAccess
 			dataSet.ReadXml(fileName, XmlReadMode.ReadSchema);
 			dataSet.AcceptChanges();
 			return dataSet;
+		}
+
+		/// <summary>
+		/// The table of the database (only the rows the filter expression lets through, when one is
+		/// given); null when the database or the table does not exist.
+		/// </summary>
+		public static DataTable LoadTable(string database, string tableName, string filter = null)
+		{
+			DataSet dataSet = LoadDataSet(database);
+			DataTable table = (dataSet == null || !dataSet.Tables.Contains(tableName) ? null : dataSet.Tables[tableName]);
+			if (table == null || string.IsNullOrEmpty(filter))
+			{
+				return table;
+			}
+			DataTable filtered = table.Clone();
+			foreach (DataRow row in table.Select(filter))
+			{
+				filtered.ImportRow(row);
+			}
+			filtered.AcceptChanges();
+			return filtered;
 		}
 
 		/// <summary>

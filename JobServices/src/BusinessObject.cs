@@ -153,6 +153,7 @@ namespace TalvoNix.JobServices
 		public virtual BusinessObject Parent
 		{
 			get { return null; }
+			set { }
 		}
 
 		/// <summary>
@@ -293,6 +294,10 @@ namespace TalvoNix.JobServices
 
 		public object GetPropertyValue(ColumnInfo info)
 		{
+			if (info.mProperty == null)
+			{
+				return info.mGetMethodInfo.Invoke(this, new object[] { info.mIndex });
+			}
 			return info.mProperty.GetValue(this, null);
 		}
 
@@ -357,7 +362,7 @@ namespace TalvoNix.JobServices
 			{
 				newValue = CreateViewDependentValue(info, Convert.ToDouble(newValue), ViewDependentValueType.Displayed);
 			}
-			if (info.mProperty.CanWrite)
+			if (info.mProperty != null && info.mProperty.CanWrite)
 			{
 				info.mProperty.SetValue(this, newValue, null);
 			}
@@ -390,7 +395,7 @@ namespace TalvoNix.JobServices
 		public virtual bool IsColumnReadOnly(string columnName, InputSource inputSource)
 		{
 			ColumnInfo info = mFactory.GetColumnInfo(columnName);
-			return (info == null || info.mAttribute.IsReadOnly || !info.mProperty.CanWrite);
+			return (info == null || info.mAttribute.IsReadOnly || info.mProperty == null || !info.mProperty.CanWrite || !mFactory.IsEnabledByDependency(this, columnName));
 		}
 
 		/// <summary>

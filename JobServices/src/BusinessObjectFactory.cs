@@ -36,6 +36,28 @@ namespace TalvoNix.JobServices
 			Link = 0x80,
 			MoveChildren = Move | IncludeChildren,
 			CopyChildren = Copy | IncludeChildren,
+			InvalidAction = None,
+			MoveObjects = Move,
+			MoveAllowed = Move,
+			MoveExisting = Move,
+			CutPaste = Move,
+			ReloadMove = Move,
+			CopyObjects = Copy,
+			ReloadCopy = Copy,
+			Cloned = Clone,
+			CloneAllowed = Clone,
+			DuplicateWithinJob = 0x100,
+			DuplicateAcrossJobs = 0x200,
+			CloneWithGuidMatch = 0x400,
+			CloneWithoutGuidMatch = 0x800,
+			Merge = 0x1000,
+			Backup = 0x2000,
+			ShowErrors = 0x4000,
+			Insert = 0x8000,
+			InsertAllowed = Insert,
+			Associate = 0x10000,
+			InsertCopyOfExternalResource = 0x20000,
+			InsertExistingResource = 0x40000,
 		}
 
 		/// <summary>
@@ -122,7 +144,7 @@ namespace TalvoNix.JobServices
 		#region Initialization
 
 		/// <summary>
-		/// Reads the prototype's [DatabaseColumn] properties into the factory's columns (UID first)
+		/// Reads the prototype's [DatabaseColumn] properties (and indexed GetX(int index) methods) into the factory's columns (UID first)
 		/// and registers the factory under its table name. A second call does nothing.
 		/// </summary>
 		protected void Init(BusinessObject prototype, string tableName)
@@ -162,6 +184,28 @@ namespace TalvoNix.JobServices
 				ColumnInfo info = new ColumnInfo(item.Property, item.Column, viewDependency, mColumnInfos.Count);
 				mColumnInfos.Add(info);
 				mColumnValueIndices[info.mColumnName] = info.mColumnIndex;
+			}
+
+			// Indexed columns declared on GetX(int index) methods: one column "_Name@i" per index.
+			var methods = prototype.GetType()
+				.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(int))
+				.Select(m => new { Method = m, Column = (DatabaseColumnAttribute)Attribute.GetCustomAttribute(m, typeof(DatabaseColumnAttribute), true) })
+				.Where(x => x.Column != null && x.Column.NumberOfIndices > 0)
+				.ToList();
+			foreach (var item in methods)
+			{
+				if (mColumnValueIndices.ContainsKey(item.Column.Name + 0))
+				{
+					continue;
+				}
+				var viewDependency = (ViewDependentColumnAttribute)Attribute.GetCustomAttribute(item.Method, typeof(ViewDependentColumnAttribute), true);
+				for (int i = 0; i < item.Column.NumberOfIndices; i++)
+				{
+					ColumnInfo indexed = new ColumnInfo(item.Method, item.Column, viewDependency, mColumnInfos.Count, i);
+					mColumnInfos.Add(indexed);
+					mColumnValueIndices[indexed.mColumnName] = indexed.mColumnIndex;
+				}
 			}
 
 			CacheColumnIndices();
@@ -952,7 +996,9 @@ namespace TalvoNix.JobServices
 					DefaultParentBusinessObjects = (defaultParents == null || defaultParents.Count == 0 ? null : defaultParents.OfType<BusinessObject>().ToList());
 					try
 					{
+						object createArgs = PreCreateDefaultBusinessObject(job);
 						BusinessObject bo = CreateDefaultBusinessObject(job);
+						PostCreateDefaultBusinessObject(job, createArgs);
 						if (bo != null)
 						{
 							created.Add(bo);

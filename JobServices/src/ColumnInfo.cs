@@ -21,6 +21,8 @@ namespace TalvoNix.JobServices
 		/// <summary>Index of an expanded column ("_Name@i") within its property; -1 for other columns.</summary>
 		public int mIndex = -1;
 		internal PropertyInfo mProperty;
+		/// <summary>The GetX(int index) method of a column declared on a method; null for property columns.</summary>
+		public MethodInfo mGetMethodInfo;
 		internal DatabaseColumnAttribute mAttribute;
 		internal ViewDependentColumnAttribute mViewDependency;
 
@@ -43,6 +45,31 @@ namespace TalvoNix.JobServices
 			mIndex = indexInProperty;
 			mColumnName = attribute.Name + indexInProperty;
 			mCaption = mColumnName;
+		}
+
+		/// <summary>Column i of a GetX(int index) method whose attribute gives NumberOfIndices: named "_Name@i".</summary>
+		internal ColumnInfo(MethodInfo getMethod, DatabaseColumnAttribute attribute, ViewDependentColumnAttribute viewDependency, int index, int indexInProperty)
+			: this((PropertyInfo)null, attribute, viewDependency, index, indexInProperty)
+		{
+			mGetMethodInfo = getMethod;
+		}
+
+		/// <summary>The column's value as the business object's property (or GetX method) gives it.</summary>
+		public object GetPropertyFromBusinessObject(BusinessObject businessObject)
+		{
+			return businessObject.GetPropertyValue(this);
+		}
+
+		/// <summary>The value of index of the column's GetX(int index) method; the property's value for property columns.</summary>
+		public object GetPropertyFromBusinessObject(BusinessObject businessObject, int index)
+		{
+			return (mGetMethodInfo == null ? businessObject.GetPropertyValue(this) : mGetMethodInfo.Invoke(businessObject, new object[] { index }));
+		}
+
+		/// <summary>Sets the column through the business object's property, so the property's rules apply.</summary>
+		public void SetPropertyOnBusinessObject(BusinessObject businessObject, object value)
+		{
+			businessObject.SetColumnValue(mColumnName, value, mIndex, false, false);
 		}
 
 		/// <summary>The caption as text to show: without the '&amp;' of a menu accelerator.</summary>

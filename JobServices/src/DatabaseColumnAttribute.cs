@@ -158,6 +158,13 @@ namespace TalvoNix.JobServices
 		Tentative,
 		TotalUnit,
 		Unit,
+		Storage = StoredValue,
+		None = StoredValue,
+		Value = StoredValue,
+		UnitOfMeasure = Unit,
+		Amount = Money,
+		Rate,
+		Quantity,
 	}
 
 	/// <summary>Where a column's new value comes from.</summary>

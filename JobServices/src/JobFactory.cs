@@ -219,6 +219,10 @@ namespace TalvoNix.JobServices
 				}
 				foreach (BusinessObjectFactory factory in factories)
 				{
+					factory.HandleJobReady(job);
+				}
+				foreach (BusinessObjectFactory factory in factories)
+				{
 					factory.HandlePostJobReady(job);
 				}
 			}

@@ -37,6 +37,27 @@ namespace TalvoNix.JobServices
 			get { return mStoredValue; }
 		}
 
+		/// <summary>The quantity's value (its stored value).</summary>
+		public double Value
+		{
+			get { return mStoredValue; }
+		}
+
+		/// <summary>Adds the other quantity's value to this one (nothing for null).</summary>
+		public void Add(Quantity other)
+		{
+			if (other != null)
+			{
+				mStoredValue += other.mStoredValue;
+			}
+		}
+
+		/// <summary>Sets the value back to zero.</summary>
+		public void Reset()
+		{
+			mStoredValue = 0.0;
+		}
+
 		/// <summary>The object whose unit of measure the quantity is in.</summary>
 		public virtual BusinessObject ParentObject
 		{

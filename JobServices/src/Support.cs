@@ -76,6 +76,64 @@ namespace TalvoNix.JobServices
 		{
 			return ColumnName == columnName;
 		}
+
+		/// <summary>The old and new value of an updated column.</summary>
+		public class Column
+		{
+			public Column(string columnName, object oldValue, object newValue)
+			{
+				ColumnName = columnName;
+				OldValue = oldValue;
+				NewValue = newValue;
+			}
+
+			public string ColumnName { get; private set; }
+			public object OldValue { get; private set; }
+			public object NewValue { get; private set; }
+
+			public bool IsChanged
+			{
+				get { return !Equals(OldValue, NewValue); }
+			}
+		}
+
+		public BusinessObject UpdatedObject
+		{
+			get { return AffectedBusinessObject; }
+		}
+
+		/// <summary>The names of the updated columns (none when the update names no column).</summary>
+		public string[] ColumnNames
+		{
+			get { return (ColumnName == null ? new string[0] : new string[] { ColumnName }); }
+		}
+
+		public bool Contains(string columnName)
+		{
+			return IsChanged(columnName);
+		}
+
+		/// <summary>True when any of the columns was updated.</summary>
+		public bool IsChanged(params string[] columnNames)
+		{
+			return Array.Exists(columnNames, IsChanged);
+		}
+
+		/// <summary>The update of the column; null when the column was not updated.</summary>
+		public Column GetColumn(string columnName)
+		{
+			return (IsChanged(columnName) ? new Column(ColumnName, OldValue, NewValue) : null);
+		}
+
+		public object GetOldValue(string columnName)
+		{
+			return (IsChanged(columnName) ? OldValue : null);
+		}
+
+		public object GetNewValue(string columnName)
+		{
+			return (IsChanged(columnName) ? NewValue : null);
+		}
 	}
 
 	/// <summary>
@@ -401,6 +459,15 @@ namespace TalvoNix.JobServices
 		{
 			mConditions.Add(new Condition(fieldName, operatorType, filterValue));
 		}
+
+		/// <summary>Adds a condition joined to the ones before it by the boolean operator.</summary>
+		public Condition AddCondition(string fieldName, Condition.OperatorType operatorType, Condition.BooleanType booleanType, object filterValue)
+		{
+			Condition condition = new Condition(fieldName, operatorType, filterValue);
+			condition.Boolean = booleanType;
+			mConditions.Add(condition);
+			return condition;
+		}
 	}
 
 	public class Condition
@@ -408,7 +475,29 @@ namespace TalvoNix.JobServices
 		public enum OperatorType
 		{
 			EqualTo,
+			Equal = EqualTo,
+			eq = EqualTo,
+			OrEqual,
+			NotEqual,
+			NotEquals = NotEqual,
+			GreaterThan,
+			Greater = GreaterThan,
+			GREATER_THAN = GreaterThan,
+			Contains,
+			contains = Contains,
+			Exists,
 		}
+
+		/// <summary>How a condition is joined to the ones before it.</summary>
+		public enum BooleanType
+		{
+			None,
+			And,
+			_And = And,
+			Or,
+		}
+
+		public BooleanType Boolean { get; internal set; }
 
 		public Condition(string fieldName, OperatorType operatorType, object filterValue)
 		{
@@ -422,7 +511,7 @@ namespace TalvoNix.JobServices
 		public object FilterValue { get; private set; }
 	}
 
-	public class CostCategory
+	public partial class CostCategory
 	{
 		public CostCategory(int index, string name, string caption)
 		{
@@ -439,7 +528,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// The cost categories (labour, equipment, ...) of the product, by index.
 	/// </summary>
-	public static class CostCategoryManager
+	public static partial class CostCategoryManager
 	{
 		private static readonly List<CostCategory> mCostCategories = new List<CostCategory>();
 		private static readonly List<int> mTopLevelCategoryIndices = new List<int>();

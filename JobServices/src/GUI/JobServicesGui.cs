@@ -12,6 +12,8 @@ namespace TalvoNix.JobServices.GUI
 		ArrayList Children { get; }
 		bool HasChildren { get; }
 		bool IsDeleted { get; }
+		/// <summary>Depth of the item in its hierarchy, as the item counts it.</summary>
+		int HierarchyLevel { get; }
 	}
 
 	/// <summary>
@@ -38,7 +40,9 @@ namespace TalvoNix.JobServices.GUI
 
 		public virtual bool IsActionEnabled(SecurityServices.Action action, ActionEventArgs e)
 		{
-			return true;
+			bool isEnabled = true;
+			mFactory.VerifyIsActionEnabledInternal(action, false, e.ChosenInterface, ref isEnabled);
+			return isEnabled;
 		}
 	}
 }

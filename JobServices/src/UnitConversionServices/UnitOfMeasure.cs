@@ -69,6 +69,12 @@ namespace TalvoNix.UnitConversionServices
 			get { return this == ((UnitOfMeasureFactory)mFactory).GetEachUM(mJob); }
 		}
 
+		/// <summary>True for the job's unit "Hour".</summary>
+		public bool IsHour
+		{
+			get { return this == ((UnitOfMeasureFactory)mFactory).GetHourUM(mJob); }
+		}
+
 		public override string ToString()
 		{
 			return Name;
@@ -79,6 +85,7 @@ namespace TalvoNix.UnitConversionServices
 	{
 		public const string kFactoryName = "TalvoNix.UnitConversionServices.UnitOfMeasureFactory";
 		private const string kEachName = "Each";
+		private const string kHourName = "Hour";
 
 		private static readonly UnitOfMeasureFactory mInstance = new UnitOfMeasureFactory();
 
@@ -110,6 +117,12 @@ namespace TalvoNix.UnitConversionServices
 		public UnitOfMeasure GetEachUM(Job job)
 		{
 			return (UnitOfMeasure)GetBusinessObject(job, "Name", kEachName);
+		}
+
+		/// <summary>The job's unit "Hour".</summary>
+		public UnitOfMeasure GetHourUM(Job job)
+		{
+			return (UnitOfMeasure)GetBusinessObject(job, "Name", kHourName);
 		}
 	}
 }

@@ -55,6 +55,14 @@ namespace TalvoNix.UserInterface
 		Unformatted,
 		TotalValue = Financial,
 		Normal = DisplayDefault,
+		FourPoints = ProgressQuantity,
+		eHigh = ProgressQuantity,
+		eLow = Financial,
+		TwoDecimalDigitDefault = Financial,
+		ResourceUnitCostRate = Financial,
+		WageScale = Percent,
+		QuoteMinorityGoalAllowance = Percent,
+		Six,
 	}
 
 	/// <summary>How a number field is shown.</summary>
@@ -88,6 +96,9 @@ namespace TalvoNix.UserInterface
 		UnitData,
 		Unformatted,
 		PlainNumeric = Unformatted,
+		RegularNumber = Number,
+		eMoney = Currency,
+		Amount = Currency,
 		Formatted = DisplayDefault,
 		Standard = DisplayDefault,
 	}
@@ -95,6 +106,26 @@ namespace TalvoNix.UserInterface
 	/// <summary>The outcome of checking an entered value.</summary>
 	public class ValidationResult
 	{
+		private readonly System.Collections.Generic.List<string> mErrors = new System.Collections.Generic.List<string>();
+
+		/// <summary>Records that the value of the column (caption: as shown to the user) is not valid, and why.</summary>
+		public void AddError(string columnName, string caption, string message)
+		{
+			mErrors.Add(caption + ": " + message);
+		}
+
+		/// <summary>As AddError(columnName, caption, message), naming the object too (what is empty is left out).</summary>
+		public void AddError(string columnName, string objectName, string caption, string message)
+		{
+			string subject = string.Join(" - ", new[] { objectName, caption }.Where(t => !string.IsNullOrEmpty(t)));
+			mErrors.Add(subject.Length == 0 ? message : subject + ": " + message);
+		}
+
+		/// <summary>The errors recorded, one a line; null when none was.</summary>
+		public string ErrorText
+		{
+			get { return (mErrors.Count == 0 ? null : string.Join(Environment.NewLine, mErrors)); }
+		}
 	}
 
 	/// <summary>Shows errors to the user and logs them.</summary>

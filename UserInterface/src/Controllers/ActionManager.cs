@@ -39,6 +39,39 @@ namespace TalvoNix.JobServices.GUI
 		public Job Job { get; private set; }
 		public GridViewEx View { get; private set; }
 		public ArrayList SelectedBusinessObjects { get; private set; }
+
+		public ArrayList SelectedObjects
+		{
+			get { return SelectedBusinessObjects; }
+		}
+
+		public int SelectedObjectCount
+		{
+			get { return (SelectedBusinessObjects == null ? 0 : SelectedBusinessObjects.Count); }
+		}
+
+		public bool IsEmptySelection
+		{
+			get { return SelectedObjectCount == 0; }
+		}
+
+		/// <summary>The view the action was asked about in.</summary>
+		public GridViewEx ActualView
+		{
+			get { return View; }
+		}
+
+		/// <summary>The grid of the view; null when the action was not asked about in a grid.</summary>
+		public GridControlEx Grid
+		{
+			get { return (View == null ? null : View.GridControlEx); }
+		}
+
+		/// <summary>The jobs the action works on: the job.</summary>
+		public Job[] JobArray
+		{
+			get { return new Job[] { Job }; }
+		}
 	}
 
 	/// <summary>A dialog that shows a factory's objects of a job.</summary>

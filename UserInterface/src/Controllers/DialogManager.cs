@@ -11,8 +11,32 @@ namespace TalvoNix.UserInterface
 	/// (BusinessObject.GetRecordDialogType), a register dialog for a factory's objects
 	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none).
 	/// </summary>
-	public static class DialogManager
+	public sealed class DialogManager
 	{
+		private static readonly DialogManager mInstance = new DialogManager();
+
+		private DialogManager()
+		{
+		}
+
+		/// <summary>The one instance, for the callers that reach the dialogs through it.</summary>
+		public static DialogManager Instance
+		{
+			get { return mInstance; }
+		}
+
+		/// <summary>
+		/// Shows the register of the factory's objects in the job (those the filter, as the factory
+		/// modifies it, lets through) for the user to pick from; the register tells what was picked.
+		/// </summary>
+		public SelectionRegister ShowSelectionRegisterDialog(Job job, BusinessObjectFactory factory, bool multiSelect, IWin32Window owner, Filter filter = null)
+		{
+			SelectionRegister register = new SelectionRegister();
+			register.Init(job, factory, multiSelect, factory.ModifySelectionRegisterFilter(job, filter ?? new Filter()));
+			register.ShowDialog(owner);
+			return register;
+		}
+
 		/// <summary>
 		/// The record dialog of the objects, its controller holding them; null when they name no
 		/// dialog. navigationList gives the records Previous and Next step through.

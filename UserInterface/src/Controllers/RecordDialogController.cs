@@ -17,7 +17,9 @@ namespace TalvoNix.UserInterface
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RecordDialogController controller);
 
-		private readonly Job mJob;
+		protected readonly Job mJob;
+		/// <summary>The jobs the dialog's edits go to: its job.</summary>
+		protected readonly Job[] mJobArray;
 		private readonly Control mParent;
 		private readonly BusinessObjectFactory mFactory;
 		private readonly Type mDialogType;
@@ -31,6 +33,7 @@ namespace TalvoNix.UserInterface
 		public RecordDialogController(Job job, Control parent, BusinessObjectFactory factory, Type dialogType)
 		{
 			mJob = job;
+			mJobArray = new Job[] { job };
 			mParent = parent;
 			mFactory = factory;
 			mDialogType = dialogType;
@@ -42,6 +45,10 @@ namespace TalvoNix.UserInterface
 			if (parent != null)
 			{
 				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
+			}
+			if (parent is Form)
+			{
+				((Form)parent).FormClosing += (s, e) => FormAboutToClose?.Invoke(this, EventArgs.Empty);
 			}
 		}
 
@@ -96,6 +103,31 @@ namespace TalvoNix.UserInterface
 			}
 			UpdateControls();
 			HandleBusinessObjectsSet();
+			BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>Raised each time the dialog was given its objects.</summary>
+		public event EventHandler BusinessObjectsSet;
+
+		/// <summary>Raised when the dialog's window is about to close.</summary>
+		public event EventHandler FormAboutToClose;
+
+		/// <summary>Raised when the edits were kept (OK).</summary>
+		public event EventHandler Committed;
+
+		/// <summary>True while the controls are being filled with the objects' values.</summary>
+		public bool IsUpdatingControls { get; private set; }
+
+		/// <summary>The jobs the dialog's edits go to: its job.</summary>
+		public Job[] JobArray
+		{
+			get { return new Job[] { mJob }; }
+		}
+
+		/// <summary>True when the dialog's objects do not all hold the same value in the column.</summary>
+		public bool HaveDifferentValues(string columnName)
+		{
+			return mBusinessObjects.Cast<BusinessObject>().Select(bo => bo.GetColumnValue(columnName)).Distinct().Count() > 1;
 		}
 
 		/// <summary>Binds the controller's own controls; runs before the objects are first shown.</summary>
@@ -141,7 +173,11 @@ namespace TalvoNix.UserInterface
 		/// <summary>Lets go of the controller's handlers when its window closes.</summary>
 		public virtual void HDDispose()
 		{
+			IsHDDisposed = true;
 		}
+
+		/// <summary>True once the controller let go of its handlers (HDDispose).</summary>
+		protected bool IsHDDisposed { get; private set; }
 
 		internal void OnBoundValueChanged(object sender, EventArgs e)
 		{
@@ -179,10 +215,12 @@ namespace TalvoNix.UserInterface
 
 		public void UpdateControls()
 		{
+			IsUpdatingControls = true;
 			foreach (ControlPropertyBinding binding in mBindings)
 			{
 				binding.UpdateControl(true);
 			}
+			IsUpdatingControls = false;
 		}
 
 		public void SetRecordDirty()
@@ -221,6 +259,10 @@ namespace TalvoNix.UserInterface
 				ValidationResult validationResult = new ValidationResult();
 				if (!bo.PreProcessDataColumnEvent(columnName, InputSource.User, ref proposedValue, ref validationResult))
 				{
+					if (validationResult != null && validationResult.ErrorText != null)
+					{
+						ErrorHandler.Instance.ShowError(UIContent.CommonValidation, validationResult.ErrorText, null);
+					}
 					return false;
 				}
 				if (info.IsUnique && proposedValue != null)
@@ -304,6 +346,7 @@ namespace TalvoNix.UserInterface
 		public void Commit()
 		{
 			mUndoController.Clear();
+			Committed?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>Takes the edits back (Cancel).</summary>

@@ -121,6 +121,14 @@ namespace TalvoNix.UserInterface
 			get { return mGrid.PrimaryView; }
 		}
 
+		private GridCellStyleController mStyleController;
+
+		/// <summary>Shows the register's cells in their display styles (made when first asked for).</summary>
+		public GridCellStyleController StyleController
+		{
+			get { return mStyleController ?? (mStyleController = new GridCellStyleController(mGrid)); }
+		}
+
 		public Form ParentForm
 		{
 			get { return mParent as Form ?? mParent.FindForm(); }
@@ -198,6 +206,7 @@ namespace TalvoNix.UserInterface
 			{
 				FocusBusinessObject((BusinessObject)focused);
 			}
+			View.OnBusinessObjectViewUpdated();
 			UpdateActions();
 		}
 

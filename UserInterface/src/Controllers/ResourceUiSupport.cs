@@ -65,21 +65,6 @@ namespace TalvoNix.UserInterface
 		public bool Enabled { get; set; }
 	}
 
-	/// <summary>A grid asks whether a row's object passes the register's filter.</summary>
-	public class FilterFitEventArgs : EventArgs
-	{
-		public FilterFitEventArgs(BusinessObject businessObject, bool isFilterFit)
-		{
-			BusinessObject = businessObject;
-			IsFilterFit = isFilterFit;
-		}
-
-		public BusinessObject BusinessObject { get; private set; }
-		public bool IsFilterFit { get; set; }
-	}
-
-	public delegate void FilterFitEventHandler(object sender, FilterFitEventArgs e);
-
 	/// <summary>A controller that lets go of its handlers when its window closes.</summary>
 	public abstract class DisposableBaseController
 	{

@@ -12,7 +12,7 @@ namespace TalvoNix.UserInterface
 	{
 		public GridControlEx gridEmployees;
 		public GridControlEx gridMachines;
-		public GridControlEx gridMachines_ViewLoaded;
+		public TabControlEx tabs;
 		public TabPageEx tabPageGroups;
 		public TabPageEx tabPageMachines;
 		public TabPageEx tabPageEmployees;
@@ -32,9 +32,9 @@ namespace TalvoNix.UserInterface
 			gridMachines = new GridControlEx();
 			gridMachines.Name = "gridMachines";
 			gridMachines.Size = new Size(520, 200);
-			gridMachines_ViewLoaded = new GridControlEx();
-			gridMachines_ViewLoaded.Name = "gridMachines_ViewLoaded";
-			gridMachines_ViewLoaded.Size = new Size(520, 200);
+			tabs = new TabControlEx();
+			tabs.Name = "tabs";
+			tabs.Size = new Size(600, 420);
 			tabPageGroups = new TabPageEx();
 			tabPageGroups.Name = "tabPageGroups";
 			tabPageGroups.Text = "Groups";
@@ -47,10 +47,16 @@ namespace TalvoNix.UserInterface
 			gridGroups = new GridControlEx();
 			gridGroups.Name = "gridGroups";
 			gridGroups.Size = new Size(520, 200);
-			AddRow(null, gridEmployees);
-			AddRow(null, gridMachines);
-			AddRow(null, gridMachines_ViewLoaded);
-			AddRow(null, gridGroups);
+			gridEmployees.Dock = DockStyle.Fill;
+			gridMachines.Dock = DockStyle.Fill;
+			gridGroups.Dock = DockStyle.Fill;
+			tabPageEmployees.Controls.Add(gridEmployees);
+			tabPageMachines.Controls.Add(gridMachines);
+			tabPageGroups.Controls.Add(gridGroups);
+			tabs.TabPages.Add(tabPageEmployees);
+			tabs.TabPages.Add(tabPageMachines);
+			tabs.TabPages.Add(tabPageGroups);
+			AddRow(null, tabs);
 			Controls.Add(pnlFields);
 			ClientSize = new Size(640, 480);
 		}

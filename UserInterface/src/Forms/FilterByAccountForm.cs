@@ -11,6 +11,7 @@ namespace TalvoNix.UserInterface
 	public class FilterByAccountForm : HDForm
 	{
 		public Panel pnlForm;
+		public Label labelEdit;
 		public RadioButton rbNoAccount;
 		public RadioButton rbAccount;
 		protected TableLayoutPanel pnlFields;
@@ -25,6 +26,10 @@ namespace TalvoNix.UserInterface
 			pnlForm = new Panel();
 			pnlForm.Name = "pnlForm";
 			pnlForm.Size = new Size(520, 200);
+			labelEdit = new Label();
+			labelEdit.Name = "labelEdit";
+			labelEdit.SetBounds(8, 8, 260, 21);
+			pnlForm.Controls.Add(labelEdit);
 			rbNoAccount = new RadioButton();
 			rbNoAccount.Name = "rbNoAccount";
 			rbNoAccount.Text = "No Account";

@@ -11,6 +11,8 @@ namespace TalvoNix.UserInterface
 	public class FilterByResourceForm : HDForm
 	{
 		public Panel pnlForm;
+		public Label labelEdit;
+		public Label label1;
 		protected TableLayoutPanel pnlFields;
 
 		public FilterByResourceForm()
@@ -23,6 +25,15 @@ namespace TalvoNix.UserInterface
 			pnlForm = new Panel();
 			pnlForm.Name = "pnlForm";
 			pnlForm.Size = new Size(520, 200);
+			labelEdit = new Label();
+			labelEdit.Name = "labelEdit";
+			labelEdit.SetBounds(8, 28, 260, 21);
+			pnlForm.Controls.Add(labelEdit);
+			label1 = new Label();
+			label1.Name = "label1";
+			label1.AutoSize = true;
+			label1.Location = new Point(8, 8);
+			pnlForm.Controls.Add(label1);
 			AddRow(null, pnlForm);
 			Controls.Add(pnlFields);
 			ClientSize = new Size(640, 480);

@@ -11,6 +11,7 @@ namespace TalvoNix.UserInterface
 	public class ResourceAssemblyRecordForm : RecordForm
 	{
 		public TabControlEx tabControl;
+		public GridControlEx grid;
 		public TextBox txtCode;
 		public TextBox txtDescription;
 		public TextBox txtQuantity;
@@ -112,6 +113,10 @@ namespace TalvoNix.UserInterface
 			treeCosts.Name = "treeCosts";
 			treeCosts.Size = new Size(520, 200);
 			AddField(null, tabControl);
+			grid = new GridControlEx();
+			grid.Name = "grid";
+			grid.Size = new Size(520, 200);
+			AddField(null, grid);
 			AddField(NewLabel("Code:"), txtCode);
 			AddField(NewLabel("Description:"), txtDescription);
 			AddField(NewLabel("Quantity:"), txtQuantity);

@@ -11,6 +11,7 @@ namespace TalvoNix.UserInterface
 	public class ResourceAssemblyRegisterForm : HDForm
 	{
 		protected TableLayoutPanel pnlFields;
+		public GridControlEx grid;
 
 		public ResourceAssemblyRegisterForm()
 		{
@@ -19,6 +20,10 @@ namespace TalvoNix.UserInterface
 			pnlFields.AutoScroll = true;
 			pnlFields.ColumnCount = 2;
 			pnlFields.Padding = new Padding(6);
+			grid = new GridControlEx();
+			grid.Name = "grid";
+			grid.Size = new Size(600, 420);
+			AddRow(null, grid);
 			Controls.Add(pnlFields);
 			ClientSize = new Size(640, 480);
 		}

@@ -32,6 +32,12 @@ namespace TalvoNix.JobServices.GUI
 			get { return mRegisterController; }
 		}
 
+		/// <summary>True for a register whose objects are only looked at (no new, edit or delete).</summary>
+		protected virtual bool IsRegisterReadOnly
+		{
+			get { return false; }
+		}
+
 		/// <summary>
 		/// Shows the factory's objects of the job (those the filter's first condition names, when a
 		/// filter is set).
@@ -45,7 +51,7 @@ namespace TalvoNix.JobServices.GUI
 				mFilter = new Filter();
 			}
 			Condition condition = (mFilter.Conditions.Count > 0 ? (Condition)mFilter.Conditions[0] : null);
-			mRegisterController = new RegisterController(job, this, factory, gridControl, null, false,
+			mRegisterController = new RegisterController(job, this, factory, gridControl, null, IsRegisterReadOnly,
 				(condition == null ? null : condition.FieldName), (condition == null ? null : condition.FilterValue));
 			Text = factory.TableName + " - " + job.Code;
 		}

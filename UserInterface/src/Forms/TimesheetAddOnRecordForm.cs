@@ -12,6 +12,7 @@ namespace TalvoNix.UserInterface
 	{
 		public TextBox txtDescription;
 		public LookUpEditEx lkupCurrency;
+		public TreeListEx tlAmount;
 
 		public TimesheetAddOnRecordForm()
 		{
@@ -23,6 +24,10 @@ namespace TalvoNix.UserInterface
 			lkupCurrency.Width = 260;
 			AddField(NewLabel("Description:"), txtDescription);
 			AddField(NewLabel("Currency:"), lkupCurrency);
+			tlAmount = new TreeListEx();
+			tlAmount.Name = "tlAmount";
+			tlAmount.Size = new System.Drawing.Size(520, 240);
+			AddField(null, tlAmount);
 		}
 	}
 }

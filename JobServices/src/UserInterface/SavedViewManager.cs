@@ -20,6 +20,7 @@ namespace TalvoNix.UserInterface
 		public void OnSavedViewLoaded()
 		{
 			SavedViewLoaded?.Invoke(mGrid);
+			mGrid.OnViewLoaded();
 		}
 	}
 }

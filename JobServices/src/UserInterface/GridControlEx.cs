@@ -10,9 +10,9 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The product's grid: a GridControl whose main view is a GridViewEx.
 	/// </summary>
-	public class GridControlEx : GridControl
+	public partial class GridControlEx : GridControl
 	{
-		public delegate void ViewLoadedHandler(GridControlEx grid);
+		public delegate void ViewLoadedHandler(GridViewEx gridView);
 
 		private SavedViewManager mSavedViewManager;
 
@@ -47,7 +47,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The view of a GridControlEx.
 	/// </summary>
-	public class GridViewEx : GridView
+	public partial class GridViewEx : GridView
 	{
 		public GridControlEx GridControlEx
 		{

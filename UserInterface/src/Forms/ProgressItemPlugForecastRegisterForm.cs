@@ -1,0 +1,48 @@
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace TalvoNix.UserInterface
+{
+	/// <summary>
+	/// The layout of the plug forecast register: a grid of the items, the scale-man-hours choice and
+	/// OK / Cancel.
+	/// </summary>
+	public class ProgressItemPlugForecastRegisterForm : HDForm
+	{
+		protected GridControlEx gridControl;
+		protected CheckEdit cbScaleManHours;
+		protected Button btnOk;
+		protected Button btnCancel;
+
+		public ProgressItemPlugForecastRegisterForm()
+		{
+			gridControl = new GridControlEx();
+			gridControl.Name = "gridControl";
+			gridControl.Location = new Point(12, 12);
+			gridControl.Size = new Size(876, 500);
+			gridControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			cbScaleManHours = new CheckEdit();
+			cbScaleManHours.Name = "cbScaleManHours";
+			cbScaleManHours.Text = "Scale man hours";
+			cbScaleManHours.Location = new Point(12, 524);
+			cbScaleManHours.Width = 300;
+			cbScaleManHours.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+			btnOk = new Button();
+			btnOk.Name = "btnOk";
+			btnOk.Text = "OK";
+			btnOk.Location = new Point(732, 524);
+			btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			btnCancel = new Button();
+			btnCancel.Name = "btnCancel";
+			btnCancel.Text = "Cancel";
+			btnCancel.Location = new Point(813, 524);
+			btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			Controls.Add(gridControl);
+			Controls.Add(cbScaleManHours);
+			Controls.Add(btnOk);
+			Controls.Add(btnCancel);
+			ClientSize = new Size(900, 560);
+		}
+	}
+}
