@@ -10,7 +10,7 @@ namespace TalvoNix.MainInterface
 	/// progress, employments, budgets), which 011's objects look up by table name: each holds
 	/// just the columns 011 reads, and the jobs hold no rows of them.
 	/// </summary>
-	internal class MissingPartsFactory : BusinessObjectFactory, IAccountBudgetItemFactory
+	public class MissingPartsFactory : BusinessObjectFactory, IAccountBudgetItemFactory
 	{
 		private MissingPartsFactory()
 		{

@@ -55,7 +55,7 @@ namespace TalvoNix.Tests
 			PriceCategoryAssignmentFactory.Initialize();
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
-			MissingPartsFactory.InitializeAll();
+			TalvoNix.MainInterface.MissingPartsFactory.InitializeAll();
 
 			// The account roll-up handler comes from the cost-item part, which is not in the build:
 			// the test sums the primary contributions of the child accounts.
