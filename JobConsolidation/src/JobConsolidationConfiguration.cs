@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.Globalization;
 using System.IO;
 using TalvoNix.CommonStrings;
 using TalvoNix.UtilityServices.Configuration;
@@ -26,14 +24,13 @@ namespace JobConsolidation.Server.Configuration
         private static readonly object mLock = new object();
         private static JobConsolidationConfiguration mInstance;
 
-        private readonly DataTable mTable;
+        private readonly SettingsTable mSettings;
 
         #endregion
 
         private JobConsolidationConfiguration()
         {
-            var dataSet = new DataSet(kDataSetName);
-            mTable = dataSet.Tables.Add(kTableName);
+            mSettings = new SettingsTable(kDataSetName, kTableName);
         }
 
         /// <summary>
@@ -147,18 +144,7 @@ namespace JobConsolidation.Server.Configuration
         /// </summary>
         private void Load()
         {
-            if (!File.Exists(ConfigurationFilePath)) return;
-            try
-            {
-                lock (mTable)
-                {
-                    mTable.DataSet.ReadXml(ConfigurationFilePath, XmlReadMode.InferSchema);
-                }
-            }
-            catch (Exception ex)
-            {
-                LogManager.Log(ex);
-            }
+            mSettings.Load(ConfigurationFilePath);
         }
 
         /// <summary>
@@ -166,53 +152,27 @@ namespace JobConsolidation.Server.Configuration
         /// </summary>
         public void Save()
         {
-            lock (mTable)
-            {
-                mTable.DataSet.WriteXmlSchema(ConfigurationSchemaFilePath);
-                mTable.DataSet.WriteXml(ConfigurationFilePath);
-            }
+            mSettings.Save(ConfigurationFilePath, ConfigurationSchemaFilePath);
         }
 
         private string GetString(string name, string defaultValue)
         {
-            lock (mTable)
-            {
-                if (mTable.Rows.Count == 0 || !mTable.Columns.Contains(name)) return defaultValue;
-                var value = mTable.Rows[0][name];
-                return value == null || Convert.IsDBNull(value) ? defaultValue : Convert.ToString(value, CultureInfo.InvariantCulture);
-            }
+            return mSettings.GetString(name, defaultValue);
         }
 
         private void SetString(string name, string value)
         {
-            lock (mTable)
-            {
-                if (!mTable.Columns.Contains(name)) mTable.Columns.Add(name, typeof(string));
-                if (mTable.Rows.Count == 0) mTable.Rows.Add(mTable.NewRow());
-                mTable.Rows[0][name] = (object)value ?? DBNull.Value;
-            }
+            mSettings.SetString(name, value);
         }
 
-        /// <summary>
-        /// A stored text that does not convert gives the default.
-        /// </summary>
         private T GetValue<T>(string name, T defaultValue)
         {
-            var text = GetString(name, null);
-            if (string.IsNullOrEmpty(text)) return defaultValue;
-            try
-            {
-                return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
-            }
-            catch (Exception)
-            {
-                return defaultValue;
-            }
+            return mSettings.GetValue(name, defaultValue);
         }
 
         private void SetValue<T>(string name, T value)
         {
-            SetString(name, Convert.ToString(value, CultureInfo.InvariantCulture));
+            mSettings.SetValue(name, value);
         }
 
         #endregion

@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.Globalization;
 using System.IO;
 using TalvoNix.CommonStrings;
 using TalvoNix.Hosting;
@@ -30,7 +28,7 @@ namespace TalvoNix.UtilityServices.Configuration
         private static AppConfiguration mInstance;
         private static bool mIsNetworkModeForced;
 
-        private readonly DataTable mTable;
+        private readonly SettingsTable mSettings;
         private LicenseUsage mLicenseUsage;
 
         #endregion
@@ -47,8 +45,7 @@ namespace TalvoNix.UtilityServices.Configuration
 
         private AppConfiguration()
         {
-            var dataSet = new DataSet(kDataSetName);
-            mTable = dataSet.Tables.Add(kTableName);
+            mSettings = new SettingsTable(kDataSetName, kTableName);
         }
 
         #region Static Members
@@ -453,25 +450,11 @@ namespace TalvoNix.UtilityServices.Configuration
         #region Load and Save
 
         /// <summary>
-        /// False when there is no settings file; a file that can't be read is logged and the
-        /// defaults stay.
+        /// False when there is no settings file; a file that can't be read is logged and the defaults stay.
         /// </summary>
         private bool Load()
         {
-            if (!File.Exists(ConfigurationFilePath)) return false;
-            try
-            {
-                lock (mTable)
-                {
-                    // Every value is text, so the columns are taken from the file itself.
-                    mTable.DataSet.ReadXml(ConfigurationFilePath, XmlReadMode.InferSchema);
-                }
-            }
-            catch (Exception ex)
-            {
-                LogManager.Log(ex);
-            }
-            return true;
+            return mSettings.Load(ConfigurationFilePath);
         }
 
         /// <summary>
@@ -479,54 +462,27 @@ namespace TalvoNix.UtilityServices.Configuration
         /// </summary>
         public void Save()
         {
-            lock (mTable)
-            {
-                mTable.DataSet.WriteXmlSchema(ConfigurationSchemaFilePath);
-                mTable.DataSet.WriteXml(ConfigurationFilePath);
-            }
+            mSettings.Save(ConfigurationFilePath, ConfigurationSchemaFilePath);
         }
 
         private string GetString(string name, string defaultValue)
         {
-            lock (mTable)
-            {
-                if (mTable.Rows.Count == 0 || !mTable.Columns.Contains(name)) return defaultValue;
-                var value = mTable.Rows[0][name];
-                return value == null || Convert.IsDBNull(value) ? defaultValue : Convert.ToString(value, CultureInfo.InvariantCulture);
-            }
+            return mSettings.GetString(name, defaultValue);
         }
 
         private void SetString(string name, string value)
         {
-            lock (mTable)
-            {
-                if (!mTable.Columns.Contains(name)) mTable.Columns.Add(name, typeof(string));
-                if (mTable.Rows.Count == 0) mTable.Rows.Add(mTable.NewRow());
-                mTable.Rows[0][name] = (object)value ?? DBNull.Value;
-            }
+            mSettings.SetString(name, value);
         }
 
-        /// <summary>
-        /// A stored text that does not convert gives the default.
-        /// </summary>
         private T GetValue<T>(string name, T defaultValue)
         {
-            var text = GetString(name, null);
-            if (string.IsNullOrEmpty(text)) return defaultValue;
-            try
-            {
-                if (typeof(T).IsEnum) return (T)Enum.Parse(typeof(T), text, true);
-                return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
-            }
-            catch (Exception)
-            {
-                return defaultValue;
-            }
+            return mSettings.GetValue(name, defaultValue);
         }
 
         private void SetValue<T>(string name, T value)
         {
-            SetString(name, Convert.ToString(value, CultureInfo.InvariantCulture));
+            mSettings.SetValue(name, value);
         }
 
         private static string WithSeparator(string path)
