@@ -469,7 +469,7 @@ namespace TalvoNix.ResourceServices
             }
 
             // Make sure we're logged in...
-            if (BidMaster.Instance == null || ((Job)BidMaster.Instance).IsLoaded == false)
+            if (BidMaster.Instance == null || BidMaster.Instance.IsLoaded == false)
             {
                 return;
             }

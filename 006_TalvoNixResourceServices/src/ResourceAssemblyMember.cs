@@ -458,7 +458,7 @@ namespace TalvoNix.ResourceServices
             }
             set
             {
-                this.SetColumnValueDirect("ResourceAssemblyUID", base.ConvertGuid(value));
+                this.SetColumnValueDirect("ResourceAssemblyUID", ConvertGuid(value));
             }
         }
         public global::TalvoNix.ResourceServices.ResourceAssembly ResourceAssembly
@@ -656,7 +656,7 @@ namespace TalvoNix.ResourceServices
             }
             set
             {
-                this.SetColumnValueDirect("UnitOfMeasureUID", base.ConvertGuid(value));
+                this.SetColumnValueDirect("UnitOfMeasureUID", ConvertGuid(value));
             }
         }
         [TalvoNix.JobServices.DatabaseColumn("AlternateUnitOfMeasureUID", System.Data.SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.UnitConversionServices.UnitOfMeasureFactory", IsReadOnly = true)]
@@ -668,7 +668,7 @@ namespace TalvoNix.ResourceServices
             }
             set
             {
-                this.SetColumnValueDirect("AlternateUnitOfMeasureUID", base.ConvertGuid(value));
+                this.SetColumnValueDirect("AlternateUnitOfMeasureUID", ConvertGuid(value));
             }
         }
         [TalvoNix.JobServices.DatabaseColumn("CurrencyUID", System.Data.SqlDbType.UniqueIdentifier, 16, IsDatabaseColumn = false, FactoryName = "TalvoNix.UnitConversionServices.CurrencyFactory", HumanReadableIndex = (float)3.01, IsNullAllowed = false, EnablingProperty = "IsCurrencyUIDEnabled", IsCurrencyColumn = true, IsReadOnly = true)]
@@ -700,7 +700,7 @@ namespace TalvoNix.ResourceServices
 
                     // The unit switch runs only when the set reports a change and the attached
                     // resource is hour-based. This uses the same rule as SetUnitOfMeasure.
-                    if (this.SetColumnValueDirect("CostDriverUID", this.ConvertGuid(value)) == true &&
+                    if (this.SetColumnValueDirect("CostDriverUID", ConvertGuid(value)) == true &&
                         this.mResourceAttachedTo != null &&
                         this.mResourceAttachedTo.UnitOfMeasure.IsHour == true)
                     {

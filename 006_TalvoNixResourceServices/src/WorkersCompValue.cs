@@ -43,7 +43,7 @@ namespace TalvoNix.ResourceServices
 		public Guid WorkersCompOverrideUID
 		{
 			get {return GetColumnGuid("WorkersCompOverrideUID");}
-			set {SetColumnValueDirect ("WorkersCompOverrideUID", base.ConvertGuid(value));}
+			set {SetColumnValueDirect ("WorkersCompOverrideUID", ConvertGuid(value));}
 		}
 
 		/// <summary>
@@ -54,7 +54,7 @@ namespace TalvoNix.ResourceServices
 		public Guid GeographicAreaUID
 		{
 			get { return GetColumnGuid("GeographicAreaUID"); }
-			set { SetColumnValueDirect("GeographicAreaUID", base.ConvertGuid(value)); }			
+			set { SetColumnValueDirect("GeographicAreaUID", ConvertGuid(value)); }			
 		}
 
 		[DatabaseColumn("Rate", SqlDbType.Float, 8)]

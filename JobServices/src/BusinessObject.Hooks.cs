@@ -124,10 +124,12 @@ namespace TalvoNix.JobServices
 
 		protected virtual void RestoreSnapshotEx(Guid snapshotId)
 		{
+			RestoreSnapshotColumns(snapshotId);
 		}
 
 		public virtual void RemoveSnapshot(Guid snapshotId)
 		{
+			mSnapshots?.Remove(snapshotId);
 		}
 	}
 }

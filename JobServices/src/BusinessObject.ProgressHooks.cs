@@ -69,7 +69,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// The values of a deleted object (and of the objects deleted with it), kept to bring it back.
 	/// </summary>
-	public class UndeleteInfo
+	public partial class UndeleteInfo
 	{
 		private readonly Job mJob;
 		private readonly object[] mColumnValues;
@@ -78,6 +78,7 @@ namespace TalvoNix.JobServices
 		public UndeleteInfo(BusinessObject businessObject, params BusinessObject[] children)
 		{
 			mJob = businessObject.JobAttachedTo;
+			mProtectedColumnNames = businessObject.ProtectedColumnNames;
 			mColumnValues = (object[])businessObject.ColumnValues.Clone();
 			mChildUndeleteInfos = (children ?? new BusinessObject[0]).Where(child => child != null).Select(child => child.GetUndeleteInfo()).ToArray();
 		}

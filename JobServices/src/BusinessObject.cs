@@ -50,6 +50,7 @@ namespace TalvoNix.JobServices
 			mFactory = factory;
 			mCurrentColumnValues = factory.CreateDefaultColumnValues(this);
 			mIsDirty = true;
+			mIsNew = true;
 			factory.AddBusinessObject(job, this);
 			Init();
 			CacheValues();
@@ -585,7 +586,7 @@ namespace TalvoNix.JobServices
 			return new Quantity(this, columnValue, valueType);
 		}
 
-		protected IViewDependentValue CreateViewDependentValue(string columnName, double columnValue, ViewDependentValueType valueType)
+		public IViewDependentValue CreateViewDependentValue(string columnName, double columnValue, ViewDependentValueType valueType)
 		{
 			return CreateViewDependentValue(mFactory.GetColumnInfo(columnName), columnValue, valueType);
 		}
@@ -668,6 +669,7 @@ namespace TalvoNix.JobServices
 		internal void ClearDirty()
 		{
 			mIsDirty = false;
+			mIsNew = false;
 		}
 
 		public void UpdateSecurityFields()

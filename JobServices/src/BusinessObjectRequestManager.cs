@@ -12,7 +12,7 @@ namespace TalvoNix.JobServices
 	/// static method) by string; the method runs by reflection on the one business-object thread,
 	/// in the order requested. A request made on that thread runs at once.
 	/// </summary>
-	public static class BusinessObjectRequestManager
+	public static partial class BusinessObjectRequestManager
 	{
 		private static readonly Queue<WorkRequest> mQueue = new Queue<WorkRequest>();
 		private static Thread mThread;
@@ -69,7 +69,7 @@ namespace TalvoNix.JobServices
 		/// What a work request made by CreateWorkRequest carries: the method to run, and whether
 		/// running it is logged under its task name.
 		/// </summary>
-		private class BusinessObjectWork
+		public partial class BusinessObjectWork : IBusinessObjectRequestData
 		{
 			public TalvoNix.NetworkServices.Common.WorkRequest Work;
 			public string TaskName;
@@ -86,7 +86,7 @@ namespace TalvoNix.JobServices
 		public static TalvoNix.NetworkServices.Common.IRequest CreateWorkRequest(Job[] affectedJobs, Job[] mutatedJobs, object targetOrType, string methodName,
 			bool isLogged, bool isUndoSupported, bool isInLibraryJob, bool preExecute, string taskName, params object[] args)
 		{
-			TalvoNix.NetworkServices.Common.Request request = new TalvoNix.NetworkServices.Common.Request(Guid.Empty, kWorkRequestType, false, null, null,
+			TalvoNix.NetworkServices.Common.Request request = new BusinessObjectRequest(kWorkRequestType, false, null, null,
 				GetJobUIDs(affectedJobs), GetJobUIDs(mutatedJobs));
 			request.Data = new BusinessObjectWork
 			{
@@ -166,7 +166,7 @@ namespace TalvoNix.JobServices
 				timed?.StartExecutionTimer();
 				try
 				{
-					mResult = work.Work.Invoke();
+					mResult = BusinessObjectRequestProcessor.Execute(mRequest, work);
 				}
 				catch (TargetInvocationException e)
 				{

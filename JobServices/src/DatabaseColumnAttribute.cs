@@ -174,6 +174,8 @@ namespace TalvoNix.JobServices
 		Imported,
 		User,
 		Import = Imported,
+		UserInterface = User,
+		Local = Script,
 	}
 
 	/// <summary>How a grid keeps a column in place.</summary>
@@ -222,7 +224,11 @@ namespace TalvoNix.JobServices
 		LongText = 0x40000,
 		ReadOnly = 0x80000,
 		Strikethrough = 0x2000000,
+		Strikeout = Strikethrough,
+		Strike = Strikethrough,
+		Cross = Strikethrough,
 		Gray = 0x4000000,
+		Inactive = Gray,
 		GrayBackground = Gray,
 		Grayed = Gray,
 	}

@@ -36,7 +36,7 @@ namespace TalvoNix.JobServices
 		}
 
 		/// <summary>True while data is being imported into a job.</summary>
-		public bool IsImporting { get; private set; }
+		public bool IsImporting { get; set; }
 
 		public Job[] GetLoadedJobs()
 		{
@@ -225,6 +225,7 @@ namespace TalvoNix.JobServices
 				{
 					factory.HandlePostJobReady(job);
 				}
+				job.IsJobReady = true;
 			}
 			finally
 			{

@@ -5,7 +5,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// A value per unit of its owner's unit of measure (unit cost, hours per unit, ...).
 	/// </summary>
-	public class UnitQuantity : Quantity
+	public partial class UnitQuantity : Quantity
 	{
 		public UnitQuantity(BusinessObject owner)
 			: this(owner, 0.0)

@@ -23,6 +23,8 @@ namespace TalvoNix.UtilityServices.Configuration
 		/// <summary>The version that writes the job data.</summary>
 		public static readonly string CurrentVersion = "21.5.0.3";
 
+		public const string kVersion2003_2_1 = "2003.2.1";
+
 		/// <summary>
 		/// True when version is older than other. No version counts as the oldest.
 		/// </summary>

@@ -41,6 +41,7 @@ namespace TalvoNix.MainInterface
 			JobFactory.Initialize();
 			SecondaryUnitFactory.Initialize();
 			UnitOfMeasureFactory.Initialize();
+			MeasurementTypeFactory.Initialize();
 			CurrencyFactory.Initialize();
 			AccountFactory.Initialize();
 			WbsFactory.Initialize();

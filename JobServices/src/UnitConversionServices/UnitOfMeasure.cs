@@ -10,7 +10,7 @@ namespace TalvoNix.UnitConversionServices
 	/// A unit of measure of a job ("Each", "m", "ft", ...). Units of one measurement type convert by
 	/// their factors.
 	/// </summary>
-	public class UnitOfMeasure : BusinessObject
+	public partial class UnitOfMeasure : BusinessObject
 	{
 		public const string kUID = "UID";
 		public const string kUnitOfMeasureUID = "UnitOfMeasureUID";
@@ -81,7 +81,7 @@ namespace TalvoNix.UnitConversionServices
 		}
 	}
 
-	public class UnitOfMeasureFactory : BusinessObjectFactory
+	public partial class UnitOfMeasureFactory : BusinessObjectFactory
 	{
 		public const string kFactoryName = "TalvoNix.UnitConversionServices.UnitOfMeasureFactory";
 		private const string kEachName = "Each";

@@ -1,0 +1,295 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.JobServices
+{
+	public abstract partial class BusinessObjectFactory
+	{
+		private readonly Dictionary<string, Dictionary<string, string>> mLocalizedColumnValues = new Dictionary<string, Dictionary<string, string>>();
+		private static readonly HashSet<Job> mJobsHandlingCurrencyConversionFactor = new HashSet<Job>();
+
+		/// <summary>The objects of the factory in words, e.g. "Resource Assemblies" for the table ResourceAssemblies.</summary>
+		public string HumanReadableName
+		{
+			get
+			{
+				StringBuilder words = new StringBuilder();
+				foreach (char c in mTableName ?? String.Empty)
+				{
+					if (Char.IsUpper(c) && words.Length > 0)
+					{
+						words.Append(' ');
+					}
+					words.Append(c);
+				}
+				return words.ToString();
+			}
+		}
+
+		/// <summary>
+		/// Gives stored values of the column the text a user reads: pairs of stored value and localized
+		/// text. The stored value stays what the data and the code compare.
+		/// </summary>
+		public void AddLocalizedColumnValues(string columnName, params string[] storedAndLocalizedValues)
+		{
+			Dictionary<string, string> values;
+			if (!mLocalizedColumnValues.TryGetValue(columnName, out values))
+			{
+				values = new Dictionary<string, string>();
+				mLocalizedColumnValues[columnName] = values;
+			}
+			for (int i = 0; i + 1 < storedAndLocalizedValues.Length; i += 2)
+			{
+				values[storedAndLocalizedValues[i]] = storedAndLocalizedValues[i + 1];
+			}
+		}
+
+		/// <summary>The localized text of a stored value of the column; the value itself when it has none.</summary>
+		public string GetLocalizedColumnValue(string columnName, string storedValue)
+		{
+			Dictionary<string, string> values;
+			string text;
+			if (storedValue != null && mLocalizedColumnValues.TryGetValue(columnName, out values) && values.TryGetValue(storedValue, out text))
+			{
+				return text;
+			}
+			return storedValue;
+		}
+
+		/// <summary>
+		/// Indexes the column for fast look-up (AddFastLookup). The sort columns name the order callers
+		/// list the found objects in; the look-up keeps them in the order they were made.
+		/// </summary>
+		public void AddFastLookupSortColumn(ColumnInfo info, string[] sortColumnNames)
+		{
+			AddFastLookup(info);
+		}
+
+		/// <summary>
+		/// Shows the columns of another factory's object beside this factory's columns (read only): the
+		/// getter gives, for an object of this factory, the other object (null leaves the columns empty).
+		/// </summary>
+		public void AddVirtualColumns(BusinessObjectFactory sourceFactory, Func<object, BusinessObject> getSourceObject)
+		{
+			foreach (ColumnInfo info in sourceFactory.ColumnInfos)
+			{
+				if (mColumnValueIndices.ContainsKey(info.mColumnName) || mPropertyDescriptors.Any(d => d.Name == info.mColumnName))
+				{
+					continue;
+				}
+				ColumnInfo sourceInfo = info;
+				mPropertyDescriptors.Add(new CustomPropertyDescriptor(info.mColumnName, info.mCaption, info.mDotNetType, mPrototype.GetType(),
+					(sender, component) =>
+					{
+						BusinessObject source = getSourceObject(component);
+						return (source == null ? null : source.GetPropertyValue(sourceInfo));
+					}, null));
+			}
+		}
+
+		/// <summary>The objects of each job the factory holds: job to a table of UID to object.</summary>
+		protected Hashtable mInstances
+		{
+			get
+			{
+				Hashtable instances = new Hashtable();
+				foreach (KeyValuePair<Job, JobObjects> pair in mJobObjects.ToList())
+				{
+					instances[pair.Key] = new Hashtable(pair.Value.ByUID);
+				}
+				return instances;
+			}
+		}
+
+		/// <summary>The handlers of the job's updates of this factory's objects; null when none listens.</summary>
+		protected BusinessObjectsUpdatedEventHandler GetBusinessObjectsUpdatedEventHandler(Job job)
+		{
+			JobObjects objects;
+			return (mJobObjects.TryGetValue(job, out objects) ? objects.UpdatedHandlers : null);
+		}
+
+		/// <summary>
+		/// As BeginBatchOperation(job). Unique columns are checked on a user's input only, so a batch has
+		/// no constraints to disable (disableConstraints).
+		/// </summary>
+		public void BeginBatchOperation(Job job, bool disableConstraints)
+		{
+			BeginBatchOperation(job);
+		}
+
+		/// <summary>
+		/// Makes an object of the job: a new one with default values for no values, else one from the
+		/// stored values. The making runs in a batch.
+		/// </summary>
+		protected BusinessObject CreateBusinessObject(Job job, object[] columnValues)
+		{
+			BusinessObject bo;
+			BeginBatchOperation(job);
+			try
+			{
+				if (columnValues == null)
+				{
+					bo = CreateDefaultBusinessObject(job);
+					if (bo != null)
+					{
+						bo.CreateChildrenInternal();
+					}
+				}
+				else
+				{
+					bo = CreateExistingBusinessObject(job, columnValues);
+				}
+			}
+			finally
+			{
+				EndBatchOperation(job);
+			}
+			job.SetDirty();
+			return bo;
+		}
+
+		/// <summary>
+		/// Puts the stored values of a deleted object into the object made again for it (not its UID;
+		/// with keepOwnerColumns, not the owner columns the new object was made with), then points
+		/// references to the old UID at it.
+		/// </summary>
+		protected void RestoreDeletedObjectCore(BusinessObject businessObject, UndeleteInfo undeleteInfo, bool keepOwnerColumns)
+		{
+			object[] values = undeleteInfo.ColumnValues;
+			foreach (ColumnInfo info in mColumnInfos)
+			{
+				if (info.mColumnIndex == mKeyColumnIndex || !info.IsDatabaseColumn || !IsRestorableColumn(info) || (keepOwnerColumns && info.IsOwner))
+				{
+					continue;
+				}
+				businessObject.SetColumnValueDirect(info.mColumnName, values[info.mColumnIndex]);
+			}
+			businessObject.CreateInputControls(undeleteInfo.ProtectedColumnNames);
+			OnBusinessObjectUidChanged(undeleteInfo.Job, this, (Guid)values[mKeyColumnIndex], businessObject.UID);
+		}
+
+		/// <summary>Points every column of the job's objects that refers to the factory's object oldUID at newUID.</summary>
+		protected static void OnBusinessObjectUidChanged(Job job, BusinessObjectFactory factory, Guid oldUID, Guid newUID)
+		{
+			foreach (BusinessObjectFactory referring in BusinessObjectManager.Instance.Factories)
+			{
+				foreach (ColumnInfo info in referring.ColumnInfos.Where(i => i.mAttribute.FactoryName == factory.GetType().FullName))
+				{
+					foreach (BusinessObject bo in referring.GetBusinessObjects(job, info.mColumnName, oldUID))
+					{
+						bo.SetColumnValueDirect(info.mColumnName, newUID);
+					}
+				}
+			}
+		}
+
+		/// <summary>True while the job's currency-dependent values are being converted by a factor.</summary>
+		protected static bool IsHandlingCurrencyConversionFactor(Job job)
+		{
+			lock (mJobsHandlingCurrencyConversionFactor)
+			{
+				return mJobsHandlingCurrencyConversionFactor.Contains(job);
+			}
+		}
+
+		/// <summary>
+		/// Whether data saved by the version needs its unit-dependent values upgraded: it is older than
+		/// this version and one of the factory's unit-dependent columns requires it.
+		/// </summary>
+		protected bool NeedsUnitOfMeasureUpgrade(string originalVersionNumber)
+		{
+			if (!BidBuildVersion.IsVersionOlder(originalVersionNumber, BidBuildVersion.CurrentVersion))
+			{
+				return false;
+			}
+			DataTable table = CreateDataTable();
+			return mColumnInfos.Any(info => info.mIsUnitOfMeasureDependentColumn && table.Columns.Contains(info.mColumnName)
+				&& IsUnitOfMeasureUpgradeRequired(table.Columns[info.mColumnName], mPrototype.IsUnitValue(info)));
+		}
+
+		/// <summary>
+		/// The unit of measure a stored row was saved in, read from the row of the provider factory's
+		/// table that the row's foreign key names.
+		/// </summary>
+		protected Guid GetStoredUnitOfMeasureUID(BusinessObjectFactory providerFactory, string foreignKeyColumnName, DataRow row, string originalVersionNumber)
+		{
+			DataTable providerTable = (row.Table.DataSet == null ? null : row.Table.DataSet.Tables[providerFactory.TableName]);
+			if (providerTable == null || !row.Table.Columns.Contains(foreignKeyColumnName) || !(row[foreignKeyColumnName] is Guid))
+			{
+				return Guid.Empty;
+			}
+			Guid key = (Guid)row[foreignKeyColumnName];
+			DataRow providerRow = providerTable.Rows.Cast<DataRow>().FirstOrDefault(r => r.RowState != DataRowState.Deleted && key.Equals(r["UID"]));
+			if (providerRow == null)
+			{
+				return Guid.Empty;
+			}
+			return providerFactory.GetStoredUnitOfMeasureUID(providerTable, providerRow, originalVersionNumber, providerFactory.GetStoredUnitOfMeasureColumnName(originalVersionNumber));
+		}
+
+		/// <summary>Reads the captions of the columns again (e.g. after the job's cost categories changed).</summary>
+		public void ReloadCaptions()
+		{
+			foreach (ColumnInfo info in mColumnInfos)
+			{
+				string caption = (info.mIndex >= 0 ? GetCaption(null, info.mAttribute.Name, info.mIndex) : GetCaption(null, info.mColumnName));
+				if (caption != null)
+				{
+					info.mCaption = caption;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Copies the factory's objects of the source job into the destination job; objects the
+		/// destination already holds a like instance of are kept (bareBones: the copies' children
+		/// are not copied along).
+		/// </summary>
+		protected void CloneTo(Job sourceJob, Job destinationJob, bool bareBones, bool overwrite)
+		{
+			BeginCloneTo(sourceJob, destinationJob, bareBones, overwrite);
+			BeginBatchOperation(destinationJob);
+			try
+			{
+				foreach (BusinessObject bo in GetBusinessObjects(sourceJob))
+				{
+					bo.CloneTo(destinationJob, false);
+				}
+			}
+			finally
+			{
+				EndBatchOperation(destinationJob);
+			}
+		}
+
+		/// <summary>
+		/// The name of the property an indexed column ("Name3") comes from ("Name"), and its index;
+		/// the name itself and -1 for other columns.
+		/// </summary>
+		public string GetBaseColumnName(string columnName, out int index)
+		{
+			ColumnInfo info = GetColumnInfo(columnName);
+			if (info != null && info.mIndex >= 0)
+			{
+				index = info.mIndex;
+				return info.mAttribute.Name;
+			}
+			index = -1;
+			return columnName;
+		}
+	}
+
+	public partial class BusinessObjectManager
+	{
+		/// <summary>Every initialized factory.</summary>
+		public IEnumerable<BusinessObjectFactory> GetAllFactories()
+		{
+			return Factories;
+		}
+	}
+}
