@@ -412,7 +412,7 @@ namespace TalvoNix.ResourceServices
 			UnitQuantity withTaxBase = (UnitQuantity)uc1.Clone();
 			UnitQuantity withInsuranceBase = (UnitQuantity)uc1.Clone();
 
-			CostCategory[] ccs = this.GetCostCategoriesContributedTo();
+			CostCategory[] ccs = (CostCategory[])this.GetCostCategoriesContributedTo().ToArray(typeof(CostCategory));
 			foreach ( CostCategory cc in ccs )
 			{
 				Determinant amount = CostCategoryManager.GetAmountDeterminant( cc.Name + CostDataPercentFieldName );

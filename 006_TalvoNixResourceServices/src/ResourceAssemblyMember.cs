@@ -434,7 +434,7 @@ namespace TalvoNix.ResourceServices
 			// any active employees
 			if (baseIsValid && this.ResourceAssembly != null)
 			{
-				EmploymentIsAssigned result = ResourceAssemblyMemberFactory.OnIsAssemblyEmployed(this.ResourceAssembly);
+				IsEmployedEventArgs result = ResourceAssemblyMemberFactory.OnIsAssemblyEmployed(this.ResourceAssembly);
 
 				// This only warns. Validity is not changed, and nothing is shown when user
 				// interaction is not allowed.

@@ -80,6 +80,8 @@ namespace TalvoNix.ActiveDirectoryServices
 			{
 				searcher.PropertiesToLoad.Add( "sAMAccountName" );
 				searcher.PropertiesToLoad.Add( "objectSid" );
+				searcher.PropertiesToLoad.Add( "objectClass" );
+				searcher.PropertiesToLoad.Add( "objectGUID" );
 
 				using ( SearchResultCollection results = searcher.FindAll() )
 				{
@@ -88,7 +90,8 @@ namespace TalvoNix.ActiveDirectoryServices
 						string name = (string)result.Properties[ "sAMAccountName" ][ 0 ];
 						string sid = new SecurityIdentifier( (byte[])result.Properties[ "objectSid" ][ 0 ], 0 ).Value;
 
-						entries.Add( new DirectoryEntryInfo( name, sid, false ) );
+						entries.Add( new DirectoryEntryInfo( name, sid, false, DirectoryEntryInfo.GetObjectType( result.Properties[ "objectClass" ] ),
+							result.Properties[ "objectGUID" ].Count == 0 ? Guid.Empty : new Guid( (byte[])result.Properties[ "objectGUID" ][ 0 ] ) ) );
 					}
 				}
 			}

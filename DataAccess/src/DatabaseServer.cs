@@ -9,7 +9,7 @@ namespace TalvoNix.DataAccess
 	/// Initialize is given (DatabaseServerStandardSql, or the Azure one from DataAccess.AzureExtensions).
 	/// Jobs locked for an internal upgrade are left alone by the work that walks all databases.
 	/// </summary>
-	public abstract class DatabaseServer
+	public abstract partial class DatabaseServer
 	{
 		private static DatabaseServer mInstance;
 

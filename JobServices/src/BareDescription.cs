@@ -46,7 +46,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// The factory of description-only records: objects are found and created by their description.
 	/// </summary>
-	public abstract class BareDescriptionFactory : BusinessObjectFactory
+	public abstract partial class BareDescriptionFactory : BusinessObjectFactory
 	{
 		public const string kDescription = BusinessObject.kDescription;
 

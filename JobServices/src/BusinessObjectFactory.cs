@@ -131,7 +131,7 @@ namespace TalvoNix.JobServices
 		public int mKeyColumnIndex = -1;
 		public int mUnitOfMeasureColumnIndex = -1;
 
-		private string mTableName;
+		protected string mTableName;
 		private BusinessObject mPrototype;
 		private List<ColumnInfo> mColumnInfos = new List<ColumnInfo>();
 		private List<ColumnInfo> mFastLookupColumns = new List<ColumnInfo>();

@@ -63,7 +63,7 @@ namespace TalvoNix.JobServices
 		}
 	}
 
-	public class UserTagFactory : BusinessObjectFactory
+	public partial class UserTagFactory : BusinessObjectFactory
 	{
 		private static readonly UserTagFactory mInstance = new UserTagFactory();
 

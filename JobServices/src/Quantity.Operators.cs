@@ -11,6 +11,12 @@ namespace TalvoNix.JobServices
 		{
 		}
 
+		/// <summary>A quantity of the owner with the other's stored value (0 for none).</summary>
+		public Quantity(BusinessObject owner, Quantity value)
+			: this(owner, (value == null ? 0.0 : value.StoredValue), ViewDependentValueType.StoredValue)
+		{
+		}
+
 		/// <summary>A quantity read back from a serialized stream: the stored value only.</summary>
 		protected Quantity(SerializationInfo info, StreamingContext context)
 		{

@@ -247,7 +247,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The per-user state of a job as the job is loaded.</summary>
-	public class CompleteJobState
+	public partial class CompleteJobState
 	{
 		private readonly Dictionary<string, object> mAdditionalData = new Dictionary<string, object>();
 
@@ -298,7 +298,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The titles the user may rename (e.g. "Original Budget").</summary>
-	public static class CustomTitlesManager
+	public static partial class CustomTitlesManager
 	{
 		public static string OriginalBudgetTitle
 		{
