@@ -701,7 +701,7 @@ namespace TalvoNix.ResourceServices
                 {           
                     // Tabs switch only for drops the factory allows, meaning anything ranked above
                     // NotAllowed.
-                    if ((int)mResourceFactory.GetAllowedInsertAction(mJob, DragDropHelper.GetFirstObjectFromArgs(e), null) > (int)AllowedInsertAction.NotAllowed)
+                    if ((int)mResourceFactory.GetAllowedInsertAction(mJob, DragDropHelper.GetFirstObjectFromArgs(e), null) > (int)BusinessObjectFactory.InsertActionFlags.NotAllowed)
                     {
                         BusinessObject obj = (BusinessObject)DragDropHelper.GetFirstObjectFromArgs(e);
                         foreach (BusinessObject bo in DragDropHelper.GetArrayListFromArgs(e))

@@ -26,6 +26,7 @@ namespace TalvoNix.JobServices
 		{
 			None = 0,
 			NoAction = None,
+			NotAllowed = None,
 			ByReference = 0x1,
 			Clone = 0x2,
 			Copy = 0x4,

@@ -19,6 +19,12 @@ namespace TalvoNix.JobServices
 			get { return IsViewDependent; }
 		}
 
+		/// <summary>True when the column may hold no value.</summary>
+		public bool IsNullAllowed
+		{
+			get { return mAttribute.IsNullAllowed; }
+		}
+
 		public DecimalPrecision DecimalPrecision
 		{
 			get { return mAttribute.DecimalPrecision; }

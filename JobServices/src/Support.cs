@@ -286,7 +286,7 @@ namespace TalvoNix.JobServices
 		public BusinessObjectFactory.InsertActionFlags InsertAction { get; set; }
 	}
 
-	public static class DragDropHelper
+	public static partial class DragDropHelper
 	{
 		/// <summary>Lets a register change the drop effect of objects dragged onto one of its rows.</summary>
 		public delegate void ModifyDragActionEventHandler(object sender, System.Windows.Forms.DragEventArgs e, BusinessObjectFactory factory, BusinessObject source, BusinessObject destination);

@@ -1,0 +1,24 @@
+using System.Linq;
+using TalvoNix.UtilityServices.Configuration;
+
+namespace TalvoNix.UserInterface
+{
+	public partial class DecimalPrecisionController
+	{
+		/// <summary>Forgets the grid columns added (e.g. before the columns of a grid are made again).</summary>
+		public void RemoveAllGridColumns()
+		{
+			foreach (object column in mColumns.Keys.OfType<DevExpress.XtraGrid.Columns.GridColumn>().ToList())
+			{
+				mColumns.Remove(column);
+			}
+		}
+
+		/// <summary>The format string of the precision and field format, in the display currency.</summary>
+		public static string GetFormatString(DecimalPrecision precision, FieldFormat format)
+		{
+			System.IFormatProvider formatProvider;
+			return GetFormatString(precision, format, null, out formatProvider);
+		}
+	}
+}
