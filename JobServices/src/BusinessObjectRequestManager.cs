@@ -250,7 +250,7 @@ namespace TalvoNix.JobServices
 					}
 					request = mQueue.Dequeue();
 				}
-				try { Run(request); } catch (Exception ex) { ThreadTerminatingHandler?.Invoke(ex); throw; }
+				try { lock (BusinessObjectFactory.mBusinessObjectThreadLock) { Run(request); } } catch (Exception ex) { ThreadTerminatingHandler?.Invoke(ex); throw; }
 			}
 		}
 	}

@@ -50,7 +50,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>Where a job's benchmark data come from; the job properties dialog edits its filters.</summary>
-	public interface IBenchmarkDataSource
+	public partial interface IBenchmarkDataSource
 	{
 		PropertyDescriptorCollection GetCostItemMatchingColumns();
 		PropertyDescriptorCollection GetAccountMatchingColumns();

@@ -8,7 +8,7 @@ namespace TalvoNix.DataAccess
 	/// <summary>
 	/// How a job's currency is written: its symbol and a number format that uses it.
 	/// </summary>
-	public static class CurrencyUtils
+	public static partial class CurrencyUtils
 	{
 		/// <summary>
 		/// The symbol of the currency: for an ISO code name ("USD", "EUR") the symbol a culture of

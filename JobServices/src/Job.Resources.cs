@@ -73,6 +73,7 @@ namespace TalvoNix.JobServices
 		public int BenchmarkFlagColorHigh { get { return GetColumnInt("BenchmarkFlagColorHigh"); } set { SetColumnValueDirect("BenchmarkFlagColorHigh", value); } }
 
 		/// <summary>The UID of the job's default currency; Guid.Empty when it has none.</summary>
+		[DatabaseColumn("DefaultCurrencyUID", SqlDbType.UniqueIdentifier, 16, IsDatabaseColumn = false, FactoryName = UnitConversionServices.CurrencyFactory.kFactoryName)]
 		public Guid DefaultCurrencyUID
 		{
 			get

@@ -85,6 +85,7 @@ namespace TalvoNix.JobServices
 		/// The name of the job's default currency, read from the job's data when the job is not
 		/// loaded; null when it has none.
 		/// </summary>
+		[DatabaseColumn("DefaultCurrencyName", SqlDbType.NVarChar, 50, IsDatabaseColumn = false, IsReadOnly = true)]
 		public string DefaultCurrencyName
 		{
 			get

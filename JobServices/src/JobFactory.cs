@@ -208,6 +208,7 @@ namespace TalvoNix.JobServices
 				{
 					factory.HandleJobLoadedInternal(job, jobState);
 				}
+				OnJobLoaded(job, jobState);
 				foreach (BusinessObjectFactory factory in factories)
 				{
 					factory.LoadBusinessObjects(job, data.Tables[factory.TableName]);
@@ -266,6 +267,7 @@ namespace TalvoNix.JobServices
 			}
 
 			job.SetColumnValueDirect("VersionNumber", BidBuildVersion.CurrentVersion);
+			job.SetColumnValueDirect("LastSaved", DateTime.Now);
 			DataTable jobTable = data.Tables[TableName];
 			if (jobTable == null)
 			{

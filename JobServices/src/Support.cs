@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using TalvoNix.DataAccess;
 
 namespace TalvoNix.JobServices
 {
@@ -139,7 +140,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// The updates of a factory's objects in a job, reported together at the end of a batch.
 	/// </summary>
-	public class BusinessObjectsChangedEventArgs : EventArgs
+	public partial class BusinessObjectsChangedEventArgs : EventArgs
 	{
 		public BusinessObjectsChangedEventArgs(Job job, List<BusinessObjectUpdatedEventArgs> updatedArgsList)
 		{
@@ -470,46 +471,6 @@ namespace TalvoNix.JobServices
 		}
 	}
 
-	public class Condition
-	{
-		public enum OperatorType
-		{
-			EqualTo,
-			Equal = EqualTo,
-			eq = EqualTo,
-			OrEqual,
-			NotEqual,
-			NotEquals = NotEqual,
-			GreaterThan,
-			Greater = GreaterThan,
-			GREATER_THAN = GreaterThan,
-			Contains,
-			contains = Contains,
-			Exists,
-		}
-
-		/// <summary>How a condition is joined to the ones before it.</summary>
-		public enum BooleanType
-		{
-			None,
-			And,
-			_And = And,
-			Or,
-		}
-
-		public BooleanType Boolean { get; internal set; }
-
-		public Condition(string fieldName, OperatorType operatorType, object filterValue)
-		{
-			FieldName = fieldName;
-			Operator = operatorType;
-			FilterValue = filterValue;
-		}
-
-		public string FieldName { get; private set; }
-		public OperatorType Operator { get; private set; }
-		public object FilterValue { get; private set; }
-	}
 
 	public partial class CostCategory
 	{

@@ -41,7 +41,7 @@ namespace TalvoNix.UnitConversionServices
 		}
 	}
 
-	public class CurrencyFactory : BusinessObjectFactory
+	public partial class CurrencyFactory : BusinessObjectFactory
 	{
 		public const string kFactoryName = "TalvoNix.UnitConversionServices.CurrencyFactory";
 		private static readonly CurrencyFactory mInstance = new CurrencyFactory();

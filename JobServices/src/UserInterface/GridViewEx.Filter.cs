@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using DevExpress.XtraGrid.Views.Base;
+using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 
 namespace TalvoNix.UserInterface

@@ -4,6 +4,7 @@ using System.Linq;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
+using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 
 namespace TalvoNix.UserInterface

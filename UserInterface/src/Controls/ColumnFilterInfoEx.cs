@@ -1,4 +1,5 @@
 using DevExpress.XtraGrid.Columns;
+using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 
 namespace TalvoNix.UserInterface

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 using TalvoNix.UserInterface;
 
