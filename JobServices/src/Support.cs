@@ -157,7 +157,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// A column of a child table that refers to the factory's objects.
 	/// </summary>
-	public class BusinessObjectRelation
+	public partial class BusinessObjectRelation
 	{
 		public BusinessObjectRelation(string childTableName, string childColumnName)
 		{
@@ -299,7 +299,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The titles the user may rename (e.g. "Original Budget").</summary>
-	public static class CustomTitlesManager
+	public static partial class CustomTitlesManager
 	{
 		public static string OriginalBudgetTitle
 		{

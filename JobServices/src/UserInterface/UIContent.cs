@@ -6,7 +6,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The texts of the user interface (UIContent.resx).
 	/// </summary>
-	public class UIContent
+	public partial class UIContent
 	{
 		private static ResourceManager mResourceManager;
 

@@ -166,42 +166,80 @@ namespace TalvoNix.UserInterface
 		}
 	}
 
-	/// <summary>A one-time tip shown to the user near the active window.</summary>
-	public static class BubbleHelp
+	/// <summary>
+	/// A one-time tip shown to the user beside a control of the active window; it hides itself
+	/// after a while or when clicked.
+	/// </summary>
+	public class BubbleHelp : Label
 	{
+		private const int kShownMilliseconds = 8000;
 		private static readonly System.Collections.Generic.HashSet<string> mShown = new System.Collections.Generic.HashSet<string>();
+		private readonly Timer mTimer = new Timer();
 
-		public static void Show(string id, string message, Control control)
+		private BubbleHelp(string message)
 		{
-			if (!UIHelper.IsUserInteractionAllowed || !mShown.Add(id))
-			{
-				return;
-			}
-			Control owner = control ?? Form.ActiveForm;
-			if (owner != null)
-			{
-				new ToolTip { IsBalloon = true }.Show(message, owner, 10, 10, 8000);
-			}
+			Text = message;
+			AutoSize = true;
+			MaximumSize = new System.Drawing.Size(320, 0);
+			BorderStyle = BorderStyle.FixedSingle;
+			BackColor = System.Drawing.SystemColors.Info;
+			ForeColor = System.Drawing.SystemColors.InfoText;
+			Padding = new Padding(6);
+			mTimer.Interval = kShownMilliseconds;
+			mTimer.Tick += (s, e) => Hide();
+			Click += (s, e) => Hide();
+		}
+
+		/// <summary>Shows the tip beside the control unless the tip of that id was shown before; the shown tip, or null.</summary>
+		public static BubbleHelp Show(string id, string message, Control control)
+		{
+			return Show(id, message, control, false, true);
 		}
 
 		/// <summary>
 		/// isShownAgain shows the tip even when it was shown before (e.g. a help link clicked again).
 		/// </summary>
-		public static void Show(string id, string message, Control control, bool isShownAgain, bool isBalloon)
+		public static BubbleHelp Show(string id, string message, Control control, bool isShownAgain, bool isBalloon)
 		{
 			if (!UIHelper.IsUserInteractionAllowed || (!mShown.Add(id ?? message) && !isShownAgain))
 			{
-				return;
+				return null;
 			}
 			Control owner = control ?? Form.ActiveForm;
-			if (owner != null)
+			Form form = (owner == null ? null : owner.FindForm() ?? owner as Form);
+			if (form == null)
 			{
-				new ToolTip { IsBalloon = isBalloon }.Show(message, owner, 10, 10, 8000);
+				return null;
 			}
+			BubbleHelp bubbleHelp = new BubbleHelp(message);
+			System.Drawing.Point location = form.PointToClient(owner.PointToScreen(new System.Drawing.Point(10, owner.Height)));
+			bubbleHelp.Location = new System.Drawing.Point(Math.Max(0, Math.Min(location.X, form.ClientSize.Width - 330)), Math.Max(0, location.Y));
+			form.Controls.Add(bubbleHelp);
+			bubbleHelp.BringToFront();
+			bubbleHelp.mTimer.Start();
+			return bubbleHelp;
+		}
+
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (!Visible)
+			{
+				mTimer.Stop();
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				mTimer.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 	}
 
-	public static class Utility
+	public static partial class Utility
 	{
 		private const string kSettingsTable = "ApplicationSettings";
 

@@ -11,7 +11,7 @@ namespace TalvoNix.UserInterface
 	/// (BusinessObject.GetRecordDialogType), a register dialog for a factory's objects
 	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none).
 	/// </summary>
-	public sealed class DialogManager
+	public sealed partial class DialogManager
 	{
 		private static readonly DialogManager mInstance = new DialogManager();
 

@@ -13,7 +13,7 @@ namespace TalvoNix.UserInterface
 	/// pushes the user's edits through the objects' rules (read-only, PreProcessDataColumnEvent,
 	/// unique columns). OK keeps the edits; Cancel or closing the dialog takes them back.
 	/// </summary>
-	public class RecordDialogController
+	public partial class RecordDialogController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RecordDialogController controller);
 
@@ -360,7 +360,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// One control bound to one column: a TextBox, CheckBox or LookUpEditEx.
 	/// </summary>
-	public class ControlPropertyBinding
+	public partial class ControlPropertyBinding
 	{
 		private readonly RecordDialogController mController;
 		private readonly Control mControl;
@@ -437,7 +437,7 @@ namespace TalvoNix.UserInterface
 			ArrayList objects = mController.GetBusinessObjects();
 			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
 			object value = (values.Count == 1 ? values[0] : null);
-			bool isReadOnly = objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+			bool isReadOnly = mIsReadOnly || mIsDisabled || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
 
 			mUpdating = true;
 			try
@@ -598,11 +598,12 @@ namespace TalvoNix.UserInterface
 		private IList GetLookUpRows()
 		{
 			BusinessObjectFactory factory = mInfo.ReferencedFactory;
-			if (factory == null || mController.Job == null)
+			Job job = LookUpJob;
+			if (factory == null || job == null || mIsDisabled)
 			{
 				return new LookUpRow[0];
 			}
-			return factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+			return factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsKeptByLookUpFilter)
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
@@ -622,7 +623,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The binding of a look-up editor.</summary>
-	public class LookUpEditPropertyBinding : ControlPropertyBinding
+	public partial class LookUpEditPropertyBinding : ControlPropertyBinding
 	{
 		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
@@ -631,11 +632,12 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The binding of a combo box editor.</summary>
-	public class ComboBoxEditPropertyBinding : ControlPropertyBinding
+	public partial class ComboBoxEditPropertyBinding : ControlPropertyBinding
 	{
 		internal ComboBoxEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
+			RefreshChoices();
 		}
 	}
 

@@ -14,7 +14,7 @@ namespace TalvoNix.UserInterface
 	/// holds the filter value) with the commands New, Open and Delete; the factory's action
 	/// consumer and the added consumers decide which commands are shown and enabled.
 	/// </summary>
-	public class RegisterController
+	public partial class RegisterController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RegisterController sender, BusinessObjectFactory factory, ArrayList defaultParents);
 		public delegate void OpenBusinessObjectsRequestEventHandler(object sender, ArrayList businessObjects, bool isNew);
@@ -75,6 +75,7 @@ namespace TalvoNix.UserInterface
 				DevExpress.XtraGrid.Columns.GridColumn column = view.Columns.AddField(property.Name);
 				column.Caption = property.DisplayName;
 				column.Width = Math.Max(60, 7 * property.DisplayName.Length + 16);
+				column.ColumnEdit = GetDefaultEditor(grid, property.Info) ?? column.ColumnEdit;
 			}
 			view.FocusedRowChanged += (s, e) => UpdateActions();
 

@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The layout of the job properties dialog.
 	/// </summary>
-	public class JobPropertiesForm : RecordForm
+	public partial class JobPropertiesForm : RecordForm
 	{
 		public Label lblLaborCostCategory;
 		public Label lblOECostCategory;

@@ -1,0 +1,20 @@
+using TalvoNix.JobServices;
+using TalvoNix.NetworkServices.Common;
+
+namespace TalvoNix.UserInterface
+{
+	public partial class UndoController
+	{
+		/// <summary>
+		/// Remembers a request that takes an edit back (e.g. the one an edit made through a work
+		/// request gave): taking the edits back runs it on the business-object thread.
+		/// </summary>
+		public void Push(IRequest request)
+		{
+			if (request != null)
+			{
+				mUndoSteps.Add(() => BusinessObjectRequestManager.SendRequestCommon(request, null, null));
+			}
+		}
+	}
+}
