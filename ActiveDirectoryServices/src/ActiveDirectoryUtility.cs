@@ -20,8 +20,18 @@ namespace TalvoNix.ActiveDirectoryServices
 		/// </summary>
 		public static DirectoryEntryInfo[] PromptForDirectoryObjects( IWin32Window owner, bool allowUserSelection, bool allowComputerSelection, bool allowMultiSelect )
 		{
+			return PromptForDirectoryObjects( owner, true, allowComputerSelection, allowUserSelection, allowMultiSelect );
+		}
+
+		/// <summary>
+		/// Lets the user search the directory and pick the kinds of objects allowed (groups,
+		/// computers, users). Returns null when the user cancels; a directory that can't be
+		/// reached throws before the picker opens.
+		/// </summary>
+		public static DirectoryEntryInfo[] PromptForDirectoryObjects( IWin32Window owner, bool allowGroupSelection, bool allowComputerSelection, bool allowUserSelection, bool allowMultiSelect )
+		{
 			using ( DirectoryEntry root = DirectoryEntryInfo.OpenDomainRoot() )
-			using ( DirectoryObjectPickerForm picker = new DirectoryObjectPickerForm( root, allowUserSelection, allowComputerSelection, allowMultiSelect ) )
+			using ( DirectoryObjectPickerForm picker = new DirectoryObjectPickerForm( root, allowGroupSelection, allowUserSelection, allowComputerSelection, allowMultiSelect ) )
 			{
 				return picker.ShowDialog( owner ) == DialogResult.OK ? picker.SelectedEntries : null;
 			}

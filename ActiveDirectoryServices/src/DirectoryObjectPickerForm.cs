@@ -13,6 +13,7 @@ namespace TalvoNix.ActiveDirectoryServices
 	internal class DirectoryObjectPickerForm : Form
 	{
 		private readonly DirectoryEntry mRoot;
+		private readonly bool mAllowGroupSelection;
 		private readonly bool mAllowUserSelection;
 		private readonly bool mAllowComputerSelection;
 		private TextBox txtName;
@@ -22,8 +23,14 @@ namespace TalvoNix.ActiveDirectoryServices
 		private Button btnCancel;
 
 		public DirectoryObjectPickerForm( DirectoryEntry root, bool allowUserSelection, bool allowComputerSelection, bool allowMultiSelect )
+			: this( root, true, allowUserSelection, allowComputerSelection, allowMultiSelect )
+		{
+		}
+
+		public DirectoryObjectPickerForm( DirectoryEntry root, bool allowGroupSelection, bool allowUserSelection, bool allowComputerSelection, bool allowMultiSelect )
 		{
 			this.mRoot = root;
+			this.mAllowGroupSelection = allowGroupSelection;
 			this.mAllowUserSelection = allowUserSelection;
 			this.mAllowComputerSelection = allowComputerSelection;
 
@@ -51,7 +58,7 @@ namespace TalvoNix.ActiveDirectoryServices
 		{
 			string name = ActiveDirectoryUtility.EscapeFilterValue( this.txtName.Text.Trim() );
 
-			string classes = "(objectCategory=group)";
+			string classes = this.mAllowGroupSelection ? "(objectCategory=group)" : string.Empty;
 
 			if ( this.mAllowUserSelection )
 			{

@@ -7,7 +7,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// The registry of the factories: each registers under its table name when its Init runs.
 	/// </summary>
-	public class BusinessObjectManager
+	public partial class BusinessObjectManager
 	{
 		private static readonly BusinessObjectManager mInstance = new BusinessObjectManager();
 

@@ -7,7 +7,7 @@ namespace TalvoNix.SecurityServices
 	/// A user command (menu item, toolbar button) known by its identifier, e.g. "EditCut", and by the
 	/// type of the window it belongs to.
 	/// </summary>
-	public class Action
+	public partial class Action
 	{
 		private string mIdentifier;
 		private Type mTypeOfConsumer;
@@ -73,7 +73,7 @@ namespace TalvoNix.SecurityServices
 	/// Where an action is asked about or chosen: the window it is shown in, and the action once it
 	/// runs.
 	/// </summary>
-	public class ActionEventArgs : EventArgs
+	public partial class ActionEventArgs : EventArgs
 	{
 		public ActionEventArgs(Form parentForm)
 		{
@@ -93,5 +93,8 @@ namespace TalvoNix.SecurityServices
 	[Flags]
 	public enum InterfaceFlags
 	{
+		MenuItem = 1,
+		Spreadsheet = 2,
+		ExplicitUserRequest = 4,
 	}
 }

@@ -9,7 +9,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// Joins action consumers to the commands of the grids they serve.
 	/// </summary>
-	public static class ActionManager
+	public static partial class ActionManager
 	{
 		/// <summary>
 		/// The consumer has its say on the commands of the register controller that shows the view.
@@ -26,7 +26,7 @@ namespace TalvoNix.JobServices.GUI
 	/// <summary>
 	/// An action asked about in a register: the job, the grid view and its selected objects.
 	/// </summary>
-	public class BusinessObjectActionEventArgs : ActionEventArgs
+	public partial class BusinessObjectActionEventArgs : ActionEventArgs
 	{
 		public BusinessObjectActionEventArgs(Form parentForm, Job job, GridViewEx view, ArrayList selectedBusinessObjects)
 			: base(parentForm)

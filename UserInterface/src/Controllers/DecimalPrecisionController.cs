@@ -9,7 +9,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The number of decimals that bound number controls show, by kind of value.
 	/// </summary>
-	public class DecimalPrecisionController
+	public partial class DecimalPrecisionController
 	{
 		private readonly Dictionary<Control, DecimalPrecision> mControls = new Dictionary<Control, DecimalPrecision>();
 
@@ -93,7 +93,7 @@ namespace TalvoNix.UserInterface
 		/// The .NET number format ("N2", "C2") of a precision and field format, with the format
 		/// provider (the display currency's symbol) to use it with.
 		/// </summary>
-		public class FormatInfo
+		public partial class FormatInfo
 		{
 			private readonly string mFormatString;
 			private readonly IFormatProvider mCurrencyFormatProvider;

@@ -11,7 +11,7 @@ namespace TalvoNix.UserInterface
 	/// (BusinessObject.GetRecordDialogType), a register dialog for a factory's objects
 	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none).
 	/// </summary>
-	public sealed class DialogManager
+	public sealed partial class DialogManager
 	{
 		private static readonly DialogManager mInstance = new DialogManager();
 
@@ -75,6 +75,7 @@ namespace TalvoNix.UserInterface
 		{
 			Form dialog = (Form)Activator.CreateInstance(dialogType ?? typeof(StandardRegisterDialog));
 			((IRegisterDialog)dialog).Init(job, factory);
+			RegisterOpenDialog(job, factory, dialog);
 			return dialog;
 		}
 	}

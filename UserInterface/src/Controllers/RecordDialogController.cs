@@ -13,7 +13,7 @@ namespace TalvoNix.UserInterface
 	/// pushes the user's edits through the objects' rules (read-only, PreProcessDataColumnEvent,
 	/// unique columns). OK keeps the edits; Cancel or closing the dialog takes them back.
 	/// </summary>
-	public class RecordDialogController
+	public partial class RecordDialogController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RecordDialogController controller);
 
@@ -45,6 +45,7 @@ namespace TalvoNix.UserInterface
 			if (parent != null)
 			{
 				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
+				HookInput(parent);
 			}
 			if (parent is Form)
 			{
@@ -360,7 +361,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// One control bound to one column: a TextBox, CheckBox or LookUpEditEx.
 	/// </summary>
-	public class ControlPropertyBinding
+	public partial class ControlPropertyBinding
 	{
 		private readonly RecordDialogController mController;
 		private readonly Control mControl;
@@ -602,10 +603,15 @@ namespace TalvoNix.UserInterface
 			{
 				return new LookUpRow[0];
 			}
-			return factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+			List<LookUpRow> rows = factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
+			if (IsNullAllowed)
+			{
+				rows.Insert(0, new LookUpRow(Guid.Empty, String.Empty));
+			}
+			return rows;
 		}
 
 		private class LookUpRow

@@ -14,7 +14,7 @@ namespace TalvoNix.UserInterface
 	/// holds the filter value) with the commands New, Open and Delete; the factory's action
 	/// consumer and the added consumers decide which commands are shown and enabled.
 	/// </summary>
-	public class RegisterController
+	public partial class RegisterController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RegisterController sender, BusinessObjectFactory factory, ArrayList defaultParents);
 		public delegate void OpenBusinessObjectsRequestEventHandler(object sender, ArrayList businessObjects, bool isNew);
@@ -54,6 +54,7 @@ namespace TalvoNix.UserInterface
 			ArrayList recordBusinessObjects, bool isReadOnly, string filterColumnName, object filterValue)
 		{
 			mJob = job;
+			RegisterLiveController(this);
 			mParent = parent;
 			mFactory = factory;
 			mGrid = grid;
@@ -262,7 +263,7 @@ namespace TalvoNix.UserInterface
 
 		public BusinessObjectActionEventArgs CreateActionEventArgs()
 		{
-			return new BusinessObjectActionEventArgs(ParentForm, mJob, View, GetSelectedBusinessObjects());
+			return new BusinessObjectActionEventArgs(ParentForm, mJob, View, GetSelectedBusinessObjects()) { Controller = this };
 		}
 
 		/// <summary>True when every consumer shows the action and lets it be used.</summary>
@@ -286,7 +287,7 @@ namespace TalvoNix.UserInterface
 			BusinessObjectActionEventArgs args = CreateActionEventArgs();
 			foreach (KeyValuePair<ToolStripItem, SecurityServices.Action> pair in mActions)
 			{
-				bool isVisible = mConsumers.All(c => c.IsActionVisible(pair.Value, args));
+				bool isVisible = mConsumers.All(c => c.IsActionVisible(pair.Value, args)) && ActionManager.RaiseIsActionVisible(pair.Value, args);
 				pair.Key.Available = isVisible;
 				pair.Key.Enabled = isVisible && IsActionEnabled(pair.Value);
 			}

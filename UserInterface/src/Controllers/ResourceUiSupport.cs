@@ -41,7 +41,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>A control asks which column (and object) its input goes to.</summary>
-	public class InputControlEventArgs : EventArgs
+	public partial class InputControlEventArgs : EventArgs
 	{
 		public InputControlEventArgs(Control control)
 		{
@@ -82,7 +82,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The base of the product's windows.</summary>
-	public class HDBaseForm : Form
+	public partial class HDBaseForm : Form, SecurityServices.IActionHost
 	{
 		/// <summary>The filter the window's register selects from (selection mode).</summary>
 		protected Filter mFilter;
@@ -103,6 +103,7 @@ namespace TalvoNix.UserInterface
 		public virtual void ActivateSelectionMode(bool allowMultiSelect, Filter filter)
 		{
 			mFilter = filter;
+			IsSelectionModeActive = true;
 		}
 
 		/// <summary>Applies the filter of selection mode that the user does not see.</summary>

@@ -7,7 +7,7 @@ namespace TalvoNix.UserInterface
 	/// A grid column's filter given as a business object Filter (e.g. "the items using resource X").
 	/// The display text callers give is not shown: the stand-in grid draws no filter panel.
 	/// </summary>
-	public class ColumnFilterInfoEx : ColumnFilterInfo
+	public partial class ColumnFilterInfoEx : ColumnFilterInfo
 	{
 		private readonly Filter mFilter;
 

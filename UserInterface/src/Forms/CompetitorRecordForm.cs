@@ -19,6 +19,9 @@ namespace TalvoNix.UserInterface
 		public TextBox txtVarianceAmount;
 		public TextBox txtVariancePercent;
 		public TextBox txtCurrentJobPrice;
+		public Label label2;
+		public Label label3;
+		public Label label4;
 
 		public Button btnOk
 		{
@@ -57,9 +60,12 @@ namespace TalvoNix.UserInterface
 			AddField(NewLabel("Number:"), txtNumber);
 			AddField(NewLabel("Company:"), lkupCompany);
 			AddField(NewLabel("Bid Amount:"), txtBidAmount);
-			AddField(NewLabel("Tag1:"), lkupTag1);
-			AddField(NewLabel("Tag2:"), lkupTag2);
-			AddField(NewLabel("Tag3:"), lkupTag3);
+			label2 = NewLabel("Tag1:");
+			label3 = NewLabel("Tag2:");
+			label4 = NewLabel("Tag3:");
+			AddField(label2, lkupTag1);
+			AddField(label3, lkupTag2);
+			AddField(label4, lkupTag3);
 			AddField(NewLabel("Variance Amount:"), txtVarianceAmount);
 			AddField(NewLabel("Variance Percent:"), txtVariancePercent);
 			AddField(NewLabel("Current Job Price:"), txtCurrentJobPrice);

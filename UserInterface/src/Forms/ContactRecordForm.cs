@@ -66,6 +66,9 @@ namespace TalvoNix.UserInterface
 		public LookUpEditEx lkupTag1;
 		public LookUpEditEx lkupTag2;
 		public LookUpEditEx lkupTag3;
+		public Label label18;
+		public Label label19;
+		public Label label20;
 
 		public ContactRecordForm()
 		{
@@ -305,9 +308,12 @@ namespace TalvoNix.UserInterface
 			AddField(NewLabel("Obe Cert6:"), txtObeCert6);
 			AddField(null, chkObeCert7);
 			AddField(NewLabel("Obe Cert7:"), txtObeCert7);
-			AddField(NewLabel("Tag1:"), lkupTag1);
-			AddField(NewLabel("Tag2:"), lkupTag2);
-			AddField(NewLabel("Tag3:"), lkupTag3);
+			label18 = NewLabel("Tag1:");
+			label19 = NewLabel("Tag2:");
+			label20 = NewLabel("Tag3:");
+			AddField(label18, lkupTag1);
+			AddField(label19, lkupTag2);
+			AddField(label20, lkupTag3);
 		}
 	}
 }

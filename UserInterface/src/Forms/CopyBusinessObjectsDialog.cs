@@ -13,10 +13,10 @@ namespace TalvoNix.JobServices.GUI
 	/// lists the source job's objects with the fields that are compared, marks each as new,
 	/// different or the same as the destination's like object, and copies the checked ones.
 	/// </summary>
-	public class CopyBusinessObjectsDialog : HDForm
+	public partial class CopyBusinessObjectsDialog : HDForm
 	{
 		/// <summary>What a subclass may change while the dialog is built: mControl is the dialog.</summary>
-		public class CopyBusinessObjectsHelper
+		public partial class CopyBusinessObjectsHelper
 		{
 			public CopyBusinessObjectsDialog mControl;
 			public BusinessObjectFactory mFactory;

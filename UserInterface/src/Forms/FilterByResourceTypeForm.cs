@@ -11,6 +11,7 @@ namespace TalvoNix.UserInterface
 	public class FilterByResourceTypeForm : HDForm
 	{
 		public Panel pnlForm;
+		public Label labelEdit;
 		protected TableLayoutPanel pnlFields;
 
 		public FilterByResourceTypeForm()
@@ -23,6 +24,10 @@ namespace TalvoNix.UserInterface
 			pnlForm = new Panel();
 			pnlForm.Name = "pnlForm";
 			pnlForm.Size = new Size(520, 200);
+			labelEdit = new Label();
+			labelEdit.Name = "labelEdit";
+			labelEdit.SetBounds(8, 28, 260, 21);
+			pnlForm.Controls.Add(labelEdit);
 			AddRow(null, pnlForm);
 			Controls.Add(pnlFields);
 			ClientSize = new Size(640, 480);

@@ -104,7 +104,7 @@ namespace TalvoNix.UserInterface
 		{
 			if (mController != null)
 			{
-				if (!mController.ValidateControls())
+				if (!mController.ValidateControls() || !mController.RaisePostValidate())
 				{
 					return;
 				}

@@ -11,6 +11,7 @@ namespace TalvoNix.UserInterface
 	public class ResourceAssemblyRecordForm : RecordForm
 	{
 		public TabControlEx tabControl;
+		public TabPageEx tpAssemblyDetails;
 		public GridControlEx grid;
 		public TextBox txtCode;
 		public TextBox txtDescription;
@@ -112,6 +113,10 @@ namespace TalvoNix.UserInterface
 			treeCosts = new TreeListEx();
 			treeCosts.Name = "treeCosts";
 			treeCosts.Size = new Size(520, 200);
+			tpAssemblyDetails = new TabPageEx();
+			tpAssemblyDetails.Name = "tpAssemblyDetails";
+			tpAssemblyDetails.Text = "Details";
+			tabControl.TabPages.Add(tpAssemblyDetails);
 			AddField(null, tabControl);
 			grid = new GridControlEx();
 			grid.Name = "grid";

@@ -9,7 +9,7 @@ namespace TalvoNix.UserInterface
 	/// A register the user picks objects of a factory from (DialogManager.ShowSelectionRegisterDialog):
 	/// OK or a double-click on a row ends the pick; Cancel or closing the form cancels it.
 	/// </summary>
-	public class SelectionRegister : StandardRegisterDialog
+	public partial class SelectionRegister : StandardRegisterDialog
 	{
 		private Button mOkButton;
 		private Button mCancelButton;

@@ -42,7 +42,7 @@ namespace Microsoft.Office.Interop.Outlook
 	public interface Folders
 	{
 		int Count { get; }
-		object this[object index] { get; }
+		MAPIFolder this[object index] { get; }
 	}
 
 	public interface Items

@@ -110,7 +110,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	/// <summary>Rows and columns on the grid's DataGridView: captions, formats, sorting by header click,
 	/// editing written back to the rows, a new-item row, selection, focus and a totals footer.</summary>
-	public class GridView : ColumnView
+	public partial class GridView : ColumnView
 	{
 		private readonly GridOptionsView mOptionsView = new GridOptionsView();
 		private readonly GridOptionsCustomization mOptionsCustomization = new GridOptionsCustomization();
@@ -173,6 +173,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.RowValidated += HandleRowValidated;
 			grid.DataError += HandleDataError;
 			grid.ColumnWidthChanged += HandleColumnWidthChanged;
+			grid.CellBeginEdit += HandleCellBeginEdit;
 		}
 
 		protected override void OnDetached()
@@ -187,6 +188,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.RowValidated -= HandleRowValidated;
 			grid.DataError -= HandleDataError;
 			grid.ColumnWidthChanged -= HandleColumnWidthChanged;
+			grid.CellBeginEdit -= HandleCellBeginEdit;
 		}
 
 		#region Layout

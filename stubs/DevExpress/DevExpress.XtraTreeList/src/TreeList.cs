@@ -333,7 +333,7 @@ namespace DevExpress.XtraTreeList
 	/// <summary>A keyed parent/child list shown as a tree: each row of DataSource is a node under the row
 	/// whose KeyFieldName value equals its ParentFieldName value (RootValue: a top node). Columns are
 	/// drawn side by side on each node; a double-click on a cell edits it.</summary>
-	public class TreeList : Control, ISupportInitialize
+	public partial class TreeList : Control, ISupportInitialize
 	{
 		private const int kHeaderHeight = 22;
 		private const int kIndent = 14;
@@ -887,7 +887,7 @@ namespace DevExpress.XtraTreeList
 		{
 			CloseEditor();
 			PropertyDescriptor property = mProperties.Find(column.FieldName, false);
-			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit)
+			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit || !mOptionsBehavior.Editable)
 			{
 				return;
 			}
