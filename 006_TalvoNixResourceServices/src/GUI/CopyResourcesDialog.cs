@@ -107,7 +107,7 @@ namespace TalvoNix.ResourceServices.GUI
 			{
 				// Use the unit cost of the resource always
 				// when chkQuotePrices is NOT checked and this resource is awarded.
-				return ((Quantity)resource.GetUnitCost(1)).Value;
+				return ((Quantity)resource.GetUnitCost(1, 0)).Value;
 			}
 			else if (info.mColumnName == "AwardProportionately" && !resource.IsQuoteable)
 			{
@@ -207,8 +207,8 @@ namespace TalvoNix.ResourceServices.GUI
 			if (chkQuotePrices.Checked && jobResource.IsAwarded)
 			{
 				// Get quote prices and then compare to see if they differ.
-				double[] jobCompositeUnitCosts = jobResource.GetCompositeUnitCosts(new double[] { 100 });
-				double[] libraryCompositeUnitCosts = libraryResource.GetCompositeUnitCosts(new double[] { 100 });
+				double[] jobCompositeUnitCosts = jobResource.GetCompositeUnitCosts(new double[] { 100 }, false);
+				double[] libraryCompositeUnitCosts = libraryResource.GetCompositeUnitCosts(new double[] { 100 }, false);
 
 				foreach (CostCategory costCategory in jobResource.GetCostCategoriesContributedTo())
 				{

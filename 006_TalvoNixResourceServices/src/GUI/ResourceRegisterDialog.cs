@@ -224,8 +224,8 @@ namespace TalvoNix.ResourceServices.GUI
 
         private void menuItemFilterUtilized_Click(object sender, EventArgs e)
         {
-            var filter = new DataAccess.Filter();
-            filter.AddCondition("UtilizationCount", DataAccess.Condition.OperatorType.GreaterThan, 0.0);
+            var filter = new JobServices.Filter();
+            filter.AddCondition("UtilizationCount", JobServices.Condition.OperatorType.GreaterThan, 0.0);
 
             // Applies the filter only to the active grid's UtilizationCount column. Other tabs
             // keep their own filters.
@@ -235,8 +235,8 @@ namespace TalvoNix.ResourceServices.GUI
 
         private void menuItemFilterNotUtilized_Click(object sender, EventArgs e)
         {
-            var filter = new DataAccess.Filter();
-            filter.AddCondition("UtilizationCount", DataAccess.Condition.OperatorType.Equal, 0.0);
+            var filter = new JobServices.Filter();
+            filter.AddCondition("UtilizationCount", JobServices.Condition.OperatorType.Equal, 0.0);
 
             this.resourceRegisterControl.ActiveGrid.PrimaryView.Columns["UtilizationCount"].FilterInfo = new ColumnFilterInfoEx(filter);
             HDBaseForm.ShowFilterHelp(this.resourceRegisterControl);
@@ -244,8 +244,8 @@ namespace TalvoNix.ResourceServices.GUI
 
         private void menuItemFilterFilterHasExcelLink_Click(object sender, EventArgs e)
         {
-            var filter = new DataAccess.Filter();
-            filter.AddCondition("HasExcelLinks", DataAccess.Condition.OperatorType.Equal, true);
+            var filter = new JobServices.Filter();
+            filter.AddCondition("HasExcelLinks", JobServices.Condition.OperatorType.Equal, true);
 
             this.resourceRegisterControl.ActiveGrid.PrimaryView.Columns["HasExcelLinks"].FilterInfo = new ColumnFilterInfoEx(filter);
             HDBaseForm.ShowFilterHelp(this.resourceRegisterControl);

@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// The base of the product's windows: HDDispose when the window closes, the visual style applied
 	/// as it loads, and its first size as the default layout.
 	/// </summary>
-	public class HDForm : HDBaseForm
+	public partial class HDForm : HDBaseForm
 	{
 		private bool mIsHDDisposed;
 		private Size mDefaultClientSize;

@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// The base of the record dialogs: the fields in rows of caption and control, and the buttons
 	/// OK (keep the edits), Cancel (take them back), and for navigable records New, Previous and Next.
 	/// </summary>
-	public class RecordForm : HDForm
+	public partial class RecordForm : HDForm
 	{
 		protected DecimalPrecisionController mDpController = new DecimalPrecisionController();
 		protected TableLayoutPanel pnlFields;

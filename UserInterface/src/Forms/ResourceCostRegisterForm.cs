@@ -10,6 +10,7 @@ namespace TalvoNix.UserInterface
 	/// </summary>
 	public class ResourceCostRegisterForm : HDForm
 	{
+		protected DecimalPrecisionController mDpController = new DecimalPrecisionController();
 		public GridControlEx gridResourceCosts;
 		protected TableLayoutPanel pnlFields;
 
