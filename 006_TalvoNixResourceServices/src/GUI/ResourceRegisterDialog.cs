@@ -225,7 +225,7 @@ namespace TalvoNix.ResourceServices.GUI
         private void menuItemFilterUtilized_Click(object sender, EventArgs e)
         {
             var filter = new JobServices.Filter();
-            filter.AddCondition("UtilizationCount", JobServices.Condition.OperatorType.GreaterThan, 0.0);
+            filter.AddCondition("UtilizationCount", DataAccess.Condition.OperatorType.GreaterThan, 0.0);
 
             // Applies the filter only to the active grid's UtilizationCount column. Other tabs
             // keep their own filters.
@@ -236,7 +236,7 @@ namespace TalvoNix.ResourceServices.GUI
         private void menuItemFilterNotUtilized_Click(object sender, EventArgs e)
         {
             var filter = new JobServices.Filter();
-            filter.AddCondition("UtilizationCount", JobServices.Condition.OperatorType.Equal, 0.0);
+            filter.AddCondition("UtilizationCount", DataAccess.Condition.OperatorType.Equal, 0.0);
 
             this.resourceRegisterControl.ActiveGrid.PrimaryView.Columns["UtilizationCount"].FilterInfo = new ColumnFilterInfoEx(filter);
             HDBaseForm.ShowFilterHelp(this.resourceRegisterControl);
@@ -245,7 +245,7 @@ namespace TalvoNix.ResourceServices.GUI
         private void menuItemFilterFilterHasExcelLink_Click(object sender, EventArgs e)
         {
             var filter = new JobServices.Filter();
-            filter.AddCondition("HasExcelLinks", JobServices.Condition.OperatorType.Equal, true);
+            filter.AddCondition("HasExcelLinks", DataAccess.Condition.OperatorType.Equal, true);
 
             this.resourceRegisterControl.ActiveGrid.PrimaryView.Columns["HasExcelLinks"].FilterInfo = new ColumnFilterInfoEx(filter);
             HDBaseForm.ShowFilterHelp(this.resourceRegisterControl);
