@@ -45,6 +45,7 @@ namespace TalvoNix.UserInterface
 			if (parent != null)
 			{
 				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
+				HookInput(parent);
 			}
 			if (parent is Form)
 			{
@@ -603,10 +604,15 @@ namespace TalvoNix.UserInterface
 			{
 				return new LookUpRow[0];
 			}
-			return factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsKeptByLookUpFilter)
+			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsKeptByLookUpFilter)
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
+			if (IsNullAllowed)
+			{
+				rows.Insert(0, new LookUpRow(Guid.Empty, String.Empty));
+			}
+			return rows;
 		}
 
 		private class LookUpRow
