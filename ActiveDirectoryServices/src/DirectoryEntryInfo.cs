@@ -11,7 +11,7 @@ namespace TalvoNix.ActiveDirectoryServices
 	/// identifier. Also tracks who the current user is: the Windows user of this process, or the
 	/// directory user that signed in through SetCurrentUser.
 	/// </summary>
-	public class DirectoryEntryInfo
+	public partial class DirectoryEntryInfo
 	{
 		private static readonly object mLock = new object();
 		private static DirectoryEntryInfo mCurrentUser;

@@ -1497,7 +1497,7 @@ namespace TalvoNix.ResourceServices.GUI
 			if (!mIsSetupResourceAssembliesInvoked && base.IsAlive && e.Job == mFirstJob && e.GetAffectedBusinessObjects(new[] { "Code", "ManCount" }, null).Any())
 			{
 				mIsSetupResourceAssembliesInvoked = true;
-				GuiThreadInvoker.BeginInvoke(new Action(SetupMaintenanceAssembly));
+				GuiThreadInvoker.BeginInvoke(new System.Action(SetupMaintenanceAssembly));
 			}
 		}
 

@@ -10,7 +10,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The captions of a window and its tabs; a window's handlers may change the proposed text.
 	/// </summary>
-	public class CaptionController
+	public partial class CaptionController
 	{
 		public event CustomizeCaptionEventHandler CustomizeFormCaption;
 		public event CustomizeCaptionEventHandler CustomizeTabCaption;

@@ -17,6 +17,7 @@ namespace TalvoNix.UserInterface
 		{
 			StartPosition = FormStartPosition.CenterParent;
 			Font = new Font(FontFamily.GenericSansSerif, 8.25f);
+			mCaptionController = new CaptionController(this);
 		}
 
 		public bool IsHDDisposed

@@ -2060,6 +2060,7 @@ namespace TalvoNix.UserInterface
 			AddField(null, grpPrimaveraResourceTypes);
 			AddField(null, grpPrimaveraPricePerUnit);
 			AddField(null, btnBenchmarkColor);
+			AddJobPropertiesFields();
 		}
 	}
 }

@@ -17,6 +17,7 @@ namespace TalvoNix.JobServices.GUI
 		protected BusinessObjectFactory mFactory;
 		protected RegisterController mRegisterController;
 		protected Filter mFilter;
+		protected DecimalPrecisionController mDpController = new DecimalPrecisionController();
 
 		public StandardRegisterDialog()
 		{

@@ -361,6 +361,9 @@ namespace DevExpress.XtraEditors
 		public event CloseUpEventHandler CloseUp;
 		public event EventHandler SelectedIndexChanged;
 
+		/// <summary>Raised before the drop-down opens (e.g. to fill Properties.Items); Cancel keeps it closed.</summary>
+		public event System.ComponentModel.CancelEventHandler QueryPopUp;
+
 		protected override void OnPropertiesChanged()
 		{
 			mTextBox.ReadOnly = Properties.TextEditStyle == TextEditStyles.HideTextEditor;
@@ -388,6 +391,12 @@ namespace DevExpress.XtraEditors
 
 		protected override Control CreatePopupControl()
 		{
+			System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
+			QueryPopUp?.Invoke(this, args);
+			if (args.Cancel || !Properties.RaiseQueryPopUp(this))
+			{
+				return null;
+			}
 			ListBox list = new ListBox();
 			list.IntegralHeight = false;
 			list.Width = Math.Max(Width, 120);

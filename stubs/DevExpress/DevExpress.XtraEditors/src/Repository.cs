@@ -153,6 +153,16 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>False: the user cannot clear the editor to no value.</summary>
 		public DefaultBoolean AllowNullInput { get; set; }
+
+		/// <summary>Raised before the editor's drop-down opens (e.g. to fill Items); Cancel keeps it closed.</summary>
+		public event System.ComponentModel.CancelEventHandler QueryPopUp;
+
+		internal bool RaiseQueryPopUp(object editor)
+		{
+			System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
+			QueryPopUp?.Invoke(editor, args);
+			return !args.Cancel;
+		}
 	}
 
 	/// <summary>A combo box whose items pair a caption and an image with a value.</summary>
