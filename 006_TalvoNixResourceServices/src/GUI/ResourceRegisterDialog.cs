@@ -224,7 +224,7 @@ namespace TalvoNix.ResourceServices.GUI
 
         private void menuItemFilterUtilized_Click(object sender, EventArgs e)
         {
-            var filter = new DataAccess.Filter();
+            var filter = new JobServices.Filter();
             filter.AddCondition("UtilizationCount", DataAccess.Condition.OperatorType.GreaterThan, 0.0);
 
             // Applies the filter only to the active grid's UtilizationCount column. Other tabs
@@ -235,7 +235,7 @@ namespace TalvoNix.ResourceServices.GUI
 
         private void menuItemFilterNotUtilized_Click(object sender, EventArgs e)
         {
-            var filter = new DataAccess.Filter();
+            var filter = new JobServices.Filter();
             filter.AddCondition("UtilizationCount", DataAccess.Condition.OperatorType.Equal, 0.0);
 
             this.resourceRegisterControl.ActiveGrid.PrimaryView.Columns["UtilizationCount"].FilterInfo = new ColumnFilterInfoEx(filter);
@@ -244,7 +244,7 @@ namespace TalvoNix.ResourceServices.GUI
 
         private void menuItemFilterFilterHasExcelLink_Click(object sender, EventArgs e)
         {
-            var filter = new DataAccess.Filter();
+            var filter = new JobServices.Filter();
             filter.AddCondition("HasExcelLinks", DataAccess.Condition.OperatorType.Equal, true);
 
             this.resourceRegisterControl.ActiveGrid.PrimaryView.Columns["HasExcelLinks"].FilterInfo = new ColumnFilterInfoEx(filter);

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 using TalvoNix.UserInterface;
 
@@ -16,6 +17,7 @@ namespace TalvoNix.JobServices.GUI
 		protected BusinessObjectFactory mFactory;
 		protected RegisterController mRegisterController;
 		protected Filter mFilter;
+		protected DecimalPrecisionController mDpController = new DecimalPrecisionController();
 
 		public StandardRegisterDialog()
 		{
