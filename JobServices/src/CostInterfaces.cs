@@ -6,6 +6,11 @@ namespace TalvoNix.JobServices
 	/// <summary>An object that carries costs by cost category (resources, add-ons, expenses).</summary>
 	public interface ICostItem
 	{
+		/// <summary>The unit cost of each cost category (by category index), in the displayed currency and unit; scale -1 is all scales.</summary>
+		double[] GetDisplayedUnitCosts(int scale);
+
+		/// <summary>The total cost of each cost category (by category index), in the displayed currency; scale -1 is all scales.</summary>
+		double[] GetDisplayedTotalCosts(int scale);
 	}
 
 	/// <summary>An object that can be quoted and awarded (resources).</summary>

@@ -1465,6 +1465,11 @@ namespace TalvoNix.UserInterface
 			get { return ResourceManager.GetString("CostCategoryTreeControllerCaptionUnitCost", Culture); }
 		}
 
+		public static string CostCategoryTreeControllerCaptionTotalCost
+		{
+			get { return ResourceManager.GetString("CostCategoryTreeControllerCaptionTotalCost", Culture); }
+		}
+
 		public static string CostCurveBackLoaded
 		{
 			get { return ResourceManager.GetString("CostCurveBackLoaded", Culture); }
