@@ -168,7 +168,7 @@ namespace TalvoNix.JobProgressServices.GUI
     {
       // Only the first expense is checked, so every expense shown is assumed to share its detail
       // type.
-      get { return FirstExpense != null && FirstExpense.ProgressItemDetail.DetailType == ProgressItemDetail.DetailTypes.Timesheet;}
+      get { return FirstExpense != null && FirstExpense.ProgressItemDetail.DetailType == (int)ProgressItemDetail.DetailTypes.Timesheet;}
     }
 
     /// <summary>

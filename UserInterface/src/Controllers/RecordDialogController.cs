@@ -13,7 +13,7 @@ namespace TalvoNix.UserInterface
 	/// pushes the user's edits through the objects' rules (read-only, PreProcessDataColumnEvent,
 	/// unique columns). OK keeps the edits; Cancel or closing the dialog takes them back.
 	/// </summary>
-	public class RecordDialogController
+	public partial class RecordDialogController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RecordDialogController controller);
 
@@ -402,6 +402,10 @@ namespace TalvoNix.UserInterface
 			{
 				((CheckBox)control).CheckedChanged += HandleValueChanged;
 			}
+			else if (control is RadioButton)
+			{
+				((RadioButton)control).CheckedChanged += HandleValueChanged;
+			}
 			else if (control is LookUpEditEx)
 			{
 				((LookUpEditEx)control).Properties.DisplayMember = "Text";
@@ -430,7 +434,7 @@ namespace TalvoNix.UserInterface
 		/// </summary>
 		public void UpdateControl(bool force)
 		{
-			if (!force && !(mControl is CheckBox) && !(mControl is LookUpEditEx) && mControl.Text != mShownText)
+			if (!force && !(mControl is CheckBox) && !(mControl is RadioButton) && !(mControl is LookUpEditEx) && mControl.Text != mShownText)
 			{
 				return;
 			}
@@ -448,6 +452,11 @@ namespace TalvoNix.UserInterface
 					check.ThreeState = values.Count > 1;
 					check.CheckState = (values.Count > 1 ? CheckState.Indeterminate : (value is bool && (bool)value ? CheckState.Checked : CheckState.Unchecked));
 					check.Enabled = !isReadOnly;
+				}
+				else if (mControl is RadioButton)
+				{
+					((RadioButton)mControl).Checked = (values.Count == 1 && value is bool && (bool)value);
+					mControl.Enabled = !isReadOnly;
 				}
 				else if (mControl is LookUpEditEx)
 				{
@@ -486,7 +495,7 @@ namespace TalvoNix.UserInterface
 		/// </summary>
 		public bool CommitControlValue()
 		{
-			if (mControl is CheckBox || mControl is LookUpEditEx || mControl.Text == mShownText)
+			if (mControl is CheckBox || mControl is RadioButton || mControl is LookUpEditEx || mControl.Text == mShownText)
 			{
 				return true;
 			}
@@ -516,7 +525,7 @@ namespace TalvoNix.UserInterface
 			{
 				return;
 			}
-			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : ((LookUpEditEx)mControl).EditValue);
+			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : mControl is RadioButton ? (object)((RadioButton)mControl).Checked : ((LookUpEditEx)mControl).EditValue);
 			if (!mController.CommitValue(mInfo, value))
 			{
 				UpdateControl(true);

@@ -9,6 +9,11 @@ namespace TalvoNix.UserInterface
 	public class JobProgressExpenseRecordForm : RecordForm
 	{
 		public Label lblTimesheetNumber;
+		public RadioButton rbAdHoc;
+		public RadioButton rbCostItem;
+		public RadioButton rbEmployeeMachine;
+		public RadioButton rbResource;
+		public GroupBox grpCommitment;
 		public TextBox txtDescription;
 		public LookUpEditEx lkupResource;
 		public Label lblResourceDescription;
@@ -31,6 +36,15 @@ namespace TalvoNix.UserInterface
 			lblTimesheetNumber.Name = "lblTimesheetNumber";
 			lblTimesheetNumber.Width = 260;
 			AddField(NewLabel("Timesheet:"), lblTimesheetNumber);
+			// What the expense is for: one of the four.
+			FlowLayoutPanel pnlExpenseKind = new FlowLayoutPanel();
+			pnlExpenseKind.AutoSize = true;
+			rbAdHoc = new RadioButton { Name = "rbAdHoc", Text = "Ad hoc", AutoSize = true };
+			rbCostItem = new RadioButton { Name = "rbCostItem", Text = "Cost item / account", AutoSize = true };
+			rbEmployeeMachine = new RadioButton { Name = "rbEmployeeMachine", Text = "Employee / machine", AutoSize = true };
+			rbResource = new RadioButton { Name = "rbResource", Text = "Resource", AutoSize = true };
+			pnlExpenseKind.Controls.AddRange(new Control[] { rbAdHoc, rbCostItem, rbEmployeeMachine, rbResource });
+			AddField(NewLabel("Expense for:"), pnlExpenseKind);
 			txtDescription = new TextBox();
 			txtDescription.Name = "txtDescription";
 			txtDescription.Width = 260;
@@ -58,7 +72,13 @@ namespace TalvoNix.UserInterface
 			lkupCommitment = new LookUpEditEx();
 			lkupCommitment.Name = "lkupCommitment";
 			lkupCommitment.Width = 260;
-			AddField(NewLabel("Commitment:"), lkupCommitment);
+			lkupCommitment.Location = new System.Drawing.Point(8, 18);
+			grpCommitment = new GroupBox();
+			grpCommitment.Name = "grpCommitment";
+			grpCommitment.Text = "Commitment";
+			grpCommitment.Size = new System.Drawing.Size(280, 48);
+			grpCommitment.Controls.Add(lkupCommitment);
+			AddField(NewLabel(string.Empty), grpCommitment);
 			lkupTag1 = new LookUpEditEx();
 			lkupTag1.Name = "lkupTag1";
 			lkupTag1.Width = 260;

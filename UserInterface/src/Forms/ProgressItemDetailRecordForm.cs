@@ -27,6 +27,8 @@ namespace TalvoNix.UserInterface
 		public Label lblUnitCost;
 		public Label lblTotalCost;
 		public TextBox txtForeman;
+		public LookUpEditEx lkupWeatherTag;
+		public LookUpEditEx lkupCurrency;
 		public Label lblPreparedBy;
 		public Label lblPreparedOn;
 		public Label lblLastChangedBy;
@@ -115,6 +117,14 @@ namespace TalvoNix.UserInterface
 			txtForeman.Name = "txtForeman";
 			txtForeman.Width = 260;
 			AddField(NewLabel("Foreman:"), txtForeman);
+			lkupWeatherTag = new LookUpEditEx();
+			lkupWeatherTag.Name = "lkupWeatherTag";
+			lkupWeatherTag.Width = 260;
+			AddField(NewLabel("Weather:"), lkupWeatherTag);
+			lkupCurrency = new LookUpEditEx();
+			lkupCurrency.Name = "lkupCurrency";
+			lkupCurrency.Width = 260;
+			AddField(NewLabel("Currency:"), lkupCurrency);
 			lblPreparedBy = new Label();
 			lblPreparedBy.Name = "lblPreparedBy";
 			lblPreparedBy.Width = 260;
