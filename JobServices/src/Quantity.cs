@@ -16,7 +16,7 @@ namespace TalvoNix.JobServices
 	/// A quantity of a business object, in the unit of measure of its parent object. The stored value
 	/// is what the job's data keeps; it is shown as is in the primary unit view.
 	/// </summary>
-	public class Quantity : IViewDependentValue, ICloneable
+	public partial class Quantity : IViewDependentValue, ICloneable
 	{
 		protected BusinessObject mOwner;
 		protected double mStoredValue;

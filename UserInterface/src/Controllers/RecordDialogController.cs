@@ -73,7 +73,7 @@ namespace TalvoNix.UserInterface
 		/// <summary>True once an edit was made through the dialog.</summary>
 		public bool IsRecordDirty
 		{
-			get { return mIsRecordDirty; }
+			get { return mIsRecordDirty || IsRecordDirtyForHandlers(); }
 		}
 
 		internal Control Parent
@@ -90,6 +90,15 @@ namespace TalvoNix.UserInterface
 		/// <summary>Shows the objects: the dialog is initialised for them and its controls show their values.</summary>
 		public void SetBusinessObjects(ArrayList businessObjects)
 		{
+			SetBusinessObjects(businessObjects, true, true);
+		}
+
+		/// <summary>
+		/// Shows the objects; BusinessObjectsSet is raised only when asked, and the controls show the
+		/// values only when asked (a caller that binds more controls first updates them itself).
+		/// </summary>
+		public void SetBusinessObjects(ArrayList businessObjects, bool raiseBusinessObjectsSet, bool updateControls)
+		{
 			mBusinessObjects = new ArrayList(businessObjects ?? new ArrayList());
 			if (!mIsInitialized)
 			{
@@ -101,9 +110,15 @@ namespace TalvoNix.UserInterface
 			{
 				dialog.Init(this);
 			}
-			UpdateControls();
+			if (updateControls)
+			{
+				UpdateControls();
+			}
 			HandleBusinessObjectsSet();
-			BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+			if (raiseBusinessObjectsSet)
+			{
+				BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>Raised each time the dialog was given its objects.</summary>
@@ -221,6 +236,7 @@ namespace TalvoNix.UserInterface
 				binding.UpdateControl(true);
 			}
 			IsUpdatingControls = false;
+			ControlsUpdated?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void SetRecordDirty()

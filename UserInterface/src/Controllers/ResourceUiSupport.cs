@@ -10,7 +10,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The captions of a window and its tabs; a window's handlers may change the proposed text.
 	/// </summary>
-	public class CaptionController
+	public partial class CaptionController
 	{
 		public event CustomizeCaptionEventHandler CustomizeFormCaption;
 		public event CustomizeCaptionEventHandler CustomizeTabCaption;
@@ -82,7 +82,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The base of the product's windows.</summary>
-	public class HDBaseForm : Form
+	public class HDBaseForm : Form, SecurityServices.IActionConsumer
 	{
 		/// <summary>The filter the window's register selects from (selection mode).</summary>
 		protected Filter mFilter;

@@ -23,6 +23,15 @@ namespace TalvoNix.UserInterface
 			}
 		}
 
+		/// <summary>Cancelling takes back the edits made in the inner record dialog (e.g. a header bound to other objects) too.</summary>
+		public void AddChildController(RecordDialogController childController)
+		{
+			if (!mChildren.Contains(childController.UndoController))
+			{
+				mChildren.Add(childController.UndoController);
+			}
+		}
+
 		internal void RecordColumnChange(BusinessObject businessObject, string columnName, object oldValue)
 		{
 			mUndoSteps.Add(() =>

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
 
 namespace TalvoNix.UserInterface
 {
@@ -8,6 +9,8 @@ namespace TalvoNix.UserInterface
 	public class CostTreeControl : UserControl
 	{
 		public TreeListEx treeListEx1;
+		/// <summary>The editor of cells that are only shown.</summary>
+		public RepositoryItemTextEdit repositoryItemReadOnly;
 
 		public CostTreeControl()
 		{
@@ -15,6 +18,9 @@ namespace TalvoNix.UserInterface
 			treeListEx1.Name = "treeListEx1";
 			treeListEx1.Dock = DockStyle.Fill;
 			Controls.Add(treeListEx1);
+			repositoryItemReadOnly = new RepositoryItemTextEdit();
+			repositoryItemReadOnly.ReadOnly = true;
+			treeListEx1.RepositoryItems.Add(repositoryItemReadOnly);
 		}
 	}
 }

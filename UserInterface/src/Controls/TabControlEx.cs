@@ -14,7 +14,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The product's tree list.</summary>
-	public class TreeListEx : TreeList
+	public partial class TreeListEx : TreeList
 	{
 		/// <summary>Makes the column's cells read-only (or editable again).</summary>
 		public static void SetColumnReadOnly(DevExpress.XtraTreeList.Columns.TreeListColumn column, bool isReadOnly)

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Docking;
+using DevExpress.XtraBars.Ribbon;
 
 namespace TalvoNix.UserInterface
 {
@@ -11,6 +12,7 @@ namespace TalvoNix.UserInterface
 	/// </summary>
 	public class ForecastItemRecordForm : HDForm
 	{
+		public RibbonControl Ribbon;
 		public ForecastItemHeaderControl HeaderMain;
 		public TextBox txtDescription;
 		public Label lblDescription;
@@ -53,8 +55,14 @@ namespace TalvoNix.UserInterface
 
 			dockManager = new DockManager();
 
+			Ribbon = new RibbonControl();
+			Ribbon.Name = "Ribbon";
+			Ribbon.Dock = DockStyle.Top;
+			Ribbon.Height = 24;
+
 			Controls.Add(pnlFields);
 			Controls.Add(HeaderMain);
+			Controls.Add(Ribbon);
 			ClientSize = new Size(460, 260);
 		}
 

@@ -24,6 +24,12 @@ namespace TalvoNix.UserInterface
 			get { return mIsHDDisposed; }
 		}
 
+		/// <summary>True while the window is open: neither disposed nor let go of its handlers.</summary>
+		public bool IsAlive
+		{
+			get { return !IsDisposed && !mIsHDDisposed; }
+		}
+
 		/// <summary>Lets go of what the window holds (handlers of business objects); called when it closes.</summary>
 		public virtual void HDDispose()
 		{

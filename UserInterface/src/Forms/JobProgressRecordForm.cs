@@ -1,5 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 
 namespace TalvoNix.UserInterface
@@ -16,25 +18,31 @@ namespace TalvoNix.UserInterface
 		protected ForecastDetailsControl mForecastDetailsControl;
 		protected HourDetailsControl mManHourDetailsControl;
 		protected HourDetailsControl mEquipHourDetailsControl;
-		protected CostDetailsControl mUnitCostDetailsControl;
-		protected CostDetailsControl mTotalCostDetailsControl;
-		protected CostDetailsControl mForecastCostSummaryControl;
-		protected XtraTabPage tpCurrentStatus;
-		protected XtraTabPage tpEquipHourDetails;
-		protected XtraTabPage tpForecastDetails;
-		protected XtraTabPage tpForecastSummary;
-		protected XtraTabPage tpManHourDetails;
-		protected XtraTabPage tpProductionDetails;
-		protected XtraTabPage tpTotalCostDetails;
-		protected XtraTabPage tpUnitCostDetails;
+		protected CostTreeControl mUnitCostDetailsControl;
+		protected CostTreeControl mTotalCostDetailsControl;
+		protected CostTreeControl mForecastCostSummaryControl;
+		protected TabPageEx tpCurrentStatus;
+		protected TabPageEx tpEquipHourDetails;
+		protected TabPageEx tpForecastDetails;
+		protected TabPageEx tpForecastSummary;
+		protected TabPageEx tpManHourDetails;
+		protected TabPageEx tpProductionDetails;
+		protected TabPageEx tpTotalCostDetails;
+		protected TabPageEx tpUnitCostDetails;
 		protected XtraTabControl tabControl;
 		protected Label lblQtyCompleted;
 		protected Label lblPercentComplete;
 		protected GridControlEx gridDetails;
 		public Button btnPrev;
+		public RibbonControl Ribbon;
 
 		public JobProgressRecordForm()
 		{
+			Ribbon = new RibbonControl();
+			Ribbon.Name = "Ribbon";
+			Ribbon.Dock = DockStyle.Top;
+			Ribbon.Height = 24;
+			Controls.Add(Ribbon);
 			mCostItemHeaderControl = new CostItemHeaderControl();
 			mCostItemHeaderControl.Name = "mCostItemHeaderControl";
 			AddField(NewLabel(string.Empty), mCostItemHeaderControl);
@@ -62,56 +70,61 @@ namespace TalvoNix.UserInterface
 			mEquipHourDetailsControl = new HourDetailsControl();
 			mEquipHourDetailsControl.Name = "mEquipHourDetailsControl";
 			mEquipHourDetailsControl.Dock = DockStyle.Fill;
-			mUnitCostDetailsControl = new CostDetailsControl();
+			mUnitCostDetailsControl = new CostTreeControl();
 			mUnitCostDetailsControl.Name = "mUnitCostDetailsControl";
 			mUnitCostDetailsControl.Dock = DockStyle.Fill;
-			mTotalCostDetailsControl = new CostDetailsControl();
+			mTotalCostDetailsControl = new CostTreeControl();
 			mTotalCostDetailsControl.Name = "mTotalCostDetailsControl";
 			mTotalCostDetailsControl.Dock = DockStyle.Fill;
-			mForecastCostSummaryControl = new CostDetailsControl();
+			mForecastCostSummaryControl = new CostTreeControl();
 			mForecastCostSummaryControl.Name = "mForecastCostSummaryControl";
 			mForecastCostSummaryControl.Dock = DockStyle.Fill;
-			tpCurrentStatus = new XtraTabPage();
+			tpCurrentStatus = new TabPageEx();
 			tpCurrentStatus.Name = "tpCurrentStatus";
-			tpCurrentStatus.Text = "CurrentStatus";
+			tpCurrentStatus.Text = "Current Status";
 			tpCurrentStatus.Controls.Add(mProgressStatusControl);
 			tabControl.TabPages.Add(tpCurrentStatus);
-			tpEquipHourDetails = new XtraTabPage();
+			tpEquipHourDetails = new TabPageEx();
 			tpEquipHourDetails.Name = "tpEquipHourDetails";
-			tpEquipHourDetails.Text = "EquipHourDetails";
+			tpEquipHourDetails.Text = "Equipment Hours";
 			tpEquipHourDetails.Controls.Add(mEquipHourDetailsControl);
 			tabControl.TabPages.Add(tpEquipHourDetails);
-			tpForecastDetails = new XtraTabPage();
+			tpForecastDetails = new TabPageEx();
 			tpForecastDetails.Name = "tpForecastDetails";
-			tpForecastDetails.Text = "ForecastDetails";
+			tpForecastDetails.Text = "Forecast Details";
 			tpForecastDetails.Controls.Add(mForecastDetailsControl);
 			tabControl.TabPages.Add(tpForecastDetails);
-			tpForecastSummary = new XtraTabPage();
+			tpForecastSummary = new TabPageEx();
 			tpForecastSummary.Name = "tpForecastSummary";
-			tpForecastSummary.Text = "ForecastSummary";
+			tpForecastSummary.Text = "Forecast Summary";
 			tpForecastSummary.Controls.Add(mForecastCostSummaryControl);
 			tabControl.TabPages.Add(tpForecastSummary);
-			tpManHourDetails = new XtraTabPage();
+			tpManHourDetails = new TabPageEx();
 			tpManHourDetails.Name = "tpManHourDetails";
-			tpManHourDetails.Text = "ManHourDetails";
+			tpManHourDetails.Text = "Man Hours";
 			tpManHourDetails.Controls.Add(mManHourDetailsControl);
 			tabControl.TabPages.Add(tpManHourDetails);
-			tpProductionDetails = new XtraTabPage();
+			tpProductionDetails = new TabPageEx();
 			tpProductionDetails.Name = "tpProductionDetails";
-			tpProductionDetails.Text = "ProductionDetails";
+			tpProductionDetails.Text = "Production";
 			tpProductionDetails.Controls.Add(mProductionDetailsControl);
 			tabControl.TabPages.Add(tpProductionDetails);
-			tpTotalCostDetails = new XtraTabPage();
+			tpTotalCostDetails = new TabPageEx();
 			tpTotalCostDetails.Name = "tpTotalCostDetails";
-			tpTotalCostDetails.Text = "TotalCostDetails";
+			tpTotalCostDetails.Text = "Total Cost";
 			tpTotalCostDetails.Controls.Add(mTotalCostDetailsControl);
 			tabControl.TabPages.Add(tpTotalCostDetails);
-			tpUnitCostDetails = new XtraTabPage();
+			tpUnitCostDetails = new TabPageEx();
 			tpUnitCostDetails.Name = "tpUnitCostDetails";
-			tpUnitCostDetails.Text = "UnitCostDetails";
+			tpUnitCostDetails.Text = "Unit Cost";
 			tpUnitCostDetails.Controls.Add(mUnitCostDetailsControl);
 			tabControl.TabPages.Add(tpUnitCostDetails);
 			AddField(NewLabel(string.Empty), tabControl);
+			// The tabs' designed captions; the dialog puts the budget basis before them.
+			foreach (XtraTabPage page in tabControl.TabPages)
+			{
+				CaptionController.SetChildCaption(GetType(), page.Name, page.Text);
+			}
 			gridDetails = new GridControlEx();
 			gridDetails.Name = "gridDetails";
 			gridDetails.Size = new Size(900, 200);
@@ -122,7 +135,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>A panel of the job progress record dialog (ProgressStatusControl).</summary>
-	public class ProgressStatusControl : UserControl
+	public partial class ProgressStatusControl : UserControl
 	{
 		public Label lblDurationActual;
 		public Label lblDurationActual2;
@@ -647,10 +660,10 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>A panel of the job progress record dialog (ProductionDetailsControl).</summary>
-	public class ProductionDetailsControl : UserControl
+	public partial class ProductionDetailsControl : UserControl
 	{
 		public Button btnGraph;
-		public ComboBox cmbProductionDriver;
+		public ComboBoxEdit cmbProductionDriver;
 		public Label label1;
 		public Label label2;
 		public Label lblAverageAsBuiltProduction;
@@ -672,7 +685,7 @@ namespace TalvoNix.UserInterface
 			btnGraph.Name = "btnGraph";
 			btnGraph.Location = new Point(8, 8);
 			Controls.Add(btnGraph);
-			cmbProductionDriver = new ComboBox();
+			cmbProductionDriver = new ComboBoxEdit();
 			cmbProductionDriver.Name = "cmbProductionDriver";
 			cmbProductionDriver.Location = new Point(8, 34);
 			Controls.Add(cmbProductionDriver);
@@ -818,7 +831,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>A panel of the job progress record dialog (HourDetailsControl).</summary>
-	public class HourDetailsControl : UserControl
+	public partial class HourDetailsControl : UserControl
 	{
 		public Button btnGraph;
 		public Label lblExpendedToDate;
@@ -879,21 +892,6 @@ namespace TalvoNix.UserInterface
 			lblVarianceToDate.Location = new Point(8, 268);
 			Controls.Add(lblVarianceToDate);
 			Size = new Size(420, 302);
-		}
-	}
-
-	/// <summary>A panel of the job progress record dialog (CostDetailsControl).</summary>
-	public class CostDetailsControl : UserControl
-	{
-		public TreeListEx treeListEx1;
-
-		public CostDetailsControl()
-		{
-			treeListEx1 = new TreeListEx();
-			treeListEx1.Name = "treeListEx1";
-			treeListEx1.Location = new Point(8, 8);
-			Controls.Add(treeListEx1);
-			Size = new Size(420, 42);
 		}
 	}
 }

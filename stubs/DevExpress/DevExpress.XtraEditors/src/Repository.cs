@@ -15,6 +15,9 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>Raised when a value edited through this item changes.</summary>
 		public event EventHandler EditValueChanged;
 
+		/// <summary>Values are shown but not edited through this item.</summary>
+		public bool ReadOnly { get; set; }
+
 		internal event EventHandler PropertiesChanged;
 
 		internal void RaiseEditValueChanged(object sender)

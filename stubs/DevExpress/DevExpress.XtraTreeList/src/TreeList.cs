@@ -32,7 +32,7 @@ namespace DevExpress.XtraTreeList.Columns
 	}
 
 	/// <summary>One column of a tree list: the member of the rows it shows.</summary>
-	public class TreeListColumn
+	public partial class TreeListColumn
 	{
 		private string mFieldName = string.Empty;
 		private string mCaption;
@@ -333,7 +333,7 @@ namespace DevExpress.XtraTreeList
 	/// <summary>A keyed parent/child list shown as a tree: each row of DataSource is a node under the row
 	/// whose KeyFieldName value equals its ParentFieldName value (RootValue: a top node). Columns are
 	/// drawn side by side on each node; a double-click on a cell edits it.</summary>
-	public class TreeList : Control, ISupportInitialize
+	public partial class TreeList : Control, ISupportInitialize
 	{
 		private const int kHeaderHeight = 22;
 		private const int kIndent = 14;
@@ -367,6 +367,7 @@ namespace DevExpress.XtraTreeList
 			mHeader.Height = kHeaderHeight;
 			mHeader.BackColor = SystemColors.Control;
 			mHeader.Paint += HandleHeaderPaint;
+			mHeader.MouseMove += HandleHeaderMouseMove;
 			mTreeView.Dock = DockStyle.Fill;
 			mTreeView.DrawMode = TreeViewDrawMode.OwnerDrawAll;
 			mTreeView.FullRowSelect = true;
@@ -723,7 +724,8 @@ namespace DevExpress.XtraTreeList
 			GetNodeDisplayValueEventArgs args = new GetNodeDisplayValueEventArgs(node, column, value);
 			GetNodeDisplayValue?.Invoke(this, args);
 			value = args.Value;
-			if (column.ColumnEdit != null)
+			// A plain text editor shows the value in the column's format.
+			if (column.ColumnEdit != null && column.ColumnEdit.GetType() != typeof(RepositoryItemTextEdit))
 			{
 				return column.ColumnEdit.GetDisplayText(value);
 			}
@@ -887,7 +889,7 @@ namespace DevExpress.XtraTreeList
 		{
 			CloseEditor();
 			PropertyDescriptor property = mProperties.Find(column.FieldName, false);
-			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit)
+			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit || (column.ColumnEdit != null && column.ColumnEdit.ReadOnly))
 			{
 				return;
 			}
