@@ -455,9 +455,11 @@ namespace TalvoNix.JobServices
 			get { return mConditions; }
 		}
 
-		public void AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
+		public Condition AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
 		{
-			mConditions.Add(new Condition(fieldName, operatorType, filterValue));
+			Condition condition = new Condition(fieldName, operatorType, filterValue);
+			mConditions.Add(condition);
+			return condition;
 		}
 
 		/// <summary>Adds a condition joined to the ones before it by the boolean operator.</summary>
@@ -477,6 +479,7 @@ namespace TalvoNix.JobServices
 			EqualTo,
 			Equal = EqualTo,
 			eq = EqualTo,
+			Equals = EqualTo,
 			OrEqual,
 			NotEqual,
 			NotEquals = NotEqual,
@@ -498,6 +501,9 @@ namespace TalvoNix.JobServices
 		}
 
 		public BooleanType Boolean { get; internal set; }
+
+		/// <summary>The filter value is compared as it is (e.g. a UID), not as text a user typed.</summary>
+		public bool IsLiteral { get; set; }
 
 		public Condition(string fieldName, OperatorType operatorType, object filterValue)
 		{

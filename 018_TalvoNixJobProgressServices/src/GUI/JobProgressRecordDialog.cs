@@ -20,6 +20,7 @@ using TalvoNix.CostItemServices.GUI;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
+using TalvoNix.JobServices.GUI;
 using TalvoNix.NetworkServices.Common;
 using TalvoNix.SecurityServices;
 using TalvoNix.UnitConversionServices;

@@ -12,7 +12,7 @@ namespace TalvoNix.UserInterface
 	/// Fills a look-up editor with a factory's objects of a job (by their UID, shown by their text)
 	/// and reports the chosen one.
 	/// </summary>
-	public class BusinessObjectLookUpController
+	public partial class BusinessObjectLookUpController
 	{
 		public delegate void CustomPopupRequestHandler(BusinessObjectLookUpController sender);
 
@@ -112,7 +112,7 @@ namespace TalvoNix.UserInterface
 			{
 				items.Add(new LookUpItem(null, string.Empty));
 			}
-			foreach (BusinessObject bo in mFactory.GetBusinessObjects(mJob).Cast<BusinessObject>().Where(IsKept).OrderBy(b => b))
+			foreach (BusinessObject bo in mFactory.GetBusinessObjects(mJob).Cast<BusinessObject>().Where(IsFilterFit).OrderBy(b => b))
 			{
 				string text = (mDisplayColumnName == null ? bo.ToString() : bo.GetColumnValueText(mDisplayColumnName));
 				items.Add(new LookUpItem(bo.UID, text));

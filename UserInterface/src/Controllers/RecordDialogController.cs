@@ -376,7 +376,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// One control bound to one column: a TextBox, CheckBox or LookUpEditEx.
 	/// </summary>
-	public class ControlPropertyBinding
+	public partial class ControlPropertyBinding
 	{
 		private readonly RecordDialogController mController;
 		private readonly Control mControl;
@@ -457,7 +457,7 @@ namespace TalvoNix.UserInterface
 			ArrayList objects = mController.GetBusinessObjects();
 			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
 			object value = (values.Count == 1 ? values[0] : null);
-			bool isReadOnly = objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+			bool isReadOnly = IsPermanentlyReadOnly || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
 
 			mUpdating = true;
 			try
@@ -477,7 +477,7 @@ namespace TalvoNix.UserInterface
 				else if (mControl is LookUpEditEx)
 				{
 					LookUpEditEx lookUp = (LookUpEditEx)mControl;
-					lookUp.Properties.DataSource = GetLookUpRows();
+					FillLookUp(lookUp);
 					lookUp.EditValue = value;
 					lookUp.Enabled = !isReadOnly;
 				}
@@ -652,6 +652,22 @@ namespace TalvoNix.UserInterface
 		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
+		}
+
+		/// <summary>
+		/// The controller of the editor's list (filters, whether it offers New); made on first ask,
+		/// it fills the list from then on.
+		/// </summary>
+		public BusinessObjectLookUpController LookUpController
+		{
+			get
+			{
+				if (mLookUpController == null)
+				{
+					mLookUpController = CreateLookUpController();
+				}
+				return mLookUpController;
+			}
 		}
 	}
 
