@@ -36,7 +36,7 @@ namespace TalvoNix.JobServices
 		}
 
 		/// <summary>True while data is being imported into a job.</summary>
-		public bool IsImporting { get; private set; }
+		public bool IsImporting { get; set; }
 
 		public Job[] GetLoadedJobs()
 		{
@@ -208,6 +208,7 @@ namespace TalvoNix.JobServices
 				{
 					factory.HandleJobLoadedInternal(job, jobState);
 				}
+				OnJobLoaded(job, jobState);
 				foreach (BusinessObjectFactory factory in factories)
 				{
 					factory.LoadBusinessObjects(job, data.Tables[factory.TableName]);
@@ -225,6 +226,7 @@ namespace TalvoNix.JobServices
 				{
 					factory.HandlePostJobReady(job);
 				}
+				job.IsJobReady = true;
 			}
 			finally
 			{
@@ -266,6 +268,7 @@ namespace TalvoNix.JobServices
 			}
 
 			job.SetColumnValueDirect("VersionNumber", BidBuildVersion.CurrentVersion);
+			job.SetColumnValueDirect("LastSaved", DateTime.Now);
 			DataTable jobTable = data.Tables[TableName];
 			if (jobTable == null)
 			{

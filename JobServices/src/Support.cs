@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using TalvoNix.DataAccess;
 
 namespace TalvoNix.JobServices
 {
@@ -41,7 +42,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// Thrown when an object may not be deleted; the message tells the user why.
 	/// </summary>
-	public class BusinessObjectDeleteException : Exception
+	public class BusinessObjectDeleteException : BusinessObjectException
 	{
 		public BusinessObjectDeleteException(string message)
 			: base(message)
@@ -139,7 +140,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// The updates of a factory's objects in a job, reported together at the end of a batch.
 	/// </summary>
-	public class BusinessObjectsChangedEventArgs : EventArgs
+	public partial class BusinessObjectsChangedEventArgs : EventArgs
 	{
 		public BusinessObjectsChangedEventArgs(Job job, List<BusinessObjectUpdatedEventArgs> updatedArgsList)
 		{
@@ -156,7 +157,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// A column of a child table that refers to the factory's objects.
 	/// </summary>
-	public class BusinessObjectRelation
+	public partial class BusinessObjectRelation
 	{
 		public BusinessObjectRelation(string childTableName, string childColumnName)
 		{
@@ -298,7 +299,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The titles the user may rename (e.g. "Original Budget").</summary>
-	public static class CustomTitlesManager
+	public static partial class CustomTitlesManager
 	{
 		public static string OriginalBudgetTitle
 		{
@@ -472,50 +473,6 @@ namespace TalvoNix.JobServices
 		}
 	}
 
-	public class Condition
-	{
-		public enum OperatorType
-		{
-			EqualTo,
-			Equal = EqualTo,
-			eq = EqualTo,
-			Equals = EqualTo,
-			OrEqual,
-			NotEqual,
-			NotEquals = NotEqual,
-			GreaterThan,
-			Greater = GreaterThan,
-			GREATER_THAN = GreaterThan,
-			Contains,
-			contains = Contains,
-			Exists,
-		}
-
-		/// <summary>How a condition is joined to the ones before it.</summary>
-		public enum BooleanType
-		{
-			None,
-			And,
-			_And = And,
-			Or,
-		}
-
-		public BooleanType Boolean { get; internal set; }
-
-		/// <summary>The filter value is compared as it is (e.g. a UID), not as text a user typed.</summary>
-		public bool IsLiteral { get; set; }
-
-		public Condition(string fieldName, OperatorType operatorType, object filterValue)
-		{
-			FieldName = fieldName;
-			Operator = operatorType;
-			FilterValue = filterValue;
-		}
-
-		public string FieldName { get; private set; }
-		public OperatorType Operator { get; private set; }
-		public object FilterValue { get; private set; }
-	}
 
 	public partial class CostCategory
 	{

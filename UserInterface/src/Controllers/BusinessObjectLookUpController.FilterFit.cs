@@ -15,7 +15,7 @@ namespace TalvoNix.UserInterface
 			mFilterFitHandlers -= handler;
 		}
 
-		/// <summary>Fills the editor's list again, asking the filter and the handlers anew.</summary>
+		/// <summary>Fills the editor's list again, asking the filter and the handlers anew (a bound editor's binding does the same on each update).</summary>
 		public void RefreshDataSource()
 		{
 			Fill();
@@ -23,7 +23,13 @@ namespace TalvoNix.UserInterface
 
 		private bool IsFilterFit(JobServices.BusinessObject bo)
 		{
-			FilterFitEventArgs args = new FilterFitEventArgs(bo, IsKept(bo));
+			return AskFilterFitHandlers(bo, IsKept(bo));
+		}
+
+		/// <summary>Whether the editor offers the object, after the filter-fit handlers had their say on isFit.</summary>
+		internal bool AskFilterFitHandlers(JobServices.BusinessObject bo, bool isFit)
+		{
+			FilterFitEventArgs args = new FilterFitEventArgs(bo, isFit);
 			mFilterFitHandlers?.Invoke(this, args);
 			return args.IsFilterFit;
 		}

@@ -4,6 +4,7 @@ using System.Linq;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
+using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
 
 namespace TalvoNix.UserInterface
@@ -112,7 +113,7 @@ namespace TalvoNix.UserInterface
 			{
 				items.Add(new LookUpItem(null, string.Empty));
 			}
-			foreach (BusinessObject bo in mFactory.GetBusinessObjects(mJob).Cast<BusinessObject>().Where(IsFilterFit).OrderBy(b => b))
+			foreach (BusinessObject bo in Sort(mFactory.GetBusinessObjects(mJob).Cast<BusinessObject>().Where(IsFilterFit)))
 			{
 				string text = (mDisplayColumnName == null ? bo.ToString() : bo.GetColumnValueText(mDisplayColumnName));
 				items.Add(new LookUpItem(bo.UID, text));

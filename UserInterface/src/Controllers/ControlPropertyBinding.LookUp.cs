@@ -1,21 +1,23 @@
 using DevExpress.XtraEditors;
+using TalvoNix.JobServices;
 
 namespace TalvoNix.UserInterface
 {
 	public partial class ControlPropertyBinding
 	{
-		/// <summary>The controller of the look-up's list, once one was asked for (LookUpEditPropertyBinding.LookUpController).</summary>
-		protected BusinessObjectLookUpController mLookUpController;
-
-		/// <summary>A controller of the look-up's list of the referenced factory's objects in the job; the shown value stays.</summary>
-		protected BusinessObjectLookUpController CreateLookUpController()
+		/// <summary>The dialog controller's look-up controller of the control; made on first ask, the shown value stays.</summary>
+		protected BusinessObjectLookUpController GetLookUpController()
 		{
-			BusinessObjectLookUpController lookUpController;
+			BusinessObjectLookUpController lookUpController = mController.GetExistingLookUpController(mControl);
+			if (lookUpController != null)
+			{
+				return lookUpController;
+			}
 			// Making the controller sets the editor's value; that is no edit of the objects.
 			mUpdating = true;
 			try
 			{
-				lookUpController = new BusinessObjectLookUpController(mController.Job, mInfo.ReferencedFactory, null, (LookUpEdit)mControl, false);
+				lookUpController = mController.GetLookUpController((LookUpEdit)mControl);
 			}
 			finally
 			{
@@ -25,16 +27,12 @@ namespace TalvoNix.UserInterface
 			return lookUpController;
 		}
 
-		private void FillLookUp(LookUpEditEx lookUp)
+		/// <summary>True when the look-up offers the object: its controller's filter and filter-fit handlers let it through.</summary>
+		private bool IsOffered(BusinessObject bo)
 		{
-			if (mLookUpController != null)
-			{
-				mLookUpController.RefreshDataSource();
-			}
-			else
-			{
-				lookUp.Properties.DataSource = GetLookUpRows();
-			}
+			BusinessObjectLookUpController lookUpController = mController.GetExistingLookUpController(mControl);
+			bool isOffered = IsKeptByLookUpFilter(bo);
+			return (lookUpController == null ? isOffered : lookUpController.AskFilterFitHandlers(bo, isOffered));
 		}
 	}
 }

@@ -45,6 +45,7 @@ namespace TalvoNix.UserInterface
 			if (parent != null)
 			{
 				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
+				HookInput(parent);
 			}
 			if (parent is Form)
 			{
@@ -457,7 +458,7 @@ namespace TalvoNix.UserInterface
 			ArrayList objects = mController.GetBusinessObjects();
 			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
 			object value = (values.Count == 1 ? values[0] : null);
-			bool isReadOnly = IsPermanentlyReadOnly || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+			bool isReadOnly = IsPermanentlyReadOnly || mIsReadOnly || mIsDisabled || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
 
 			mUpdating = true;
 			try
@@ -477,7 +478,7 @@ namespace TalvoNix.UserInterface
 				else if (mControl is LookUpEditEx)
 				{
 					LookUpEditEx lookUp = (LookUpEditEx)mControl;
-					FillLookUp(lookUp);
+					lookUp.Properties.DataSource = GetLookUpRows();
 					lookUp.EditValue = value;
 					lookUp.Enabled = !isReadOnly;
 				}
@@ -623,14 +624,20 @@ namespace TalvoNix.UserInterface
 		private IList GetLookUpRows()
 		{
 			BusinessObjectFactory factory = mInfo.ReferencedFactory;
-			if (factory == null || mController.Job == null)
+			Job job = LookUpJob;
+			if (factory == null || job == null || mIsDisabled)
 			{
 				return new LookUpRow[0];
 			}
-			return factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsOffered)
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
+			if (IsNullAllowed)
+			{
+				rows.Insert(0, new LookUpRow(Guid.Empty, String.Empty));
+			}
+			return rows;
 		}
 
 		private class LookUpRow
@@ -647,7 +654,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The binding of a look-up editor.</summary>
-	public class LookUpEditPropertyBinding : ControlPropertyBinding
+	public partial class LookUpEditPropertyBinding : ControlPropertyBinding
 	{
 		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
@@ -655,28 +662,22 @@ namespace TalvoNix.UserInterface
 		}
 
 		/// <summary>
-		/// The controller of the editor's list (filters, whether it offers New); made on first ask,
-		/// it fills the list from then on.
+		/// The controller of the editor's list (filters, whether it offers New): the dialog
+		/// controller's (GetLookUpController), made on first ask.
 		/// </summary>
 		public BusinessObjectLookUpController LookUpController
 		{
-			get
-			{
-				if (mLookUpController == null)
-				{
-					mLookUpController = CreateLookUpController();
-				}
-				return mLookUpController;
-			}
+			get { return GetLookUpController(); }
 		}
 	}
 
 	/// <summary>The binding of a combo box editor.</summary>
-	public class ComboBoxEditPropertyBinding : ControlPropertyBinding
+	public partial class ComboBoxEditPropertyBinding : ControlPropertyBinding
 	{
 		internal ComboBoxEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
+			RefreshChoices();
 		}
 	}
 

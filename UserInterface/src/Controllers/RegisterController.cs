@@ -14,7 +14,7 @@ namespace TalvoNix.UserInterface
 	/// holds the filter value) with the commands New, Open and Delete; the factory's action
 	/// consumer and the added consumers decide which commands are shown and enabled.
 	/// </summary>
-	public class RegisterController
+	public partial class RegisterController
 	{
 		public delegate BusinessObject NewBusinessObjectRequestHandler(RegisterController sender, BusinessObjectFactory factory, ArrayList defaultParents);
 		public delegate void OpenBusinessObjectsRequestEventHandler(object sender, ArrayList businessObjects, bool isNew);
@@ -54,6 +54,7 @@ namespace TalvoNix.UserInterface
 			ArrayList recordBusinessObjects, bool isReadOnly, string filterColumnName, object filterValue)
 		{
 			mJob = job;
+			RegisterLiveController(this);
 			mParent = parent;
 			mFactory = factory;
 			mGrid = grid;
@@ -75,6 +76,7 @@ namespace TalvoNix.UserInterface
 				DevExpress.XtraGrid.Columns.GridColumn column = view.Columns.AddField(property.Name);
 				column.Caption = property.DisplayName;
 				column.Width = Math.Max(60, 7 * property.DisplayName.Length + 16);
+				column.ColumnEdit = GetDefaultEditor(grid, property.Info) ?? column.ColumnEdit;
 			}
 			view.FocusedRowChanged += (s, e) => UpdateActions();
 
@@ -262,7 +264,7 @@ namespace TalvoNix.UserInterface
 
 		public BusinessObjectActionEventArgs CreateActionEventArgs()
 		{
-			return new BusinessObjectActionEventArgs(ParentForm, mJob, View, GetSelectedBusinessObjects());
+			return new BusinessObjectActionEventArgs(ParentForm, mJob, View, GetSelectedBusinessObjects()) { Controller = this };
 		}
 
 		/// <summary>True when every consumer shows the action and lets it be used.</summary>
@@ -286,7 +288,7 @@ namespace TalvoNix.UserInterface
 			BusinessObjectActionEventArgs args = CreateActionEventArgs();
 			foreach (KeyValuePair<ToolStripItem, SecurityServices.Action> pair in mActions)
 			{
-				bool isVisible = mConsumers.All(c => c.IsActionVisible(pair.Value, args));
+				bool isVisible = mConsumers.All(c => c.IsActionVisible(pair.Value, args)) && ActionManager.RaiseIsActionVisible(pair.Value, args);
 				pair.Key.Available = isVisible;
 				pair.Key.Enabled = isVisible && IsActionEnabled(pair.Value);
 			}

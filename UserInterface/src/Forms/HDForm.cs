@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// The base of the product's windows: HDDispose when the window closes, the visual style applied
 	/// as it loads, and its first size as the default layout.
 	/// </summary>
-	public class HDForm : HDBaseForm
+	public partial class HDForm : HDBaseForm
 	{
 		private bool mIsHDDisposed;
 		private Size mDefaultClientSize;
@@ -22,12 +22,6 @@ namespace TalvoNix.UserInterface
 		public bool IsHDDisposed
 		{
 			get { return mIsHDDisposed; }
-		}
-
-		/// <summary>True while the window is open: neither disposed nor let go of its handlers.</summary>
-		public bool IsAlive
-		{
-			get { return !IsDisposed && !mIsHDDisposed; }
 		}
 
 		/// <summary>Lets go of what the window holds (handlers of business objects); called when it closes.</summary>

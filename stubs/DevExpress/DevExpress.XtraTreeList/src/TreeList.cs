@@ -889,7 +889,7 @@ namespace DevExpress.XtraTreeList
 		{
 			CloseEditor();
 			PropertyDescriptor property = mProperties.Find(column.FieldName, false);
-			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit || (column.ColumnEdit != null && column.ColumnEdit.ReadOnly))
+			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit || !mOptionsBehavior.Editable || (column.ColumnEdit != null && column.ColumnEdit.ReadOnly))
 			{
 				return;
 			}
