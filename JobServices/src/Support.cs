@@ -456,9 +456,11 @@ namespace TalvoNix.JobServices
 			get { return mConditions; }
 		}
 
-		public void AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
+		public Condition AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
 		{
-			mConditions.Add(new Condition(fieldName, operatorType, filterValue));
+			Condition condition = new Condition(fieldName, operatorType, filterValue);
+			mConditions.Add(condition);
+			return condition;
 		}
 
 		/// <summary>Adds a condition joined to the ones before it by the boolean operator.</summary>

@@ -44,7 +44,7 @@ namespace TalvoNix.JobProgressServices.GUI
 		private BusinessObjectFactory.BusinessObjectsUpdatedEventHandler mBusinessObjectsUpdatedHandler = null;
 		private EventHandler<UnitOfMeasureViewModeUpdatedEventArgs> mUnitOfMeasureViewModeUpdatedHandler = null;
 		private EventHandler<CurrentDisplayCurrencyChangedEventArgs> mCurrentDisplayCurrencyChangedHandler = null;
-		private RecordDialogController.ControlToFocusRequestedEventHandler mControlToFocusRequestedHandler = null;
+		private ControlToFocusRequestedEventHandler mControlToFocusRequestedHandler = null;
 		private EventHandler mControlsUpdatedHandler = null;
 		private EventHandler mAddExpenseClickedHandler = null;
 

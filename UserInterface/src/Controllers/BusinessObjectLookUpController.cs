@@ -113,7 +113,7 @@ namespace TalvoNix.UserInterface
 			{
 				items.Add(new LookUpItem(null, string.Empty));
 			}
-			foreach (BusinessObject bo in Sort(mFactory.GetBusinessObjects(mJob).Cast<BusinessObject>().Where(IsKept)))
+			foreach (BusinessObject bo in Sort(mFactory.GetBusinessObjects(mJob).Cast<BusinessObject>().Where(IsFilterFit)))
 			{
 				string text = (mDisplayColumnName == null ? bo.ToString() : bo.GetColumnValueText(mDisplayColumnName));
 				items.Add(new LookUpItem(bo.UID, text));

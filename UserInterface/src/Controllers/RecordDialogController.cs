@@ -74,7 +74,7 @@ namespace TalvoNix.UserInterface
 		/// <summary>True once an edit was made through the dialog.</summary>
 		public bool IsRecordDirty
 		{
-			get { return mIsRecordDirty; }
+			get { return mIsRecordDirty || IsRecordDirtyForHandlers(); }
 		}
 
 		internal Control Parent
@@ -91,6 +91,15 @@ namespace TalvoNix.UserInterface
 		/// <summary>Shows the objects: the dialog is initialised for them and its controls show their values.</summary>
 		public void SetBusinessObjects(ArrayList businessObjects)
 		{
+			SetBusinessObjects(businessObjects, true, true);
+		}
+
+		/// <summary>
+		/// Shows the objects; BusinessObjectsSet is raised only when asked, and the controls show the
+		/// values only when asked (a caller that binds more controls first updates them itself).
+		/// </summary>
+		public void SetBusinessObjects(ArrayList businessObjects, bool raiseBusinessObjectsSet, bool updateControls)
+		{
 			mBusinessObjects = new ArrayList(businessObjects ?? new ArrayList());
 			if (!mIsInitialized)
 			{
@@ -102,9 +111,15 @@ namespace TalvoNix.UserInterface
 			{
 				dialog.Init(this);
 			}
-			UpdateControls();
+			if (updateControls)
+			{
+				UpdateControls();
+			}
 			HandleBusinessObjectsSet();
-			BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+			if (raiseBusinessObjectsSet)
+			{
+				BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>Raised each time the dialog was given its objects.</summary>
@@ -222,6 +237,7 @@ namespace TalvoNix.UserInterface
 				binding.UpdateControl(true);
 			}
 			IsUpdatingControls = false;
+			ControlsUpdated?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void SetRecordDirty()
@@ -403,6 +419,10 @@ namespace TalvoNix.UserInterface
 			{
 				((CheckBox)control).CheckedChanged += HandleValueChanged;
 			}
+			else if (control is RadioButton)
+			{
+				((RadioButton)control).CheckedChanged += HandleValueChanged;
+			}
 			else if (control is LookUpEditEx)
 			{
 				((LookUpEditEx)control).Properties.DisplayMember = "Text";
@@ -431,14 +451,14 @@ namespace TalvoNix.UserInterface
 		/// </summary>
 		public void UpdateControl(bool force)
 		{
-			if (!force && !(mControl is CheckBox) && !(mControl is LookUpEditEx) && mControl.Text != mShownText)
+			if (!force && !(mControl is CheckBox) && !(mControl is RadioButton) && !(mControl is LookUpEditEx) && mControl.Text != mShownText)
 			{
 				return;
 			}
 			ArrayList objects = mController.GetBusinessObjects();
 			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
 			object value = (values.Count == 1 ? values[0] : null);
-			bool isReadOnly = mIsReadOnly || mIsDisabled || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+			bool isReadOnly = IsPermanentlyReadOnly || mIsReadOnly || mIsDisabled || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
 
 			mUpdating = true;
 			try
@@ -449,6 +469,11 @@ namespace TalvoNix.UserInterface
 					check.ThreeState = values.Count > 1;
 					check.CheckState = (values.Count > 1 ? CheckState.Indeterminate : (value is bool && (bool)value ? CheckState.Checked : CheckState.Unchecked));
 					check.Enabled = !isReadOnly;
+				}
+				else if (mControl is RadioButton)
+				{
+					((RadioButton)mControl).Checked = (values.Count == 1 && value is bool && (bool)value);
+					mControl.Enabled = !isReadOnly;
 				}
 				else if (mControl is LookUpEditEx)
 				{
@@ -487,7 +512,7 @@ namespace TalvoNix.UserInterface
 		/// </summary>
 		public bool CommitControlValue()
 		{
-			if (mControl is CheckBox || mControl is LookUpEditEx || mControl.Text == mShownText)
+			if (mControl is CheckBox || mControl is RadioButton || mControl is LookUpEditEx || mControl.Text == mShownText)
 			{
 				return true;
 			}
@@ -517,7 +542,7 @@ namespace TalvoNix.UserInterface
 			{
 				return;
 			}
-			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : ((LookUpEditEx)mControl).EditValue);
+			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : mControl is RadioButton ? (object)((RadioButton)mControl).Checked : ((LookUpEditEx)mControl).EditValue);
 			if (!mController.CommitValue(mInfo, value))
 			{
 				UpdateControl(true);
@@ -604,7 +629,7 @@ namespace TalvoNix.UserInterface
 			{
 				return new LookUpRow[0];
 			}
-			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsKeptByLookUpFilter)
+			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsOffered)
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
@@ -634,6 +659,15 @@ namespace TalvoNix.UserInterface
 		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
+		}
+
+		/// <summary>
+		/// The controller of the editor's list (filters, whether it offers New): the dialog
+		/// controller's (GetLookUpController), made on first ask.
+		/// </summary>
+		public BusinessObjectLookUpController LookUpController
+		{
+			get { return GetLookUpController(); }
 		}
 	}
 
