@@ -10,7 +10,7 @@ namespace TalvoNix.DataAccess
 	/// so each database is one DataSet, kept as one XML file with its schema in the jobs folder
 	/// (AppConfiguration.LocalDatabasesPath).
 	/// </summary>
-	public static class DataAccessManager
+	public static partial class DataAccessManager
 	{
 		private const string kDatabaseFileExtension = ".xml";
 

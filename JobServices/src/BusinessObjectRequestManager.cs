@@ -12,7 +12,7 @@ namespace TalvoNix.JobServices
 	/// static method) by string; the method runs by reflection on the one business-object thread,
 	/// in the order requested. A request made on that thread runs at once.
 	/// </summary>
-	public static class BusinessObjectRequestManager
+	public static partial class BusinessObjectRequestManager
 	{
 		private static readonly Queue<WorkRequest> mQueue = new Queue<WorkRequest>();
 		private static Thread mThread;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace TalvoNix.TimesheetServices
+namespace TalvoNix.JobServices
 {
 	/// <summary>
 	/// What the timesheet warehouse holds for a published job code: whether timesheets exist for

@@ -6,7 +6,7 @@ namespace TalvoNix.TimesheetServices
 	/// <summary>
 	/// A currency rate that the library's timesheets use.
 	/// </summary>
-	public class TimesheetItemCurrency : BusinessObject
+	public partial class TimesheetItemCurrency : BusinessObject
 	{
 		public TimesheetItemCurrency()
 		{

@@ -6,7 +6,7 @@ namespace TalvoNix.TimesheetServices
 	/// <summary>
 	/// Creates and holds the timesheet item currencies of each job (table TimesheetItemCurrencys).
 	/// </summary>
-	public class TimesheetItemCurrencyFactory : BusinessObjectFactory
+	public partial class TimesheetItemCurrencyFactory : BusinessObjectFactory
 	{
 		private static readonly TimesheetItemCurrencyFactory mInstance = new TimesheetItemCurrencyFactory();
 

@@ -11,7 +11,7 @@ namespace TalvoNix.UserInterface
 	/// (BusinessObject.GetRecordDialogType), a register dialog for a factory's objects
 	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none).
 	/// </summary>
-	public sealed class DialogManager
+	public sealed partial class DialogManager
 	{
 		private static readonly DialogManager mInstance = new DialogManager();
 
@@ -31,7 +31,7 @@ namespace TalvoNix.UserInterface
 		/// </summary>
 		public SelectionRegister ShowSelectionRegisterDialog(Job job, BusinessObjectFactory factory, bool multiSelect, IWin32Window owner, Filter filter = null)
 		{
-			SelectionRegister register = new SelectionRegister();
+			SelectionRegister register = (factory is JobFactory ? new JobRegisterDialog() : new SelectionRegister());
 			register.Init(job, factory, multiSelect, factory.ModifySelectionRegisterFilter(job, filter ?? new Filter()));
 			register.ShowDialog(owner);
 			return register;
