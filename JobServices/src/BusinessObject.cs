@@ -477,6 +477,10 @@ namespace TalvoNix.JobServices
 		public void OnBusinessObjectUpdated(string columnName, object oldValue, object newValue, bool alwaysFireEvent)
 		{
 			OnBusinessObjectUpdatedEx(columnName, oldValue, newValue, alwaysFireEvent);
+			if (mSuppressEvents)
+			{
+				return;
+			}
 			BusinessObjectUpdatedEventArgs args = new BusinessObjectUpdatedEventArgs(this, columnName, oldValue, newValue);
 			BusinessObjectUpdated?.Invoke(args);
 			if (mEditLevel > 0)

@@ -5,14 +5,12 @@ using System.Collections.Generic;
 namespace TalvoNix.JobServices
 {
 	/// <summary>An object that a factory made in a job (reported at the end of a batch).</summary>
-	public class BusinessObjectCreatedEventArgs : EventArgs
+	public class BusinessObjectCreatedEventArgs : BusinessObjectEventArgs
 	{
 		public BusinessObjectCreatedEventArgs(BusinessObject businessObject)
+			: base(businessObject)
 		{
-			AffectedBusinessObject = businessObject;
 		}
-
-		public BusinessObject AffectedBusinessObject { get; private set; }
 
 		public BusinessObject CreatedObject
 		{
@@ -21,14 +19,12 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>An object that was deleted from a job (reported at the end of a batch).</summary>
-	public class BusinessObjectDeletedEventArgs : EventArgs
+	public class BusinessObjectDeletedEventArgs : BusinessObjectEventArgs
 	{
 		public BusinessObjectDeletedEventArgs(BusinessObject businessObject)
+			: base(businessObject)
 		{
-			AffectedBusinessObject = businessObject;
 		}
-
-		public BusinessObject AffectedBusinessObject { get; private set; }
 
 		public BusinessObject DeletedObject
 		{
@@ -44,8 +40,6 @@ namespace TalvoNix.JobServices
 		{
 			Factory = factory;
 		}
-
-		public BusinessObjectFactory Factory { get; private set; }
 	}
 
 	/// <summary>The objects a factory made in a job.</summary>

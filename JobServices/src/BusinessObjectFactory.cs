@@ -58,6 +58,8 @@ namespace TalvoNix.JobServices
 			Associate = 0x10000,
 			InsertCopyOfExternalResource = 0x20000,
 			InsertExistingResource = 0x40000,
+			ForceNew = 0x80000,
+			CopyFromExisting = 0x100000,
 		}
 
 		/// <summary>

@@ -7,7 +7,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// One column of a factory's table, read from a [DatabaseColumn] property of the prototype.
 	/// </summary>
-	public class ColumnInfo
+	public partial class ColumnInfo
 	{
 		public string mColumnName;
 		public string mCaption;

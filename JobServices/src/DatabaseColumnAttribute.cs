@@ -73,6 +73,7 @@ namespace TalvoNix.JobServices
 		public bool IsCustomSummary { get; set; }
 		public bool UseDateTimeEditor { get; set; }
 		public bool IsDateOnly { get; set; }
+		public bool IsTimeOnly { get; set; }
 		public bool IsDelta { get; set; }
 	}
 

@@ -9,7 +9,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// Runs a batch operation on each factory for the job until disposed: using (new BatchHelper(job, f1, f2)) { ... }.
 	/// </summary>
-	public class BatchHelper : IDisposable
+	public partial class BatchHelper : IDisposable
 	{
 		private Job mJob;
 		private BusinessObjectFactory[] mFactories;
@@ -57,7 +57,7 @@ namespace TalvoNix.JobServices
 		public string Title { get; private set; }
 	}
 
-	public class BusinessObjectUpdatedEventArgs : EventArgs
+	public partial class BusinessObjectUpdatedEventArgs : EventArgs
 	{
 		public BusinessObjectUpdatedEventArgs(BusinessObject businessObject, string columnName, object oldValue, object newValue)
 		{
@@ -148,6 +148,8 @@ namespace TalvoNix.JobServices
 		}
 
 		public Job Job { get; private set; }
+		/// <summary>The factory whose objects changed.</summary>
+		public BusinessObjectFactory Factory { get; protected set; }
 		public List<BusinessObjectUpdatedEventArgs> UpdatedArgsList { get; private set; }
 		public List<BusinessObjectCreatedEventArgs> CreatedArgsList { get; } = new List<BusinessObjectCreatedEventArgs>();
 		public List<BusinessObjectDeletedEventArgs> DeletedArgsList { get; } = new List<BusinessObjectDeletedEventArgs>();
@@ -172,6 +174,17 @@ namespace TalvoNix.JobServices
 	public interface ITrackable
 	{
 		bool IsDeleted { get; }
+		/// <summary>The item it sits under (null at the top).</summary>
+		BusinessObject Parent { get; }
+		bool HasChildren { get; }
+		Guid CurrencyUID { get; }
+		/// <summary>Whether as-built costs / progress may be recorded on the item itself, or on an item above it.</summary>
+		bool IsAllowedAsBuiltCosts { get; }
+		bool IsAllowedAsBuiltProgress { get; }
+		bool IsAllowedAsBuiltCostsParent { get; }
+		bool IsAllowedAsBuiltProgressParent { get; }
+		/// <summary>True when the other item is this one, above it or below it (one leg of the tree).</summary>
+		bool IsSameLeg(ITrackable other);
 	}
 
 	/// <summary>A factory whose objects can be merged between jobs.</summary>
