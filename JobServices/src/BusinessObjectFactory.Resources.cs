@@ -10,7 +10,6 @@ namespace TalvoNix.JobServices
 {
 	public abstract partial class BusinessObjectFactory
 	{
-		private readonly Dictionary<string, Dictionary<string, string>> mLocalizedColumnValues = new Dictionary<string, Dictionary<string, string>>();
 		private static readonly HashSet<Job> mJobsHandlingCurrencyConversionFactor = new HashSet<Job>();
 
 		/// <summary>The objects of the factory in words, e.g. "Resource Assemblies" for the table ResourceAssemblies.</summary>
@@ -31,34 +30,10 @@ namespace TalvoNix.JobServices
 			}
 		}
 
-		/// <summary>
-		/// Gives stored values of the column the text a user reads: pairs of stored value and localized
-		/// text. The stored value stays what the data and the code compare.
-		/// </summary>
-		public void AddLocalizedColumnValues(string columnName, params string[] storedAndLocalizedValues)
-		{
-			Dictionary<string, string> values;
-			if (!mLocalizedColumnValues.TryGetValue(columnName, out values))
-			{
-				values = new Dictionary<string, string>();
-				mLocalizedColumnValues[columnName] = values;
-			}
-			for (int i = 0; i + 1 < storedAndLocalizedValues.Length; i += 2)
-			{
-				values[storedAndLocalizedValues[i]] = storedAndLocalizedValues[i + 1];
-			}
-		}
-
 		/// <summary>The localized text of a stored value of the column; the value itself when it has none.</summary>
 		public string GetLocalizedColumnValue(string columnName, string storedValue)
 		{
-			Dictionary<string, string> values;
-			string text;
-			if (storedValue != null && mLocalizedColumnValues.TryGetValue(columnName, out values) && values.TryGetValue(storedValue, out text))
-			{
-				return text;
-			}
-			return storedValue;
+			return MapLocalizedValue(columnName, storedValue, false);
 		}
 
 		/// <summary>
