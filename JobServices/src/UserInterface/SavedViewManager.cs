@@ -3,7 +3,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The layouts (saved views) of a grid; tells its listeners when a view was loaded into the grid.
 	/// </summary>
-	public class SavedViewManager
+	public partial class SavedViewManager
 	{
 		public delegate void SavedViewLoadedHandler(GridControlEx grid);
 

@@ -201,7 +201,7 @@ namespace TalvoNix.UserInterface
 		}
 	}
 
-	public static class Utility
+	public static partial class Utility
 	{
 		private const string kSettingsTable = "ApplicationSettings";
 

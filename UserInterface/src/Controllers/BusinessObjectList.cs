@@ -12,7 +12,7 @@ namespace TalvoNix.UserInterface
 	/// referring to another factory's objects shows that object's text, a view-dependent column its
 	/// displayed value.
 	/// </summary>
-	internal class BusinessObjectList : BindingList<BusinessObject>, ITypedList
+	internal partial class BusinessObjectList : BindingList<BusinessObject>, ITypedList
 	{
 		private readonly PropertyDescriptorCollection mProperties;
 

@@ -7,7 +7,7 @@ namespace TalvoNix.UserInterface
 	/// Remembers the edits made through a dialog (column changes, objects made) so that cancelling
 	/// the dialog takes them back, last first, together with the edits of its child controllers.
 	/// </summary>
-	public class UndoController
+	public partial class UndoController
 	{
 		private readonly List<System.Action> mUndoSteps = new List<System.Action>();
 		private readonly List<UndoController> mChildren = new List<UndoController>();

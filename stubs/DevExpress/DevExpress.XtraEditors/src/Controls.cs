@@ -44,7 +44,8 @@ namespace DevExpress.XtraEditors.Controls
 	public enum TextEditStyles
 	{
 		Standard,
-		HideTextEditor
+		HideTextEditor,
+		DisableTextEditor
 	}
 
 	/// <summary>A button at the right of an editor's text box.</summary>

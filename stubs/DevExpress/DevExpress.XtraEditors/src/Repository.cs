@@ -17,6 +17,14 @@ namespace DevExpress.XtraEditors.Repository
 
 		internal event EventHandler PropertiesChanged;
 
+		/// <summary>Raised when a value edited through this item is about to be kept; Cancel refuses it.</summary>
+		public event CancelEventHandler Validating;
+
+		public void RaiseValidating(object sender, CancelEventArgs e)
+		{
+			Validating?.Invoke(sender, e);
+		}
+
 		internal void RaiseEditValueChanged(object sender)
 		{
 			EditValueChanged?.Invoke(sender, EventArgs.Empty);

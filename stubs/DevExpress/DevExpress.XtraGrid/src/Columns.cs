@@ -81,6 +81,18 @@ namespace DevExpress.XtraGrid.Columns
 			get { return mView; }
 		}
 
+		/// <summary>The type of the column's values, as the view's rows give it; object when unknown.</summary>
+		public Type ColumnType
+		{
+			get
+			{
+				object dataSource = (mView == null ? null : mView.DataSource);
+				System.ComponentModel.PropertyDescriptor property = (dataSource == null ? null
+					: System.Windows.Forms.ListBindingHelper.GetListItemProperties(dataSource).Find(mFieldName, true));
+				return (property == null ? typeof(object) : property.PropertyType);
+			}
+		}
+
 		public string FieldName
 		{
 			get { return mFieldName; }

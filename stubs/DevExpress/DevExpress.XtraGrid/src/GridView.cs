@@ -173,6 +173,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.RowValidated += HandleRowValidated;
 			grid.DataError += HandleDataError;
 			grid.ColumnWidthChanged += HandleColumnWidthChanged;
+			grid.CellValidating += HandleCellValidating;
 		}
 
 		protected override void OnDetached()
@@ -187,6 +188,19 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.RowValidated -= HandleRowValidated;
 			grid.DataError -= HandleDataError;
 			grid.ColumnWidthChanged -= HandleColumnWidthChanged;
+			grid.CellValidating -= HandleCellValidating;
+		}
+
+		/// <summary>An edited cell is about to be left: the column's editor (ColumnEdit) may refuse the value.</summary>
+		private void HandleCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+		{
+			GridColumn column = ColumnAt(e.ColumnIndex);
+			if (column != null && column.ColumnEdit != null && Grid.IsCurrentCellInEditMode)
+			{
+				CancelEventArgs args = new CancelEventArgs();
+				column.ColumnEdit.RaiseValidating(Grid.EditingControl, args);
+				e.Cancel = args.Cancel;
+			}
 		}
 
 		#region Layout
@@ -641,6 +655,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (!mRebuilding)
 			{
 				SyncFocusedRow();
+				SyncFocusedColumn();
+			}
+		}
+
+		private GridColumn mFocusedColumn;
+
+		/// <summary>Raised when another column gets the focus.</summary>
+		public event EventHandler FocusedColumnChanged;
+
+		private void SyncFocusedColumn()
+		{
+			GridColumn column = FocusedColumn;
+			if (column != mFocusedColumn)
+			{
+				mFocusedColumn = column;
+				FocusedColumnChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}
 

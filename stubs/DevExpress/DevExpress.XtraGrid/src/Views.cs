@@ -57,6 +57,12 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		internal abstract void DataSourceChanged();
 
+		/// <summary>The list the view shows (the grid's DataSource as a list).</summary>
+		public object DataSource
+		{
+			get { return GridControl == null ? null : GridControl.DataSource; }
+		}
+
 		/// <summary>Writes the value in the open cell editor to its row.</summary>
 		public virtual void PostEditor()
 		{
@@ -128,12 +134,6 @@ namespace DevExpress.XtraGrid.Views.Base
 		public ColumnViewOptionsSelection OptionsSelection
 		{
 			get { return mOptionsSelection; }
-		}
-
-		/// <summary>The list the view shows (the grid's DataSource as a list).</summary>
-		public object DataSource
-		{
-			get { return GridControl == null ? null : GridControl.DataSource; }
 		}
 
 		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
@@ -355,6 +355,12 @@ namespace DevExpress.XtraGrid.Views.Base
 		public abstract int FocusedRowHandle { get; set; }
 
 		public abstract int[] GetSelectedRows();
+
+		/// <summary>How many rows are selected (the focused row when none is).</summary>
+		public int SelectedRowsCount
+		{
+			get { return GetSelectedRows().Length; }
+		}
 
 		public abstract void SelectRow(int rowHandle);
 
