@@ -145,7 +145,7 @@ namespace TalvoNix.JobProgressServices
 			// Only direct-entry details can be dropped, only as a copy, and only onto an item in
 			// active tracking mode while detail access is not disabled; otherwise no action is
 			// allowed.
-			if (progressItem != null && progressItem.IsTrackingModeActive && source is ProgressItemDetail && ((ProgressItemDetail)source).DetailType == ProgressItemDetail.DetailTypes.Direct && !ProgressItemDetail.IsAccessDisabled)
+			if (progressItem != null && progressItem.IsTrackingModeActive && source is ProgressItemDetail && ((ProgressItemDetail)source).DetailType == (int)ProgressItemDetail.DetailTypes.Direct && !ProgressItemDetail.IsAccessDisabled)
 			{
 				action = InsertActionFlags.Copy;
 			}

@@ -61,5 +61,12 @@ namespace TalvoNix.DataAccess
 		{
 			return (value is DateTime ? (DateTime)value : EmptyDateTime);
 		}
+
+		/// <summary>As GetSafeDbDateTime(object); isUtc: the stored date is UTC and is given as local time.</summary>
+		public static DateTime GetSafeDbDateTime(object value, bool isUtc)
+		{
+			DateTime date = GetSafeDbDateTime(value);
+			return (isUtc && date != EmptyDateTime ? DateTime.SpecifyKind(date, DateTimeKind.Utc).ToLocalTime() : date);
+		}
 	}
 }
