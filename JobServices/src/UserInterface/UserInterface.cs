@@ -129,7 +129,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>Shows errors to the user and logs them.</summary>
-	public class ErrorHandler
+	public partial class ErrorHandler
 	{
 		private static readonly ErrorHandler mInstance = new ErrorHandler();
 

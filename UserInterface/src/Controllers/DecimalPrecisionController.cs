@@ -9,7 +9,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The number of decimals that bound number controls show, by kind of value.
 	/// </summary>
-	public class DecimalPrecisionController
+	public partial class DecimalPrecisionController
 	{
 		private readonly Dictionary<Control, DecimalPrecision> mControls = new Dictionary<Control, DecimalPrecision>();
 
