@@ -8,6 +8,7 @@ using TalvoNix.CostItemServices;
 using TalvoNix.JobServices;
 using TalvoNix.PayItemServices.Budget;
 using TalvoNix.DataAccess;
+using AllowAsBuiltChoiceID = TalvoNix.CostItemServices.CostItem.AllowAsBuiltChoices;
 
 namespace TalvoNix.JobProgressServices
 {

@@ -1810,7 +1810,7 @@ namespace TalvoNix.JobProgressServices
 
 			var settings = ProgressItemFactory.GetFactory().GetDateFilter(progressItem.JobAttachedTo);
 
-			foreach (var detail in progressItem.SortedDetails)
+			foreach (ProgressItemDetail detail in progressItem.SortedDetails)
 			{
 				if (settings.Enabled && !DetailIsIncluded(settings, detail))
 				{

@@ -197,13 +197,13 @@ namespace TalvoNix.JobProgressServices
         {
             ProgressItem result = null;
 
-	        if (columnValues[mColumnValueIndices["PredefinedID"]] != null)
+	        if (columnValues[(int)mColumnValueIndices["PredefinedID"]] != null)
 	        {
-		        if ((ProgressItemPredefinedId)columnValues[mColumnValueIndices["PredefinedID"]] == ProgressItemPredefinedId.Sales)
+		        if ((ProgressItemPredefinedId)columnValues[(int)mColumnValueIndices["PredefinedID"]] == ProgressItemPredefinedId.Sales)
 		        {
 			        result = new AccountProgressItem(job, columnValues, this);
 		        }
-		        else if ((ProgressItemPredefinedId)columnValues[mColumnValueIndices["PredefinedID"]] == ProgressItemPredefinedId.Costs)
+		        else if ((ProgressItemPredefinedId)columnValues[(int)mColumnValueIndices["PredefinedID"]] == ProgressItemPredefinedId.Costs)
 		        {
 			        result = new CostItemProgressItem(job, columnValues, this);
 		        }

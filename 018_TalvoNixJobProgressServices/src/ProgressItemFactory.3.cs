@@ -280,7 +280,7 @@ namespace TalvoNix.JobProgressServices
 
 				if(addChildren)
 				{
-					foreach(var childProgressItem in progressItem.ChildProgressItems)
+					foreach(ProgressItem childProgressItem in progressItem.ChildProgressItems)
 						AddToItemsList(childProgressItem, forecastValuesHolder, percentComplete, true, false, false);
 				}
 
@@ -521,7 +521,7 @@ namespace TalvoNix.JobProgressServices
 						{
 							// Work runs on the BO thread, which is why these methods throw when
 							// called from it; the property is set only if the work returns true.
-							if(true.Equals(BusinessObjectRequestManager.RequestWork(new Job[] {job}, this, "ActivateJobTrackingWork", String.Format("Activating job tracking for the job '{0}'", job.ReadableName), job)))
+							if(true.Equals(RequestWork(new Job[] {job}, this, "ActivateJobTrackingWork", true, false, String.Format("Activating job tracking for the job '{0}'", job.ReadableName), job)))
 								BusinessObjectRequestManager.RequestWorkOnProperty(BidMaster.JobArray, job, "IsJobTrackingActive", true);
 							else
 								saveJob = false; //don't save if bad
@@ -598,7 +598,7 @@ namespace TalvoNix.JobProgressServices
 					{
 						using(new WaitCursor())
 						{
-							if(true.Equals(BusinessObjectRequestManager.RequestWork(new Job[] {job}, this, "DeactivateJobTrackingWork", String.Format("De-activating job tracking for the job '{0}'", job.ReadableName), job, true)))
+							if(true.Equals(RequestWork(new Job[] {job}, this, "DeactivateJobTrackingWork", true, false, String.Format("De-activating job tracking for the job '{0}'", job.ReadableName), job, true)))
 								BusinessObjectRequestManager.RequestWorkOnProperty(BidMaster.JobArray, job, "IsJobTrackingActive", false);
 							else
 								saveJob = false; //don't save if bad

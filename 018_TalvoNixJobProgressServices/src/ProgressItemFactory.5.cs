@@ -131,7 +131,7 @@ namespace TalvoNix.JobProgressServices
 					{
 						// These argument lists are replayed after the batch to raise
 						// virtual-column updates on the matching progress items.
-						accountsGroupedByCbsByUpdatedArgs.Add(bo.UpdatedArgsList);
+						accountsGroupedByCbsByUpdatedArgs.Add(new ArrayList(bo.UpdatedArgsList));
 					}
 
 					foreach (BusinessObjectUpdatedEventArgs args in bo.UpdatedArgsList)
@@ -692,7 +692,7 @@ namespace TalvoNix.JobProgressServices
 		/// <summary>
 		/// Собираем свод CostItem-ов к которым относится переданный список транзакций.
 		/// </summary>
-		private List<CostItem> GetCostItemsFromCommitmentArgs(ArrayList argsList)
+		private List<CostItem> GetCostItemsFromCommitmentArgs(IEnumerable argsList)
 		{
 			List<CostItem> result = new List<CostItem>();
 

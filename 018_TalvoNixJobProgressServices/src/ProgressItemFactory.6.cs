@@ -72,7 +72,7 @@ namespace TalvoNix.JobProgressServices
 		{
 			// The job's tracking flag is cleared only when the deactivation work returns exactly
 			// true. A null, false or non-boolean result leaves IsJobTrackingActive set.
-			if (true.Equals(BusinessObjectRequestManager.RequestWork(new Job[] { job }, this, "DeactivateJobTrackingWork", String.Format("De-activating job tracking for the job '{0}'", job.ReadableName), job, false)))
+			if (true.Equals(RequestWork(new Job[] {job}, this, "DeactivateJobTrackingWork", true, false, String.Format("De-activating job tracking for the job '{0}'", job.ReadableName), job, false)))
 				BusinessObjectRequestManager.RequestWorkOnProperty(BidMaster.JobArray, job, "IsJobTrackingActive", false);
 		}
 		#region Importing tracking

@@ -220,8 +220,8 @@ namespace TalvoNix.JobProgressServices
                                 progressItemRow,
                                 hasManHoursRecorded: false,
                                 hasEquipHoursRecorded: false,
-                                upgradedManHoursUids: processedManHoursUids,
-                                upgradedEquipHoursUids: processedEquipHoursUids,
+                                upgradedManHourUids: processedManHoursUids,
+                                upgradedEquipHourUids: processedEquipHoursUids,
                                 upgradeHelper: upgradeHelper);
                         }
                     }
@@ -319,7 +319,7 @@ namespace TalvoNix.JobProgressServices
                         if (upgradeHelper.RootProgressItemRow != null)
                         {
                             UpgradeCanParentRecordXXX(
-                                progressItemRow: upgradeHelper.RootProgressItemRow,
+                                row: upgradeHelper.RootProgressItemRow,
                                 canParentRecordCosts: false,
                                 canParentRecordProgress: false,
                                 upgradeHelper: upgradeHelper);
@@ -340,10 +340,10 @@ namespace TalvoNix.JobProgressServices
                                 {
                                     UpgradeCanChildrenRecordXXX(
                                         progressItemRow,
-                                        canChildrenRecordCosts: false,
-                                        canChildrenRecordProgress: false,
-                                        upgradedCanChildrenRecordCostsUids: processedChildrenUids,
-                                        upgradedCanChildrenRecordProgressUids: processedParentUids,
+                                        canRecordCosts: false,
+                                        canRecordProgress: false,
+                                        upgradedCostUids: processedChildrenUids,
+                                        upgradedProgressUids: processedParentUids,
                                         upgradeHelper: upgradeHelper);
                                 }
                             }
@@ -390,7 +390,7 @@ namespace TalvoNix.JobProgressServices
                     if (upgradeHelper.RootProgressItemRow != null)
                     {
                         UpgradeCanParentRecordXXX(
-                            progressItemRow: upgradeHelper.RootProgressItemRow,
+                            row: upgradeHelper.RootProgressItemRow,
                             canParentRecordCosts: false,
                             upgradeHelper: upgradeHelper);
                     }
@@ -412,10 +412,10 @@ namespace TalvoNix.JobProgressServices
                             {
                                 UpgradeCanChildrenRecordXXX(
                                     progressItemRow,
-                                    canChildrenRecordCosts: false,
-                                    canChildrenRecordProgress: false,
-                                    upgradedCanChildrenRecordCostsUids: processedChildrenUids,
-                                    upgradedCanChildrenRecordProgressUids: processedParentUids,
+                                    canRecordCosts: false,
+                                    canRecordProgress: false,
+                                    upgradedCostUids: processedChildrenUids,
+                                    upgradedProgressUids: processedParentUids,
                                     upgradeHelper: upgradeHelper);
                             }
                         }

@@ -29,3 +29,15 @@ namespace TalvoNix.JobServices
 		}
 	}
 }
+
+namespace TalvoNix.JobServices
+{
+	public partial class IsMoveAllowedEventArgs
+	{
+		/// <summary>Refuses the move of the item under the parent; the message may name them as {0} and {1}.</summary>
+		public void AddErrorMessage(string message, ITrackable item, ITrackable parent)
+		{
+			AddErrorMessage(String.Format(message, item, parent));
+		}
+	}
+}

@@ -208,7 +208,7 @@ namespace TalvoNix.JobServices
 	/// Asks the IsMoveAllowed handlers whether items may go under new parents; a handler refuses by
 	/// adding an error message.
 	/// </summary>
-	public class IsMoveAllowedEventArgs : EventArgs
+	public partial class IsMoveAllowedEventArgs : EventArgs
 	{
 		private readonly List<string> mErrorMessages = new List<string>();
 
@@ -551,9 +551,10 @@ namespace TalvoNix.JobServices
 			return mCostCategories.FirstOrDefault(c => c.Index == index);
 		}
 
-		public static IEnumerable<int> TopLevelCategoryIndices
+		/// <summary>The indices of the categories at the top of the hierarchy (no parent), in index order.</summary>
+		public static int[] TopLevelCategoryIndices
 		{
-			get { return mTopLevelCategoryIndices; }
+			get { return mTopLevelCategoryIndices.Concat(mCostCategories.Where(c => c.Parent == null).Select(c => c.Index)).Distinct().OrderBy(i => i).ToArray(); }
 		}
 	}
 }
