@@ -113,22 +113,10 @@ namespace TalvoNix.JobServices
 
 	public partial class BusinessObject
 	{
-		/// <summary>The unit of measure the object's quantities are shown in (the primary unit in the primary view).</summary>
-		public UnitConversionServices.UnitOfMeasure DisplayedUnitOfMeasure
-		{
-			get { return (BusinessObjectFactory.CurrentViewMode == TalvoNix.UtilityServices.Configuration.UnitOfMeasureViewMode.Primary || AlternateUnitOfMeasure == null ? UnitOfMeasure : AlternateUnitOfMeasure); }
-		}
-
 		/// <summary>The shown form of a unit value (its stored value as GetDisplayedUnitCostValue(double) shows it).</summary>
 		public double GetDisplayedUnitCostValue(IViewDependentValue value)
 		{
 			return GetDisplayedUnitCostValue(value == null ? 0.0 : value.StoredValue);
-		}
-
-		/// <summary>The stored form of a unit cost given as shown: the inverse of GetDisplayedUnitCostValue.</summary>
-		public double GetStoredUnitCostValue(double displayedValue)
-		{
-			return displayedValue;
 		}
 	}
 

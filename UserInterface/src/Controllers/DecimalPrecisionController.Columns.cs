@@ -13,12 +13,5 @@ namespace TalvoNix.UserInterface
 				mColumns.Remove(column);
 			}
 		}
-
-		/// <summary>The format string of the precision and field format, in the display currency.</summary>
-		public static string GetFormatString(DecimalPrecision precision, FieldFormat format)
-		{
-			System.IFormatProvider formatProvider;
-			return GetFormatString(precision, format, null, out formatProvider);
-		}
 	}
 }
