@@ -242,6 +242,59 @@ namespace TalvoNix.JobServices
 			}
 		}
 
+		/// <summary>A new object of the job with default values, made under the parents (none: null).</summary>
+		public BusinessObject CreateDefaultBusinessObject(Job job, ArrayList defaultParents)
+		{
+			IList<BusinessObject> previousParents = DefaultParentBusinessObjects;
+			DefaultParentBusinessObjects = (defaultParents == null ? null : defaultParents.OfType<BusinessObject>().ToList());
+			try
+			{
+				return CreateBusinessObject(job, (object[])null);
+			}
+			finally
+			{
+				DefaultParentBusinessObjects = previousParents;
+			}
+		}
+
+		/// <summary>How a task log names an object: its readable text.</summary>
+		public static string ConstructLogDescriptor(BusinessObject businessObject)
+		{
+			return (businessObject == null ? String.Empty : businessObject.ToString());
+		}
+
+		/// <summary>The task-log entry of a change of the object's attribute (see the other form).</summary>
+		public static string ConstructFormattedLogEntry(BusinessObject businessObject, string attributeName, object oldValue, object newValue, string notes,
+			IFormatProvider formatProvider, string format)
+		{
+			return ConstructFormattedLogEntry(businessObject.Factory.ToString(), ConstructLogDescriptor(businessObject), attributeName, oldValue, newValue, notes, formatProvider, format);
+		}
+
+		/// <summary>
+		/// The task-log entry of a change: "objectType 'descriptor': attribute changed from old to new",
+		/// the values in the format (numbers, unit values), followed by the notes when there are any.
+		/// </summary>
+		public static string ConstructFormattedLogEntry(string objectType, string objectDescriptor, string attributeName, object oldValue, object newValue, string notes,
+			IFormatProvider formatProvider, string format)
+		{
+			string entry = String.Format("{0} '{1}': {2} changed from {3} to {4}", objectType, objectDescriptor, attributeName,
+				FormatLogValue(oldValue, formatProvider, format), FormatLogValue(newValue, formatProvider, format));
+			return (String.IsNullOrEmpty(notes) ? entry : entry + " (" + notes + ")");
+		}
+
+		private static string FormatLogValue(object value, IFormatProvider formatProvider, string format)
+		{
+			if (value is IViewDependentValue)
+			{
+				value = ((IViewDependentValue)value).StoredValue;
+			}
+			if (value is IFormattable && !(value is Guid) && format != null)
+			{
+				return ((IFormattable)value).ToString(format, formatProvider);
+			}
+			return (value == null ? String.Empty : value.ToString());
+		}
+
 		/// <summary>
 		/// The name of the property an indexed column ("Name3") comes from ("Name"), and its index;
 		/// the name itself and -1 for other columns.

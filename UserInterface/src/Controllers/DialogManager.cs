@@ -50,7 +50,7 @@ namespace TalvoNix.UserInterface
 				return null;
 			}
 			Form dialog = (Form)Activator.CreateInstance(dialogType);
-			RecordDialogController controller = new RecordDialogController(job, dialog, first.Factory, dialogType);
+			RecordDialogController controller = CreateRecordDialogController(job, dialog, first, dialogType, first.GetRecordDialogControllerArguments());
 			controller.NavigationList = navigationList;
 			controller.SetBusinessObjects(businessObjects);
 			return dialog;

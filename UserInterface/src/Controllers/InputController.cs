@@ -75,20 +75,21 @@ namespace TalvoNix.UserInterface
 				mLocks.RemoveAll(l => l.Control == control);
 				mLocks.Add(new InputLock(control, args.ColumnName, args.BusinessObjects));
 			}
-			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false));
+			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false, args.BusinessObjects.OfType<BusinessObject>().Select(bo => bo.UID)));
 		}
 
 		private void HandleLeave(object sender, EventArgs e)
 		{
 			Control control = (Control)sender;
-			int removed;
+			List<InputLock> removed;
 			lock (mLocks)
 			{
-				removed = mLocks.RemoveAll(l => l.Control == control);
+				removed = mLocks.Where(l => l.Control == control).ToList();
+				mLocks.RemoveAll(l => l.Control == control);
 			}
-			if (removed > 0)
+			if (removed.Count > 0)
 			{
-				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true));
+				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true, removed.SelectMany(l => l.UIDs)));
 			}
 		}
 

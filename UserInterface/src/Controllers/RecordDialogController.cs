@@ -46,6 +46,7 @@ namespace TalvoNix.UserInterface
 			{
 				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
 				HookInput(parent);
+				TrackDialog(parent);
 			}
 			if (parent is Form)
 			{
@@ -355,7 +356,15 @@ namespace TalvoNix.UserInterface
 			{
 				return false;
 			}
-			SetBusinessObjects(new ArrayList { mNavigationList[index] });
+			IsHandlingNavigation = true;
+			try
+			{
+				SetBusinessObjects(new ArrayList { mNavigationList[index] });
+			}
+			finally
+			{
+				IsHandlingNavigation = false;
+			}
 			return true;
 		}
 

@@ -11,6 +11,14 @@ namespace TalvoNix.UserInterface
 	/// <summary>A page of a TabControlEx.</summary>
 	public class TabPageEx : XtraTabPage
 	{
+		public TabPageEx()
+		{
+		}
+
+		public TabPageEx(string text)
+		{
+			Text = text;
+		}
 	}
 
 	/// <summary>The product's tree list.</summary>

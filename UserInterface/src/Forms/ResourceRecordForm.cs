@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The layout of the resource record dialog: the resource's fields and its cost categories by wage scale.
 	/// </summary>
-	public class ResourceRecordForm : RecordForm
+	public partial class ResourceRecordForm : RecordForm
 	{
 		public TreeListEx treeCosts;
 		public TabControlEx tabResourceProperties;

@@ -33,6 +33,9 @@ namespace DevExpress.XtraTab
 
 		internal XtraTabControl TabControl;
 
+		/// <summary>The index of the page's image in its tab control's images; -1 for none.</summary>
+		public int ImageIndex { get; set; } = -1;
+
 		public bool PageVisible
 		{
 			get { return mPageVisible; }
