@@ -40,6 +40,13 @@ namespace TalvoNix.UserInterface
 			};
 		}
 
+		/// <summary>The controller of the choices of the look-up bound to the column; null when none is bound to it.</summary>
+		public BusinessObjectLookUpController GetLookUpController(string columnName)
+		{
+			LookUpEditPropertyBinding binding = mBindings.OfType<LookUpEditPropertyBinding>().FirstOrDefault(b => b.Info.mColumnName == columnName);
+			return (binding == null ? null : GetLookUpController((DevExpress.XtraEditors.LookUpEdit)binding.Control));
+		}
+
 		/// <summary>The shown record dialog that shows one of the objects; null when none does.</summary>
 		public static Form GetVisibleDialog(ArrayList businessObjects)
 		{

@@ -162,6 +162,12 @@ namespace TalvoNix.UserInterface
 			mDetailFactories = factories.Skip(1).ToArray();
 		}
 
+		/// <summary>A register of all the first factory's objects (New and Delete offered); the other factories' objects are their details.</summary>
+		public RegisterController(Job job, Control parent, BusinessObjectFactory[] factories, GridControlEx grid)
+			: this(job, parent, factories, grid, null, false, null, null)
+		{
+		}
+
 		/// <summary>A register of all the first factory's objects; the other factories' objects are their details.</summary>
 		public RegisterController(Job job, Control parent, BusinessObjectFactory[] factories, GridControlEx grid, ArrayList recordBusinessObjects, bool isReadOnly)
 			: this(job, parent, factories, grid, recordBusinessObjects, isReadOnly, null, null)
