@@ -95,8 +95,10 @@ namespace TalvoNix.JobServices
 
 		/// <summary>
 		/// Reads the cost categories (UID, Index, Name, Caption, ParentUID, OtherUID) and determinants
-		/// (UID, Index, Name, DataType, CategoryUID) from the state's tables and tells the listeners
-		/// (CostCategoriesLoaded). A state without them leaves the categories as they were.
+		/// (UID, Index, Name, DataType, CategoryUID) from the state's tables. When they replace
+		/// categories loaded before (the job cost categories changed), the listeners are told
+		/// (CostCategoriesLoaded); the first load comes with the system database's job state, which its
+		/// JobLoaded handlers read. A state without them leaves the categories as they were.
 		/// </summary>
 		public static void Load(CompleteJobState state)
 		{
@@ -107,6 +109,7 @@ namespace TalvoNix.JobServices
 				return;
 			}
 
+			bool isReload = (mCostCategories.Count > 0);
 			mPreviousDeterminants = new List<Determinant>[] { mAmountDeterminants.ToList(), mBoolDeterminants.ToList(), mGuidDeterminants.ToList() };
 			mCostCategories.Clear();
 			mTopLevelCategoryIndices.Clear();
@@ -142,7 +145,10 @@ namespace TalvoNix.JobServices
 				(type == Determinant.DataType.Double ? mAmountDeterminants : type == Determinant.DataType.Bool ? mBoolDeterminants : mGuidDeterminants).Add(determinant);
 			}
 
-			CostCategoriesLoaded?.Invoke(null, EventArgs.Empty);
+			if (isReload)
+			{
+				CostCategoriesLoaded?.Invoke(null, EventArgs.Empty);
+			}
 		}
 
 		internal static void GetDeterminantMaps(out int[] doubleMap, out int[] boolMap, out int[] guidMap)

@@ -413,7 +413,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The system database "BidMaster".</summary>
-	public sealed class BidMaster
+	public sealed partial class BidMaster
 	{
 		public static readonly string StaticCode = "BidMaster";
 		public static readonly Guid StaticUID = Guid.Empty;
@@ -440,7 +440,7 @@ namespace TalvoNix.JobServices
 		{
 			try
 			{
-				TalvoNix.DataAccess.DataAccessManager.LoadDataSet(StaticCode);
+				HandleLoaded(TalvoNix.DataAccess.DataAccessManager.LoadDataSet(StaticCode));
 				IsLoaded = true;
 			}
 			catch (Exception ex)

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using TalvoNix.CommonStrings;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
+using TalvoNix.ResourceServices;
 using TalvoNix.UserInterface;
 
 namespace TalvoNix.MainInterface
@@ -42,6 +43,11 @@ namespace TalvoNix.MainInterface
 			AddRegisterCommand("&WBS Details", WbsDetailFactory.GetFactory(), false);
 			AddRegisterCommand("&Quantity Roll-Ups", QuantityRollUpFactory.GetFactory(), false);
 			AddRegisterCommand("&Foundation Data", AccountFactory.GetFactory(), true);
+			AddRegisterCommand("&Resources", ResourceFactory.GetFactory(), false);
+			AddRegisterCommand("Resource &Costs", ResourceCostFactory.GetFactory(), false);
+			AddRegisterCommand("C&rews", ResourceAssemblyFactory.GetFactory(), false);
+			AddRegisterCommand("C&ontacts", ContactFactory.GetFactory(), false);
+			AddRegisterCommand("Cost Cur&ves", CostCurveFactory.GetFactory(), false);
 
 			// One command per record dialog of the parts: the job's objects, each opening its record dialog.
 			mnuRecords = new ToolStripMenuItem("Re&cords");

@@ -7,6 +7,7 @@ using System.Linq;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
+using TalvoNix.ResourceServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UtilityServices.Configuration;
 
@@ -52,6 +53,7 @@ namespace TalvoNix.MainInterface
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
+			InitializeResourceFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
 			mFactories = new BusinessObjectFactory[]
@@ -63,6 +65,45 @@ namespace TalvoNix.MainInterface
 				LaborBurdenClassFactory.GetFactory(),
 			};
 			BusinessObjectManager.Instance.Initialize();
+			BidMaster.Instance.Load();
+		}
+
+		/// <summary>The factories of the resource part (006) and the framework's factories its objects refer to.</summary>
+		private static void InitializeResourceFactories()
+		{
+			UserTagFactory.Initialize();
+			QuoteGroupTagFactory.Initialize();
+			CostSourceFactory.Initialize();
+			UserAccountFactory.Initialize();
+			PublishedJobFactory.Initialize();
+			FactoryFactory.Initialize();
+			FieldFactory.Initialize();
+			ResourceFileFactory.Initialize();
+			GeographicAreaFactory.Initialize();
+			WageZoneFactory.Initialize();
+			OrganizationalCategoryFactory.Initialize();
+			WeatherTagFactory.Initialize();
+			CostDriverFactory.Initialize();
+			CostCurveFactory.Initialize();
+			CostCurvePointFactory.Initialize();
+			FuelCostFactory.Initialize();
+			EmployeeRoleFactory.Initialize();
+			DefaultQuotedPriceTypeFactory.Initialize();
+			WorkersCompOverrideFactory.Initialize();
+			WorkersCompValueFactory.Initialize();
+			ResourceFactory.Initialize();
+			ResourceCostFactory.Initialize();
+			ResourceAssemblyFactory.Initialize();
+			ResourceAssemblyMemberFactory.Initialize();
+			ContactFactory.Initialize();
+			DefaultSellerSettingFactory.Initialize();
+			CompetitorFactory.Initialize();
+			ActualResourceFactory.Initialize();
+			GroupFactory.Initialize();
+			GroupMemberFactory.Initialize();
+			PublishedJobActualResourceAssignmentFactory.Initialize();
+			ResourceFilterFactory.Initialize();
+			TimesheetAddOnFactory.Initialize();
 		}
 
 		/// <summary>
