@@ -1459,7 +1459,7 @@ namespace TalvoNix.ResourceServices
             try
             {
                 Resource resource = null;
-                ResourceType resourceTypeObject = (ResourceType)mResourceTypes[resourceType];
+                ResourceType resourceTypeObject = (ResourceType)mResourceTypesMap[resourceType];
                 Type resourceClass = System.Type.GetType("TalvoNix.ResourceServices." + resourceTypeObject.Name + "Resource");
                 
                 if (resourceClass != null)

@@ -587,6 +587,10 @@ namespace TalvoNix.JobServices
 
 		protected virtual IViewDependentValue CreateViewDependentValue(ColumnInfo info, double columnValue, ViewDependentValueType valueType)
 		{
+			if (info != null && info.mViewDependency != null && info.mViewDependency.IsUnitValue)
+			{
+				return new UnitQuantity(this, columnValue, valueType);
+			}
 			return new Quantity(this, columnValue, valueType);
 		}
 

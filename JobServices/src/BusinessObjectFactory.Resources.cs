@@ -67,15 +67,15 @@ namespace TalvoNix.JobServices
 			}
 		}
 
-		/// <summary>The objects of each job the factory holds: job to a table of UID to object.</summary>
+		/// <summary>The objects of each loaded job (and of each job the factory holds objects of): job to a table of UID to object.</summary>
 		protected Hashtable mInstances
 		{
 			get
 			{
 				Hashtable instances = new Hashtable();
-				foreach (KeyValuePair<Job, JobObjects> pair in mJobObjects.ToList())
+				foreach (Job job in mJobObjects.Keys.Union(JobFactory.GetFactory().GetLoadedJobs()).ToList())
 				{
-					instances[pair.Key] = new Hashtable(pair.Value.ByUID);
+					instances[job] = new Hashtable(GetJobObjects(job).ByUID);
 				}
 				return instances;
 			}

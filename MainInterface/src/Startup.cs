@@ -62,7 +62,11 @@ namespace TalvoNix.MainInterface
 				AccountFactory.GetFactory(), WbsFactory.GetFactory(), WbsDetailFactory.GetFactory(),
 				WbsDetailAssignmentFactory.GetFactory(), PriceCategoryFactory.GetFactory(),
 				PriceCategoryAssignmentFactory.GetFactory(), QuantityRollUpFactory.GetFactory(),
-				LaborBurdenClassFactory.GetFactory(),
+				LaborBurdenClassFactory.GetFactory(), CostDriverFactory.GetFactory(), CostCurveFactory.GetFactory(),
+				CostSourceFactory.GetFactory(), FuelCostFactory.GetFactory(), CompetitorFactory.GetFactory(), GroupFactory.GetFactory(),
+				WorkersCompOverrideFactory.GetFactory(), WorkersCompValueFactory.GetFactory(), ResourceFactory.GetFactory(),
+				ResourceCostFactory.GetFactory(), ResourceAssemblyFactory.GetFactory(), ResourceAssemblyMemberFactory.GetFactory(),
+				ContactFactory.GetFactory(),
 			};
 			BusinessObjectManager.Instance.Initialize();
 			BidMaster.Instance.Load();
@@ -155,7 +159,7 @@ namespace TalvoNix.MainInterface
 				Guid lengthUID = Guid.NewGuid();
 				foreach (var unit in new[] { new { Name = "Each", Type = Guid.Empty, IsUnit = true }, new { Name = "m", Type = lengthUID, IsUnit = false },
 					new { Name = "m2", Type = Guid.NewGuid(), IsUnit = false }, new { Name = "m3", Type = Guid.NewGuid(), IsUnit = false },
-					new { Name = "hr", Type = Guid.NewGuid(), IsUnit = false } })
+					new { Name = "Hour", Type = Guid.NewGuid(), IsUnit = false } })
 				{
 					Guid uid = Guid.NewGuid();
 					units.Rows.Add(uid, unit.Name, uid, unit.IsUnit, unit.Type, 1.0);
@@ -167,8 +171,30 @@ namespace TalvoNix.MainInterface
 				currencies.Columns.Add("IsJobDefault", typeof(bool));
 				currencies.Rows.Add(Guid.NewGuid(), GetLocalCurrencyName(), true);
 				DataAccessManager.SaveDataSet(library);
+				Job created = Job.LoadJob(kLibraryJobCode);
+				CreateResourceReferenceData(created);
+				created.Save();
+				return created;
 			}
 			return Job.LoadJob(kLibraryJobCode);
+		}
+
+		/// <summary>
+		/// The predefined objects resources refer to: the cost drivers, the cost curves and the plug
+		/// cost source.
+		/// </summary>
+		private static void CreateResourceReferenceData(Job library)
+		{
+			foreach (string driver in new[] { CostDriver.Duration, CostDriver.Quantity, CostDriver.Fixed, CostDriver.Periods })
+			{
+				CostDriverFactory.GetFactory().CreateCostDriver(library, driver);
+			}
+			foreach (string curve in new[] { CostCurve.Linear, CostCurve.FrontLoaded, CostCurve.BackLoaded, CostCurve.BellShaped,
+				CostCurve.EmployedCostItem, CostCurve.CostItemPeriods, CostCurve.ResourcePeriods })
+			{
+				CostCurveFactory.GetFactory().CreateCostCurve(library, curve);
+			}
+			CostSourceFactory.GetFactory().GetPlugCostSource(library);
 		}
 
 		private static string GetLocalCurrencyName()
@@ -198,7 +224,7 @@ namespace TalvoNix.MainInterface
 			DataSet libraryData = DataAccessManager.LoadDataSet(kLibraryJobCode);
 			DataSet data = CreateJobData(code);
 			HashSet<string> copiedTables = new HashSet<string>(mFactories
-				.Where(f => f.IsDataCopiedToNewJobs || f is UnitOfMeasureFactory || f is CurrencyFactory)
+				.Where(f => f.IsDataCopiedToNewJobs || f is UnitOfMeasureFactory || f is CurrencyFactory || f is IStaticFactory || f is CostSourceFactory || f is CostCurveFactory)
 				.Select(f => f.TableName));
 			foreach (DataTable table in libraryData.Tables)
 			{
