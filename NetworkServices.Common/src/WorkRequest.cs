@@ -67,7 +67,7 @@ namespace TalvoNix.NetworkServices.Common
 			{
 				throw new MissingMethodException(type.FullName, mMethodName);
 			}
-			return method.Invoke(instance, mArgs);
+			return method.Invoke(instance, GetArguments(method.GetParameters()));
 		}
 
 		private Type ResolveTargetType()
@@ -111,6 +111,29 @@ namespace TalvoNix.NetworkServices.Common
 			return null;
 		}
 
+		/// <summary>
+		/// A request's arguments carry no nulls: a Type stands for a null of that type (e.g.
+		/// typeof(string) for a null string) where the parameter is not a Type.
+		/// </summary>
+		private static bool IsNullPlaceholder(object argument, Type parameterType)
+		{
+			Type placeholder = argument as Type;
+			return placeholder != null && parameterType != typeof(Type) && !parameterType.IsValueType && parameterType.IsAssignableFrom(placeholder);
+		}
+
+		private object[] GetArguments(ParameterInfo[] parameters)
+		{
+			object[] args = (object[])mArgs.Clone();
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] != null && !parameters[i].ParameterType.IsInstanceOfType(args[i]) && IsNullPlaceholder(args[i], parameters[i].ParameterType))
+				{
+					args[i] = null;
+				}
+			}
+			return args;
+		}
+
 		private bool AcceptsArguments(ParameterInfo[] parameters)
 		{
 			if (parameters.Length != mArgs.Length)
@@ -127,7 +150,7 @@ namespace TalvoNix.NetworkServices.Common
 						return false;
 					}
 				}
-				else if (!parameterType.IsInstanceOfType(mArgs[i]))
+				else if (!parameterType.IsInstanceOfType(mArgs[i]) && !IsNullPlaceholder(mArgs[i], parameterType))
 				{
 					return false;
 				}
