@@ -34,5 +34,59 @@ namespace TalvoNix.Tests
 			Assert.Equal(42.5, labour.GetUnitCost(1, ResourceFixture.kTotal).StoredValue);
 			Assert.Equal(42.5, labour.UnitCost.StoredValue);
 		}
+
+		[Fact]
+		public void NewResourceTypedIntoTheRegisterTakesTheTypedValueThroughAColumnChange()
+		{
+			Job job = ResourceFixture.CreateJob();
+
+			Resource resource = (Resource)BusinessObjectFactory.RequestWork(new[] { job }, ResourceFactory.GetFactory(), "PreCreateBusinessObjectWork", true,
+				job, LaborResource.ResourceTypeID, "Description", "Carpenter");
+
+			Assert.IsType<LaborResource>(resource);
+			Assert.Equal("Carpenter", resource.Description);
+		}
+
+		[Fact]
+		public void BillingRateDerivesMarkupAndPercentFromTheBaseCost()
+		{
+			Job job = ResourceFixture.CreateJob();
+			Resource labour = CreateResource(job, "ELEC", LaborResource.ResourceTypeID);
+			SetCost(job, labour, ResourceFixture.kLaborBase, 40.0);
+
+			BusinessObjectFactory.RequestWork(new[] { job }, labour, "SetBillingInfo", true, 1, BillingInfoDrivers.BillingRate, new UnitQuantity(labour, 50.0));
+
+			Assert.Equal(10.0, labour.GetColumnUnitQuantity("BillingRateMarkup1").StoredValue, 6);
+			Assert.Equal(25.0, labour.BillingRateMarkupPercent1, 6);
+		}
+
+		[Fact]
+		public void BillingRateOnAZeroBaseCostGivesZeroPercentNotADivisionByZero()
+		{
+			Job job = ResourceFixture.CreateJob();
+			Resource labour = CreateResource(job, "FREE", LaborResource.ResourceTypeID);
+
+			BusinessObjectFactory.RequestWork(new[] { job }, labour, "SetBillingInfo", true, 1, BillingInfoDrivers.BillingRate, new UnitQuantity(labour, 50.0));
+
+			Assert.Equal(50.0, labour.GetColumnUnitQuantity("BillingRateMarkup1").StoredValue, 6);
+			Assert.Equal(0.0, labour.BillingRateMarkupPercent1);
+		}
+
+		[Fact]
+		public void ResourceCostsSurviveSavingAndReloadingTheJob()
+		{
+			Job job = ResourceFixture.CreateJob();
+			string code = job.Code;
+			Resource labour = CreateResource(job, "WELD", LaborResource.ResourceTypeID);
+			SetCost(job, labour, ResourceFixture.kLaborBase, 61.25);
+			job.Save();
+			job.Close();
+
+			Job reloaded = Job.LoadJob(code);
+			Resource again = (Resource)ResourceFactory.GetFactory().GetBusinessObject(reloaded, "Code", "WELD");
+
+			Assert.NotNull(again);
+			Assert.Equal(61.25, again.GetUnitCost(1, ResourceFixture.kTotal).StoredValue);
+		}
 	}
 }
