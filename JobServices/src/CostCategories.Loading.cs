@@ -174,3 +174,23 @@ namespace TalvoNix.JobServices
 		}
 	}
 }
+
+namespace TalvoNix.JobServices
+{
+	/// <summary>Cost categories sort by index; a category compares to an index (int) too.</summary>
+	public partial class CostCategory : IComparable
+	{
+		public int CompareTo(object obj)
+		{
+			if (obj is CostCategory)
+			{
+				return Index.CompareTo(((CostCategory)obj).Index);
+			}
+			if (obj is int)
+			{
+				return Index.CompareTo((int)obj);
+			}
+			return 1;
+		}
+	}
+}
