@@ -319,7 +319,7 @@ namespace TalvoNix.JobProgressServices
 			// business-object thread.
 			if (!validateOnly && !IsBusinessObjectThread)
 			{
-				return (string[])BusinessObjectRequestManager.RequestWork(new Job[] { job }, this, "SwitchToAutoStatusWork", String.Empty, job, validateOnly);
+				return (string[])RequestWork(new Job[] { job }, this, "SwitchToAutoStatusWork", true, false, String.Empty, job, validateOnly);
 			}
 			else
 			{

@@ -392,6 +392,7 @@ namespace TalvoNix.JobProgressServices
                         UpgradeCanParentRecordXXX(
                             row: upgradeHelper.RootProgressItemRow,
                             canParentRecordCosts: false,
+                            canParentRecordProgress: null,
                             upgradeHelper: upgradeHelper);
                     }
 

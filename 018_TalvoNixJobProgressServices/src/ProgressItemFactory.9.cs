@@ -325,7 +325,7 @@ namespace TalvoNix.JobProgressServices
 							bool canRecordCosts = progressItem.CanRecordCosts;
 							bool canRecordProgress = progressItem.CanRecordProgress;
 
-							ArrayList details = new ArrayList(progressItem.Details);
+							ArrayList itemDetails = new ArrayList(progressItem.Details);
 
 							// Do we need to check this progress item for recorded costs
 							if (progressItemList.BinarySearch(progressItem) >= 0
@@ -335,16 +335,16 @@ namespace TalvoNix.JobProgressServices
 								hasProgressRecorded = false;
 
 								// Remove any details that we intend to delete
-								for (int detailIndex = 0; detailIndex < details.Count; detailIndex++)
+								for (int detailIndex = 0; detailIndex < itemDetails.Count; detailIndex++)
 								{
-									ProgressItemDetail detail = (ProgressItemDetail)details[detailIndex];
+									ProgressItemDetail detail = (ProgressItemDetail)itemDetails[detailIndex];
 
 									// If this detail is going to be deleted then remove it from the list
 									if (result.mDetailsToDeleteUids.BinarySearch(detail.UID) >= 0)
 									{
 										// The index is stepped back after RemoveAt so the next
 										// detail is not skipped.
-										details.RemoveAt(detailIndex--);
+										itemDetails.RemoveAt(detailIndex--);
 									}
 									else
 									{
@@ -404,7 +404,7 @@ namespace TalvoNix.JobProgressServices
 							mCanHaveProgressByProgressItem[progressItem] = canRecordProgress;
 
 							// Save the cleaned up details
-							mDetailsByProgressItem[progressItem] = details;
+							mDetailsByProgressItem[progressItem] = itemDetails;
 						}
 
 						// Cleanup operation for the list so it is already sorted so we can use these lists in a binary search below

@@ -170,7 +170,7 @@ namespace TalvoNix.JobProgressServices {
                 // Each listed name must exist in mColumnValueIndices, or the cast of a missing
                 // entry fails.
                 foreach (string change in changes) {
-                    SetColumnValueDirect(change, snapshot.mColumnValues[(int)mFactory.mColumnValueIndices[change]]);
+                    SetColumnValueDirect(change, ((object[])snapshot.mColumnValues)[(int)mFactory.mColumnValueIndices[change]]);
                 }
             }
             base.RestoreSnapshotEx(snapshotId);

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
+using TalvoNix.UserInterface;
 using TalvoNix.UtilityServices;
 using TalvoNix.UtilityServices.Configuration;
 

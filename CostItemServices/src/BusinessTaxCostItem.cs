@@ -8,7 +8,7 @@ namespace TalvoNix.CostItemServices
 	/// The cost item that carries the job's business tax (the price breakdown's business tax line
 	/// links to it). Its rate is a percent of the contract value.
 	/// </summary>
-	public class BusinessTaxCostItem : CostItem
+	public partial class BusinessTaxCostItem : CostItem
 	{
 		protected internal BusinessTaxCostItem(Job job, object[] columnValues, BusinessObjectFactory factory)
 			: base(job, columnValues, factory)

@@ -27,6 +27,7 @@ namespace TalvoNix.CostItemServices
 			MasterCostItem = 1,
 			WBSTopLevel = 2,
 			CBS = 3,
+			Allowances = 6,
 			BusinessTax = 101,
 			Bond = 102,
 			FinanceCost = 103,

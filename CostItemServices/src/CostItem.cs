@@ -75,7 +75,7 @@ namespace TalvoNix.CostItemServices
 		{
 		}
 
-		protected CostItem(Job job, BusinessObjectFactory factory)
+		protected internal CostItem(Job job, BusinessObjectFactory factory)
 			: base(job, factory)
 		{
 		}

@@ -54,6 +54,10 @@ namespace TalvoNix.CostItemServices
 			{
 				return new BusinessTaxCostItem(job, columnValues, this);
 			}
+			if (true.Equals(columnValues[(int)mColumnValueIndices["IsDependent"]]))
+			{
+				return new DependentCostItem(job, columnValues, this);
+			}
 			return new CostItem(job, columnValues, this);
 		}
 	}

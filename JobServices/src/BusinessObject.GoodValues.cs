@@ -1,4 +1,5 @@
 using System;
+using TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.JobServices
 {
@@ -72,6 +73,48 @@ namespace TalvoNix.JobServices
 		{
 			double good = GetGoodValue(value.StoredValue);
 			return (good == value.StoredValue ? value : new UnitQuantity(value.ParentObject, good));
+		}
+	}
+}
+
+namespace TalvoNix.JobServices
+{
+	public partial class BusinessObject
+	{
+		/// <summary>Puts back the values of a snapshot kept elsewhere (e.g. with another object's snapshot) under the id.</summary>
+		public void RestoreSnapshot(Guid snapshotId, Snapshot snapshot)
+		{
+			if (snapshot != null)
+			{
+				Snapshots[snapshotId] = snapshot;
+			}
+			RestoreSnapshot(snapshotId);
+		}
+
+		/// <summary>The currency the column's money values are shown in (DisplayedCurrency).</summary>
+		public ICurrency GetDisplayedCurrency(string columnName)
+		{
+			return DisplayedCurrency;
+		}
+
+		/// <summary>The value of the column at that index as text (null for none).</summary>
+		public string GetColumnString(int index)
+		{
+			return mCurrentColumnValues[index] as string;
+		}
+	}
+}
+
+namespace TalvoNix.JobServices
+{
+	public partial class BusinessObject
+	{
+		private bool mIsDisposed;
+
+		/// <summary>True once the object was disposed (its job closed).</summary>
+		public bool IsDisposed
+		{
+			get { return mIsDisposed; }
 		}
 	}
 }

@@ -20,6 +20,9 @@ namespace TalvoNix.JobServices
 	{
 		public object mColumnValues;
 
+		/// <summary>What the owner keeps with the snapshot (e.g. the snapshots of objects restored with it).</summary>
+		public object mExtraInfo;
+
 		public Snapshot(object[] columnValues)
 		{
 			mColumnValues = columnValues.Clone();
@@ -211,7 +214,7 @@ namespace TalvoNix.JobServices
 		#region Snapshots
 
 		/// <summary>The snapshots of the object by id.</summary>
-		protected Hashtable Snapshots
+		public Hashtable Snapshots
 		{
 			get { return (mSnapshots ?? (mSnapshots = new Hashtable())); }
 		}

@@ -100,6 +100,7 @@ namespace TalvoNix.JobServices
 		internal void DisposeInternal()
 		{
 			Dispose();
+			mIsDisposed = true;
 			mJob = null;
 		}
 

@@ -30,3 +30,15 @@ namespace TalvoNix.JobServices
 		}
 	}
 }
+
+namespace TalvoNix.JobServices
+{
+	public partial class ColumnInfo
+	{
+		/// <summary>A column whose values are weights of a weighted quantity (ViewDependency.WeightedQuantity).</summary>
+		public bool IsWeightedQuantity
+		{
+			get { return mViewDependency != null && mViewDependency.Dependency == ViewDependency.WeightedQuantity; }
+		}
+	}
+}

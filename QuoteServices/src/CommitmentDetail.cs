@@ -6,7 +6,7 @@ namespace TalvoNix.QuoteServices
 	/// <summary>
 	/// A line of a commitment, tied to a cost item.
 	/// </summary>
-	public class CommitmentDetail : BusinessObject
+	public partial class CommitmentDetail : BusinessObject
 	{
 		public CommitmentDetail()
 		{

@@ -6,7 +6,7 @@ namespace TalvoNix.QuoteServices
 	/// <summary>
 	/// Creates and holds the commitment details of each job (table CommitmentDetails).
 	/// </summary>
-	public class CommitmentDetailFactory : BusinessObjectFactory
+	public partial class CommitmentDetailFactory : BusinessObjectFactory
 	{
 		private static readonly CommitmentDetailFactory mInstance = new CommitmentDetailFactory();
 
