@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using TalvoNix.ActiveDirectoryServices;
 using TalvoNix.CostItemServices;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;

@@ -53,6 +53,14 @@ namespace TalvoNix.ActiveDirectoryServices
 		}
 
 		/// <summary>
+		/// The current user's name as the key of that user's own settings (e.g. "DOMAIN\user").
+		/// </summary>
+		public static string CurrentUserNameForPreferences
+		{
+			get { return GetCurrentUser().Name; }
+		}
+
+		/// <summary>
 		/// The directory user set by SetCurrentUser, else the Windows user of this process.
 		/// </summary>
 		public static DirectoryEntryInfo GetCurrentUser()

@@ -99,3 +99,28 @@ namespace TalvoNix.CostItemServices
 		}
 	}
 }
+
+namespace TalvoNix.CostItemServices
+{
+	using System.Collections.Generic;
+
+	public partial class CostItem
+	{
+		/// <summary>The items among the given ones whose WBS code is in this item's leg (IsSameLeg); this item itself only with includeSelf.</summary>
+		public IEnumerable<CostItem> GetSameLeg(IEnumerable<CostItem> costItems, bool includeSelf)
+		{
+			string wbsCode = WbsCode;
+			if (wbsCode == null)
+			{
+				yield break;
+			}
+			foreach (CostItem item in costItems)
+			{
+				if (item != this ? IsSameLeg(wbsCode, item.WbsCode) : includeSelf)
+				{
+					yield return item;
+				}
+			}
+		}
+	}
+}
