@@ -75,6 +75,7 @@ namespace TalvoNix.UserInterface
 		{
 			Form dialog = (Form)Activator.CreateInstance(dialogType ?? typeof(StandardRegisterDialog));
 			((IRegisterDialog)dialog).Init(job, factory);
+			RegisterOpenDialog(job, factory, dialog);
 			return dialog;
 		}
 	}

@@ -45,6 +45,7 @@ namespace TalvoNix.UserInterface
 			if (parent != null)
 			{
 				parent.VisibleChanged += (s, e) => OnParentFormIsVisibleInternal();
+				HookInput(parent);
 			}
 			if (parent is Form)
 			{
@@ -360,7 +361,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// One control bound to one column: a TextBox, CheckBox or LookUpEditEx.
 	/// </summary>
-	public class ControlPropertyBinding
+	public partial class ControlPropertyBinding
 	{
 		private readonly RecordDialogController mController;
 		private readonly Control mControl;
@@ -611,10 +612,15 @@ namespace TalvoNix.UserInterface
 			{
 				return new LookUpRow[0];
 			}
-			return factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+			List<LookUpRow> rows = factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
+			if (IsNullAllowed)
+			{
+				rows.Insert(0, new LookUpRow(Guid.Empty, String.Empty));
+			}
+			return rows;
 		}
 
 		private class LookUpRow

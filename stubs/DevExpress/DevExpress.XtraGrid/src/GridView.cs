@@ -110,7 +110,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	/// <summary>Rows and columns on the grid's DataGridView: captions, formats, sorting by header click,
 	/// editing written back to the rows, a new-item row, selection, focus and a totals footer.</summary>
-	public class GridView : ColumnView
+	public partial class GridView : ColumnView
 	{
 		private readonly GridOptionsView mOptionsView = new GridOptionsView();
 		private readonly GridOptionsCustomization mOptionsCustomization = new GridOptionsCustomization();
@@ -174,6 +174,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.DataError += HandleDataError;
 			grid.ColumnWidthChanged += HandleColumnWidthChanged;
 			grid.CellValidating += HandleCellValidating;
+			grid.CellBeginEdit += HandleCellBeginEdit;
 		}
 
 		protected override void OnDetached()
@@ -189,6 +190,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.DataError -= HandleDataError;
 			grid.ColumnWidthChanged -= HandleColumnWidthChanged;
 			grid.CellValidating -= HandleCellValidating;
+			grid.CellBeginEdit -= HandleCellBeginEdit;
 		}
 
 		/// <summary>An edited cell is about to be left: the column's editor (ColumnEdit) may refuse the value.</summary>
