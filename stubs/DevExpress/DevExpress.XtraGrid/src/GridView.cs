@@ -174,6 +174,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.DataError += HandleDataError;
 			grid.ColumnWidthChanged += HandleColumnWidthChanged;
 			grid.CellBeginEdit += HandleCellBeginEdit;
+			grid.CellValidating += HandleCellValidating;
 		}
 
 		protected override void OnDetached()
@@ -189,6 +190,19 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.DataError -= HandleDataError;
 			grid.ColumnWidthChanged -= HandleColumnWidthChanged;
 			grid.CellBeginEdit -= HandleCellBeginEdit;
+			grid.CellValidating -= HandleCellValidating;
+		}
+
+		/// <summary>An edited cell is about to be left: the column's editor (ColumnEdit) may refuse the value.</summary>
+		private void HandleCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+		{
+			GridColumn column = ColumnAt(e.ColumnIndex);
+			if (column != null && column.ColumnEdit != null && Grid.IsCurrentCellInEditMode)
+			{
+				CancelEventArgs args = new CancelEventArgs();
+				column.ColumnEdit.RaiseValidating(Grid.EditingControl, args);
+				e.Cancel = args.Cancel;
+			}
 		}
 
 		#region Layout
@@ -643,6 +657,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (!mRebuilding)
 			{
 				SyncFocusedRow();
+				SyncFocusedColumn();
+			}
+		}
+
+		private GridColumn mFocusedColumn;
+
+		/// <summary>Raised when another column gets the focus.</summary>
+		public event EventHandler FocusedColumnChanged;
+
+		private void SyncFocusedColumn()
+		{
+			GridColumn column = FocusedColumn;
+			if (column != mFocusedColumn)
+			{
+				mFocusedColumn = column;
+				FocusedColumnChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}
 
