@@ -19,6 +19,7 @@ namespace TalvoNix.UserInterface
 		/// <summary>Tells the listeners that the grid shows a (re)loaded view.</summary>
 		public void OnSavedViewLoaded()
 		{
+			IsSavedViewLoaded = true;
 			SavedViewLoaded?.Invoke(mGrid);
 			mGrid.OnViewLoaded();
 		}

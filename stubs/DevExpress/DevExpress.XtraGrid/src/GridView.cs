@@ -173,8 +173,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.RowValidated += HandleRowValidated;
 			grid.DataError += HandleDataError;
 			grid.ColumnWidthChanged += HandleColumnWidthChanged;
-			grid.CellValidating += HandleCellValidating;
 			grid.CellBeginEdit += HandleCellBeginEdit;
+			grid.CellValidating += HandleCellValidating;
 		}
 
 		protected override void OnDetached()
@@ -189,8 +189,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.RowValidated -= HandleRowValidated;
 			grid.DataError -= HandleDataError;
 			grid.ColumnWidthChanged -= HandleColumnWidthChanged;
-			grid.CellValidating -= HandleCellValidating;
 			grid.CellBeginEdit -= HandleCellBeginEdit;
+			grid.CellValidating -= HandleCellValidating;
 		}
 
 		/// <summary>An edited cell is about to be left: the column's editor (ColumnEdit) may refuse the value.</summary>
