@@ -75,20 +75,21 @@ namespace TalvoNix.UserInterface
 				mLocks.RemoveAll(l => l.Control == control);
 				mLocks.Add(new InputLock(control, args.ColumnName, args.BusinessObjects));
 			}
-			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false));
+			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false) { BusinessObjects = args.BusinessObjects });
 		}
 
 		private void HandleLeave(object sender, EventArgs e)
 		{
 			Control control = (Control)sender;
-			int removed;
+			List<InputLock> removed;
 			lock (mLocks)
 			{
-				removed = mLocks.RemoveAll(l => l.Control == control);
+				removed = mLocks.Where(l => l.Control == control).ToList();
+				mLocks.RemoveAll(l => l.Control == control);
 			}
-			if (removed > 0)
+			if (removed.Count > 0)
 			{
-				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true));
+				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true) { BusinessObjects = removed[0].BusinessObjects });
 			}
 		}
 
@@ -98,12 +99,14 @@ namespace TalvoNix.UserInterface
 			{
 				Control = control;
 				ColumnName = columnName;
+				BusinessObjects = businessObjects;
 				UIDs = new HashSet<Guid>(businessObjects.OfType<BusinessObject>().Select(bo => bo.UID));
 			}
 
 			public Control Control { get; private set; }
 			public string ColumnName { get; private set; }
 			public HashSet<Guid> UIDs { get; private set; }
+			public ArrayList BusinessObjects { get; private set; }
 		}
 	}
 
@@ -119,6 +122,32 @@ namespace TalvoNix.UserInterface
 		{
 			get { return mEnabled; }
 			set { mEnabled = value; }
+		}
+	}
+}
+
+namespace TalvoNix.UserInterface
+{
+	public partial class InputStatusEventArgs
+	{
+		/// <summary>The objects whose column's input the control took or gave up.</summary>
+		public ArrayList BusinessObjects { get; set; }
+
+		/// <summary>The name of the control whose input changed (the same control in every window of the kind).</summary>
+		public string ControlName
+		{
+			get { return (Control == null ? null : Control.Name); }
+		}
+
+		/// <summary>True when one of the objects (or the object one of them belongs to) is among the given ones.</summary>
+		public bool ContainsAnyOf(IEnumerable businessObjects)
+		{
+			if (BusinessObjects == null || businessObjects == null)
+			{
+				return false;
+			}
+			HashSet<BusinessObject> given = new HashSet<BusinessObject>(businessObjects.OfType<BusinessObject>());
+			return BusinessObjects.OfType<BusinessObject>().Any(bo => given.Contains(bo) || (bo.Parent != null && given.Contains(bo.Parent)));
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The input state of a control changed (it may be edited or not).</summary>
-	public class InputStatusEventArgs : EventArgs
+	public partial class InputStatusEventArgs : EventArgs
 	{
 		public InputStatusEventArgs(Control control, bool enabled)
 		{

@@ -19,10 +19,16 @@ namespace TalvoNix.UserInterface
 		/// <summary>Gives the columns the captions the user chose under the key (those not chosen keep theirs).</summary>
 		public void InitCustomCaptions(string layoutKey)
 		{
+			InitCustomCaptions(layoutKey, null);
+		}
+
+		/// <summary>As InitCustomCaptions(layoutKey); the named columns keep their captions.</summary>
+		public void InitCustomCaptions(string layoutKey, string[] fixedCaptionColumns)
+		{
 			foreach (string[] entry in ReadEntries(layoutKey + ".captions"))
 			{
 				TreeListColumn column = Columns[entry[0]];
-				if (column != null && entry.Length > 1 && entry[1].Length > 0)
+				if (column != null && entry.Length > 1 && entry[1].Length > 0 && (fixedCaptionColumns == null || Array.IndexOf(fixedCaptionColumns, entry[0]) < 0))
 				{
 					column.Caption = entry[1];
 				}
@@ -72,6 +78,16 @@ namespace TalvoNix.UserInterface
 			catch (IsolatedStorageException exception)
 			{
 				TalvoNix.UtilityServices.Configuration.LogManager.Log(exception);
+			}
+		}
+
+		/// <summary>The text shown while the mouse is over the column's header.</summary>
+		public void SetColumnToolTip(string fieldName, string toolTip)
+		{
+			TreeListColumn column = Columns[fieldName];
+			if (column != null)
+			{
+				column.ToolTip = toolTip;
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace DevExpress.XtraTreeList.Columns
 	}
 
 	/// <summary>One column of a tree list: the member of the rows it shows.</summary>
-	public class TreeListColumn
+	public partial class TreeListColumn
 	{
 		private string mFieldName = string.Empty;
 		private string mCaption;
