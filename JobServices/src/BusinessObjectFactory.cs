@@ -26,6 +26,7 @@ namespace TalvoNix.JobServices
 		{
 			None = 0,
 			NoAction = None,
+			NotAllowed = None,
 			ByReference = 0x1,
 			Clone = 0x2,
 			Copy = 0x4,
@@ -133,7 +134,7 @@ namespace TalvoNix.JobServices
 		public int mKeyColumnIndex = -1;
 		public int mUnitOfMeasureColumnIndex = -1;
 
-		private string mTableName;
+		protected string mTableName;
 		private BusinessObject mPrototype;
 		private List<ColumnInfo> mColumnInfos = new List<ColumnInfo>();
 		private List<ColumnInfo> mFastLookupColumns = new List<ColumnInfo>();

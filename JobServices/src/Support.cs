@@ -159,7 +159,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// A column of a child table that refers to the factory's objects.
 	/// </summary>
-	public class BusinessObjectRelation
+	public partial class BusinessObjectRelation
 	{
 		public BusinessObjectRelation(string childTableName, string childColumnName)
 		{
@@ -261,7 +261,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The per-user state of a job as the job is loaded.</summary>
-	public class CompleteJobState
+	public partial class CompleteJobState
 	{
 		private readonly Dictionary<string, object> mAdditionalData = new Dictionary<string, object>();
 
@@ -300,7 +300,7 @@ namespace TalvoNix.JobServices
 		public BusinessObjectFactory.InsertActionFlags InsertAction { get; set; }
 	}
 
-	public static class DragDropHelper
+	public static partial class DragDropHelper
 	{
 		/// <summary>Lets a register change the drop effect of objects dragged onto one of its rows.</summary>
 		public delegate void ModifyDragActionEventHandler(object sender, System.Windows.Forms.DragEventArgs e, BusinessObjectFactory factory, BusinessObject source, BusinessObject destination);
@@ -312,7 +312,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The titles the user may rename (e.g. "Original Budget").</summary>
-	public static class CustomTitlesManager
+	public static partial class CustomTitlesManager
 	{
 		public static string OriginalBudgetTitle
 		{
@@ -469,9 +469,11 @@ namespace TalvoNix.JobServices
 			get { return mConditions; }
 		}
 
-		public void AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
+		public Condition AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
 		{
-			mConditions.Add(new Condition(fieldName, operatorType, filterValue));
+			Condition condition = new Condition(fieldName, operatorType, filterValue);
+			mConditions.Add(condition);
+			return condition;
 		}
 
 		/// <summary>Adds a condition joined to the ones before it by the boolean operator.</summary>

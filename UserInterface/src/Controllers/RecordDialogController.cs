@@ -74,7 +74,7 @@ namespace TalvoNix.UserInterface
 		/// <summary>True once an edit was made through the dialog.</summary>
 		public bool IsRecordDirty
 		{
-			get { return mIsRecordDirty; }
+			get { return mIsRecordDirty || IsRecordDirtyForHandlers(); }
 		}
 
 		internal Control Parent
@@ -91,6 +91,15 @@ namespace TalvoNix.UserInterface
 		/// <summary>Shows the objects: the dialog is initialised for them and its controls show their values.</summary>
 		public void SetBusinessObjects(ArrayList businessObjects)
 		{
+			SetBusinessObjects(businessObjects, true, true);
+		}
+
+		/// <summary>
+		/// Shows the objects; BusinessObjectsSet is raised only when asked, and the controls show the
+		/// values only when asked (a caller that binds more controls first updates them itself).
+		/// </summary>
+		public void SetBusinessObjects(ArrayList businessObjects, bool raiseBusinessObjectsSet, bool updateControls)
+		{
 			mBusinessObjects = new ArrayList(businessObjects ?? new ArrayList());
 			if (!mIsInitialized)
 			{
@@ -102,9 +111,15 @@ namespace TalvoNix.UserInterface
 			{
 				dialog.Init(this);
 			}
-			UpdateControls();
+			if (updateControls)
+			{
+				UpdateControls();
+			}
 			HandleBusinessObjectsSet();
-			BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+			if (raiseBusinessObjectsSet)
+			{
+				BusinessObjectsSet?.Invoke(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>Raised each time the dialog was given its objects.</summary>
@@ -222,6 +237,7 @@ namespace TalvoNix.UserInterface
 				binding.UpdateControl(true);
 			}
 			IsUpdatingControls = false;
+			ControlsUpdated?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void SetRecordDirty()
@@ -442,7 +458,7 @@ namespace TalvoNix.UserInterface
 			ArrayList objects = mController.GetBusinessObjects();
 			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
 			object value = (values.Count == 1 ? values[0] : null);
-			bool isReadOnly = objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+			bool isReadOnly = IsPermanentlyReadOnly || mIsReadOnly || mIsDisabled || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
 
 			mUpdating = true;
 			try
@@ -608,11 +624,12 @@ namespace TalvoNix.UserInterface
 		private IList GetLookUpRows()
 		{
 			BusinessObjectFactory factory = mInfo.ReferencedFactory;
-			if (factory == null || mController.Job == null)
+			Job job = LookUpJob;
+			if (factory == null || job == null || mIsDisabled)
 			{
 				return new LookUpRow[0];
 			}
-			List<LookUpRow> rows = factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsOffered)
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
@@ -637,20 +654,30 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The binding of a look-up editor.</summary>
-	public class LookUpEditPropertyBinding : ControlPropertyBinding
+	public partial class LookUpEditPropertyBinding : ControlPropertyBinding
 	{
 		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
 		}
+
+		/// <summary>
+		/// The controller of the editor's list (filters, whether it offers New): the dialog
+		/// controller's (GetLookUpController), made on first ask.
+		/// </summary>
+		public BusinessObjectLookUpController LookUpController
+		{
+			get { return GetLookUpController(); }
+		}
 	}
 
 	/// <summary>The binding of a combo box editor.</summary>
-	public class ComboBoxEditPropertyBinding : ControlPropertyBinding
+	public partial class ComboBoxEditPropertyBinding : ControlPropertyBinding
 	{
 		internal ComboBoxEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
+			RefreshChoices();
 		}
 	}
 

@@ -76,6 +76,7 @@ namespace TalvoNix.UserInterface
 				DevExpress.XtraGrid.Columns.GridColumn column = view.Columns.AddField(property.Name);
 				column.Caption = property.DisplayName;
 				column.Width = Math.Max(60, 7 * property.DisplayName.Length + 16);
+				column.ColumnEdit = GetDefaultEditor(grid, property.Info) ?? column.ColumnEdit;
 			}
 			view.FocusedRowChanged += (s, e) => UpdateActions();
 

@@ -10,7 +10,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The captions of a window and its tabs; a window's handlers may change the proposed text.
 	/// </summary>
-	public class CaptionController
+	public partial class CaptionController
 	{
 		public event CustomizeCaptionEventHandler CustomizeFormCaption;
 		public event CustomizeCaptionEventHandler CustomizeTabCaption;
@@ -53,7 +53,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The input state of a control changed (it may be edited or not).</summary>
-	public class InputStatusEventArgs : EventArgs
+	public partial class InputStatusEventArgs : EventArgs
 	{
 		public InputStatusEventArgs(Control control, bool enabled)
 		{
@@ -82,7 +82,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The base of the product's windows.</summary>
-	public partial class HDBaseForm : Form, SecurityServices.IActionHost
+	public partial class HDBaseForm : Form, SecurityServices.IActionHost, SecurityServices.IActionConsumer
 	{
 		/// <summary>The filter the window's register selects from (selection mode).</summary>
 		protected Filter mFilter;

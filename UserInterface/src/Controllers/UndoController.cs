@@ -7,7 +7,7 @@ namespace TalvoNix.UserInterface
 	/// Remembers the edits made through a dialog (column changes, objects made) so that cancelling
 	/// the dialog takes them back, last first, together with the edits of its child controllers.
 	/// </summary>
-	public class UndoController
+	public partial class UndoController
 	{
 		private readonly List<System.Action> mUndoSteps = new List<System.Action>();
 		private readonly List<UndoController> mChildren = new List<UndoController>();
@@ -16,6 +16,15 @@ namespace TalvoNix.UserInterface
 		/// Cancelling takes back the edits made in the register too (e.g. the details of a record).
 		/// </summary>
 		public void AddChildController(RegisterController childController)
+		{
+			if (!mChildren.Contains(childController.UndoController))
+			{
+				mChildren.Add(childController.UndoController);
+			}
+		}
+
+		/// <summary>Cancelling takes back the edits made in the inner record dialog (e.g. a header bound to other objects) too.</summary>
+		public void AddChildController(RecordDialogController childController)
 		{
 			if (!mChildren.Contains(childController.UndoController))
 			{

@@ -15,7 +15,18 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>Raised when a value edited through this item changes.</summary>
 		public event EventHandler EditValueChanged;
 
+		/// <summary>Values are shown but not edited through this item.</summary>
+		public bool ReadOnly { get; set; }
+
 		internal event EventHandler PropertiesChanged;
+
+		/// <summary>Raised when a value edited through this item is about to be kept; Cancel refuses it.</summary>
+		public event CancelEventHandler Validating;
+
+		public void RaiseValidating(object sender, CancelEventArgs e)
+		{
+			Validating?.Invoke(sender, e);
+		}
 
 		internal void RaiseEditValueChanged(object sender)
 		{
@@ -153,6 +164,16 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>False: the user cannot clear the editor to no value.</summary>
 		public DefaultBoolean AllowNullInput { get; set; }
+
+		/// <summary>Raised before the editor's drop-down opens (e.g. to fill Items); Cancel keeps it closed.</summary>
+		public event System.ComponentModel.CancelEventHandler QueryPopUp;
+
+		internal bool RaiseQueryPopUp(object editor)
+		{
+			System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
+			QueryPopUp?.Invoke(editor, args);
+			return !args.Cancel;
+		}
 	}
 
 	/// <summary>A combo box whose items pair a caption and an image with a value.</summary>
