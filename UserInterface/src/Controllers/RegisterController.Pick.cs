@@ -25,6 +25,31 @@ namespace TalvoNix.UserInterface
 				mLiveControllers.RemoveAll(r => !r.IsAlive);
 				mLiveControllers.Add(new WeakReference(controller));
 			}
+			controller.View.FilterFit += controller.HandleColumnFilterFit;
+		}
+
+		/// <summary>
+		/// A row is shown only when its object meets the filters put on the view's columns (e.g.
+		/// "utilized only"); a filter on a column the factory does not hold is left to the window's
+		/// own FilterFit handler.
+		/// </summary>
+		private void HandleColumnFilterFit(object sender, FilterFitEventArgs e)
+		{
+			if (!e.IsFilterFit || e.BusinessObject == null)
+			{
+				return;
+			}
+			foreach (DevExpress.XtraGrid.Columns.GridColumn column in View.Columns)
+			{
+				ColumnFilterInfoEx info = column.FilterInfo as ColumnFilterInfoEx;
+				if (info != null && info.Filter != null && info.Filter.Conditions.Count > 0
+					&& info.Filter.Conditions.Cast<DataAccess.Condition>().All(c => e.BusinessObject.Factory.GetColumnInfo(c.FieldName) != null)
+					&& !GridViewEx.IsFilterFit(info.Filter, e.BusinessObject))
+				{
+					e.IsFilterFit = false;
+					return;
+				}
+			}
 		}
 
 		/// <summary>The register controllers whose grids are still shown.</summary>
