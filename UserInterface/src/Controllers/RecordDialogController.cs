@@ -438,7 +438,7 @@ namespace TalvoNix.UserInterface
 			ArrayList objects = mController.GetBusinessObjects();
 			List<object> values = objects.Cast<BusinessObject>().Select(bo => GetValue(bo)).Distinct().ToList();
 			object value = (values.Count == 1 ? values[0] : null);
-			bool isReadOnly = objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
+			bool isReadOnly = mIsReadOnly || mIsDisabled || objects.Count == 0 || objects.Cast<BusinessObject>().All(bo => bo.IsColumnReadOnly(mInfo.mColumnName, InputSource.User));
 
 			mUpdating = true;
 			try
@@ -599,11 +599,12 @@ namespace TalvoNix.UserInterface
 		private IList GetLookUpRows()
 		{
 			BusinessObjectFactory factory = mInfo.ReferencedFactory;
-			if (factory == null || mController.Job == null)
+			Job job = LookUpJob;
+			if (factory == null || job == null || mIsDisabled)
 			{
 				return new LookUpRow[0];
 			}
-			List<LookUpRow> rows = factory.GetBusinessObjects(mController.Job).Cast<BusinessObject>()
+			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsKeptByLookUpFilter)
 				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
@@ -628,7 +629,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The binding of a look-up editor.</summary>
-	public class LookUpEditPropertyBinding : ControlPropertyBinding
+	public partial class LookUpEditPropertyBinding : ControlPropertyBinding
 	{
 		internal LookUpEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
@@ -637,11 +638,12 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The binding of a combo box editor.</summary>
-	public class ComboBoxEditPropertyBinding : ControlPropertyBinding
+	public partial class ComboBoxEditPropertyBinding : ControlPropertyBinding
 	{
 		internal ComboBoxEditPropertyBinding(RecordDialogController controller, Control control, ColumnInfo info, Label label)
 			: base(controller, control, info, label)
 		{
+			RefreshChoices();
 		}
 	}
 
