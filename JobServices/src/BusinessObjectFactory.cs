@@ -26,6 +26,7 @@ namespace TalvoNix.JobServices
 		{
 			None = 0,
 			NoAction = None,
+			NotAllowed = None,
 			ByReference = 0x1,
 			Clone = 0x2,
 			Copy = 0x4,
@@ -58,6 +59,8 @@ namespace TalvoNix.JobServices
 			Associate = 0x10000,
 			InsertCopyOfExternalResource = 0x20000,
 			InsertExistingResource = 0x40000,
+			ForceNew = 0x80000,
+			CopyFromExisting = 0x100000,
 		}
 
 		/// <summary>
@@ -131,7 +134,7 @@ namespace TalvoNix.JobServices
 		public int mKeyColumnIndex = -1;
 		public int mUnitOfMeasureColumnIndex = -1;
 
-		private string mTableName;
+		protected string mTableName;
 		private BusinessObject mPrototype;
 		private List<ColumnInfo> mColumnInfos = new List<ColumnInfo>();
 		private List<ColumnInfo> mFastLookupColumns = new List<ColumnInfo>();

@@ -8,6 +8,7 @@ namespace TalvoNix.DataAccess
 			EqualTo,
 			Equal = EqualTo,
 			eq = EqualTo,
+			Equals = EqualTo,
 			OrEqual,
 			NotEqual,
 			NotEquals = NotEqual,
@@ -29,6 +30,9 @@ namespace TalvoNix.DataAccess
 		}
 
 		public BooleanType Boolean { get; internal set; }
+
+		/// <summary>The filter value is compared as it is (e.g. a UID), not as text a user typed.</summary>
+		public bool IsLiteral { get; set; }
 
 		public Condition(string fieldName, OperatorType operatorType, object filterValue)
 		{

@@ -10,7 +10,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// Runs a batch operation on each factory for the job until disposed: using (new BatchHelper(job, f1, f2)) { ... }.
 	/// </summary>
-	public class BatchHelper : IDisposable
+	public partial class BatchHelper : IDisposable
 	{
 		private Job mJob;
 		private BusinessObjectFactory[] mFactories;
@@ -58,7 +58,7 @@ namespace TalvoNix.JobServices
 		public string Title { get; private set; }
 	}
 
-	public class BusinessObjectUpdatedEventArgs : EventArgs
+	public partial class BusinessObjectUpdatedEventArgs : EventArgs
 	{
 		public BusinessObjectUpdatedEventArgs(BusinessObject businessObject, string columnName, object oldValue, object newValue)
 		{
@@ -149,6 +149,8 @@ namespace TalvoNix.JobServices
 		}
 
 		public Job Job { get; private set; }
+		/// <summary>The factory whose objects changed.</summary>
+		public BusinessObjectFactory Factory { get; protected set; }
 		public List<BusinessObjectUpdatedEventArgs> UpdatedArgsList { get; private set; }
 		public List<BusinessObjectCreatedEventArgs> CreatedArgsList { get; } = new List<BusinessObjectCreatedEventArgs>();
 		public List<BusinessObjectDeletedEventArgs> DeletedArgsList { get; } = new List<BusinessObjectDeletedEventArgs>();
@@ -173,6 +175,17 @@ namespace TalvoNix.JobServices
 	public interface ITrackable
 	{
 		bool IsDeleted { get; }
+		/// <summary>The item it sits under (null at the top).</summary>
+		BusinessObject Parent { get; }
+		bool HasChildren { get; }
+		Guid CurrencyUID { get; }
+		/// <summary>Whether as-built costs / progress may be recorded on the item itself, or on an item above it.</summary>
+		bool IsAllowedAsBuiltCosts { get; }
+		bool IsAllowedAsBuiltProgress { get; }
+		bool IsAllowedAsBuiltCostsParent { get; }
+		bool IsAllowedAsBuiltProgressParent { get; }
+		/// <summary>True when the other item is this one, above it or below it (one leg of the tree).</summary>
+		bool IsSameLeg(ITrackable other);
 	}
 
 	/// <summary>A factory whose objects can be merged between jobs.</summary>
@@ -196,7 +209,7 @@ namespace TalvoNix.JobServices
 	/// Asks the IsMoveAllowed handlers whether items may go under new parents; a handler refuses by
 	/// adding an error message.
 	/// </summary>
-	public class IsMoveAllowedEventArgs : EventArgs
+	public partial class IsMoveAllowedEventArgs : EventArgs
 	{
 		private readonly List<string> mErrorMessages = new List<string>();
 
@@ -248,7 +261,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The per-user state of a job as the job is loaded.</summary>
-	public class CompleteJobState
+	public partial class CompleteJobState
 	{
 		private readonly Dictionary<string, object> mAdditionalData = new Dictionary<string, object>();
 
@@ -287,7 +300,7 @@ namespace TalvoNix.JobServices
 		public BusinessObjectFactory.InsertActionFlags InsertAction { get; set; }
 	}
 
-	public static class DragDropHelper
+	public static partial class DragDropHelper
 	{
 		/// <summary>Lets a register change the drop effect of objects dragged onto one of its rows.</summary>
 		public delegate void ModifyDragActionEventHandler(object sender, System.Windows.Forms.DragEventArgs e, BusinessObjectFactory factory, BusinessObject source, BusinessObject destination);
@@ -456,9 +469,11 @@ namespace TalvoNix.JobServices
 			get { return mConditions; }
 		}
 
-		public void AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
+		public Condition AddCondition(string fieldName, Condition.OperatorType operatorType, object filterValue)
 		{
-			mConditions.Add(new Condition(fieldName, operatorType, filterValue));
+			Condition condition = new Condition(fieldName, operatorType, filterValue);
+			mConditions.Add(condition);
+			return condition;
 		}
 
 		/// <summary>Adds a condition joined to the ones before it by the boolean operator.</summary>
@@ -499,9 +514,10 @@ namespace TalvoNix.JobServices
 			return mCostCategories.FirstOrDefault(c => c.Index == index);
 		}
 
-		public static IEnumerable<int> TopLevelCategoryIndices
+		/// <summary>The indices of the categories at the top of the hierarchy (no parent), in index order.</summary>
+		public static int[] TopLevelCategoryIndices
 		{
-			get { return mTopLevelCategoryIndices; }
+			get { return mTopLevelCategoryIndices.Concat(mCostCategories.Where(c => c.Parent == null).Select(c => c.Index)).Distinct().OrderBy(i => i).ToArray(); }
 		}
 	}
 }

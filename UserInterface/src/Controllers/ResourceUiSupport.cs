@@ -82,7 +82,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The base of the product's windows.</summary>
-	public partial class HDBaseForm : Form, SecurityServices.IActionHost
+	public partial class HDBaseForm : Form, SecurityServices.IActionHost, SecurityServices.IActionConsumer
 	{
 		/// <summary>The filter the window's register selects from (selection mode).</summary>
 		protected Filter mFilter;

@@ -367,6 +367,7 @@ namespace DevExpress.XtraTreeList
 			mHeader.Height = kHeaderHeight;
 			mHeader.BackColor = SystemColors.Control;
 			mHeader.Paint += HandleHeaderPaint;
+			mHeader.MouseMove += HandleHeaderMouseMove;
 			mTreeView.Dock = DockStyle.Fill;
 			mTreeView.DrawMode = TreeViewDrawMode.OwnerDrawAll;
 			mTreeView.FullRowSelect = true;
@@ -723,7 +724,8 @@ namespace DevExpress.XtraTreeList
 			GetNodeDisplayValueEventArgs args = new GetNodeDisplayValueEventArgs(node, column, value);
 			GetNodeDisplayValue?.Invoke(this, args);
 			value = args.Value;
-			if (column.ColumnEdit != null)
+			// A plain text editor shows the value in the column's format.
+			if (column.ColumnEdit != null && column.ColumnEdit.GetType() != typeof(RepositoryItemTextEdit))
 			{
 				return column.ColumnEdit.GetDisplayText(value);
 			}
@@ -887,7 +889,7 @@ namespace DevExpress.XtraTreeList
 		{
 			CloseEditor();
 			PropertyDescriptor property = mProperties.Find(column.FieldName, false);
-			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit || !mOptionsBehavior.Editable)
+			if (property == null || property.IsReadOnly || column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit || !mOptionsBehavior.Editable || (column.ColumnEdit != null && column.ColumnEdit.ReadOnly))
 			{
 				return;
 			}
