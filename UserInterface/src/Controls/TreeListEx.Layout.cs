@@ -81,16 +81,6 @@ namespace TalvoNix.UserInterface
 			}
 		}
 
-		/// <summary>The text shown while the mouse is over the column's header.</summary>
-		public void SetColumnToolTip(string fieldName, string toolTip)
-		{
-			TreeListColumn column = Columns[fieldName];
-			if (column != null)
-			{
-				column.ToolTip = toolTip;
-			}
-		}
-
 		private static IEnumerable<string[]> ReadEntries(string name)
 		{
 			List<string[]> entries = new List<string[]>();
