@@ -18,6 +18,19 @@ namespace TalvoNix.UserInterface
 		{
 		}
 
+		/// <summary>A register of the first factory's objects (all of them in the job); the other factories' objects are their details.</summary>
+		public RegisterController(Job job, Control parent, BusinessObjectFactory[] factories, GridControlEx grid)
+			: this(job, parent, factories, grid, null, false, null, null)
+		{
+		}
+
+		/// <summary>As RegisterController(job, parent, factories, grid), under the record's objects; a read-only register offers no New and Delete.</summary>
+		public RegisterController(Job job, Control parent, BusinessObjectFactory[] factories, GridControlEx grid,
+			ArrayList recordBusinessObjects, bool isReadOnly)
+			: this(job, parent, factories, grid, recordBusinessObjects, isReadOnly, null, null)
+		{
+		}
+
 		private static void RegisterLiveController(RegisterController controller)
 		{
 			lock (mLiveControllers)
