@@ -15,12 +15,6 @@ namespace TalvoNix.JobServices
 		{
 		}
 
-		/// <summary>A quantity of the owner with the other's stored value (0 for none).</summary>
-		public Quantity(BusinessObject owner, Quantity value)
-			: this(owner, (value == null ? 0.0 : value.StoredValue))
-		{
-		}
-
 		/// <summary>A zero quantity of no object.</summary>
 		public static Quantity Zero
 		{

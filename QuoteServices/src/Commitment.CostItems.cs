@@ -13,23 +13,9 @@ namespace TalvoNix.QuoteServices
 	/// </summary>
 	public partial class CommitmentDetail
 	{
-		[DatabaseColumn("CommitmentUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.QuoteServices.CommitmentFactory", IsOwner = true)]
-		public Guid CommitmentUID
-		{
-			get { return GetColumnGuid("CommitmentUID"); }
-			set { SetSafeDbGuidDirect("CommitmentUID", value); }
-		}
-
 		public Commitment Commitment
 		{
 			get { return (CommitmentUID == Guid.Empty ? null : CommitmentFactory.GetFactory().GetBusinessObject(mJob, CommitmentUID) as Commitment); }
-		}
-
-		[DatabaseColumn("CostItemUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.CostItemServices.CostItemFactory")]
-		public Guid CostItemUID
-		{
-			get { return GetColumnGuid("CostItemUID"); }
-			set { SetSafeDbGuidDirect("CostItemUID", value); }
 		}
 
 		/// <summary>The cost item the line commits cost to; null when it has none.</summary>
