@@ -42,6 +42,28 @@ namespace TalvoNix.CostItemServices
 			set { SetSafeDbGuidDirect("AccountUID", value); }
 		}
 
+		/// <summary>The code of the resource or assembly employed.</summary>
+		[DatabaseColumn("Code", SqlDbType.NVarChar, 50)]
+		public string Code
+		{
+			get { return GetColumnString("Code"); }
+			set { SetColumnValueDirect("Code", value); }
+		}
+
+		/// <summary>The employment that made this one (e.g. an employed assembly for each of its members); empty for a direct employment.</summary>
+		[DatabaseColumn("ParentEmploymentUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.CostItemServices.EmploymentFactory")]
+		public Guid ParentEmploymentUID
+		{
+			get { return GetColumnGuid("ParentEmploymentUID"); }
+			set { SetSafeDbGuidDirect("ParentEmploymentUID", value); }
+		}
+
+		/// <summary>True for an employment another employment made (not employed directly).</summary>
+		public bool IsDependentEmployment
+		{
+			get { return ParentEmploymentUID != Guid.Empty; }
+		}
+
 		[DatabaseColumn("FuelAccountUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.DataFoundationServices.AccountFactory")]
 		public Guid FuelAccountUID
 		{
