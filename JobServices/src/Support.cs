@@ -462,9 +462,9 @@ namespace TalvoNix.JobServices
 	/// <summary>Conditions on column values.</summary>
 	public class Filter
 	{
-		private readonly ArrayList mConditions = new ArrayList();
+		private readonly List<Condition> mConditions = new List<Condition>();
 
-		public ArrayList Conditions
+		public List<Condition> Conditions
 		{
 			get { return mConditions; }
 		}

@@ -72,7 +72,7 @@ namespace TalvoNix.UserInterface
 		{
 			bool isFit = true;
 			bool isFirst = true;
-			foreach (Condition condition in (filter == null ? new ArrayList() : filter.Conditions))
+			foreach (Condition condition in (filter == null ? new System.Collections.Generic.List<Condition>() : filter.Conditions))
 			{
 				bool isMet = IsMet(condition, businessObject.GetColumnValue(condition.FieldName));
 				bool isOr = condition.Boolean == Condition.BooleanType.Or || condition.Operator == Condition.OperatorType.OrEqual;
