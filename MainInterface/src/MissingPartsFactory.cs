@@ -24,6 +24,7 @@ namespace TalvoNix.MainInterface
 			new MissingPartsFactory().Init(new ProgressItemDetailRow(), "ProgressItemDetails");
 			new MissingPartsFactory().Init(new BusinessObjectRow(), "ResourceEmployments");
 			new MissingPartsFactory().Init(new BusinessObjectRow(), "AccountBudgetItems");
+			new MissingPartsFactory().Init(new AlternateRow(), "Alternates");
 		}
 
 		/// <summary>No account has budget items while the budget part is not in the build.</summary>
@@ -57,6 +58,15 @@ namespace TalvoNix.MainInterface
 			public Guid ProgressItemUID => GetColumnGuid("ProgressItemUID");
 		}
 
+		private class AlternateRow : BusinessObject
+		{
+			[DatabaseColumn("Description", SqlDbType.NVarChar, 255, HumanReadableIndex = 0)]
+			public string Description => GetColumnString("Description");
+
+			[DatabaseColumn("IsActive", SqlDbType.Bit, 1, HumanReadableIndex = 1)]
+			public bool IsActive => GetColumnBool("IsActive");
+		}
+
 		private class CostItemRow : BusinessObject
 		{
 			[DatabaseColumn("IsLeaf", SqlDbType.Bit, 1)]
@@ -73,6 +83,21 @@ namespace TalvoNix.MainInterface
 
 			[DatabaseColumn("TakeOffQuantity", SqlDbType.Float, 8)]
 			public double TakeOffQuantity => GetColumnDouble("TakeOffQuantity");
+
+			[DatabaseColumn("ScheduleTag1", SqlDbType.NVarChar, 100)]
+			public string ScheduleTag1 => GetColumnString("ScheduleTag1");
+
+			[DatabaseColumn("ScheduleTag2", SqlDbType.NVarChar, 100)]
+			public string ScheduleTag2 => GetColumnString("ScheduleTag2");
+
+			[DatabaseColumn("ScheduleTag3", SqlDbType.NVarChar, 100)]
+			public string ScheduleTag3 => GetColumnString("ScheduleTag3");
+
+			[DatabaseColumn("ScheduleTag4", SqlDbType.NVarChar, 100)]
+			public string ScheduleTag4 => GetColumnString("ScheduleTag4");
+
+			[DatabaseColumn("ScheduleTag5", SqlDbType.NVarChar, 100)]
+			public string ScheduleTag5 => GetColumnString("ScheduleTag5");
 		}
 	}
 }

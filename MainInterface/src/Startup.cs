@@ -51,6 +51,9 @@ namespace TalvoNix.MainInterface
 			PriceCategoryAssignmentFactory.Initialize();
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
+			ForecastMethodFactory.Initialize();
+			ScheduleLoginFactory.Initialize();
+			UserFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
