@@ -81,6 +81,16 @@ namespace TalvoNix.UserInterface
 			}
 		}
 
+		/// <summary>The header of the column of that field shows the text while the mouse rests on it.</summary>
+		public void SetColumnToolTip(string fieldName, string toolTip)
+		{
+			TreeListColumn column = Columns[fieldName];
+			if (column != null)
+			{
+				column.ToolTip = toolTip;
+			}
+		}
+
 		private static IEnumerable<string[]> ReadEntries(string name)
 		{
 			List<string[]> entries = new List<string[]>();
