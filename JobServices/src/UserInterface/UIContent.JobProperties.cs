@@ -19,7 +19,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>The captions the product gives its windows before their handlers change them.</summary>
-	public static class DefaultFormCaptions
+	public static partial class DefaultFormCaptions
 	{
 		public static string JobPropertiesDialog
 		{

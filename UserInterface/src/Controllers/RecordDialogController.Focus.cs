@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using TalvoNix.JobServices;
 
@@ -149,6 +150,19 @@ namespace TalvoNix.UserInterface
 				InputController.Instance.InputControlInfoRequested -= infoHandler;
 				InputController.Instance.InputStatusChanged -= statusHandler;
 			};
+		}
+	}
+}
+
+namespace TalvoNix.UserInterface
+{
+	public partial class RecordDialogController
+	{
+		/// <summary>The controller of the choices of the look-up bound to the column; null when no look-up is bound to it.</summary>
+		public BusinessObjectLookUpController GetLookUpController(string columnName)
+		{
+			ControlPropertyBinding binding = mBindings.FirstOrDefault(b => b.ColumnName == columnName && b.Control is DevExpress.XtraEditors.LookUpEdit);
+			return (binding == null ? null : GetLookUpController((DevExpress.XtraEditors.LookUpEdit)binding.Control));
 		}
 	}
 }
