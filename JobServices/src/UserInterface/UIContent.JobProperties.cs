@@ -16,6 +16,16 @@ namespace TalvoNix.UserInterface
 		{
 			get { return ResourceManager.GetString("JobPropertiesDialogTitle", Culture); }
 		}
+
+		public static string ContactRecordDialogTitle
+		{
+			get { return ResourceManager.GetString("ContactRecordDialogTitle", Culture); }
+		}
+
+		public static string ResourceAssemblyRegisterDialogTitle
+		{
+			get { return ResourceManager.GetString("ResourceAssemblyRegisterDialogTitle", Culture); }
+		}
 	}
 
 	/// <summary>The captions the product gives its windows before their handlers change them.</summary>
@@ -24,6 +34,16 @@ namespace TalvoNix.UserInterface
 		public static string JobPropertiesDialog
 		{
 			get { return UIContent.JobPropertiesDialogTitle; }
+		}
+
+		public static string ContactRecordDialog
+		{
+			get { return UIContent.ContactRecordDialogTitle; }
+		}
+
+		public static string ResourceAssemblyRegisterDialog
+		{
+			get { return UIContent.ResourceAssemblyRegisterDialogTitle; }
 		}
 	}
 
