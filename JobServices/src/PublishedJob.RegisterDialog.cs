@@ -1,0 +1,20 @@
+using System;
+
+namespace TalvoNix.JobServices
+{
+	public partial class PublishedJobFactory
+	{
+		private Type mRegisterDialogType;
+
+		/// <summary>The register that shows the published jobs (the resource part sets it as it starts).</summary>
+		public void SetRegisterDialogType(Type registerDialogType)
+		{
+			mRegisterDialogType = registerDialogType;
+		}
+
+		public override Type GetRegisterDialogType()
+		{
+			return mRegisterDialogType ?? base.GetRegisterDialogType();
+		}
+	}
+}
