@@ -124,12 +124,6 @@ namespace TalvoNix.JobServices
 		{
 			return GetDisplayedUnitCostValue(value == null ? 0.0 : value.StoredValue);
 		}
-
-		/// <summary>The stored form of a unit cost given as shown: the inverse of GetDisplayedUnitCostValue.</summary>
-		public double GetStoredUnitCostValue(double displayedValue)
-		{
-			return displayedValue;
-		}
 	}
 
 	public abstract partial class BareDescriptionFactory

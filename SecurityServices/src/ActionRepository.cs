@@ -8,7 +8,7 @@ namespace TalvoNix.SecurityServices
 	/// The actions of the windows, one per window type and identifier: whoever asks for the same
 	/// action gets the same instance (and so its handlers).
 	/// </summary>
-	public class ActionRepository
+	public partial class ActionRepository
 	{
 		private static readonly ActionRepository mInstance = new ActionRepository();
 		private readonly Dictionary<string, Action> mActions = new Dictionary<string, Action>();

@@ -13,7 +13,9 @@ namespace TalvoNix.UserInterface
 		{
 			if (request != null)
 			{
-				mUndoSteps.Add(() => BusinessObjectRequestManager.SendRequestCommon(request, null, null));
+				System.Action step = () => BusinessObjectRequestManager.SendRequestCommon(request, null, null);
+				mPushedRequests[step] = request;
+				mUndoSteps.Add(step);
 			}
 		}
 	}

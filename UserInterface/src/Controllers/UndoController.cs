@@ -66,6 +66,7 @@ namespace TalvoNix.UserInterface
 				mUndoSteps[i]();
 			}
 			mUndoSteps.Clear();
+			mPushedRequests.Clear();
 		}
 
 		/// <summary>Keeps the edits: nothing is left to take back.</summary>
@@ -76,6 +77,7 @@ namespace TalvoNix.UserInterface
 				child.Clear();
 			}
 			mUndoSteps.Clear();
+			mPushedRequests.Clear();
 		}
 	}
 }

@@ -29,10 +29,14 @@ namespace TalvoNix.UserInterface
 			}
 		}
 
-		/// <summary>Lays the columns out as last saved under the key; SaveLayout saves them there.</summary>
-		public void InitLayout(string layoutKey)
+		/// <summary>
+		/// Lays the columns out as last saved under the key; SaveLayout saves them there. False when
+		/// no saved layout was found (the columns keep theirs).
+		/// </summary>
+		public bool InitLayout(string layoutKey)
 		{
 			mLayoutKey = layoutKey;
+			bool isRestored = false;
 			int width;
 			int visibleIndex;
 			foreach (string[] entry in ReadEntries(layoutKey + ".layout"))
@@ -42,8 +46,10 @@ namespace TalvoNix.UserInterface
 				{
 					column.Width = width;
 					column.VisibleIndex = visibleIndex;
+					isRestored = true;
 				}
 			}
+			return isRestored;
 		}
 
 		/// <summary>Saves the columns' layout under the key InitLayout was given; nothing without one.</summary>
