@@ -6,7 +6,7 @@ using TalvoNix.UtilityServices.Configuration;
 namespace TalvoNix.UnitConversionServices
 {
 	/// <summary>A currency of a job; one is the job's default.</summary>
-	public class Currency : BusinessObject, ICurrency
+	public partial class Currency : BusinessObject, ICurrency
 	{
 		protected internal Currency()
 		{
