@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// The layout of the plug forecast register: a grid of the items, the scale-man-hours choice and
 	/// OK / Cancel.
 	/// </summary>
-	public class ProgressItemPlugForecastRegisterForm : HDForm
+	public partial class ProgressItemPlugForecastRegisterForm : HDForm
 	{
 		protected GridControlEx gridControl;
 		protected CheckEdit cbScaleManHours;
@@ -38,6 +38,8 @@ namespace TalvoNix.UserInterface
 			btnCancel.Text = "Cancel";
 			btnCancel.Location = new Point(813, 524);
 			btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			btnOk.Visible = false;
+			btnCancel.Visible = false;
 			Controls.Add(gridControl);
 			Controls.Add(cbScaleManHours);
 			Controls.Add(btnOk);
