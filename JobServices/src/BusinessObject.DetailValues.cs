@@ -40,6 +40,12 @@ namespace TalvoNix.JobServices
 			}
 		}
 
+		/// <summary>The column's value as filters compare it: as shown (quantities and costs as their displayed numbers).</summary>
+		public object GetFilterableColumnValue(string columnName)
+		{
+			return GetDisplayColumnValue(columnName);
+		}
+
 		/// <summary>Sets the object's unit of measure (its factory's unit column).</summary>
 		public void SetUnitOfMeasureColumnValue(Guid unitOfMeasureUID)
 		{

@@ -27,6 +27,7 @@ namespace TalvoNix.DataAccess
 			And,
 			_And = And,
 			Or,
+			Add = Or,
 		}
 
 		public BooleanType Boolean { get; internal set; }

@@ -21,6 +21,14 @@ namespace TalvoNix.UserInterface
 
 	public delegate void FilterFitEventHandler(object sender, FilterFitEventArgs e);
 
+	/// <summary>A grid's data source that is asked too whether each of its objects is shown.</summary>
+	public interface IFilterFitSource
+	{
+		bool HasFilterFitHandlers { get; }
+
+		void OnFilterFit(object sender, FilterFitEventArgs e);
+	}
+
 	/// <summary>
 	/// The rows of business objects a GridViewEx shows: those its hidden filter lets through and
 	/// the FilterFit handlers accept.
@@ -54,12 +62,14 @@ namespace TalvoNix.UserInterface
 		{
 			IList rows = DataSource as IList;
 			BusinessObject businessObject = (rows == null || e.ListSourceRow >= rows.Count ? null : rows[e.ListSourceRow] as BusinessObject);
-			if (businessObject == null || (mHiddenFilter == null && FilterFit == null))
+			IFilterFitSource source = DataSource as IFilterFitSource;
+			if (businessObject == null || (mHiddenFilter == null && FilterFit == null && (source == null || !source.HasFilterFitHandlers)))
 			{
 				return;
 			}
 			FilterFitEventArgs args = new FilterFitEventArgs(businessObject, IsFit(mHiddenFilter, businessObject));
 			FilterFit?.Invoke(this, args);
+			source?.OnFilterFit(this, args);
 			e.Visible = args.IsFilterFit;
 			e.Handled = true;
 		}

@@ -12,7 +12,7 @@ namespace TalvoNix.UserInterface
 	/// referring to another factory's objects shows that object's text, a view-dependent column its
 	/// displayed value.
 	/// </summary>
-	internal partial class BusinessObjectList : BusinessObjectView, ITypedList
+	internal class BusinessObjectList : BusinessObjectView, ITypedList
 	{
 		private readonly PropertyDescriptorCollection mProperties;
 

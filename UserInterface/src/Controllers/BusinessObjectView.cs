@@ -4,7 +4,7 @@ using TalvoNix.JobServices;
 namespace TalvoNix.UserInterface
 {
 	/// <summary>The business objects a register's grid shows (its data source).</summary>
-	public class BusinessObjectView : BindingList<BusinessObject>
+	public partial class BusinessObjectView : BindingList<BusinessObject>
 	{
 	}
 }
