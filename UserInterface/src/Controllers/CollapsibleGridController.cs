@@ -15,7 +15,7 @@ namespace TalvoNix.UserInterface
 	/// (the factory's HiddenSort key), the first column indented by level and marked + / -, and
 	/// the commands to collapse or expand the focused item or all of them.
 	/// </summary>
-	public class CollapsibleGridController : IActionConsumer
+	public partial class CollapsibleGridController : IActionConsumer
 	{
 		public static readonly SecurityServices.Action kToggleAction = new SecurityServices.Action("ViewToggleExpand");
 		public static readonly SecurityServices.Action kExpandAllAction = new SecurityServices.Action("ViewExpandAll");
