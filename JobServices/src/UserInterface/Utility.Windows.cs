@@ -37,6 +37,12 @@ namespace TalvoNix.UserInterface
 			return GetIcon(entry == null ? null : entry.GetName().Name);
 		}
 
+		/// <summary>The product's image of the name (ImageUtility.GetPickerImage).</summary>
+		public static Image GetImage(string imageName, bool isScaled)
+		{
+			return ImageUtility.GetPickerImage(imageName, isScaled);
+		}
+
 		/// <summary>Shows the message in front of the window with an OK button.</summary>
 		public static DialogResult MessageBoxShow(IWin32Window owner, string text, string caption)
 		{

@@ -17,5 +17,8 @@ namespace TalvoNix.UserInterface
 		public static readonly Color ColorHS = SystemColors.HighlightText;
 		/// <summary>Text of a negative value.</summary>
 		public static readonly Color ColorN = Color.Red;
+
+		/// <summary>Stands for a reference (UID) that varies among the objects shown together.</summary>
+		public static readonly System.Guid VariationGuid = new System.Guid("ffffffff-ffff-ffff-ffff-ffffffffffff");
 	}
 }

@@ -9,7 +9,7 @@ namespace TalvoNix.UserInterface
 	}
 
 	/// <summary>A page of a TabControlEx.</summary>
-	public class TabPageEx : XtraTabPage
+	public partial class TabPageEx : XtraTabPage
 	{
 	}
 

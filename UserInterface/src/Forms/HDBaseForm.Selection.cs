@@ -14,7 +14,7 @@ namespace TalvoNix.UserInterface
 		}
 
 		/// <summary>Makes the view the one the window works on; in selection mode its hidden filter is applied anew.</summary>
-		protected void SetGridView(GridViewEx gridView)
+		public void SetGridView(GridViewEx gridView)
 		{
 			mGridView = gridView;
 			if (IsSelectionModeActive)

@@ -8,7 +8,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The layout of the resource record dialog: the resource's fields and its cost categories by wage scale.
 	/// </summary>
-	public class ResourceRecordForm : RecordForm
+	public partial class ResourceRecordForm : RecordForm
 	{
 		public TreeListEx treeCosts;
 		public TabControlEx tabResourceProperties;
@@ -592,9 +592,12 @@ namespace TalvoNix.UserInterface
 			AddField(NewLabel("Cost Curve:"), lkupCostCurve);
 			AddField(NewLabel("Currency:"), lkupCurrency);
 			AddField(lblQuantityRollUp, lkupQuantityRollUp);
-			AddField(NewLabel("Tag1:"), lkupTag1);
-			AddField(NewLabel("Tag2:"), lkupTag2);
-			AddField(NewLabel("Tag3:"), lkupTag3);
+			label6 = NewLabel("Tag1:");
+			label9 = NewLabel("Tag2:");
+			label8 = NewLabel("Tag3:");
+			AddField(label6, lkupTag1);
+			AddField(label9, lkupTag2);
+			AddField(label8, lkupTag3);
 			AddField(lblUserField1, txtUserField1);
 			AddField(lblUserField2, txtUserField2);
 			AddField(lblUserField3, txtUserField3);

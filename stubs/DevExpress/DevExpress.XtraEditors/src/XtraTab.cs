@@ -22,7 +22,7 @@ namespace DevExpress.XtraTab
 	public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
 
 	/// <summary>A page of an XtraTabControl; PageVisible hides its tab without removing it.</summary>
-	public class XtraTabPage : Panel
+	public partial class XtraTabPage : Panel
 	{
 		private bool mPageVisible = true;
 
