@@ -6,7 +6,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// The layout of the resource register dialog: the register control filling the window.
 	/// </summary>
-	public class ResourceRegisterForm : HDForm
+	public partial class ResourceRegisterForm : HDForm
 	{
 		public ResourceRegisterControl resourceRegisterControl;
 
