@@ -54,7 +54,6 @@ namespace TalvoNix.UserInterface
 			ArrayList recordBusinessObjects, bool isReadOnly, string filterColumnName, object filterValue)
 		{
 			mJob = job;
-			RegisterLiveController(this);
 			mParent = parent;
 			mFactory = factory;
 			mGrid = grid;
@@ -62,6 +61,7 @@ namespace TalvoNix.UserInterface
 			mRecordBusinessObjects = recordBusinessObjects;
 			mFilterColumnName = filterColumnName;
 			mFilterValue = NormalizeFilterValue(filterValue);
+			RegisterLiveController(this);
 
 			mList = new BusinessObjectList(factory);
 			GridViewEx view = grid.PrimaryView;
