@@ -33,6 +33,7 @@ namespace TalvoNix.MainInterface
 			mnuJob.DropDownItems.Add(new ToolStripMenuItem("Open &Library Job", null, (s, e) => OpenJob(Startup.kLibraryJobCode)) { Name = "mnuOpenLibrary" });
 			mnuJob.DropDownItems.Add(new ToolStripMenuItem("&Save", null, (s, e) => SaveJob()) { Name = "mnuSave", ShortcutKeys = Keys.Control | Keys.S });
 			mnuJob.DropDownItems.Add(new ToolStripMenuItem("&Close", null, (s, e) => CloseJob()) { Name = "mnuClose" });
+			mnuJob.DropDownItems.Add(new ToolStripMenuItem("Job &Properties...", null, (s, e) => ShowJobProperties()) { Name = "mnuJobProperties" });
 			mnuJob.DropDownItems.Add(new ToolStripSeparator());
 			mnuJob.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()) { Name = "mnuExit" });
 
@@ -42,6 +43,7 @@ namespace TalvoNix.MainInterface
 			AddRegisterCommand("&WBS Details", WbsDetailFactory.GetFactory(), false);
 			AddRegisterCommand("&Quantity Roll-Ups", QuantityRollUpFactory.GetFactory(), false);
 			AddRegisterCommand("&Foundation Data", AccountFactory.GetFactory(), true);
+			AddRegisterCommand("&Published Jobs", PublishedJobFactory.GetFactory(), false);
 
 			// One command per record dialog of the parts: the job's objects, each opening its record dialog.
 			mnuRecords = new ToolStripMenuItem("Re&cords");
@@ -138,10 +140,20 @@ namespace TalvoNix.MainInterface
 			}
 		}
 
+		/// <summary>Opens the properties of the open job in the job's record dialog.</summary>
+		private void ShowJobProperties()
+		{
+			if (mJob != null)
+			{
+				DialogManager.ShowRecordDialog(mJob, new ArrayList { mJob }, this, null);
+				UpdateCommands();
+			}
+		}
+
 		private void UpdateCommands()
 		{
 			mnuRegisters.Enabled = mnuRecords.Enabled = (mJob != null);
-			mnuJob.DropDownItems["mnuSave"].Enabled = mnuJob.DropDownItems["mnuClose"].Enabled = (mJob != null);
+			mnuJob.DropDownItems["mnuSave"].Enabled = mnuJob.DropDownItems["mnuClose"].Enabled = mnuJob.DropDownItems["mnuJobProperties"].Enabled = (mJob != null);
 			Text = Tokens.Components.ProductNameEstimate + (mJob == null ? String.Empty : " - " + mJob.Code);
 			lblJob.Text = (mJob == null ? "No job is open." : "Job " + mJob.Code + (mJob.IsJobDirty ? " (changed)" : String.Empty));
 		}

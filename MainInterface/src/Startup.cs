@@ -54,6 +54,7 @@ namespace TalvoNix.MainInterface
 			ForecastMethodFactory.Initialize();
 			ScheduleLoginFactory.Initialize();
 			UserFactory.Initialize();
+			PublishedJobFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
