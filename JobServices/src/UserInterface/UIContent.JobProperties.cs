@@ -17,11 +17,6 @@ namespace TalvoNix.UserInterface
 			get { return ResourceManager.GetString("JobPropertiesDialogTitle", Culture); }
 		}
 
-		public static string ContactRecordDialogTitle
-		{
-			get { return ResourceManager.GetString("ContactRecordDialogTitle", Culture); }
-		}
-
 		public static string ResourceAssemblyRegisterDialogTitle
 		{
 			get { return ResourceManager.GetString("ResourceAssemblyRegisterDialogTitle", Culture); }
@@ -34,11 +29,6 @@ namespace TalvoNix.UserInterface
 		public static string JobPropertiesDialog
 		{
 			get { return UIContent.JobPropertiesDialogTitle; }
-		}
-
-		public static string ContactRecordDialog
-		{
-			get { return UIContent.ContactRecordDialogTitle; }
 		}
 
 		public static string ResourceAssemblyRegisterDialog
