@@ -114,7 +114,7 @@ namespace TalvoNix.JobServices
 			{
 				if (text.Length > 0)
 				{
-					text.Append(condition.Boolean == Condition.BooleanType.Or ? " or " : " and ");
+					text.Append(condition.Boolean == Condition.BooleanType.Or || condition.Operator == Condition.OperatorType.OrEqual ? " or " : " and ");
 				}
 				text.Append(condition.FieldName).Append(' ').Append(GetOperatorText(condition.Operator)).Append(' ').Append(condition.FilterValue);
 			}
@@ -126,13 +126,12 @@ namespace TalvoNix.JobServices
 			switch (operatorType)
 			{
 				case Condition.OperatorType.EqualTo:
+				case Condition.OperatorType.OrEqual:
 					return "=";
 				case Condition.OperatorType.NotEqual:
 					return "<>";
 				case Condition.OperatorType.GreaterThan:
 					return ">";
-				case Condition.OperatorType.OrEqual:
-					return ">=";
 				case Condition.OperatorType.Contains:
 					return "contains";
 				default:

@@ -460,7 +460,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>Conditions on column values.</summary>
-	public class Filter
+	public partial class Filter
 	{
 		private readonly ArrayList mConditions = new ArrayList();
 

@@ -164,8 +164,10 @@ namespace TalvoNix.UserInterface
 			bool isKept = true;
 			foreach (Condition condition in filter.Conditions)
 			{
+				// An OrEqual condition is one of several values the column may hold: it is joined by Or.
 				bool isMatch = IsMatch(bo, condition);
-				isKept = (condition.Boolean == Condition.BooleanType.Or ? isKept || isMatch : isKept && isMatch);
+				bool isOr = condition.Boolean == Condition.BooleanType.Or || (condition.Operator == Condition.OperatorType.OrEqual && condition != filter.Conditions[0]);
+				isKept = (isOr ? isKept || isMatch : isKept && isMatch);
 			}
 			return isKept;
 		}
@@ -185,13 +187,12 @@ namespace TalvoNix.UserInterface
 			switch (condition.Operator)
 			{
 				case Condition.OperatorType.EqualTo:
+				case Condition.OperatorType.OrEqual:
 					return comparison == 0;
 				case Condition.OperatorType.NotEqual:
 					return comparison != 0;
 				case Condition.OperatorType.GreaterThan:
 					return comparison > 0;
-				case Condition.OperatorType.OrEqual:
-					return comparison >= 0;
 				case Condition.OperatorType.Contains:
 					return Convert.ToString(value, CultureInfo.CurrentCulture).IndexOf(Convert.ToString(condition.FilterValue, CultureInfo.CurrentCulture), StringComparison.CurrentCultureIgnoreCase) >= 0;
 			}
