@@ -16,11 +16,6 @@ namespace TalvoNix.UserInterface
 		{
 			get { return ResourceManager.GetString("JobPropertiesDialogTitle", Culture); }
 		}
-
-		public static string ResourceAssemblyRegisterDialogTitle
-		{
-			get { return ResourceManager.GetString("ResourceAssemblyRegisterDialogTitle", Culture); }
-		}
 	}
 
 	/// <summary>The captions the product gives its windows before their handlers change them.</summary>
@@ -29,11 +24,6 @@ namespace TalvoNix.UserInterface
 		public static string JobPropertiesDialog
 		{
 			get { return UIContent.JobPropertiesDialogTitle; }
-		}
-
-		public static string ResourceAssemblyRegisterDialog
-		{
-			get { return UIContent.ResourceAssemblyRegisterDialogTitle; }
 		}
 	}
 
