@@ -365,6 +365,11 @@ namespace TalvoNix.JobServices
 			}
 			if (info.mProperty != null && info.mProperty.CanWrite)
 			{
+				if (newValue is double && typeof(Quantity).IsAssignableFrom(info.mProperty.PropertyType))
+				{
+					// A number typed for a quantity (or unit value) column that the view does not convert.
+					newValue = (info.mProperty.PropertyType == typeof(UnitQuantity) ? new UnitQuantity(this, (double)newValue, ViewDependentValueType.Displayed) : new Quantity(this, (double)newValue, ViewDependentValueType.Displayed));
+				}
 				info.mProperty.SetValue(this, newValue, null);
 			}
 			else
