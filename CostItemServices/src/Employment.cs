@@ -73,7 +73,7 @@ namespace TalvoNix.CostItemServices
 	}
 
 	/// <summary>The employment of a single resource.</summary>
-	public class ResourceEmployment : Employment
+	public partial class ResourceEmployment : Employment
 	{
 		protected internal ResourceEmployment(Job job, object[] columnValues, BusinessObjectFactory factory)
 			: base(job, columnValues, factory)
