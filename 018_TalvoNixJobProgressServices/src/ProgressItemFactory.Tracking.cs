@@ -28,5 +28,14 @@ namespace TalvoNix.JobProgressServices
 			ProgressItem parent = Parent as ProgressItem;
 			return (parent == null ? "" : parent.GetFullPath() + "/") + HiddenSort;
 		}
+
+		/// <summary>
+		/// The trackable's start or finish changed (for it or an item below it): the item takes its
+		/// planned dates from the trackable again (HandleTrackableDatesUpdated).
+		/// </summary>
+		internal void RemoveTasksFromHierarchy()
+		{
+			HandleTrackableDatesUpdated();
+		}
 	}
 }
