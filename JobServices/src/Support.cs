@@ -514,10 +514,10 @@ namespace TalvoNix.JobServices
 			return mCostCategories.FirstOrDefault(c => c.Index == index);
 		}
 
-		/// <summary>The indices of the categories at the top of the hierarchy (no parent), in index order.</summary>
+		/// <summary>The indices of the categories at the top of the hierarchy (no parent), in index order (filled when the categories load).</summary>
 		public static int[] TopLevelCategoryIndices
 		{
-			get { return mTopLevelCategoryIndices.Concat(mCostCategories.Where(c => c.Parent == null).Select(c => c.Index)).Distinct().OrderBy(i => i).ToArray(); }
+			get { return mTopLevelCategoryIndices.ToArray(); }
 		}
 	}
 }
