@@ -75,7 +75,7 @@ namespace TalvoNix.UserInterface
 				mLocks.RemoveAll(l => l.Control == control);
 				mLocks.Add(new InputLock(control, args.ColumnName, args.BusinessObjects));
 			}
-			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false) { BusinessObjects = args.BusinessObjects });
+			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false, GetUIDsWithParents(args.BusinessObjects)));
 		}
 
 		private void HandleLeave(object sender, EventArgs e)
@@ -89,7 +89,20 @@ namespace TalvoNix.UserInterface
 			}
 			if (removed.Count > 0)
 			{
-				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true) { BusinessObjects = removed[0].BusinessObjects });
+				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true, removed.SelectMany(l => GetUIDsWithParents(l.BusinessObjects))));
+			}
+		}
+
+		/// <summary>The objects' UIDs and those of the objects they belong to (a resource's costs: the resource), so a window showing either hears of the change.</summary>
+		private static IEnumerable<Guid> GetUIDsWithParents(ArrayList businessObjects)
+		{
+			foreach (BusinessObject bo in businessObjects.OfType<BusinessObject>())
+			{
+				yield return bo.UID;
+				if (bo.Parent != null)
+				{
+					yield return bo.Parent.UID;
+				}
 			}
 		}
 
@@ -122,32 +135,6 @@ namespace TalvoNix.UserInterface
 		{
 			get { return mEnabled; }
 			set { mEnabled = value; }
-		}
-	}
-}
-
-namespace TalvoNix.UserInterface
-{
-	public partial class InputStatusEventArgs
-	{
-		/// <summary>The objects whose column's input the control took or gave up.</summary>
-		public ArrayList BusinessObjects { get; set; }
-
-		/// <summary>The name of the control whose input changed (the same control in every window of the kind).</summary>
-		public string ControlName
-		{
-			get { return (Control == null ? null : Control.Name); }
-		}
-
-		/// <summary>True when one of the objects (or the object one of them belongs to) is among the given ones.</summary>
-		public bool ContainsAnyOf(IEnumerable businessObjects)
-		{
-			if (BusinessObjects == null || businessObjects == null)
-			{
-				return false;
-			}
-			HashSet<BusinessObject> given = new HashSet<BusinessObject>(businessObjects.OfType<BusinessObject>());
-			return BusinessObjects.OfType<BusinessObject>().Any(bo => given.Contains(bo) || (bo.Parent != null && given.Contains(bo.Parent)));
 		}
 	}
 }
