@@ -75,20 +75,34 @@ namespace TalvoNix.UserInterface
 				mLocks.RemoveAll(l => l.Control == control);
 				mLocks.Add(new InputLock(control, args.ColumnName, args.BusinessObjects));
 			}
-			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false));
+			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false, GetUIDsWithParents(args.BusinessObjects)));
 		}
 
 		private void HandleLeave(object sender, EventArgs e)
 		{
 			Control control = (Control)sender;
-			int removed;
+			List<InputLock> removed;
 			lock (mLocks)
 			{
-				removed = mLocks.RemoveAll(l => l.Control == control);
+				removed = mLocks.Where(l => l.Control == control).ToList();
+				mLocks.RemoveAll(l => l.Control == control);
 			}
-			if (removed > 0)
+			if (removed.Count > 0)
 			{
-				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true));
+				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true, removed.SelectMany(l => GetUIDsWithParents(l.BusinessObjects))));
+			}
+		}
+
+		/// <summary>The objects' UIDs and those of the objects they belong to (a resource's costs: the resource), so a window showing either hears of the change.</summary>
+		private static IEnumerable<Guid> GetUIDsWithParents(ArrayList businessObjects)
+		{
+			foreach (BusinessObject bo in businessObjects.OfType<BusinessObject>())
+			{
+				yield return bo.UID;
+				if (bo.Parent != null)
+				{
+					yield return bo.Parent.UID;
+				}
 			}
 		}
 
@@ -98,12 +112,14 @@ namespace TalvoNix.UserInterface
 			{
 				Control = control;
 				ColumnName = columnName;
+				BusinessObjects = businessObjects;
 				UIDs = new HashSet<Guid>(businessObjects.OfType<BusinessObject>().Select(bo => bo.UID));
 			}
 
 			public Control Control { get; private set; }
 			public string ColumnName { get; private set; }
 			public HashSet<Guid> UIDs { get; private set; }
+			public ArrayList BusinessObjects { get; private set; }
 		}
 	}
 

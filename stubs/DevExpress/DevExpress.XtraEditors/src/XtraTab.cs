@@ -22,7 +22,7 @@ namespace DevExpress.XtraTab
 	public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
 
 	/// <summary>A page of an XtraTabControl; PageVisible hides its tab without removing it.</summary>
-	public class XtraTabPage : Panel
+	public partial class XtraTabPage : Panel
 	{
 		private bool mPageVisible = true;
 
@@ -32,6 +32,9 @@ namespace DevExpress.XtraTab
 		}
 
 		internal XtraTabControl TabControl;
+
+		/// <summary>The index of the page's image in its tab control's images; -1 for none.</summary>
+		public int ImageIndex { get; set; } = -1;
 
 		public bool PageVisible
 		{
