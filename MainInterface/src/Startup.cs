@@ -55,6 +55,7 @@ namespace TalvoNix.MainInterface
 			ForecastMethodFactory.Initialize();
 			ScheduleLoginFactory.Initialize();
 			UserFactory.Initialize();
+			PublishedJobFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
