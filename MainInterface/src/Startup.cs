@@ -51,6 +51,10 @@ namespace TalvoNix.MainInterface
 			PriceCategoryAssignmentFactory.Initialize();
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
+			ForecastMethodFactory.Initialize();
+			ScheduleLoginFactory.Initialize();
+			UserFactory.Initialize();
+			PublishedJobFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 

@@ -18,12 +18,50 @@ namespace TalvoNix.UserInterface
 		{
 		}
 
+		/// <summary>A register of the first factory's objects (all of them in the job); the other factories' objects are their details.</summary>
+		public RegisterController(Job job, Control parent, BusinessObjectFactory[] factories, GridControlEx grid)
+			: this(job, parent, factories, grid, null, false, null, null)
+		{
+		}
+
+		/// <summary>As RegisterController(job, parent, factories, grid), under the record's objects; a read-only register offers no New and Delete.</summary>
+		public RegisterController(Job job, Control parent, BusinessObjectFactory[] factories, GridControlEx grid,
+			ArrayList recordBusinessObjects, bool isReadOnly)
+			: this(job, parent, factories, grid, recordBusinessObjects, isReadOnly, null, null)
+		{
+		}
+
 		private static void RegisterLiveController(RegisterController controller)
 		{
 			lock (mLiveControllers)
 			{
 				mLiveControllers.RemoveAll(r => !r.IsAlive);
 				mLiveControllers.Add(new WeakReference(controller));
+			}
+			controller.View.FilterFit += controller.HandleColumnFilterFit;
+		}
+
+		/// <summary>
+		/// A row is shown only when its object meets the filters put on the view's columns (e.g.
+		/// "utilized only"); a filter on a column the factory does not hold is left to the window's
+		/// own FilterFit handler.
+		/// </summary>
+		private void HandleColumnFilterFit(object sender, FilterFitEventArgs e)
+		{
+			if (!e.IsFilterFit || e.BusinessObject == null)
+			{
+				return;
+			}
+			foreach (DevExpress.XtraGrid.Columns.GridColumn column in View.Columns)
+			{
+				ColumnFilterInfoEx info = column.FilterInfo as ColumnFilterInfoEx;
+				if (info != null && info.Filter != null && info.Filter.Conditions.Count > 0
+					&& info.Filter.Conditions.Cast<DataAccess.Condition>().All(c => e.BusinessObject.Factory.GetColumnInfo(c.FieldName) != null)
+					&& !GridViewEx.IsFilterFit(info.Filter, e.BusinessObject))
+				{
+					e.IsFilterFit = false;
+					return;
+				}
 			}
 		}
 

@@ -35,10 +35,14 @@ namespace TalvoNix.UserInterface
 			}
 		}
 
-		/// <summary>Lays the columns out as last saved under the key; SaveLayout saves them there.</summary>
-		public void InitLayout(string layoutKey)
+		/// <summary>
+		/// Lays the columns out as last saved under the key; SaveLayout saves them there. False when
+		/// no saved layout was found (the columns keep theirs).
+		/// </summary>
+		public bool InitLayout(string layoutKey)
 		{
 			mLayoutKey = layoutKey;
+			bool isRestored = false;
 			int width;
 			int visibleIndex;
 			foreach (string[] entry in ReadEntries(layoutKey + ".layout"))
@@ -48,8 +52,10 @@ namespace TalvoNix.UserInterface
 				{
 					column.Width = width;
 					column.VisibleIndex = visibleIndex;
+					isRestored = true;
 				}
 			}
+			return isRestored;
 		}
 
 		/// <summary>Saves the columns' layout under the key InitLayout was given; nothing without one.</summary>
@@ -81,7 +87,7 @@ namespace TalvoNix.UserInterface
 			}
 		}
 
-		/// <summary>The text shown while the mouse is over the column's header.</summary>
+		/// <summary>The header of the column of that field shows the text while the mouse rests on it.</summary>
 		public void SetColumnToolTip(string fieldName, string toolTip)
 		{
 			TreeListColumn column = Columns[fieldName];
