@@ -91,6 +91,26 @@ namespace TalvoNix.UserInterface
 		{
 			HiddenFilter = filter;
 		}
+
+		/// <summary>
+		/// Keeps the rows in the order of a hidden column, in that sort order, in place of the shown
+		/// column it stands for; isSortedNow sorts the rows at once, otherwise at their next refresh.
+		/// </summary>
+		public void EnableHiddenSortColumn(string hiddenColumnName, string shownColumnName, ColumnSortOrder sortOrder, bool isSortedNow)
+		{
+			GridColumn hidden = Columns.ColumnByFieldName(hiddenColumnName) ?? Columns.AddField(hiddenColumnName);
+			hidden.Visible = false;
+			GridColumn shown = Columns.ColumnByFieldName(shownColumnName);
+			if (shown != null)
+			{
+				shown.SortOrder = ColumnSortOrder.None;
+			}
+			hidden.SortOrder = sortOrder;
+			if (isSortedNow)
+			{
+				RefreshData();
+			}
+		}
 	}
 
 	/// <summary>
