@@ -433,7 +433,7 @@ namespace TalvoNix.JobProgressServices
 						// First, revenue by duration
 						if (revenueTiming == null || revenueTiming.IsDuration)
 						{
-							foreach (var detail in item.Details)
+							foreach (ProgressItemDetail detail in item.Details)
 							{
 								int divisions = 1 + Math.Min(
 									(detail.PeriodEnd.Subtract(detail.PeriodStart)).Days, 0);
@@ -463,9 +463,9 @@ namespace TalvoNix.JobProgressServices
 					// Billable expenses for time and expenses pay items
 					if (IsTimeAndExpenses)
 					{
-						foreach (var detail in item.Details)
+						foreach (ProgressItemDetail detail in item.Details)
 						{
-							foreach (var expense in detail.Expenses)
+							foreach (ProgressItemDetailExpense expense in detail.Expenses)
 							{
 								if (expense.IsBillable)
 								{
