@@ -413,7 +413,7 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>The system database "BidMaster".</summary>
-	public sealed class BidMaster
+	public sealed partial class BidMaster
 	{
 		public static readonly string StaticCode = "BidMaster";
 		public static readonly Guid StaticUID = Guid.Empty;
