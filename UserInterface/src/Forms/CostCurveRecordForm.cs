@@ -12,9 +12,7 @@ namespace TalvoNix.UserInterface
 	{
 		public GridControlEx gridPoints;
 		public TextBox txtDescription;
-		public TextBox txtDescription_TextChanged;
 		public TextBox txtNumberOfPoints;
-		public TextBox txtNumberOfPoints_Validating;
 
 		public Button btnOk
 		{
@@ -29,20 +27,12 @@ namespace TalvoNix.UserInterface
 			txtDescription = new TextBox();
 			txtDescription.Name = "txtDescription";
 			txtDescription.Width = 260;
-			txtDescription_TextChanged = new TextBox();
-			txtDescription_TextChanged.Name = "txtDescription_TextChanged";
-			txtDescription_TextChanged.Width = 260;
 			txtNumberOfPoints = new TextBox();
 			txtNumberOfPoints.Name = "txtNumberOfPoints";
 			txtNumberOfPoints.Width = 260;
-			txtNumberOfPoints_Validating = new TextBox();
-			txtNumberOfPoints_Validating.Name = "txtNumberOfPoints_Validating";
-			txtNumberOfPoints_Validating.Width = 260;
 			AddField(null, gridPoints);
 			AddField(NewLabel("Description:"), txtDescription);
-			AddField(NewLabel("Description_Text Changed:"), txtDescription_TextChanged);
 			AddField(NewLabel("Number Of Points:"), txtNumberOfPoints);
-			AddField(NewLabel("Number Of Points_Validating:"), txtNumberOfPoints_Validating);
 		}
 	}
 }

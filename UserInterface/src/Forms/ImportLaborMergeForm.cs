@@ -11,9 +11,7 @@ namespace TalvoNix.UserInterface
 	public class ImportLaborMergeForm : HDForm
 	{
 		public Button btnOk;
-		public Button btnOk_Click;
 		public Button btnCancel;
-		public Button btnCancel_Click;
 		public Label lblHelp;
 		public Label label1;
 		public TextBox textBox1;
@@ -38,26 +36,16 @@ namespace TalvoNix.UserInterface
 			btnOk.Name = "btnOk";
 			btnOk.Text = "Ok";
 			btnOk.AutoSize = true;
-			btnOk_Click = new Button();
-			btnOk_Click.Name = "btnOk_Click";
-			btnOk_Click.Text = "Ok_Click";
-			btnOk_Click.AutoSize = true;
 			btnCancel = new Button();
 			btnCancel.Name = "btnCancel";
 			btnCancel.Text = "Cancel";
 			btnCancel.AutoSize = true;
-			btnCancel_Click = new Button();
-			btnCancel_Click.Name = "btnCancel_Click";
-			btnCancel_Click.Text = "Cancel_Click";
-			btnCancel_Click.AutoSize = true;
 			lblHelp = new Label();
 			lblHelp.Name = "lblHelp";
 			lblHelp.Text = "Help";
 			lblHelp.AutoSize = true;
 			AddRow(null, btnOk);
-			AddRow(null, btnOk_Click);
 			AddRow(null, btnCancel);
-			AddRow(null, btnCancel_Click);
 			AddRow(null, lblHelp);
 			label1 = new Label();
 			label1.Name = "label1";

@@ -11,11 +11,8 @@ namespace TalvoNix.UserInterface
 	public class MergeResultsForm : HDForm
 	{
 		public Button btnOk;
-		public Button btnOk_Click;
 		public Button btnCancel;
-		public Button btnCancel_Click;
 		public Button btnPrint;
-		public Button btnPrint_Click;
 		public TextBox txtMessage;
 		protected TableLayoutPanel pnlFields;
 
@@ -30,35 +27,20 @@ namespace TalvoNix.UserInterface
 			btnOk.Name = "btnOk";
 			btnOk.Text = "Ok";
 			btnOk.AutoSize = true;
-			btnOk_Click = new Button();
-			btnOk_Click.Name = "btnOk_Click";
-			btnOk_Click.Text = "Ok_Click";
-			btnOk_Click.AutoSize = true;
 			btnCancel = new Button();
 			btnCancel.Name = "btnCancel";
 			btnCancel.Text = "Cancel";
 			btnCancel.AutoSize = true;
-			btnCancel_Click = new Button();
-			btnCancel_Click.Name = "btnCancel_Click";
-			btnCancel_Click.Text = "Cancel_Click";
-			btnCancel_Click.AutoSize = true;
 			btnPrint = new Button();
 			btnPrint.Name = "btnPrint";
 			btnPrint.Text = "Print";
 			btnPrint.AutoSize = true;
-			btnPrint_Click = new Button();
-			btnPrint_Click.Name = "btnPrint_Click";
-			btnPrint_Click.Text = "Print_Click";
-			btnPrint_Click.AutoSize = true;
 			txtMessage = new TextBox();
 			txtMessage.Name = "txtMessage";
 			txtMessage.Width = 260;
 			AddRow(null, btnOk);
-			AddRow(null, btnOk_Click);
 			AddRow(null, btnCancel);
-			AddRow(null, btnCancel_Click);
 			AddRow(null, btnPrint);
-			AddRow(null, btnPrint_Click);
 			AddRow(new Label { AutoSize = true, Text = "Message:" }, txtMessage);
 			Controls.Add(pnlFields);
 			ClientSize = new Size(640, 480);
