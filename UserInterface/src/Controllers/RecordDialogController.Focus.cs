@@ -153,16 +153,3 @@ namespace TalvoNix.UserInterface
 		}
 	}
 }
-
-namespace TalvoNix.UserInterface
-{
-	public partial class RecordDialogController
-	{
-		/// <summary>The controller of the choices of the look-up bound to the column; null when no look-up is bound to it.</summary>
-		public BusinessObjectLookUpController GetLookUpController(string columnName)
-		{
-			ControlPropertyBinding binding = mBindings.FirstOrDefault(b => b.ColumnName == columnName && b.Control is DevExpress.XtraEditors.LookUpEdit);
-			return (binding == null ? null : GetLookUpController((DevExpress.XtraEditors.LookUpEdit)binding.Control));
-		}
-	}
-}
