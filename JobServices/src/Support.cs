@@ -440,7 +440,7 @@ namespace TalvoNix.JobServices
 		{
 			try
 			{
-				TalvoNix.DataAccess.DataAccessManager.LoadDataSet(StaticCode);
+				HandleLoaded(TalvoNix.DataAccess.DataAccessManager.LoadDataSet(StaticCode));
 				IsLoaded = true;
 			}
 			catch (Exception ex)
