@@ -55,7 +55,6 @@ namespace TalvoNix.MainInterface
 			ForecastMethodFactory.Initialize();
 			ScheduleLoginFactory.Initialize();
 			UserFactory.Initialize();
-			PublishedJobFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
