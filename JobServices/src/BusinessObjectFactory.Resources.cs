@@ -133,7 +133,7 @@ namespace TalvoNix.JobServices
 		/// with keepOwnerColumns, not the owner columns the new object was made with), then points
 		/// references to the old UID at it.
 		/// </summary>
-		protected void RestoreDeletedObjectCore(BusinessObject businessObject, UndeleteInfo undeleteInfo, bool keepOwnerColumns)
+		public void RestoreDeletedObjectCore(BusinessObject businessObject, UndeleteInfo undeleteInfo, bool keepOwnerColumns)
 		{
 			object[] values = undeleteInfo.ColumnValues;
 			foreach (ColumnInfo info in mColumnInfos)
