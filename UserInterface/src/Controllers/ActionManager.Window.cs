@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
+using TalvoNix.JobServices.GUI;
 using TalvoNix.SecurityServices;
 using TalvoNix.UserInterface;
 
@@ -93,16 +94,21 @@ namespace TalvoNix.JobServices
 
 		private bool IsEnabled(SecurityServices.Action action, ToolStripMenuItem menuCommand)
 		{
-			ActionEventArgs e = new ActionEventArgs(action, mForm, menuCommand, InterfaceFlags.MenuItem);
-			return action.GetIsEnabled(mForm, null, menuCommand, e);
+			return action.GetIsEnabled(mForm, null, menuCommand, CreateActionEventArgs());
 		}
 
 		private void Run(SecurityServices.Action action, ToolStripMenuItem menuCommand)
 		{
 			if (IsEnabled(action, menuCommand))
 			{
-				action.Execute(new ActionEventArgs(action, mForm, menuCommand, InterfaceFlags.MenuItem));
+				action.Execute(CreateActionEventArgs());
 			}
+		}
+
+		/// <summary>A window command is asked about (and run) as an action of the window's objects, with no register selection.</summary>
+		private BusinessObjectActionEventArgs CreateActionEventArgs()
+		{
+			return new BusinessObjectActionEventArgs(mForm, null, null, new System.Collections.ArrayList()) { ChosenInterface = InterfaceFlags.MenuItem };
 		}
 	}
 }
