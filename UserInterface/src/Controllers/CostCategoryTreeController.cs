@@ -93,6 +93,7 @@ namespace TalvoNix.UserInterface
 			}
 
 			mTreeList.GetNodeDisplayValue += HandleGetNodeDisplayValue;
+			mTreeList.NodeCellStyle += HandleNodeCellStyle;
 			mTreeList.CellValueChanged += HandleCellValueChanged;
 		}
 
@@ -218,6 +219,15 @@ namespace TalvoNix.UserInterface
 			if ((e.Column.FieldName == kUnitCostColumn || e.Column.FieldName == kTotalCostColumn) && double.NaN.Equals(e.Value))
 			{
 				e.Value = Variation.VariationText;
+			}
+		}
+
+		private void HandleNodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e)
+		{
+			if ((e.Column.FieldName == kUnitCostColumn || e.Column.FieldName == kTotalCostColumn) && double.NaN.Equals(e.Node[e.Column.FieldName]))
+			{
+				e.Appearance.Options.UseForeColor = true;
+				e.Appearance.ForeColor = Variation.ColorV;
 			}
 		}
 
