@@ -6,10 +6,11 @@ using TalvoNix.JobServices;
 namespace TalvoNix.CostItemServices
 {
 	/// <summary>
-	/// A resource (or resource assembly) employed on a cost item (table Employments). Its costs post
-	/// to its account, and its fuel to the fuel account.
+	/// A resource (or resource assembly) employed on a cost item (table ResourceEmployments). Its
+	/// costs post to its account, and its fuel to the fuel account; it uses its account like its
+	/// cost item does (disconnected with it).
 	/// </summary>
-	public class Employment : BusinessObject
+	public class Employment : BusinessObject, IAccountUtilizationCostItem
 	{
 		public Employment()
 		{
@@ -56,6 +57,16 @@ namespace TalvoNix.CostItemServices
 		{
 			get { return GetColumnGuid("ParentEmploymentUID"); }
 			set { SetSafeDbGuidDirect("ParentEmploymentUID", value); }
+		}
+
+		/// <summary>True when the employment's cost item is outside the cost breakdown.</summary>
+		public bool IsDisconnected
+		{
+			get
+			{
+				CostItem costItem = CostItemFactory.GetFactory().GetCostItem(mJob, CostItemUID);
+				return costItem != null && costItem.IsDisconnected;
+			}
 		}
 
 		/// <summary>True for an employment another employment made (not employed directly).</summary>
@@ -105,7 +116,7 @@ namespace TalvoNix.CostItemServices
 
 		public static void Initialize()
 		{
-			mInstance.Init(new Employment(), "Employments");
+			mInstance.Init(new Employment(), DataModelID.EmploymentCosts);
 		}
 
 		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)
@@ -239,7 +250,8 @@ namespace TalvoNix.CostItemServices
 		}
 	}
 
-	public partial class CostItem
+	/// <summary>A cost item uses its default account (unless it is disconnected).</summary>
+	public partial class CostItem : IAccountUtilizationCostItem
 	{
 		/// <summary>True for a dependent cost item (its cost comes from add-ons).</summary>
 		[DatabaseColumn("IsDependent", SqlDbType.Bit, 1, IsReadOnly = true)]
