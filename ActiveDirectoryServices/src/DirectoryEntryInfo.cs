@@ -57,7 +57,20 @@ namespace TalvoNix.ActiveDirectoryServices
 		/// </summary>
 		public static string CurrentUserNameForPreferences
 		{
-			get { return GetCurrentUser().Name; }
+			get
+			{
+				lock ( mLock )
+				{
+					if ( mCurrentUser != null )
+					{
+						return mCurrentUser.Name;
+					}
+				}
+				using ( WindowsIdentity identity = WindowsIdentity.GetCurrent() )
+				{
+					return identity.Name;
+				}
+			}
 		}
 
 		/// <summary>
