@@ -1,0 +1,162 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using TalvoNix.CostItemServices;
+using TalvoNix.DataAccess;
+using TalvoNix.DataFoundationServices;
+using TalvoNix.JobProgressServices;
+using TalvoNix.JobServices;
+using TalvoNix.PayItemServices;
+using TalvoNix.PayItemServices.Budget;
+using TalvoNix.QuoteServices;
+using TalvoNix.ResourceServices;
+using TalvoNix.TimesheetServices;
+using TalvoNix.UnitConversionServices;
+using TalvoNix.UtilityServices.Configuration;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalvoNix.Tests
+{
+	/// <summary>Job tracking (018) on a job file written in a temporary jobs folder.</summary>
+	public class JobTrackingTests
+	{
+		private static bool mInitialized;
+
+		/// <summary>The factories the program's start initializes, and cost categories as the system database gives them.</summary>
+		private static void Initialize()
+		{
+			if (mInitialized)
+			{
+				return;
+			}
+			mInitialized = true;
+			string folder = Path.Combine(Path.GetTempPath(), "TalvoNix.JobProgress.Tests");
+			if (Directory.Exists(folder))
+			{
+				Directory.Delete(folder, true);
+			}
+			Directory.CreateDirectory(folder);
+			AppConfiguration.Instance.LocalDatabasesPath = folder;
+
+			DataSet system = new DataSet("System");
+			DataTable categories = system.Tables.Add(StoredJobStateManager.kCostCategoriesTable);
+			categories.Columns.Add("UID", typeof(int));
+			categories.Columns.Add("Index", typeof(int));
+			categories.Columns.Add("Name", typeof(string));
+			categories.Columns.Add("Caption", typeof(string));
+			categories.Columns.Add("ParentUID", typeof(int));
+			categories.Columns.Add("OtherUID", typeof(int));
+			categories.Rows.Add(100, 0, "Total", "Total", DBNull.Value, 103);
+			categories.Rows.Add(101, 1, "Labor", "Labor", 100, DBNull.Value);
+			categories.Rows.Add(102, 2, "Undefined Labor", "Undefined Labor", 101, DBNull.Value);
+			categories.Rows.Add(103, 3, "Undefined Total", "Undefined Total", 100, DBNull.Value);
+			DataTable determinants = system.Tables.Add(StoredJobStateManager.kDeterminantsTable);
+			determinants.Columns.Add("UID", typeof(int));
+			determinants.Columns.Add("Index", typeof(int));
+			determinants.Columns.Add("CategoryUID", typeof(int));
+			determinants.Columns.Add("Name", typeof(string));
+			determinants.Columns.Add("DataType", typeof(string));
+			CostCategoryManager.Load(StoredJobStateManager.CreateJobState(system));
+
+			JobFactory.Initialize(); SecondaryUnitFactory.Initialize(); UnitOfMeasureFactory.Initialize(); MeasurementTypeFactory.Initialize();
+			CurrencyFactory.Initialize(); AccountFactory.Initialize(); ForecastMethodFactory.Initialize(); UserTagFactory.Initialize();
+			CostSourceFactory.Initialize(); UserAccountFactory.Initialize(); PublishedJobFactory.Initialize(); CostDriverFactory.Initialize();
+			CostCurveFactory.Initialize(); ResourceFactory.Initialize(); ContactFactory.Initialize(); ActualResourceFactory.Initialize();
+			CostItemFactory.Initialize(); EmploymentFactory.Initialize(); CostItemAddOnFactory.Initialize(); TaxAddOnFactory.Initialize();
+			AllocationAssignmentFactory.Initialize(); PayItemFactory.Initialize(); PaymentMethodFactory.Initialize(); ProposalSettingFactory.Initialize();
+			AccountBudgetItemFactory.Initialize(); CommitmentFactory.Initialize(); CommitmentDetailFactory.Initialize(); TimesheetFactory.Initialize();
+			ProgressItemFactory.Initialize(); ProgressItemPlugForecastFactory.Initialize(); ProgressItemDetailFactory.Initialize();
+			ProgressItemDetailExpenseFactory.Initialize(); ForecastHistoryItemFactory.Initialize();
+			BusinessObjectManager.Instance.Initialize();
+		}
+
+		/// <summary>A job file with a job total and one cost item under it (each of the CBS, costs from the detail source).</summary>
+		private static Job CreateJob(string code)
+		{
+			Initialize();
+			DataSet data = new DataSet(code);
+			DataTable jobs = data.Tables.Add("Jobs");
+			jobs.Columns.Add("UID", typeof(Guid));
+			jobs.Columns.Add("Code", typeof(string));
+			jobs.Columns.Add("VersionNumber", typeof(string));
+			jobs.Rows.Add(Guid.NewGuid(), code, BidBuildVersion.CurrentVersion);
+			Guid each = Guid.NewGuid();
+			DataTable units = data.Tables.Add("UnitsOfMeasure");
+			units.Columns.Add("UID", typeof(Guid));
+			units.Columns.Add("Name", typeof(string));
+			units.Columns.Add("IsUnitType", typeof(bool));
+			units.Rows.Add(each, "Each", true);
+			DataTable currencies = data.Tables.Add("Currencies");
+			currencies.Columns.Add("UID", typeof(Guid));
+			currencies.Columns.Add("Name", typeof(string));
+			currencies.Columns.Add("IsJobDefault", typeof(bool));
+			currencies.Rows.Add(Guid.NewGuid(), "CAD", true);
+			Guid detail = Guid.NewGuid();
+			DataTable sources = data.Tables.Add("CostSources");
+			sources.Columns.Add("UID", typeof(Guid));
+			sources.Columns.Add("Description", typeof(string));
+			sources.Columns.Add("SourceType", typeof(int));
+			sources.Rows.Add(detail, "Detail", (int)CostSource.SourceTypes.Detail);
+
+			DataTable costItems = data.Tables.Add("CostItems");
+			costItems.Columns.Add("UID", typeof(Guid));
+			costItems.Columns.Add("WbsCode", typeof(string));
+			costItems.Columns.Add("HiddenSort", typeof(string));
+			costItems.Columns.Add("ParentUID", typeof(Guid));
+			costItems.Columns.Add("PredefinedID", typeof(int));
+			costItems.Columns.Add("IsCBSItem", typeof(bool));
+			costItems.Columns.Add("CostSourceUID", typeof(Guid));
+			costItems.Columns.Add("AllowAsBuiltChoiceId", typeof(int));
+			foreach (string column in new[] { "TakeOffQuantity", "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost",
+				"OriginalBudgetUnitCost", "CurrentBudgetUnitCost", "TotalCost", "ManHoursSummary", "ManHoursSummaryWithMaintenance" })
+			{
+				costItems.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
+			}
+			Guid root = Guid.NewGuid();
+			DataRow top = costItems.Rows.Add(root, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detail, 0);
+			top["TakeOffQuantity"] = 1.0;
+			DataRow child = costItems.Rows.Add(Guid.NewGuid(), "1", "0 1", root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All);
+			child["TakeOffQuantity"] = 100.0;
+			child["TotalCost"] = 500.0;
+			child["ManHoursSummaryWithMaintenance"] = 40.0;
+			DataAccessManager.SaveDataSet(data);
+			return Job.LoadJob(code);
+		}
+
+		[Fact]
+		public void ActivateJobTracking_MakesAProgressItemPerCbsCostItem_WithItsPlannedValues()
+		{
+			Job job = CreateJob("TRACKING");
+			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
+			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			activation.GetAwaiter().GetResult();
+
+			Assert.True(job.IsJobTrackingActive);
+			ProgressItem[] items = ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().OrderBy(pi => pi.HiddenSort).ToArray();
+			Assert.Equal(2, items.Length);
+			Assert.All(items, pi => Assert.IsType<CostItemProgressItem>(pi));
+			Assert.Same(items[0], items[1].Parent);
+			Assert.Equal(100.0, items[1].QuantityPlanned.StoredValue);
+			Assert.Equal(500.0, items[1].TotalCostPlanned);
+			Assert.Equal(40.0, items[1].ManHoursPlanned);
+		}
+
+		[Fact]
+		public void CostItemLegs_WbsCodesAndAsBuiltChoices()
+		{
+			// A leg is a code and the codes above or below it at a level separator.
+			Assert.True(CostItem.IsSameLeg("1.2", "1.2.5"));
+			Assert.True(CostItem.IsSameLeg("1.2.5", "1.2"));
+			Assert.False(CostItem.IsSameLeg("1.2", "1.20"));
+			Assert.False(CostItem.IsSameLeg("1.2", null));
+			// What was recorded must fit what the leg allows.
+			Assert.True(CostItem.IsValid(CostItem.AllowAsBuiltChoices.All, CostItem.AllowAsBuiltChoices.Costs));
+			Assert.False(CostItem.IsValid(CostItem.AllowAsBuiltChoices.Progress, CostItem.AllowAsBuiltChoices.All));
+			Assert.True(CostItem.IsValid(CostItem.AllowAsBuiltChoices.None, CostItem.AllowAsBuiltChoices.None));
+		}
+	}
+}
