@@ -67,7 +67,29 @@ namespace TalvoNix.NetworkServices.Common
 			{
 				throw new MissingMethodException(type.FullName, mMethodName);
 			}
-			return method.Invoke(instance, mArgs);
+			return method.Invoke(instance, GetInvokeArguments(method.GetParameters()));
+		}
+
+		/// <summary>
+		/// The arguments as the method takes them: a Type standing in for a null of its parameter's
+		/// type (the argument array carries no nulls) becomes null.
+		/// </summary>
+		private object[] GetInvokeArguments(ParameterInfo[] parameters)
+		{
+			object[] args = (object[])mArgs.Clone();
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (IsNullPlaceholder(args[i], parameters[i].ParameterType))
+				{
+					args[i] = null;
+				}
+			}
+			return args;
+		}
+
+		private static bool IsNullPlaceholder(object arg, Type parameterType)
+		{
+			return arg is Type && (Type)arg == parameterType && (!parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null);
 		}
 
 		private Type ResolveTargetType()
@@ -127,7 +149,7 @@ namespace TalvoNix.NetworkServices.Common
 						return false;
 					}
 				}
-				else if (!parameterType.IsInstanceOfType(mArgs[i]))
+				else if (!parameterType.IsInstanceOfType(mArgs[i]) && !IsNullPlaceholder(mArgs[i], parameterType))
 				{
 					return false;
 				}
