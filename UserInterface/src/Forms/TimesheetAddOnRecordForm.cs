@@ -27,6 +27,7 @@ namespace TalvoNix.UserInterface
 			tlAmount = new TreeListEx();
 			tlAmount.Name = "tlAmount";
 			tlAmount.Size = new System.Drawing.Size(520, 240);
+			tlAmount.OptionsBehavior.AutoPopulateColumns = false;
 			AddField(null, tlAmount);
 		}
 	}

@@ -6,6 +6,9 @@ namespace DevExpress.XtraTreeList
 	{
 		/// <summary>False: no cell of the tree opens an editor.</summary>
 		public bool Editable { get; set; } = true;
+
+		/// <summary>True: a tree without columns gets one per member of its data source when the source is set.</summary>
+		public bool AutoPopulateColumns { get; set; } = true;
 	}
 
 	public partial class TreeList

@@ -441,7 +441,7 @@ namespace DevExpress.XtraTreeList
 				{
 					mBindingList.ListChanged += HandleListChanged;
 				}
-				if (mColumns.Count == 0 && value != null)
+				if (mColumns.Count == 0 && value != null && mOptionsBehavior.AutoPopulateColumns)
 				{
 					PopulateColumns();
 				}
