@@ -42,6 +42,7 @@ namespace TalvoNix.UserInterface
 			AddRow(null, rbNoAccount);
 			AddRow(null, rbAccount);
 			Controls.Add(pnlFields);
+			DialogButtons.AddOkCancel(this);
 			ClientSize = new Size(640, 480);
 		}
 

@@ -30,6 +30,7 @@ namespace TalvoNix.UserInterface
 			pnlForm.Controls.Add(labelEdit);
 			AddRow(null, pnlForm);
 			Controls.Add(pnlFields);
+			DialogButtons.AddOkCancel(this);
 			ClientSize = new Size(640, 480);
 		}
 

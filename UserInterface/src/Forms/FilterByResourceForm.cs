@@ -36,6 +36,7 @@ namespace TalvoNix.UserInterface
 			pnlForm.Controls.Add(label1);
 			AddRow(null, pnlForm);
 			Controls.Add(pnlFields);
+			DialogButtons.AddOkCancel(this);
 			ClientSize = new Size(640, 480);
 		}
 
