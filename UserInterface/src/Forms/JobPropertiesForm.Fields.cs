@@ -36,6 +36,7 @@ namespace TalvoNix.UserInterface
 
 		private void AddJobPropertiesFields()
 		{
+			ClientSize = new System.Drawing.Size(720, 640);
 			flpAutoSave = new FlowLayoutPanel { Name = "flpAutoSave", AutoSize = true };
 			chkAutoSave.Parent?.Controls.Remove(chkAutoSave);
 			flpAutoSave.Controls.Add(chkAutoSave);
