@@ -14,7 +14,8 @@ namespace TalvoNix.Tests
 {
 	/// <summary>
 	/// Starts the program's factories (Startup) in a temporary jobs folder whose system database holds
-	/// a small set of cost categories: Total over Labor (Labor Base) and Materials, a percent
+	/// a small set of cost categories: Total over Labor (Labor Base), Materials and the other categories
+	/// the job properties dialog names, a percent
 	/// determinant (amount and flag), and the labour and material resource types mapped to them.
 	/// </summary>
 	internal static class ResourceFixture
@@ -61,6 +62,12 @@ namespace TalvoNix.Tests
 			categories.Rows.Add(101, kLabor, "Labor", "Labour", 100, DBNull.Value);
 			categories.Rows.Add(102, kLaborBase, "Labor Base", "Labour Base", 101, DBNull.Value);
 			categories.Rows.Add(103, kMaterials, "Materials", "Materials", 100, DBNull.Value);
+			// The other categories the job properties dialog names.
+			string[] others = { "Owned Equipment", "Rented Equipment", "Supplies", "Subcontract", "Fees", "Allowance", "Custom Category1", "Undefined Total" };
+			for (int i = 0; i < others.Length; i++)
+			{
+				categories.Rows.Add(104 + i, kMaterials + 1 + i, others[i], others[i], 100, DBNull.Value);
+			}
 
 			DataTable determinants = data.Tables.Add(StoredJobStateManager.kDeterminantsTable);
 			determinants.Columns.Add("UID", typeof(int));
