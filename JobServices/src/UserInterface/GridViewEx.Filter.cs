@@ -84,12 +84,23 @@ namespace TalvoNix.UserInterface
 			bool isFirst = true;
 			foreach (Condition condition in (filter == null ? new System.Collections.Generic.List<Condition>() : filter.Conditions))
 			{
-				bool isMet = IsMet(condition, businessObject.GetColumnValue(condition.FieldName));
+				bool isMet = IsMet(condition, GetFilterValue(businessObject, condition.FieldName));
 				bool isOr = condition.Boolean == Condition.BooleanType.Or || condition.Operator == Condition.OperatorType.OrEqual;
 				isFit = (isFirst ? isMet : (isOr ? isFit || isMet : isFit && isMet));
 				isFirst = false;
 			}
 			return isFit;
+		}
+
+		/// <summary>
+		/// The object's value of the column as the grid shows it: its property (so computed columns such
+		/// as IsLeaf have a value), a view-dependent value as its displayed number.
+		/// </summary>
+		private static object GetFilterValue(BusinessObject businessObject, string columnName)
+		{
+			ColumnInfo info = businessObject.Factory.GetColumnInfo(columnName);
+			object value = (info == null ? businessObject.GetColumnValue(columnName) : businessObject.GetPropertyValue(info));
+			return (value is IViewDependentValue ? ((IViewDependentValue)value).DisplayValue : value);
 		}
 
 		private static bool IsMet(Condition condition, object value)
