@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TalvoNix.JobServices;
+using TalvoNix.JobServices.GUI;
 
 namespace TalvoNix.UserInterface
 {
@@ -38,6 +39,26 @@ namespace TalvoNix.UserInterface
 					}
 				}
 			};
+		}
+
+		/// <summary>
+		/// Initialises the register for the factory's objects of the job: an IRegisterDialog with the
+		/// job and factory, a register of one factory (e.g. actual resources) through its Init(Job).
+		/// </summary>
+		private static void InitRegisterDialog(Form dialog, Job job, BusinessObjectFactory factory)
+		{
+			IRegisterDialog registerDialog = dialog as IRegisterDialog;
+			if (registerDialog != null)
+			{
+				registerDialog.Init(job, factory);
+				return;
+			}
+			System.Reflection.MethodInfo init = dialog.GetType().GetMethod("Init", new Type[] { typeof(Job) });
+			if (init == null)
+			{
+				throw new ArgumentException(dialog.GetType().FullName);
+			}
+			init.Invoke(dialog, new object[] { job });
 		}
 
 		/// <summary>The open register dialog of the factory's objects of the job; null when none is open.</summary>

@@ -74,7 +74,7 @@ namespace TalvoNix.UserInterface
 		public static Form CreateRegisterDialog(Job job, BusinessObjectFactory factory, Type dialogType)
 		{
 			Form dialog = (Form)Activator.CreateInstance(dialogType ?? typeof(StandardRegisterDialog));
-			((IRegisterDialog)dialog).Init(job, factory);
+			InitRegisterDialog(dialog, job, factory);
 			RegisterOpenDialog(job, factory, dialog);
 			return dialog;
 		}
