@@ -977,7 +977,8 @@ namespace TalvoNix.JobServices
 
 		/// <summary>
 		/// Makes new objects under the default parents (e.g. a WBS detail under its WBS): the
-		/// factory's PreCreateBusinessObjects may make them itself or abort (null); otherwise its
+		/// factory's PreCreateBusinessObjects may make them itself, or abort the normal creation (giving
+		/// the objects it made, null when none); otherwise its
 		/// default object is made while DefaultParentBusinessObjects holds the parents. A given
 		/// column takes the proposed value within the same batch, so the factory's end-of-batch work
 		/// sees it. An empty list when the factory makes none.
@@ -988,7 +989,8 @@ namespace TalvoNix.JobServices
 			List<BusinessObject> created = PreCreateBusinessObjects(job, defaultParents ?? new ArrayList(), columnName, ref proposedValue, out aborted);
 			if (aborted)
 			{
-				return null;
+				// The normal creation does not run: the objects the factory made itself, if any.
+				return created;
 			}
 			BeginBatchOperation(job);
 			try
