@@ -53,6 +53,27 @@ namespace TalvoNix.ActiveDirectoryServices
 		}
 
 		/// <summary>
+		/// The current user's name as the key of that user's own settings (e.g. "DOMAIN\user").
+		/// </summary>
+		public static string CurrentUserNameForPreferences
+		{
+			get
+			{
+				lock ( mLock )
+				{
+					if ( mCurrentUser != null )
+					{
+						return mCurrentUser.Name;
+					}
+				}
+				using ( WindowsIdentity identity = WindowsIdentity.GetCurrent() )
+				{
+					return identity.Name;
+				}
+			}
+		}
+
+		/// <summary>
 		/// The directory user set by SetCurrentUser, else the Windows user of this process.
 		/// </summary>
 		public static DirectoryEntryInfo GetCurrentUser()

@@ -52,6 +52,9 @@ namespace TalvoNix.MainInterface
 			PriceCategoryAssignmentFactory.Initialize();
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
+			ForecastMethodFactory.Initialize();
+			ScheduleLoginFactory.Initialize();
+			UserFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;

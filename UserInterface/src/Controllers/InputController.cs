@@ -75,7 +75,7 @@ namespace TalvoNix.UserInterface
 				mLocks.RemoveAll(l => l.Control == control);
 				mLocks.Add(new InputLock(control, args.ColumnName, args.BusinessObjects));
 			}
-			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false, args.BusinessObjects.OfType<BusinessObject>().Select(bo => bo.UID)));
+			InputStatusChanged?.Invoke(new InputStatusEventArgs(control, false, GetUIDsWithParents(args.BusinessObjects)));
 		}
 
 		private void HandleLeave(object sender, EventArgs e)
@@ -89,7 +89,20 @@ namespace TalvoNix.UserInterface
 			}
 			if (removed.Count > 0)
 			{
-				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true, removed.SelectMany(l => l.UIDs)));
+				InputStatusChanged?.Invoke(new InputStatusEventArgs(control, true, removed.SelectMany(l => GetUIDsWithParents(l.BusinessObjects))));
+			}
+		}
+
+		/// <summary>The objects' UIDs and those of the objects they belong to (a resource's costs: the resource), so a window showing either hears of the change.</summary>
+		private static IEnumerable<Guid> GetUIDsWithParents(ArrayList businessObjects)
+		{
+			foreach (BusinessObject bo in businessObjects.OfType<BusinessObject>())
+			{
+				yield return bo.UID;
+				if (bo.Parent != null)
+				{
+					yield return bo.Parent.UID;
+				}
 			}
 		}
 
@@ -99,12 +112,14 @@ namespace TalvoNix.UserInterface
 			{
 				Control = control;
 				ColumnName = columnName;
+				BusinessObjects = businessObjects;
 				UIDs = new HashSet<Guid>(businessObjects.OfType<BusinessObject>().Select(bo => bo.UID));
 			}
 
 			public Control Control { get; private set; }
 			public string ColumnName { get; private set; }
 			public HashSet<Guid> UIDs { get; private set; }
+			public ArrayList BusinessObjects { get; private set; }
 		}
 	}
 
