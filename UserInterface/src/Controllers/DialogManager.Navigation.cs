@@ -50,9 +50,9 @@ namespace TalvoNix.UserInterface
 		/// <summary>
 		/// Shows the record dialog of the given type for the objects (the navigator gives the records
 		/// Previous and Next step through), its controller made with the parameter after the standard
-		/// arguments (null: the object's own arguments). isNew: Cancel deletes the objects; in
-		/// selection mode the dialog is owned by the register being picked from. An error is shown,
-		/// or thrown with re_throw_exception. Gives the closed dialog; null when none was shown.
+		/// arguments (null: the object's own arguments). isNew: Cancel deletes the objects
+		/// (isSelectionMode: opened from a register that picks objects; shown the same way). An error
+		/// is shown, or thrown with re_throw_exception. Gives the closed dialog; null when none was shown.
 		/// </summary>
 		public object ShowRecordDialog(Job job, Type dialogType, ArrayList businessObjects, INavigator navigator, bool isNew, bool isSelectionMode, bool re_throw_exception, object parameter)
 		{
