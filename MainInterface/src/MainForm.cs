@@ -49,6 +49,16 @@ namespace TalvoNix.MainInterface
 			AddRegisterCommand("C&rews", ResourceAssemblyFactory.GetFactory(), false);
 			AddRegisterCommand("C&ontacts", ContactFactory.GetFactory(), false);
 			AddRegisterCommand("Cost Cur&ves", CostCurveFactory.GetFactory(), false);
+			mnuRegisters.DropDownItems.Add(new ToolStripMenuItem("&Employees and Machines", null, (s, e) =>
+			{
+				if (mJob != null)
+				{
+					TalvoNix.ResourceServices.GUI.ActualResourceRegisterDialog register = new TalvoNix.ResourceServices.GUI.ActualResourceRegisterDialog();
+					register.Init(mJob);
+					register.MdiParent = this;
+					register.Show();
+				}
+			}) { Name = "mnuRegister" + ActualResourceFactory.GetFactory().TableName });
 			AddRegisterCommand("&Published Jobs", PublishedJobFactory.GetFactory(), false);
 
 			// One command per record dialog of the parts: the job's objects, each opening its record dialog.
