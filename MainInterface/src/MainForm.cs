@@ -7,7 +7,9 @@ using System.Windows.Forms;
 using TalvoNix.CommonStrings;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
+using TalvoNix.ImportExport.TimesheetRecordReport;
 using TalvoNix.ResourceServices;
+using TalvoNix.TimesheetServices;
 using TalvoNix.UserInterface;
 
 namespace TalvoNix.MainInterface
@@ -22,6 +24,7 @@ namespace TalvoNix.MainInterface
 		private ToolStripMenuItem mnuJob;
 		private ToolStripMenuItem mnuRegisters;
 		private ToolStripMenuItem mnuRecords;
+		private ToolStripMenuItem mnuReports;
 		private StatusStrip stsMain;
 		private ToolStripStatusLabel lblJob;
 		private Job mJob;
@@ -60,7 +63,11 @@ namespace TalvoNix.MainInterface
 			AddRecordCommand("&Price Category", PriceCategoryFactory.GetFactory(), true);
 			AddRecordCommand("&Labour Burden Class", LaborBurdenClassFactory.GetFactory(), true);
 
-			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords });
+			mnuReports = new ToolStripMenuItem("Re&ports");
+			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Timesheet Record Report...", null, (s, e) =>
+				TimesheetRecordReportGenerator.GenerateReport(TimesheetFactory.GetFactory().GetBusinessObjects(mJob))) { Name = "mnuTimesheetRecordReport" });
+
+			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords, mnuReports });
 			stsMain = new StatusStrip();
 			lblJob = new ToolStripStatusLabel();
 			stsMain.Items.Add(lblJob);
@@ -158,7 +165,7 @@ namespace TalvoNix.MainInterface
 
 		private void UpdateCommands()
 		{
-			mnuRegisters.Enabled = mnuRecords.Enabled = (mJob != null);
+			mnuRegisters.Enabled = mnuRecords.Enabled = mnuReports.Enabled = (mJob != null);
 			mnuJob.DropDownItems["mnuSave"].Enabled = mnuJob.DropDownItems["mnuClose"].Enabled = mnuJob.DropDownItems["mnuJobProperties"].Enabled = (mJob != null);
 			Text = Tokens.Components.ProductNameEstimate + (mJob == null ? String.Empty : " - " + mJob.Code);
 			lblJob.Text = (mJob == null ? "No job is open." : "Job " + mJob.Code + (mJob.IsJobDirty ? " (changed)" : String.Empty));

@@ -8,6 +8,7 @@ using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
 using TalvoNix.ResourceServices;
+using TalvoNix.TimesheetServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UtilityServices.Configuration;
 
@@ -57,6 +58,7 @@ namespace TalvoNix.MainInterface
 			UserFactory.Initialize();
 			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
+			InitializeTimesheetFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
 			mFactories = new BusinessObjectFactory[]
@@ -73,6 +75,18 @@ namespace TalvoNix.MainInterface
 			};
 			BusinessObjectManager.Instance.Initialize();
 			BidMaster.Instance.Load();
+		}
+
+		/// <summary>The factories of the timesheets that the timesheet record report (005) prints.</summary>
+		private static void InitializeTimesheetFactories()
+		{
+			TimesheetFactory.Initialize();
+			TimesheetStatusFactory.Initialize();
+			CostItemProgressFactory.Initialize();
+			TimesheetDetailFactory.Initialize();
+			EmployeeTimeFactory.Initialize();
+			TimesheetExpenseFactory.Initialize();
+			TimesheetExpenseDetailFactory.Initialize();
 		}
 
 		/// <summary>The factories of the resource part (006) and the framework's factories its objects refer to.</summary>

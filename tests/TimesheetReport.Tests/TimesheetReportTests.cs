@@ -26,7 +26,7 @@ namespace TalvoNix.Tests
 				return;
 			}
 			mInitialized = true;
-			string folder = Path.Combine(Path.GetTempPath(), "TalvoNix.CashFlow.Tests");
+			string folder = Path.Combine(Path.GetTempPath(), "TalvoNix.TimesheetReport.Tests");
 			if (Directory.Exists(folder))
 			{
 				Directory.Delete(folder, true);
