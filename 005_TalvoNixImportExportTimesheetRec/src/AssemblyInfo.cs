@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
 // The tests build the report through TimesheetRecordPrintLink (internal) without its dialogs.
-[assembly: InternalsVisibleTo("CashFlow.Tests")]
+[assembly: InternalsVisibleTo("TimesheetReport.Tests")]
