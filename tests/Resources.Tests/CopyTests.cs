@@ -9,7 +9,7 @@ namespace TalvoNix.Tests
 	public class CopyTests
 	{
 		[Fact]
-		public void ResourceDroppedIntoAnotherJobIsCopiedWithItsCosts()
+		public void ResourceCopiedByADropIntoAnotherJobKeepsItsCostsInBothJobs()
 		{
 			Job source = ResourceFixture.CreateJob();
 			Job destination = ResourceFixture.CreateJob();
@@ -21,7 +21,7 @@ namespace TalvoNix.Tests
 				Job = destination,
 				ParentBusinessObjects = new ArrayList(),
 				BusinessObjects = new ArrayList { labour },
-				InsertAction = ResourceFactory.GetFactory().GetAllowedInsertAction(destination, labour, null),
+				InsertAction = BusinessObjectFactory.InsertActionFlags.Copy,
 			};
 			ArrayList copies = (ArrayList)BusinessObjectFactory.RequestWork(new[] { destination }, ResourceFactory.GetFactory(), "ProcessDragDrop", true, drop);
 
@@ -29,6 +29,8 @@ namespace TalvoNix.Tests
 			Assert.Same(destination, copy.JobAttachedTo);
 			Assert.Equal("CARP", copy.Code);
 			Assert.Equal(33.0, copy.GetUnitCost(1, ResourceFixture.kTotal).StoredValue);
+			Assert.False(labour.IsDeleted);
+			Assert.Equal(33.0, labour.GetUnitCost(1, ResourceFixture.kTotal).StoredValue);
 		}
 	}
 }

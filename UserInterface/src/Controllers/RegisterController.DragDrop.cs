@@ -14,7 +14,7 @@ namespace TalvoNix.UserInterface
 	/// Drag and drop of a register's objects: the selected rows are dragged as an ArrayList
 	/// (DragDropHelper.kDataFormat); a drop inserts the dragged objects through the register's factory
 	/// under the register's record objects: moved within the job when the factory allows it and Ctrl
-	/// is not held, else inserted as the factory allows (e.g. duplicated within or across jobs).
+	/// is not held, else copied (the drop effect the user sees is the action asked for).
 	/// </summary>
 	public class RegisterDragHelper
 	{
@@ -126,8 +126,7 @@ namespace TalvoNix.UserInterface
 				Job = mController.Job,
 				ParentBusinessObjects = (mController.RecordBusinessObjects == null ? new ArrayList() : new ArrayList(mController.RecordBusinessObjects)),
 				BusinessObjects = objects,
-				InsertAction = (e.Effect == DragDropEffects.Move ? BusinessObjectFactory.InsertActionFlags.Move
-					: mController.Factory.GetAllowedInsertAction(mController.Job, objects[0], GetDestination(e.X, e.Y)) & ~BusinessObjectFactory.InsertActionFlags.Move),
+				InsertAction = (e.Effect == DragDropEffects.Move ? BusinessObjectFactory.InsertActionFlags.Move : BusinessObjectFactory.InsertActionFlags.Copy),
 			};
 			try
 			{
