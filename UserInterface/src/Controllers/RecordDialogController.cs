@@ -293,6 +293,11 @@ namespace TalvoNix.UserInterface
 					}
 				}
 				object oldValue = bo.GetPropertyValue(info);
+				if (Equals(oldValue, proposedValue))
+				{
+					// The control shows the value the object holds (e.g. a number box that wrote out an empty 0).
+					continue;
+				}
 				bo.SetColumnValue(columnName, proposedValue, -1, true, false);
 				mUndoController.RecordColumnChange(bo, columnName, oldValue);
 				SetRecordDirty();
