@@ -21,6 +21,14 @@ namespace TalvoNix.UserInterface
 
 	public delegate void FilterFitEventHandler(object sender, FilterFitEventArgs e);
 
+	/// <summary>A grid's data source that is asked too whether each of its objects is shown.</summary>
+	public interface IFilterFitSource
+	{
+		bool HasFilterFitHandlers { get; }
+
+		void OnFilterFit(object sender, FilterFitEventArgs e);
+	}
+
 	/// <summary>
 	/// The rows of business objects a GridViewEx shows: those its hidden filter lets through and
 	/// the FilterFit handlers accept.
@@ -54,12 +62,14 @@ namespace TalvoNix.UserInterface
 		{
 			IList rows = DataSource as IList;
 			BusinessObject businessObject = (rows == null || e.ListSourceRow >= rows.Count ? null : rows[e.ListSourceRow] as BusinessObject);
-			if (businessObject == null || (mHiddenFilter == null && FilterFit == null))
+			IFilterFitSource source = DataSource as IFilterFitSource;
+			if (businessObject == null || (mHiddenFilter == null && FilterFit == null && (source == null || !source.HasFilterFitHandlers)))
 			{
 				return;
 			}
 			FilterFitEventArgs args = new FilterFitEventArgs(businessObject, IsFit(mHiddenFilter, businessObject));
 			FilterFit?.Invoke(this, args);
+			source?.OnFilterFit(this, args);
 			e.Visible = args.IsFilterFit;
 			e.Handled = true;
 		}
@@ -72,14 +82,25 @@ namespace TalvoNix.UserInterface
 		{
 			bool isFit = true;
 			bool isFirst = true;
-			foreach (Condition condition in (filter == null ? new ArrayList() : filter.Conditions))
+			foreach (Condition condition in (filter == null ? new System.Collections.Generic.List<Condition>() : filter.Conditions))
 			{
-				bool isMet = IsMet(condition, businessObject.GetColumnValue(condition.FieldName));
+				bool isMet = IsMet(condition, GetFilterValue(businessObject, condition.FieldName));
 				bool isOr = condition.Boolean == Condition.BooleanType.Or || condition.Operator == Condition.OperatorType.OrEqual;
 				isFit = (isFirst ? isMet : (isOr ? isFit || isMet : isFit && isMet));
 				isFirst = false;
 			}
 			return isFit;
+		}
+
+		/// <summary>
+		/// The object's value of the column as the grid shows it: its property (so computed columns such
+		/// as IsLeaf have a value), a view-dependent value as its displayed number.
+		/// </summary>
+		private static object GetFilterValue(BusinessObject businessObject, string columnName)
+		{
+			ColumnInfo info = businessObject.Factory.GetColumnInfo(columnName);
+			object value = (info == null ? businessObject.GetColumnValue(columnName) : businessObject.GetPropertyValue(info));
+			return (value is IViewDependentValue ? ((IViewDependentValue)value).DisplayValue : value);
 		}
 
 		private static bool IsMet(Condition condition, object value)
