@@ -28,7 +28,7 @@ namespace TalvoNix.ResourceServices
     /// were added to the DB instead of being fabricated by the factory at initialization.  There is code
     /// in this class that assumes their descriptions.
     /// </summary>
-    public class CostCurve : BusinessObject
+    public partial class CostCurve : BusinessObject
 	{
 		public const string BackLoaded		= "Back Loaded";
 		public const string Linear			= "Linear";

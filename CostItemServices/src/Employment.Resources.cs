@@ -6,7 +6,7 @@ using TalvoNix.ResourceServices;
 namespace TalvoNix.CostItemServices
 {
 	/// <summary>What drives the cost of an employed resource (fixed, by periods, ...); 006's CostDriver.</summary>
-	public partial class ResourceEmployment
+	public partial class Employment
 	{
 		[DatabaseColumn("CostDriverUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.ResourceServices.CostDriverFactory")]
 		public Guid CostDriverUID

@@ -10,7 +10,7 @@ namespace TalvoNix.CostItemServices
 	/// costs post to its account, and its fuel to the fuel account; it uses its account like its
 	/// cost item does (disconnected with it).
 	/// </summary>
-	public class Employment : BusinessObject, IAccountUtilizationCostItem
+	public partial class Employment : BusinessObject, IAccountUtilizationCostItem
 	{
 		public Employment()
 		{
@@ -134,7 +134,7 @@ namespace TalvoNix.CostItemServices
 	/// An add-on of a dependent cost item (table CostItemAddOns): a cost figured from other costs
 	/// (e.g. a percent of them), posted to its account.
 	/// </summary>
-	public class CostItemAddOn : BusinessObject
+	public partial class CostItemAddOn : BusinessObject
 	{
 		public CostItemAddOn()
 		{

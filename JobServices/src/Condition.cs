@@ -9,6 +9,7 @@ namespace TalvoNix.DataAccess
 			Equal = EqualTo,
 			eq = EqualTo,
 			Equals = EqualTo,
+			IsEqual = EqualTo,
 			OrEqual,
 			NotEqual,
 			NotEquals = NotEqual,

@@ -53,7 +53,7 @@ namespace TalvoNix.JobServices
 		}
 	}
 
-	public class CostSourceFactory : BareDescriptionFactory
+	public partial class CostSourceFactory : BareDescriptionFactory
 	{
 		private const string kPlugDescription = "Plug";
 

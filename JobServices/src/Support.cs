@@ -42,7 +42,7 @@ namespace TalvoNix.JobServices
 	/// <summary>
 	/// Thrown when an object may not be deleted; the message tells the user why.
 	/// </summary>
-	public class BusinessObjectDeleteException : BusinessObjectException
+	public partial class BusinessObjectDeleteException : BusinessObjectException
 	{
 		public BusinessObjectDeleteException(string message)
 			: base(message)

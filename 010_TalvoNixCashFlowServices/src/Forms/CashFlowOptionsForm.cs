@@ -113,6 +113,7 @@ namespace TalvoNix.UserInterface
 		public ComboBox cmbResourceAsBuiltQuantity;
 		public ComboBox cmbResourceAsBuiltCost;
 		public Button btnOk;
+		public OutputSettingsManager mOutputSettingsManager;
 
 		public CashFlowOptionsForm()
 		{
@@ -224,6 +225,7 @@ namespace TalvoNix.UserInterface
 			cmbResourceCost = Add(resources, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "");
 			cmbResourceAsBuiltQuantity = Add(resources, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "");
 			cmbResourceAsBuiltCost = Add(resources, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "");
+			mOutputSettingsManager = Add(layout, new OutputSettingsManager { Width = 260 }, "");
 			btnOk = Add(layout, new Button(), "OK");
 			AcceptButton = btnOk;
 			Controls.Add(layout);

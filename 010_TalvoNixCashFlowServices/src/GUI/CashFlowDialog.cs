@@ -23,7 +23,6 @@ using TalvoNix.CostItemServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.PayItemServices;
 using TalvoNix.JobProgressServices;
-using TalvoNix.PayItemServices.ImportExport;
 using TalvoNix.ActiveDirectoryServices;
 
 namespace TalvoNix.CashFlowServices.GUI

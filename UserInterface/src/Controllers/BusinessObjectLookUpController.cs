@@ -19,7 +19,7 @@ namespace TalvoNix.UserInterface
 
 		/// <summary>The editor's popup is asked for while IsPickRegister holds; the handler shows its own.</summary>
 		public event CustomPopupRequestHandler CustomPopupRequest;
-		public event EventHandler BusinessObjectChanged;
+		public event BusinessObjectChangedEventHandler BusinessObjectChanged;
 
 		private Job mJob;
 		private BusinessObjectFactory mFactory;
@@ -143,7 +143,7 @@ namespace TalvoNix.UserInterface
 
 		private void HandleEditValueChanged(object sender, EventArgs e)
 		{
-			BusinessObjectChanged?.Invoke(this, EventArgs.Empty);
+			BusinessObjectChanged?.Invoke(this, SelectedValue);
 		}
 
 		private void HandleClick(object sender, EventArgs e)
