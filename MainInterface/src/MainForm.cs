@@ -66,6 +66,7 @@ namespace TalvoNix.MainInterface
 			mnuReports = new ToolStripMenuItem("Re&ports");
 			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Timesheet Record Report...", null, (s, e) =>
 				TimesheetRecordReportGenerator.GenerateReport(TimesheetFactory.GetFactory().GetBusinessObjects(mJob))) { Name = "mnuTimesheetRecordReport" });
+			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Cash Flow...", null, (s, e) => JobFactory.GetFactory().CashFlowController.ShowDialogFromMain(mJob)) { Name = "mnuCashFlow" });
 
 			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords, mnuReports });
 			stsMain = new StatusStrip();

@@ -18,11 +18,9 @@ namespace TalvoNix.MainInterface
 
 		public static void InitializeAll()
 		{
-			new MissingPartsFactory().Init(new CostItemRow(), "CostItems");
 			new MissingPartsFactory().Init(new AccountRow(), "AccountUtilizations");
 			new MissingPartsFactory().Init(new ProgressItemRow(), "ProgressItems");
 			new MissingPartsFactory().Init(new ProgressItemDetailRow(), "ProgressItemDetails");
-			new MissingPartsFactory().Init(new BusinessObjectRow(), "ResourceEmployments");
 			new MissingPartsFactory().Init(new BusinessObjectRow(), "AccountBudgetItems");
 			new MissingPartsFactory().Init(new AlternateRow(), "Alternates");
 		}

@@ -18,7 +18,7 @@ namespace TalvoNix.MainInterface
 	/// What the program's start sets going: the factories of the parts in the build, and the jobs
 	/// (the library job "HDLibrary" and the user's jobs) in the jobs folder of the configuration.
 	/// </summary>
-	public static class Startup
+	public static partial class Startup
 	{
 		public const string kLibraryJobCode = "HDLibrary";
 
@@ -59,6 +59,7 @@ namespace TalvoNix.MainInterface
 			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
 			InitializeTimesheetFactories();
+			InitializeCashFlowFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
 			mFactories = new BusinessObjectFactory[]
