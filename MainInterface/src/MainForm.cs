@@ -18,7 +18,7 @@ namespace TalvoNix.MainInterface
 	/// The main window: open or create a job (the library job "HDLibrary" too), save and close it,
 	/// and open the registers and record dialogs of the parts in the build for it.
 	/// </summary>
-	public class MainForm : HDForm
+	public partial class MainForm : HDForm
 	{
 		private MenuStrip mnuMain;
 		private ToolStripMenuItem mnuJob;
@@ -66,7 +66,7 @@ namespace TalvoNix.MainInterface
 			mnuReports = new ToolStripMenuItem("Re&ports");
 			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Timesheet Record Report...", null, (s, e) =>
 				TimesheetRecordReportGenerator.GenerateReport(TimesheetFactory.GetFactory().GetBusinessObjects(mJob))) { Name = "mnuTimesheetRecordReport" });
-			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Cash Flow...", null, (s, e) => JobFactory.GetFactory().CashFlowController.ShowDialogFromMain(mJob)) { Name = "mnuCashFlow" });
+			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Cash Flow...", null, (s, e) => ShowCashFlow()) { Name = "mnuCashFlow" });
 
 			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords, mnuReports });
 			stsMain = new StatusStrip();
