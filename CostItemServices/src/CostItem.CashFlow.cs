@@ -43,6 +43,16 @@ namespace TalvoNix.CostItemServices
 			set { SetColumnValueDirect("EarlyFinish", value); }
 		}
 
+		/// <summary>
+		/// The leaf flag as the job's data holds it, for the parts that read cost items by column (011's
+		/// WBS details look up the "IsLeaf" column); IsLeaf counts the children.
+		/// </summary>
+		[DatabaseColumn("IsLeaf", SqlDbType.Bit, 1, IsReadOnly = true)]
+		public bool IsLeafStored
+		{
+			get { return GetColumnBool("IsLeaf"); }
+		}
+
 		/// <summary>The quantity the owner pays for (the take-off quantity unless another is set).</summary>
 		[DatabaseColumn("PayQuantity", SqlDbType.Float, 8)]
 		public Quantity PayQuantity

@@ -18,6 +18,9 @@ namespace TalvoNix.MainInterface
 
 		public static void InitializeAll()
 		{
+			// The cost item part is in the build now (010 needs it): its real factories hold these tables.
+			TalvoNix.CostItemServices.CostItemFactory.Initialize();
+			TalvoNix.CostItemServices.EmploymentFactory.Initialize();
 			new MissingPartsFactory().Init(new AccountRow(), "AccountUtilizations");
 			new MissingPartsFactory().Init(new ProgressItemRow(), "ProgressItems");
 			new MissingPartsFactory().Init(new ProgressItemDetailRow(), "ProgressItemDetails");

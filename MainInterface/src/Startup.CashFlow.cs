@@ -7,13 +7,12 @@ namespace TalvoNix.MainInterface
 	public static partial class Startup
 	{
 		/// <summary>
-		/// The factories the cash flow (010) reads (cost items, their employments and add-ons, period
-		/// quantities, the price breakdown and proposal settings) and the cash flow controller.
+		/// The factories the cash flow (010) reads besides the cost items and employments that
+		/// MissingPartsFactory.InitializeAll starts (add-ons, period quantities, the price breakdown and
+		/// proposal settings) and the cash flow controller.
 		/// </summary>
 		private static void InitializeCashFlowFactories()
 		{
-			CostItemFactory.Initialize();
-			EmploymentFactory.Initialize();
 			CostItemAddOnFactory.Initialize();
 			TaxAddOnFactory.Initialize();
 			PeriodQuantityFactory.Initialize();
