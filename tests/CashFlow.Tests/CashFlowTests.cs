@@ -102,9 +102,11 @@ namespace TalvoNix.Tests
 		[Fact]
 		public void FinanceCostFollowsWhenTheCostIsSpent()
 		{
+			Job linearJob = CreateJob("CFLINEAR", CostCurve.Linear);
+			Job frontLoadedJob = CreateJob("CFFRONT", CostCurve.FrontLoaded);
 			ICashFlowController controller = JobFactory.GetFactory().CashFlowController;
-			double linear = controller.CreateCashFlowCalculator(CreateJob("CFLINEAR", CostCurve.Linear)).Calculate();
-			double frontLoaded = controller.CreateCashFlowCalculator(CreateJob("CFFRONT", CostCurve.FrontLoaded)).Calculate();
+			double linear = controller.CreateCashFlowCalculator(linearJob).Calculate();
+			double frontLoaded = controller.CreateCashFlowCalculator(frontLoadedJob).Calculate();
 
 			// Borrowing the whole cost costs something, and more when most of it is spent early.
 			Assert.True(linear > 0, "linear: " + linear);
