@@ -18,11 +18,12 @@ namespace TalvoNix.MainInterface
 
 		public static void InitializeAll()
 		{
-			new MissingPartsFactory().Init(new CostItemRow(), "CostItems");
+			// The cost item part is in the build now (010 needs it): its real factories hold these tables.
+			TalvoNix.CostItemServices.CostItemFactory.Initialize();
+			TalvoNix.CostItemServices.EmploymentFactory.Initialize();
 			new MissingPartsFactory().Init(new AccountRow(), "AccountUtilizations");
 			new MissingPartsFactory().Init(new ProgressItemRow(), "ProgressItems");
 			new MissingPartsFactory().Init(new ProgressItemDetailRow(), "ProgressItemDetails");
-			new MissingPartsFactory().Init(new BusinessObjectRow(), "ResourceEmployments");
 			new MissingPartsFactory().Init(new BusinessObjectRow(), "AccountBudgetItems");
 			new MissingPartsFactory().Init(new AlternateRow(), "Alternates");
 		}
