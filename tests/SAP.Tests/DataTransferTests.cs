@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using TalvoNix.CostItemServices;
+using TalvoNix.DataAccess;
+using TalvoNix.DataFoundationServices;
+using TalvoNix.JobProgressServices;
+using TalvoNix.JobServices;
+using TalvoNix.PayItemServices;
+using TalvoNix.PayItemServices.Budget;
+using TalvoNix.QuoteServices;
+using TalvoNix.ResourceServices;
+using TalvoNix.SAPWebServices;
+using TalvoNix.TimesheetServices;
+using TalvoNix.UnitConversionServices;
+using TalvoNix.UtilityServices.Configuration;
+using TalvoNix.WebServices;
+using Microsoft.CSharp;
+using Xunit;
+
+namespace TalvoNix.Tests
+{
+	/// <summary>
+	/// SAPIntegrationService on a job file in a temporary jobs folder: the job data service reads and
+	/// writes the job's business objects; SAP's log and PI are the test's stand-ins. The service reads
+	/// its configuration through the entry assembly, so it runs in a small host program built here
+	/// (with the test's own .config), which starts the factories as the server does and runs one request.
+	/// </summary>
+	[Collection("SAP log ports")]
+	public class DataTransferTests
+	{
+		private const string kHostSource = "class Host { static void Main(string[] args) { TalvoNix.Tests.DataTransferTests.RunRequest(args); } }";
+
+		private static readonly string InstallPath = Path.GetDirectoryName(new Uri(typeof(DataTransferTests).Assembly.CodeBase).LocalPath);
+
+		private static bool mInitialized;
+
+		/// <summary>The host's work: args = request, job code, log handle.</summary>
+		public static void RunRequest(string[] args)
+		{
+			Initialize();
+			var service = new SAPIntegrationService();
+			switch (args[0])
+			{
+				case "SalesOrder":
+					service.SendPayItemsForSalesOrder(args[1], "SO1", Metadata(args[2]));
+					break;
+				case "Contacts":
+					var vendor = new ContactData { SelfRef = new ObjectReference("ReferenceNumber", "V100") };
+					service.InsertOrUpdateContacts(args[1], new[] { vendor }, null, Metadata(args[2]).ToList(), null);
+					break;
+			}
+			Console.WriteLine("done");
+		}
+
+		private static void Run(params string[] args)
+		{
+			string exe = Path.Combine(InstallPath, "SapDataHost.exe");
+			if (!File.Exists(exe))
+			{
+				var parameters = new CompilerParameters { GenerateExecutable = true, OutputAssembly = exe };
+				parameters.ReferencedAssemblies.Add("System.dll");
+				parameters.ReferencedAssemblies.Add(typeof(DataTransferTests).Assembly.Location);
+				CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, kHostSource);
+				Assert.False(results.Errors.HasErrors, string.Join("\n", results.Errors.Cast<CompilerError>()));
+				File.Copy(typeof(DataTransferTests).Assembly.Location + ".config", exe + ".config", true);
+			}
+			bool isMono = Type.GetType("Mono.Runtime") != null;
+			var start = new ProcessStartInfo(isMono ? "mono" : exe, (isMono ? "\"" + exe + "\" " : string.Empty) + string.Join(" ", args))
+			{
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+				WorkingDirectory = InstallPath
+			};
+			using (Process host = Process.Start(start))
+			{
+				Task<string> output = host.StandardOutput.ReadToEndAsync();
+				if (!host.WaitForExit(60000))
+				{
+					host.Kill();
+				}
+				Assert.Contains("done", output.Result);
+			}
+		}
+
+		/// <summary>The factories the program's start initializes, and cost categories as the system database gives them.</summary>
+		private static void Initialize()
+		{
+			if (mInitialized)
+			{
+				return;
+			}
+			mInitialized = true;
+			string folder = Path.Combine(Path.GetTempPath(), "TalvoNix.SAP.Tests");
+			Directory.CreateDirectory(folder);
+			AppConfiguration.Instance.LocalDatabasesPath = folder;
+
+			DataSet system = new DataSet("System");
+			DataTable categories = system.Tables.Add(StoredJobStateManager.kCostCategoriesTable);
+			categories.Columns.Add("UID", typeof(int));
+			categories.Columns.Add("Index", typeof(int));
+			categories.Columns.Add("Name", typeof(string));
+			categories.Columns.Add("Caption", typeof(string));
+			categories.Columns.Add("ParentUID", typeof(int));
+			categories.Columns.Add("OtherUID", typeof(int));
+			categories.Rows.Add(100, 0, "Total", "Total", DBNull.Value, 103);
+			categories.Rows.Add(101, 1, "Labor", "Labor", 100, DBNull.Value);
+			categories.Rows.Add(102, 2, "Undefined Labor", "Undefined Labor", 101, DBNull.Value);
+			categories.Rows.Add(103, 3, "Undefined Total", "Undefined Total", 100, DBNull.Value);
+			DataTable determinants = system.Tables.Add(StoredJobStateManager.kDeterminantsTable);
+			determinants.Columns.Add("UID", typeof(int));
+			determinants.Columns.Add("Index", typeof(int));
+			determinants.Columns.Add("CategoryUID", typeof(int));
+			determinants.Columns.Add("Name", typeof(string));
+			determinants.Columns.Add("DataType", typeof(string));
+			CostCategoryManager.Load(StoredJobStateManager.CreateJobState(system));
+
+			JobFactory.Initialize(); SecondaryUnitFactory.Initialize(); UnitOfMeasureFactory.Initialize(); MeasurementTypeFactory.Initialize();
+			CurrencyFactory.Initialize(); AccountFactory.Initialize(); ForecastMethodFactory.Initialize(); UserTagFactory.Initialize();
+			CostSourceFactory.Initialize(); UserAccountFactory.Initialize(); PublishedJobFactory.Initialize(); CostDriverFactory.Initialize();
+			CostCurveFactory.Initialize(); ResourceFactory.Initialize(); ContactFactory.Initialize(); ActualResourceFactory.Initialize();
+			CostItemFactory.Initialize(); EmploymentFactory.Initialize(); CostItemAddOnFactory.Initialize(); TaxAddOnFactory.Initialize();
+			AllocationAssignmentFactory.Initialize(); PayItemFactory.Initialize(); PaymentMethodFactory.Initialize(); ProposalSettingFactory.Initialize();
+			AccountBudgetItemFactory.Initialize(); CommitmentFactory.Initialize(); CommitmentDetailFactory.Initialize(); TimesheetFactory.Initialize();
+			ProgressItemFactory.Initialize(); ProgressItemPlugForecastFactory.Initialize(); ProgressItemDetailFactory.Initialize();
+			ProgressItemDetailExpenseFactory.Initialize(); ForecastHistoryItemFactory.Initialize();
+			BusinessObjectManager.Instance.Initialize();
+		}
+
+		/// <summary>A job file with a pay item, a job total and one cost item under it; closed, as SAP requests find it.</summary>
+		private static void CreateJob(string code)
+		{
+			Initialize();
+			DataSet data = new DataSet(code);
+			DataTable jobs = data.Tables.Add("Jobs");
+			jobs.Columns.Add("UID", typeof(Guid));
+			jobs.Columns.Add("Code", typeof(string));
+			jobs.Columns.Add("VersionNumber", typeof(string));
+			jobs.Rows.Add(Guid.NewGuid(), code, BidBuildVersion.CurrentVersion);
+			DataTable units = data.Tables.Add("UnitsOfMeasure");
+			units.Columns.Add("UID", typeof(Guid));
+			units.Columns.Add("Name", typeof(string));
+			units.Columns.Add("IsUnitType", typeof(bool));
+			units.Rows.Add(Guid.NewGuid(), "Each", true);
+			DataTable currencies = data.Tables.Add("Currencies");
+			currencies.Columns.Add("UID", typeof(Guid));
+			currencies.Columns.Add("Name", typeof(string));
+			currencies.Columns.Add("IsJobDefault", typeof(bool));
+			currencies.Rows.Add(Guid.NewGuid(), "CAD", true);
+			DataTable payItems = data.Tables.Add("PayItems");
+			payItems.Columns.Add("UID", typeof(Guid));
+			payItems.Columns.Add("PayItemID", typeof(string));
+			payItems.Columns.Add("HiddenSort", typeof(string));
+			payItems.Columns.Add("UnitPrice", typeof(double));
+			payItems.Columns.Add("OriginalPayQuantity", typeof(double));
+			payItems.Rows.Add(Guid.NewGuid(), "P100", "1", 12.5, 4.0);
+			Guid detail = Guid.NewGuid();
+			DataTable sources = data.Tables.Add("CostSources");
+			sources.Columns.Add("UID", typeof(Guid));
+			sources.Columns.Add("Description", typeof(string));
+			sources.Columns.Add("SourceType", typeof(int));
+			sources.Rows.Add(detail, "Detail", (int)CostSource.SourceTypes.Detail);
+			DataTable costItems = data.Tables.Add("CostItems");
+			costItems.Columns.Add("UID", typeof(Guid));
+			costItems.Columns.Add("WbsCode", typeof(string));
+			costItems.Columns.Add("HiddenSort", typeof(string));
+			costItems.Columns.Add("ParentUID", typeof(Guid));
+			costItems.Columns.Add("PredefinedID", typeof(int));
+			costItems.Columns.Add("IsCBSItem", typeof(bool));
+			costItems.Columns.Add("CostSourceUID", typeof(Guid));
+			costItems.Columns.Add("TakeOffQuantity", typeof(double));
+			Guid root = Guid.NewGuid();
+			costItems.Rows.Add(root, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detail, 1.0);
+			costItems.Rows.Add(Guid.NewGuid(), "1", "0 1", root, 0, true, detail, 100.0);
+			DataAccessManager.SaveDataSet(data);
+		}
+
+		private static NameValuePair[] Metadata(string logHandle)
+		{
+			return new[] { new NameValuePair("UserName", "alice"), new NameValuePair("LogHandle", logHandle) };
+		}
+
+		private static T WithJob<T>(string code, Func<Job, T> read)
+		{
+			using (var scope = new JobScope(code, true))
+			{
+				return read(scope.Job);
+			}
+		}
+
+		[Fact]
+		public void SalesOrderSendsTheJobsPayItemsToPi()
+		{
+			CreateJob("SAPSO");
+			using (var sap = new SapLogServiceStandIn(18431, 18432))
+			using (var pi = new SapPiStandIn("http://127.0.0.1:18433/pi/"))
+			{
+				var send = Task.Run(() => Run("SalesOrder", "SAPSO", "H1"));
+				Assert.True(pi.ReceiveOne(30000));
+				Assert.True(send.Wait(60000));
+				send.GetAwaiter().GetResult();
+
+				Assert.Contains(">12.5<", pi.Body);
+				Assert.Contains(">4<", pi.Body);
+				Assert.Contains("Each", pi.Body);
+				Assert.Equal(new[] { "SENT" }, sap.Records.Where(r => r.Loghandle == "H1").Select(r => r.Status));
+			}
+		}
+
+		[Fact]
+		public void ImportedContactsAreInsertedOnceThenUpdatedByTheirKey()
+		{
+			CreateJob("SAPCONTACTS");
+			using (var sap = new SapLogServiceStandIn(18431, 18432))
+			{
+				Run("Contacts", "SAPCONTACTS", "H2");
+				Run("Contacts", "SAPCONTACTS", "H3");
+
+				Assert.Equal(new[] { "SUCCESS" }, sap.Records.Where(r => r.Loghandle == "H3").Select(r => r.Status));
+				var contacts = WithJob("SAPCONTACTS", job => ContactFactory.GetFactory().GetBusinessObjects(job).Cast<BusinessObject>().Select(c => c.GetColumnValue("ReferenceNumber")).ToList());
+				Assert.Equal(new object[] { "V100" }, contacts);
+			}
+		}
+	}
+}
