@@ -444,7 +444,7 @@ namespace TalvoNix.JobProgressServices
 
 		public override double GetGoodValue(double value)
 		{
-			return ProgressItemDetail.GetGoodValue(value);
+			return (ProgressItemDetail == null ? base.GetGoodValue(value) : ProgressItemDetail.GetGoodValue(value));
 		}
 
 		protected override object GetDisplayColumnValueEx(ColumnInfo info, string columnName)

@@ -26,7 +26,9 @@ namespace TalvoNix.WebServices
 			mLoadedByScope = Array.Find(JobFactory.GetFactory().GetLoadedJobs(), job => job.Code == jobCode) == null;
 			try
 			{
-				mJob = Job.LoadJob(jobCode);
+				// A job is loaded on the business-object thread: loading recalculates its objects.
+				mJob = (BusinessObjectFactory.IsBusinessObjectThread ? Job.LoadJob(jobCode) :
+					(Job)BusinessObjectFactory.RequestWork(new Job[0], typeof(Job), "LoadJob", true, jobCode));
 			}
 			catch (Exception e)
 			{

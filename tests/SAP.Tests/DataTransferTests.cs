@@ -58,7 +58,7 @@ namespace TalvoNix.Tests
 			Console.WriteLine("done");
 		}
 
-		private static void Run(params string[] args)
+		private static string Run(params string[] args)
 		{
 			string exe = Path.Combine(InstallPath, "SapDataHost.exe");
 			if (!File.Exists(exe))
@@ -68,7 +68,8 @@ namespace TalvoNix.Tests
 				parameters.ReferencedAssemblies.Add(typeof(DataTransferTests).Assembly.Location);
 				CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, kHostSource);
 				Assert.False(results.Errors.HasErrors, string.Join("\n", results.Errors.Cast<CompilerError>()));
-				File.Copy(typeof(DataTransferTests).Assembly.Location + ".config", exe + ".config", true);
+				// The test's own configuration, with PI on a port of these tests (PIAsyncProxyTests may run meanwhile).
+				File.WriteAllText(exe + ".config", File.ReadAllText(typeof(DataTransferTests).Assembly.Location + ".config").Replace("127.0.0.1:18433/", "127.0.0.1:18436/"));
 			}
 			bool isMono = Type.GetType("Mono.Runtime") != null;
 			var start = new ProcessStartInfo(isMono ? "mono" : exe, (isMono ? "\"" + exe + "\" " : string.Empty) + string.Join(" ", args))
@@ -85,6 +86,7 @@ namespace TalvoNix.Tests
 					host.Kill();
 				}
 				Assert.Contains("done", output.Result);
+				return output.Result;
 			}
 		}
 
@@ -109,9 +111,14 @@ namespace TalvoNix.Tests
 			categories.Columns.Add("ParentUID", typeof(int));
 			categories.Columns.Add("OtherUID", typeof(int));
 			categories.Rows.Add(100, 0, "Total", "Total", DBNull.Value, 103);
-			categories.Rows.Add(101, 1, "Labor", "Labor", 100, DBNull.Value);
+			categories.Rows.Add(101, 1, "Labor", "Labor", 100, 102);
 			categories.Rows.Add(102, 2, "Undefined Labor", "Undefined Labor", 101, DBNull.Value);
 			categories.Rows.Add(103, 3, "Undefined Total", "Undefined Total", 100, DBNull.Value);
+			// Progress expenses keep a cost column for each of the system's 103 categories.
+			for (int index = 4; index < 103; index++)
+			{
+				categories.Rows.Add(100 + index, index, "Category " + index, "Category " + index, 100, DBNull.Value);
+			}
 			DataTable determinants = system.Tables.Add(StoredJobStateManager.kDeterminantsTable);
 			determinants.Columns.Add("UID", typeof(int));
 			determinants.Columns.Add("Index", typeof(int));
@@ -173,10 +180,15 @@ namespace TalvoNix.Tests
 			costItems.Columns.Add("PredefinedID", typeof(int));
 			costItems.Columns.Add("IsCBSItem", typeof(bool));
 			costItems.Columns.Add("CostSourceUID", typeof(Guid));
-			costItems.Columns.Add("TakeOffQuantity", typeof(double));
+			costItems.Columns.Add("AllowAsBuiltChoiceId", typeof(int));
+			foreach (string column in new[] { "TakeOffQuantity", "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost",
+				"OriginalBudgetUnitCost", "CurrentBudgetUnitCost", "TotalCost", "ManHoursSummary", "ManHoursSummaryWithMaintenance" })
+			{
+				costItems.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
+			}
 			Guid root = Guid.NewGuid();
-			costItems.Rows.Add(root, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detail, 1.0);
-			costItems.Rows.Add(Guid.NewGuid(), "1", "0 1", root, 0, true, detail, 100.0);
+			costItems.Rows.Add(root, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detail, 0)["TakeOffQuantity"] = 1.0;
+			costItems.Rows.Add(Guid.NewGuid(), "1", "0 1", root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All)["TakeOffQuantity"] = 100.0;
 			DataAccessManager.SaveDataSet(data);
 		}
 
@@ -198,11 +210,12 @@ namespace TalvoNix.Tests
 		{
 			CreateJob("SAPSO");
 			using (var sap = new SapLogServiceStandIn(18431, 18432))
-			using (var pi = new SapPiStandIn("http://127.0.0.1:18433/pi/"))
+			using (var pi = new SapPiStandIn("http://127.0.0.1:18436/pi/"))
 			{
 				var send = Task.Run(() => Run("SalesOrder", "SAPSO", "H1"));
-				Assert.True(pi.ReceiveOne(30000));
+				bool received = pi.ReceiveOne(30000);
 				Assert.True(send.Wait(60000));
+				Assert.True(received, send.Result);
 				send.GetAwaiter().GetResult();
 
 				Assert.Contains(">12.5<", pi.Body);
@@ -210,6 +223,47 @@ namespace TalvoNix.Tests
 				Assert.Contains("Each", pi.Body);
 				Assert.Equal(new[] { "SENT" }, sap.Records.Where(r => r.Loghandle == "H1").Select(r => r.Status));
 			}
+		}
+
+		/// <summary>
+		/// SAP's actuals as the import hands them to the job data service (under Mono the sync PI
+		/// client gives no result for SAP's reply, so the import itself can't reach this step here):
+		/// a progress entry with its expense on the tracking item they name; the rollback of a failed
+		/// import deletes them again.
+		/// </summary>
+		[Fact]
+		public void ActualsAreInsertedAsProgressEntriesWithTheirExpensesAndRolledBack()
+		{
+			CreateJob("SAPACT");
+			Guid itemUid = WithJob("SAPACT", job =>
+			{
+				Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
+				Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+				activation.GetAwaiter().GetResult();
+				job.Save();
+				return ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().Single(pi => pi.WbsCode == "1").UID;
+			});
+			var actuals = new TrackingItemDetailData
+			{
+				CurrencyRef = new ObjectReference("Name", "CAD"),
+				QuantitiesCompleted = new List<TrackingDetailQuantityCompleted> { new TrackingDetailQuantityCompleted { TrackingItemRef = new ObjectReference("UID", itemUid.ToString()), Quantity = 25 } },
+				Expenses = new List<TrackingItemDetailExpenseData> { new TrackingItemDetailExpenseData { CurrencyRef = new ObjectReference("Name", "CAD"), Costs = new WebServices.Costs { CostValues = new List<WebServices.CostData> { new WebServices.CostData { Category = "Labor", Value = 300 } } } } }
+			};
+			var metadata = Metadata("H5").ToList();
+			new DataTransferService().InsertObjects("SAPACT", new DataContractObject[] { actuals }, new List<DataContractObject>(), ref metadata, new NameValuePair[0]);
+
+			Guid entryUid = WithJob("SAPACT", job =>
+			{
+				var item = (ProgressItem)ProgressItemFactory.GetFactory().GetBusinessObject(job, itemUid);
+				ProgressItemDetail entry = Assert.Single(ProgressItemDetailFactory.GetFactory().GetProgressItemDetails(job, item));
+				Assert.Equal(25.0, entry.QuantityCompletePeriod.StoredValue);
+				var expense = (ProgressItemDetailExpense)Assert.Single(ProgressItemDetailExpenseFactory.GetFactory().GetProgressItemDetailExpenses(job, entry));
+				Assert.Equal(300.0, expense.GetTotalCost(CostCategoryManager.GetCostCategoryIndex("Labor")));
+				return entry.UID;
+			});
+
+			new DataTransferService().DeleteObjects("SAPACT", new DataContractObject[] { new TrackingItemDetailData { SelfRef = new ObjectReference("UID", entryUid.ToString()) } }, ref metadata, null);
+			Assert.Equal(0, WithJob("SAPACT", job => ProgressItemDetailFactory.GetFactory().GetBusinessObjectsCount(job) + ProgressItemDetailExpenseFactory.GetFactory().GetBusinessObjectsCount(job)));
 		}
 
 		[Fact]
@@ -226,5 +280,5 @@ namespace TalvoNix.Tests
 				Assert.Equal(new object[] { "V100" }, contacts);
 			}
 		}
-	}
+		}
 }
