@@ -68,7 +68,7 @@ namespace TalvoNix.Tests
                 service.SendCostItemsForWbs("J1", false, Guid.Empty, Metadata("H2"));
                 Assert.True(service.IsWbsInterfacePending("J1"));
 
-                // Each request ends on the log (the job data service isn't in this build, so ERROR);
+                // Each request ends on the log (job J1 has no file here, so ERROR);
                 // the second starts only once the poller has seen the first one end.
                 Assert.True(sap.WaitForStatus("H2", "ERROR", 20000));
                 var records = sap.Records.Select(r => r.Loghandle + " " + r.Status).ToList();
