@@ -226,8 +226,9 @@ namespace TalvoNix.Tests
 		}
 
 		/// <summary>
-		/// SAP's actuals as the import hands them to the job data service (under Mono the sync PI
-		/// client gives no result for SAP's reply, so the import itself can't reach this step here):
+		/// SAP's actuals as the import hands them to the job data service (here, under Mono, the sync PI
+		/// client returned no result for a reply written from its own types, so the import itself
+		/// doesn't reach this step):
 		/// a progress entry with its expense on the tracking item they name; the rollback of a failed
 		/// import deletes them again.
 		/// </summary>
