@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TalvoNix.CommonStrings;
 using TalvoNix.DataFoundationServices;
+using TalvoNix.JobProgressServices;
 using TalvoNix.JobServices;
 using TalvoNix.ImportExport.TimesheetRecordReport;
 using TalvoNix.ResourceServices;
@@ -18,7 +19,7 @@ namespace TalvoNix.MainInterface
 	/// The main window: open or create a job (the library job "HDLibrary" too), save and close it,
 	/// and open the registers and record dialogs of the parts in the build for it.
 	/// </summary>
-	public class MainForm : HDForm
+	public partial class MainForm : HDForm
 	{
 		private MenuStrip mnuMain;
 		private ToolStripMenuItem mnuJob;
@@ -62,12 +63,14 @@ namespace TalvoNix.MainInterface
 			AddRecordCommand("&Quantity Roll-Up", QuantityRollUpFactory.GetFactory(), true);
 			AddRecordCommand("&Price Category", PriceCategoryFactory.GetFactory(), true);
 			AddRecordCommand("&Labour Burden Class", LaborBurdenClassFactory.GetFactory(), true);
+			AddRecordCommand("P&rogress Item", ProgressItemFactory.GetFactory(), false);
 
 			mnuReports = new ToolStripMenuItem("Re&ports");
 			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Timesheet Record Report...", null, (s, e) =>
 				TimesheetRecordReportGenerator.GenerateReport(TimesheetFactory.GetFactory().GetBusinessObjects(mJob))) { Name = "mnuTimesheetRecordReport" });
 
 			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords, mnuReports });
+			mnuMain.Items.Add(CreateJobTrackingMenu());
 			stsMain = new StatusStrip();
 			lblJob = new ToolStripStatusLabel();
 			stsMain.Items.Add(lblJob);
@@ -165,7 +168,7 @@ namespace TalvoNix.MainInterface
 
 		private void UpdateCommands()
 		{
-			mnuRegisters.Enabled = mnuRecords.Enabled = mnuReports.Enabled = (mJob != null);
+			mnuRegisters.Enabled = mnuRecords.Enabled = mnuReports.Enabled = mnuTracking.Enabled = (mJob != null);
 			mnuJob.DropDownItems["mnuSave"].Enabled = mnuJob.DropDownItems["mnuClose"].Enabled = mnuJob.DropDownItems["mnuJobProperties"].Enabled = (mJob != null);
 			Text = Tokens.Components.ProductNameEstimate + (mJob == null ? String.Empty : " - " + mJob.Code);
 			lblJob.Text = (mJob == null ? "No job is open." : "Job " + mJob.Code + (mJob.IsJobDirty ? " (changed)" : String.Empty));

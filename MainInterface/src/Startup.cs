@@ -4,9 +4,14 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using TalvoNix.CostItemServices;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
+using TalvoNix.JobProgressServices;
 using TalvoNix.JobServices;
+using TalvoNix.PayItemServices;
+using TalvoNix.PayItemServices.Budget;
+using TalvoNix.QuoteServices;
 using TalvoNix.ResourceServices;
 using TalvoNix.TimesheetServices;
 using TalvoNix.UnitConversionServices;
@@ -59,6 +64,10 @@ namespace TalvoNix.MainInterface
 			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
 			InitializeTimesheetFactories();
+			// The cost categories of the system database come before the factories whose objects hold costs per category.
+			CreateSystemCostCategories();
+			BidMaster.Instance.Load();
+			InitializeJobProgressFactories();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
 			mFactories = new BusinessObjectFactory[]
@@ -71,10 +80,83 @@ namespace TalvoNix.MainInterface
 				CostSourceFactory.GetFactory(), FuelCostFactory.GetFactory(), CompetitorFactory.GetFactory(), GroupFactory.GetFactory(),
 				WorkersCompOverrideFactory.GetFactory(), WorkersCompValueFactory.GetFactory(), ResourceFactory.GetFactory(),
 				ResourceCostFactory.GetFactory(), ResourceAssemblyFactory.GetFactory(), ResourceAssemblyMemberFactory.GetFactory(),
-				ContactFactory.GetFactory(),
+				ContactFactory.GetFactory(), CostItemFactory.GetFactory(), PayItemFactory.GetFactory(), ProgressItemFactory.GetFactory(),
+				ProgressItemPlugForecastFactory.GetFactory(), PaymentStatusFactory.GetFactory(), PaymentApprovalFactory.GetFactory(),
 			};
 			BusinessObjectManager.Instance.Initialize();
-			BidMaster.Instance.Load();
+		}
+
+		/// <summary>
+		/// The factories of job progress (018) and of the cost items, pay items, commitments and
+		/// budgets it tracks.
+		/// </summary>
+		private static void InitializeJobProgressFactories()
+		{
+			CostItemFactory.Initialize();
+			EmploymentFactory.Initialize();
+			CostItemAddOnFactory.Initialize();
+			TaxAddOnFactory.Initialize();
+			AllocationAssignmentFactory.Initialize();
+			RevenueTimingFactory.Initialize();
+			PayItemFactory.Initialize();
+			PBSItemFactory.Initialize();
+			PaymentMethodFactory.Initialize();
+			ProposalSettingFactory.Initialize();
+			AccountBudgetItemFactory.Initialize();
+			CommitmentFactory.Initialize();
+			CommitmentDetailFactory.Initialize();
+			TimesheetItemCurrencyFactory.Initialize();
+			ProgressItemFactory.Initialize();
+			ProgressItemPlugForecastFactory.Initialize();
+			ProgressItemDetailFactory.Initialize();
+			ProgressItemDetailExpenseFactory.Initialize();
+			ForecastHistoryItemFactory.Initialize();
+			PaymentStatusFactory.Initialize();
+			PaymentStatusDetailFactory.Initialize();
+			PaymentApprovalFactory.Initialize();
+			PaymentApprovalDetailFactory.Initialize();
+		}
+
+		/// <summary>
+		/// Gives a system database without cost categories (a new install) the categories the parts
+		/// name, each category's undefined one as its Other, and no determinants.
+		/// </summary>
+		private static void CreateSystemCostCategories()
+		{
+			DataSet system = DataAccessManager.LoadDataSet(BidMaster.StaticCode) ?? new DataSet(BidMaster.StaticCode);
+			if (system.Tables.Contains(StoredJobStateManager.kCostCategoriesTable))
+			{
+				return;
+			}
+			DataTable categories = system.Tables.Add(StoredJobStateManager.kCostCategoriesTable);
+			categories.Columns.Add("UID", typeof(int));
+			categories.Columns.Add("Index", typeof(int));
+			categories.Columns.Add("Name", typeof(string));
+			categories.Columns.Add("Caption", typeof(string));
+			categories.Columns.Add("ParentUID", typeof(int));
+			categories.Columns.Add("OtherUID", typeof(int));
+			// Name, parent, other; the index is the place in the list, the UID 100 more.
+			string[,] names =
+			{
+				{ "Total", null, "Undefined Total" }, { "Labor", "Total", "Undefined Labor" }, { "Labor Base", "Labor", null },
+				{ "Undefined Labor", "Labor", null }, { "Materials", "Total", null }, { "Owned Equipment", "Total", null },
+				{ "Rented Equipment", "Total", "RE Undefined Rent1" }, { "RE Undefined Rent1", "Rented Equipment", null }, { "Supplies", "Total", null },
+				{ "Subcontract", "Total", "Undefined Subcontract" }, { "Undefined Subcontract", "Subcontract", null }, { "Fees", "Total", null },
+				{ "Allowance", "Total", null }, { "Custom Category1", "Total", null }, { "Undefined Total", "Total", null },
+			};
+			List<string> order = Enumerable.Range(0, names.GetLength(0)).Select(i => names[i, 0]).ToList();
+			Func<string, object> uid = name => (name == null ? (object)DBNull.Value : 100 + order.IndexOf(name));
+			for (int i = 0; i < order.Count; i++)
+			{
+				categories.Rows.Add(100 + i, i, names[i, 0], names[i, 0], uid(names[i, 1]), uid(names[i, 2]));
+			}
+			DataTable determinants = system.Tables.Add(StoredJobStateManager.kDeterminantsTable);
+			determinants.Columns.Add("UID", typeof(int));
+			determinants.Columns.Add("Index", typeof(int));
+			determinants.Columns.Add("Name", typeof(string));
+			determinants.Columns.Add("DataType", typeof(string));
+			determinants.Columns.Add("CategoryUID", typeof(int));
+			DataAccessManager.SaveDataSet(system);
 		}
 
 		/// <summary>The factories of the timesheets that the timesheet record report (005) prints.</summary>
