@@ -71,6 +71,7 @@ namespace TalvoNix.UserInterface
 			view.Columns.Clear();
 			grid.DataSource = mList;
 			view.Columns.Clear();
+			view.BeginUpdate();
 			foreach (ColumnPropertyDescriptor property in mList.ShownProperties)
 			{
 				DevExpress.XtraGrid.Columns.GridColumn column = view.Columns.AddField(property.Name);
@@ -78,6 +79,7 @@ namespace TalvoNix.UserInterface
 				column.Width = Math.Max(60, 7 * property.DisplayName.Length + 16);
 				column.ColumnEdit = GetDefaultEditor(grid, property.Info) ?? column.ColumnEdit;
 			}
+			view.EndUpdate();
 			view.FocusedRowChanged += (s, e) => UpdateActions();
 
 			mToolStrip.Dock = DockStyle.Top;

@@ -587,13 +587,10 @@ namespace DevExpress.XtraTreeList
 		}
 
 		/// <summary>Builds the nodes from the rows: a row goes under the row whose key equals its parent
-		/// value; rows whose parent value is RootValue, or is no row's key, are top nodes.</summary>
+		/// value; rows whose parent value is RootValue, or is no row's key, are top nodes. BeginUpdate
+		/// holds the painting only: the nodes are there at once.</summary>
 		private void BuildNodes()
 		{
-			if (mUpdateCount > 0)
-			{
-				return;
-			}
 			object focusedRow = mFocusedNode == null ? null : mFocusedNode.mRow;
 			HashSet<object> expandedRows = new HashSet<object>();
 			CollectExpanded(mNodes, expandedRows);
