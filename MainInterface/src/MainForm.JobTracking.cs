@@ -20,7 +20,9 @@ namespace TalvoNix.MainInterface
 			mnuTracking.DropDownItems.Add(deactivate);
 			mnuTracking.DropDownItems.Add(new ToolStripSeparator());
 			AddTrackingRegisterCommand("Job &Progress", ProgressItemFactory.GetFactory());
-			AddTrackingRegisterCommand("Plug &Forecasts", ProgressItemPlugForecastFactory.GetFactory());
+			// The plug forecasts of the job's progress items (the job progress register opens them for its selected items).
+			mnuTracking.DropDownItems.Add(new ToolStripMenuItem("Plug &Forecasts", null, (s, e) => RunOnJob(job => DialogManager.Instance.ShowFormAndCache(job,
+				ProgressItemPlugForecastFactory.GetFactory().GetRegisterDialogType(), job, ProgressItemFactory.GetFactory().GetBusinessObjects(job)))) { Name = "mnuTrackingPlugForecasts" });
 			AddTrackingRegisterCommand("Forecast &History", ForecastHistoryItemFactory.GetFactory());
 			AddTrackingRegisterCommand("Payment &Status", PaymentStatusFactory.GetFactory());
 			AddTrackingRegisterCommand("Payment Appro&vals", PaymentApprovalFactory.GetFactory());
