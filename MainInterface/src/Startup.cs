@@ -61,13 +61,13 @@ namespace TalvoNix.MainInterface
 			ForecastMethodFactory.Initialize();
 			ScheduleLoginFactory.Initialize();
 			UserFactory.Initialize();
-			MissingPartsFactory.InitializeAll();
 			InitializeResourceFactories();
 			InitializeTimesheetFactories();
 			// The cost categories of the system database come before the factories whose objects hold costs per category.
 			CreateSystemCostCategories();
 			BidMaster.Instance.Load();
 			InitializeJobProgressFactories();
+			MissingPartsFactory.InitializeAll();
 			AccountFactory.GetFactory().CalculateAccountQuantity += CalculateAccountQuantity;
 
 			mFactories = new BusinessObjectFactory[]

@@ -68,6 +68,8 @@ namespace TalvoNix.Tests
 			{
 				categories.Rows.Add(104 + i, kMaterials + 1 + i, others[i], others[i], 100, DBNull.Value);
 			}
+			// The end of the labour categories, which job progress (started with the factories) names.
+			categories.Rows.Add(104 + others.Length, kMaterials + 1 + others.Length, "Undefined Labor", "Undefined Labour", 101, DBNull.Value);
 
 			DataTable determinants = data.Tables.Add(StoredJobStateManager.kDeterminantsTable);
 			determinants.Columns.Add("UID", typeof(int));
