@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TalvoNix.CommonStrings;
 using TalvoNix.DataFoundationServices;
+using TalvoNix.JobProgressServices;
 using TalvoNix.JobServices;
 using TalvoNix.ImportExport.TimesheetRecordReport;
 using TalvoNix.ResourceServices;
@@ -72,6 +73,7 @@ namespace TalvoNix.MainInterface
 			AddRecordCommand("&Quantity Roll-Up", QuantityRollUpFactory.GetFactory(), true);
 			AddRecordCommand("&Price Category", PriceCategoryFactory.GetFactory(), true);
 			AddRecordCommand("&Labour Burden Class", LaborBurdenClassFactory.GetFactory(), true);
+			AddRecordCommand("P&rogress Item", ProgressItemFactory.GetFactory(), false);
 
 			mnuReports = new ToolStripMenuItem("Re&ports");
 			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Timesheet Record Report...", null, (s, e) =>
@@ -79,6 +81,7 @@ namespace TalvoNix.MainInterface
 			mnuReports.DropDownItems.Add(new ToolStripMenuItem("&Cash Flow...", null, (s, e) => ShowCashFlow()) { Name = "mnuCashFlow" });
 
 			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords, mnuReports });
+			mnuMain.Items.Add(CreateJobTrackingMenu());
 			stsMain = new StatusStrip();
 			lblJob = new ToolStripStatusLabel();
 			stsMain.Items.Add(lblJob);
@@ -176,7 +179,7 @@ namespace TalvoNix.MainInterface
 
 		private void UpdateCommands()
 		{
-			mnuRegisters.Enabled = mnuRecords.Enabled = mnuReports.Enabled = (mJob != null);
+			mnuRegisters.Enabled = mnuRecords.Enabled = mnuReports.Enabled = mnuTracking.Enabled = (mJob != null);
 			mnuJob.DropDownItems["mnuSave"].Enabled = mnuJob.DropDownItems["mnuClose"].Enabled = mnuJob.DropDownItems["mnuJobProperties"].Enabled = (mJob != null);
 			Text = Tokens.Components.ProductNameEstimate + (mJob == null ? String.Empty : " - " + mJob.Code);
 			lblJob.Text = (mJob == null ? "No job is open." : "Job " + mJob.Code + (mJob.IsJobDirty ? " (changed)" : String.Empty));

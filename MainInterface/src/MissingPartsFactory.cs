@@ -6,9 +6,10 @@ using TalvoNix.JobServices;
 namespace TalvoNix.MainInterface
 {
 	/// <summary>
-	/// The tables of the parts that are not in this build (cost items, account utilizations,
-	/// progress, employments, budgets), which 011's objects look up by table name: each holds
-	/// just the columns 011 reads, and the jobs hold no rows of them.
+	/// The tables that 011's objects look up by table name and no part in the build holds (account
+	/// utilizations, alternates; progress and budgets where their parts are not started): each holds
+	/// just the columns 011 reads, and the jobs hold no rows of them. A table that a part in the
+	/// build holds (Estimate.exe starts them first) is left to that part.
 	/// </summary>
 	public class MissingPartsFactory : BusinessObjectFactory, IAccountBudgetItemFactory
 	{
@@ -18,14 +19,20 @@ namespace TalvoNix.MainInterface
 
 		public static void InitializeAll()
 		{
-			// The cost item part is in the build now (010 needs it): its real factories hold these tables.
-			TalvoNix.CostItemServices.CostItemFactory.Initialize();
-			TalvoNix.CostItemServices.EmploymentFactory.Initialize();
-			new MissingPartsFactory().Init(new AccountRow(), "AccountUtilizations");
-			new MissingPartsFactory().Init(new ProgressItemRow(), "ProgressItems");
-			new MissingPartsFactory().Init(new ProgressItemDetailRow(), "ProgressItemDetails");
-			new MissingPartsFactory().Init(new BusinessObjectRow(), "AccountBudgetItems");
-			new MissingPartsFactory().Init(new AlternateRow(), "Alternates");
+			Register(new AccountRow(), "AccountUtilizations");
+			Register(new ProgressItemRow(), "ProgressItems");
+			Register(new ProgressItemDetailRow(), "ProgressItemDetails");
+			Register(new BusinessObjectRow(), "AccountBudgetItems");
+			Register(new AlternateRow(), "Alternates");
+		}
+
+		/// <summary>Registers the stand-in table unless a part in the build already holds it.</summary>
+		private static void Register(BusinessObject prototype, string tableName)
+		{
+			if (BusinessObjectManager.Instance.GetFactory(tableName) == null)
+			{
+				new MissingPartsFactory().Init(prototype, tableName);
+			}
 		}
 
 		/// <summary>No account has budget items while the budget part is not in the build.</summary>
@@ -66,39 +73,6 @@ namespace TalvoNix.MainInterface
 
 			[DatabaseColumn("IsActive", SqlDbType.Bit, 1, HumanReadableIndex = 1)]
 			public bool IsActive => GetColumnBool("IsActive");
-		}
-
-		private class CostItemRow : BusinessObject
-		{
-			[DatabaseColumn("IsLeaf", SqlDbType.Bit, 1)]
-			public bool IsLeaf => GetColumnBool("IsLeaf");
-
-			[DatabaseColumn("IsCBSItem", SqlDbType.Bit, 1)]
-			public bool IsCBSItem => GetColumnBool("IsCBSItem");
-
-			[DatabaseColumn("IsSuspended", SqlDbType.Bit, 1)]
-			public bool IsSuspended => GetColumnBool("IsSuspended");
-
-			[DatabaseColumn("UnitCost", SqlDbType.Float, 8)]
-			public double UnitCost => GetColumnDouble("UnitCost");
-
-			[DatabaseColumn("TakeOffQuantity", SqlDbType.Float, 8)]
-			public double TakeOffQuantity => GetColumnDouble("TakeOffQuantity");
-
-			[DatabaseColumn("ScheduleTag1", SqlDbType.NVarChar, 100)]
-			public string ScheduleTag1 => GetColumnString("ScheduleTag1");
-
-			[DatabaseColumn("ScheduleTag2", SqlDbType.NVarChar, 100)]
-			public string ScheduleTag2 => GetColumnString("ScheduleTag2");
-
-			[DatabaseColumn("ScheduleTag3", SqlDbType.NVarChar, 100)]
-			public string ScheduleTag3 => GetColumnString("ScheduleTag3");
-
-			[DatabaseColumn("ScheduleTag4", SqlDbType.NVarChar, 100)]
-			public string ScheduleTag4 => GetColumnString("ScheduleTag4");
-
-			[DatabaseColumn("ScheduleTag5", SqlDbType.NVarChar, 100)]
-			public string ScheduleTag5 => GetColumnString("ScheduleTag5");
 		}
 	}
 }

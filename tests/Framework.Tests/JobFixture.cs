@@ -55,6 +55,8 @@ namespace TalvoNix.Tests
 			PriceCategoryAssignmentFactory.Initialize();
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
+			TalvoNix.CostItemServices.CostItemFactory.Initialize();
+			TalvoNix.CostItemServices.EmploymentFactory.Initialize();
 			TalvoNix.MainInterface.MissingPartsFactory.InitializeAll();
 
 			// The account roll-up handler comes from the cost-item part, which is not in the build:
