@@ -120,7 +120,7 @@ namespace TalvoNix.MainInterface
 
 		/// <summary>
 		/// Gives a system database without cost categories (a new install) the categories the parts
-		/// name, each category's undefined one as its Other, and no determinants.
+		/// name, each category's undefined one as its Other, no determinants, and the resource types.
 		/// </summary>
 		private static void CreateSystemCostCategories()
 		{
@@ -157,6 +157,39 @@ namespace TalvoNix.MainInterface
 			determinants.Columns.Add("Name", typeof(string));
 			determinants.Columns.Add("DataType", typeof(string));
 			determinants.Columns.Add("CategoryUID", typeof(int));
+
+			// The resource types of 006's resource classes ("<Name>Resource", by their ResourceTypeID),
+			// each costed in the total and its own categories.
+			DataTable types = system.Tables.Add("ResourceTypes");
+			types.Columns.Add("Type", typeof(int));
+			types.Columns.Add("Name", typeof(string));
+			DataTable categoryMap = system.Tables.Add("ResourceCategoryMap");
+			categoryMap.Columns.Add("ResourceType", typeof(int));
+			categoryMap.Columns.Add("CategoryUID", typeof(int));
+			categoryMap.Columns.Add("SortOrder", typeof(int));
+			DataTable determinantMap = system.Tables.Add("ResourceDeterminantMap");
+			determinantMap.Columns.Add("ResourceType", typeof(int));
+			determinantMap.Columns.Add("DeterminantUID", typeof(int));
+			determinantMap.Columns.Add("SortOrder", typeof(int));
+			var resourceTypes = new[]
+			{
+				new { Type = LaborResource.ResourceTypeID, Name = "Labor", Categories = new[] { "Labor", "Labor Base", "Undefined Labor" } },
+				new { Type = EquipmentResource.ResourceTypeID, Name = "Equipment", Categories = new[] { "Owned Equipment" } },
+				new { Type = InstalledMaterialResource.ResourceTypeID, Name = "InstalledMaterial", Categories = new[] { "Materials" } },
+				new { Type = SupplyResource.ResourceTypeID, Name = "Supply", Categories = new[] { "Supplies" } },
+				new { Type = UniqueResource.ResourceTypeID, Name = "Unique", Categories = new[] { "Subcontract", "Undefined Subcontract" } },
+				new { Type = InstalledEquipmentResource.ResourceTypeID, Name = "InstalledEquipment", Categories = new[] { "Materials" } },
+				new { Type = RentedEquipmentResource.ResourceTypeID, Name = "RentedEquipment", Categories = new[] { "Rented Equipment", "RE Undefined Rent1" } },
+			};
+			foreach (var type in resourceTypes)
+			{
+				types.Rows.Add(type.Type, type.Name);
+				categoryMap.Rows.Add(type.Type, uid("Total"), 0);
+				for (int i = 0; i < type.Categories.Length; i++)
+				{
+					categoryMap.Rows.Add(type.Type, uid(type.Categories[i]), i + 1);
+				}
+			}
 			DataAccessManager.SaveDataSet(system);
 		}
 
