@@ -122,12 +122,6 @@ namespace TalvoNix.TimesheetServices
 		{
 			get { return (Timesheet)TimesheetFactory.GetFactory().GetBusinessObject(mJob, TimesheetUID); }
 		}
-
-		/// <summary>The currency the item's amounts are shown in: the job's default currency.</summary>
-		public ICurrency DisplayedCurrency
-		{
-			get { return CurrencyFactory.GetFactory().GetDefaultCurrency(mJob); }
-		}
 	}
 
 	/// <summary>

@@ -214,12 +214,6 @@ namespace TalvoNix.TimesheetServices
 		{
 			get { return (TimesheetStatus)TimesheetStatusFactory.GetFactory().GetBusinessObject(mJob, StatusUID); }
 		}
-
-		/// <summary>The currency the timesheet's amounts are shown in: the job's default currency.</summary>
-		public ICurrency DisplayedCurrency
-		{
-			get { return CurrencyFactory.GetFactory().GetDefaultCurrency(mJob); }
-		}
 	}
 
 	/// <summary>A timesheet's status (for example "Open", "Approved"), known by its description.</summary>

@@ -225,12 +225,6 @@ namespace TalvoNix.TimesheetServices
 		{
 			get { return TimesheetAddOnFactory.GetFactory().GetTimesheetAddOn(mJob, TimesheetAddOn3UID); }
 		}
-
-		/// <summary>The currency the row's amounts are shown in: the job's default currency.</summary>
-		public ICurrency DisplayedCurrency
-		{
-			get { return CurrencyFactory.GetFactory().GetDefaultCurrency(mJob); }
-		}
 	}
 
 	/// <summary>

@@ -122,12 +122,6 @@ namespace TalvoNix.TimesheetServices
 		{
 			get { return ContactFactory.GetFactory().GetContact(mJob, ContactUID); }
 		}
-
-		/// <summary>The currency the expense's amounts are shown in: the job's default currency.</summary>
-		public ICurrency DisplayedCurrency
-		{
-			get { return CurrencyFactory.GetFactory().GetDefaultCurrency(mJob); }
-		}
 	}
 
 	/// <summary>
