@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using TalvoNix.SecurityServices;
 
 namespace TalvoNix.ServiceProviders.BidBuild
 {
@@ -168,12 +169,17 @@ namespace TalvoNix.ServiceProviders.BidBuild
             return new RibbonActionInfo(item);
         }
 
+        /// <summary>
+        /// Choosing the sub-item runs the action of its window's type whose identifier is the
+        /// sub-item's name (ActionRepository).
+        /// </summary>
         public static RibbonActionInfo AddSubItem(RibbonActionInfo button, string name, string caption, Image image, string toolTip,
             bool enabled, bool beginGroup)
         {
             if (button == null)
                 return null;
             ToolStripMenuItem item = CreateItem(name, caption, image, toolTip, enabled);
+            item.Click += HandleSubItemClick;
             if (beginGroup && button.Item.DropDownItems.Count > 0)
                 button.Item.DropDownItems.Add(new ToolStripSeparator());
             button.Item.DropDownItems.Add(item);
@@ -223,6 +229,20 @@ namespace TalvoNix.ServiceProviders.BidBuild
                 }
             }
             return null;
+        }
+
+        private static void HandleSubItemClick(object sender, EventArgs e)
+        {
+            ToolStripItem item = (ToolStripItem)sender;
+            ToolStripItem page = item;
+            while (page.OwnerItem != null)
+                page = page.OwnerItem;
+            Form form = (page.Owner == null ? null : page.Owner.FindForm());
+            if (form != null)
+            {
+                TalvoNix.SecurityServices.Action action = ActionRepository.Instance.GetAction(form.GetType(), item.Name);
+                action.Execute(new ActionEventArgs(action, form, item, InterfaceFlags.MenuItem));
+            }
         }
 
         private static ToolStripMenuItem CreateItem(string name, string caption, Image image, string toolTip, bool enabled)

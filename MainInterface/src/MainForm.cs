@@ -82,6 +82,8 @@ namespace TalvoNix.MainInterface
 
 			mnuMain.Items.AddRange(new ToolStripItem[] { mnuJob, mnuRegisters, mnuRecords, mnuReports });
 			mnuMain.Items.Add(CreateJobTrackingMenu());
+			mnuMain.Items.Add(CreateActionMenu());
+			mnuMain.Items.Add(CreateHelpMenu());
 			stsMain = new StatusStrip();
 			lblJob = new ToolStripStatusLabel();
 			stsMain.Items.Add(lblJob);
@@ -94,6 +96,7 @@ namespace TalvoNix.MainInterface
 			mnuJob.DropDownOpening += (s, e) => UpdateCommands();
 			UpdateCommands();
 
+			Load += (s, e) => LoadServiceProviders();
 			if (jobCode != null)
 			{
 				Load += (s, e) => OpenJob(jobCode);

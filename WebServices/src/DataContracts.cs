@@ -419,6 +419,13 @@ namespace TalvoNix.WebServices
 
 		[DataMember]
 		public List<TrackingDetailQuantityCompleted> QuantitiesCompleted { get; set; }
+
+		/// <summary>The period of the actuals; the entries' dates stay today's when not given.</summary>
+		[DataMember]
+		public DateTime? PeriodStart { get; set; }
+
+		[DataMember]
+		public DateTime? PeriodEnd { get; set; }
 	}
 
 	/// <summary>

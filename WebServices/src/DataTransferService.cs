@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using TalvoNix.CostItemServices;
@@ -107,9 +108,20 @@ namespace TalvoNix.WebServices
 			foreach (ObjectReferenceKey keyValue in key.Keys ?? new ObjectReferenceKey[0])
 			{
 				ObjectReferenceKey current = keyValue;
-				objects = objects.Where(bo => string.Equals(Convert.ToString(bo.GetColumnValue(current.Name)), current.Value, StringComparison.OrdinalIgnoreCase));
+				objects = objects.Where(bo => IsKeyValue(bo.GetColumnValue(current.Name), current.Value));
 			}
 			return objects.ToList();
+		}
+
+		/// <summary>A date column's value is compared as a date (an XML date such as "2026-01-05"), any other as text.</summary>
+		private static bool IsKeyValue(object columnValue, string value)
+		{
+			DateTime date;
+			if (columnValue is DateTime && DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+			{
+				return (DateTime)columnValue == date;
+			}
+			return string.Equals(Convert.ToString(columnValue), value, StringComparison.OrdinalIgnoreCase);
 		}
 
 		/// <summary>The one object a reference names, or null.</summary>
@@ -232,6 +244,14 @@ namespace TalvoNix.WebServices
 						detail.CurrencyUID = currencyUID;
 					}
 					detail.QuantityCompletePeriod = new Quantity(detail, completed.Quantity.GetValueOrDefault());
+					if (detailData.PeriodStart.HasValue)
+					{
+						detail.PeriodStart = detailData.PeriodStart.Value;
+					}
+					if (detailData.PeriodEnd.HasValue)
+					{
+						detail.PeriodEnd = detailData.PeriodEnd.Value;
+					}
 					first = first ?? detail;
 				}
 				if (first == null)

@@ -75,17 +75,13 @@ namespace TalvoNix.Tests
     /// </summary>
     public class TestContextManager : HDServiceContextManager<TestConsumer>
     {
-        public static readonly List<TalvoNix.SecurityServices.Action> Actions = new List<TalvoNix.SecurityServices.Action>();
-
         public TestContextManager()
         {
         }
 
         public override TalvoNix.SecurityServices.Action[] CreateMenu(string serviceType, string actionIdentifier, string actionCaption, params ModuleFlags[] flags)
         {
-            TalvoNix.SecurityServices.Action action = ProviderHostTests.CreateAction(typeof(TestMainWindow), actionIdentifier);
-            Actions.Add(action);
-            return new[] { action };
+            return new[] { ProviderHostTests.CreateAction(typeof(TestMainWindow), actionIdentifier) };
         }
     }
 
@@ -116,12 +112,7 @@ namespace TalvoNix.Tests
 
         internal static TalvoNix.SecurityServices.Action CreateAction(Type typeOfConsumer, string identifier)
         {
-            return new TalvoNix.SecurityServices.Action(typeOfConsumer, identifier);
-        }
-
-        private static void Execute(TalvoNix.SecurityServices.Action action, Form window)
-        {
-            action.Execute(new ActionEventArgs(window));
+            return ActionRepository.Instance.GetAction(typeOfConsumer, identifier);
         }
 
         /// <summary>
@@ -235,10 +226,14 @@ namespace TalvoNix.Tests
             {
                 using (TestMainWindow window = new TestMainWindow())
                 {
+                    window.Show();
+                    HDServiceProviderLoader.LoadRibbonWithPlugins();
+                    window.Hide();
+                    ToolStripItem item = ((ToolStripMenuItem)((ToolStripMenuItem)window.MainMenuStrip.Items["rpAction"]).DropDownItems["ImportJT"]).DropDownItems["ImportJT_XML"];
                     string title = null;
                     bool providerAsked = false;
                     bool errorShown = WhileWindowOpens<Form>(
-                        () => Execute(TestContextManager.Actions.Single(), window),
+                        () => item.PerformClick(),
                         form =>
                         {
                             providerAsked = form is CostAccountDetailXmlForm;
