@@ -33,7 +33,7 @@ namespace TalvoNix.Tests
                 // The last record gives the status; messages come newest first, empty ones dropped.
                 SAPLogEntry entry = logger.GetLogEntriesByTransactionID(handle, "J1");
                 Assert.Equal("ERROR", entry.Status);
-                Assert.Equal(new[] { "InterfaceLogErrorMessage", "sent to PI" }, entry.Messages);
+                Assert.Equal(new[] { "The interface ended with an error; the web server's event log has the details.", "sent to PI" }, entry.Messages);
                 Assert.Equal("WBS", entry.InterfaceName);
                 Assert.Equal("alice", entry.Username);
 
