@@ -140,7 +140,7 @@ namespace TalvoNix.Tests
 		}
 
 		/// <summary>A job file with a pay item, a job total and one cost item under it; closed, as SAP requests find it.</summary>
-		private static void CreateJob(string code)
+		internal static void CreateJob(string code)
 		{
 			Initialize();
 			DataSet data = new DataSet(code);
