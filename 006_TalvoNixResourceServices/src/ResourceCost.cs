@@ -716,6 +716,9 @@ namespace TalvoNix.ResourceServices
 			// When clearing the child, also have all the grand child costs set to 0 (recursive call)
 			foreach (CostCategory childCat in parent.Children) {
 				this.UnitCost[childCat.Index, direct] = 0;
+				if (this.Resource != null) {
+					this.Resource.HandleCategoryCleared(this.Scale, childCat);
+				}
 				ClearChildCosts(childCat);
 			}
 		}

@@ -387,6 +387,7 @@ namespace TalvoNix.ResourceServices
                     
                     PopulateDetailColumns(grid, ((RegisterController)mGridControllers[grid]).IsSavedViewLoaded);
                     ((RegisterController)mGridControllers[grid]).OpenBusinessObjectsRequest += mOpenBusinessObjectsRequestHandler;
+                    ((RegisterController)mGridControllers[grid]).AddAction("CopyToResourceFile", "Copy to Resource File...", mResourceFactory.ActionConsumer, "HandleCopyToResourceFile");
 
                     if (!IsSelectionMode)
                     {
@@ -398,6 +399,9 @@ namespace TalvoNix.ResourceServices
                 {
                     mRegisterControl.gridAll.GetDetailView(0).ReadOnly = false;
                 }
+
+                mLaborRegisterController.AddAction(SecurityServices.ActionRepository.Instance.GetAction(mParentForm.GetType(), "ImportLaborExcel"),
+                    "Import Labour Rates from Excel...", (sender, e) => ImportLaborExcel.Import(mJob));
 
                 if (!IsSelectionMode)
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TalvoNix.JobServices;
 
 namespace TalvoNix.CostItemServices
@@ -46,6 +47,14 @@ namespace TalvoNix.CostItemServices
 		public static void Initialize()
 		{
 			mInstance.Init(new CostItem(), "CostItems");
+			// The total cost of the job's root cost item is the competitors' target price.
+			mInstance.BusinessObjectsUpdated += e =>
+			{
+				foreach (BusinessObjectUpdatedEventArgs update in e.UpdatedArgsList.Where(update => update.UpdatedObject == mInstance.GetRootCostItem(e.Job)))
+				{
+					ResourceServices.CompetitorFactory.GetFactory().HandleTargetPriceUpdated(update);
+				}
+			};
 		}
 
 		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)

@@ -92,7 +92,10 @@ namespace TalvoNix.JobServices
 			/// </summary>
 			public virtual string AlreadyExistsExceptionMessage(BusinessObject businessObject)
 			{
-				return String.Format(UIContent.BusinessObjectAlreadyExists, businessObject);
+				// The object is named as the objects' own texts name them, e.g. "Account '10.1'".
+				ColumnInfo display = businessObject.Factory.ColumnInfos.FirstOrDefault(info => info.IsDisplayField);
+				return String.Format(UIContent.BusinessObjectAlreadyExists, (display == null ? businessObject.ReadableName
+					: String.Format("{0} '{1}'", businessObject.ReadableName, businessObject.GetColumnValueText(display.mColumnName))));
 			}
 		}
 

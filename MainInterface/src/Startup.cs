@@ -140,10 +140,16 @@ namespace TalvoNix.MainInterface
 			string[,] names =
 			{
 				{ "Total", null, "Undefined Total" }, { "Labor", "Total", "Undefined Labor" }, { "Labor Base", "Labor", null },
-				{ "Undefined Labor", "Labor", null }, { "Materials", "Total", null }, { "Owned Equipment", "Total", null },
-				{ "Rented Equipment", "Total", "RE Undefined Rent1" }, { "RE Undefined Rent1", "Rented Equipment", null }, { "Supplies", "Total", null },
+				{ "FICA", "Labor", null }, { "FUTA", "Labor", null }, { "SUTA", "Labor", null }, { "Workers Compensation", "Labor", null },
+				{ "Undefined Insurance1", "Labor", null }, { "Health & Welfare", "Labor", null }, { "Pension", "Labor", null },
+				{ "Savings", "Labor", null }, { "Premium", "Labor", null }, { "Apprenticeship", "Labor", null }, { "Subsistence", "Labor", null },
+				{ "Undefined Fringe1", "Labor", null }, { "Undefined Fringe2", "Labor", null }, { "Holiday", "Labor", null },
+				{ "Undefined Labor", "Labor", null }, { "Materials", "Total", "Undefined Materials" }, { "Installed Equipment", "Materials", null },
+				{ "Undefined Materials", "Materials", null }, { "Owned Equipment", "Total", null },
+				{ "Rented Equipment", "Total", "RE Undefined Rent1" }, { "RE Rental", "Rented Equipment", null },
+				{ "RE Undefined Rent1", "Rented Equipment", null }, { "Undefined Rented Equipment", "Rented Equipment", null }, { "Supplies", "Total", null },
 				{ "Subcontract", "Total", "Undefined Subcontract" }, { "Undefined Subcontract", "Subcontract", null }, { "Fees", "Total", null },
-				{ "Allowance", "Total", null }, { "Custom Category1", "Total", null }, { "Undefined Total", "Total", null },
+				{ "Allowance", "Total", null }, { "Custom Category1", "Total", null }, { "Sales Taxes", "Total", null }, { "Undefined Total", "Total", null },
 			};
 			List<string> order = Enumerable.Range(0, names.GetLength(0)).Select(i => names[i, 0]).ToList();
 			Func<string, object> uid = name => (name == null ? (object)DBNull.Value : 100 + order.IndexOf(name));
@@ -173,13 +179,13 @@ namespace TalvoNix.MainInterface
 			determinantMap.Columns.Add("SortOrder", typeof(int));
 			var resourceTypes = new[]
 			{
-				new { Type = LaborResource.ResourceTypeID, Name = "Labor", Categories = new[] { "Labor", "Labor Base", "Undefined Labor" } },
+				new { Type = LaborResource.ResourceTypeID, Name = "Labor", Categories = order.GetRange(order.IndexOf("Labor"), order.IndexOf("Undefined Labor") - order.IndexOf("Labor") + 1).ToArray() },
 				new { Type = EquipmentResource.ResourceTypeID, Name = "Equipment", Categories = new[] { "Owned Equipment" } },
-				new { Type = InstalledMaterialResource.ResourceTypeID, Name = "InstalledMaterial", Categories = new[] { "Materials" } },
+				new { Type = InstalledMaterialResource.ResourceTypeID, Name = "InstalledMaterial", Categories = new[] { "Materials", "Undefined Materials" } },
 				new { Type = SupplyResource.ResourceTypeID, Name = "Supply", Categories = new[] { "Supplies" } },
 				new { Type = UniqueResource.ResourceTypeID, Name = "Unique", Categories = new[] { "Subcontract", "Undefined Subcontract" } },
-				new { Type = InstalledEquipmentResource.ResourceTypeID, Name = "InstalledEquipment", Categories = new[] { "Materials" } },
-				new { Type = RentedEquipmentResource.ResourceTypeID, Name = "RentedEquipment", Categories = new[] { "Rented Equipment", "RE Undefined Rent1" } },
+				new { Type = InstalledEquipmentResource.ResourceTypeID, Name = "InstalledEquipment", Categories = new[] { "Materials", "Installed Equipment" } },
+				new { Type = RentedEquipmentResource.ResourceTypeID, Name = "RentedEquipment", Categories = new[] { "Rented Equipment", "RE Rental", "RE Undefined Rent1", "Undefined Rented Equipment" } },
 			};
 			foreach (var type in resourceTypes)
 			{

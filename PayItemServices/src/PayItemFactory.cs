@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using TalvoNix.JobServices;
 
 namespace TalvoNix.PayItemServices
@@ -22,6 +23,14 @@ namespace TalvoNix.PayItemServices
 		public static void Initialize()
 		{
 			mInstance.Init(new PayItem(), "PayItems");
+			// The total price of the job's pay items is the job's price, which the competitors' bids are set against.
+			mInstance.BusinessObjectsUpdated += e =>
+			{
+				if (e.UpdatedArgsList.Any(update => update.Contains("TotalPrice")))
+				{
+					ResourceServices.CompetitorFactory.GetFactory().HandlePriceUpdated(e.Job, mInstance.GetBusinessObjects(e.Job).Cast<PayItem>().Where(payItem => payItem.IsLeaf).Sum(payItem => payItem.TotalPrice));
+				}
+			};
 		}
 
 		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)

@@ -5,7 +5,7 @@ using TalvoNix.JobServices;
 
 namespace TalvoNix.PayItemServices
 {
-	/// <summary>A named setting of a job kept for an owner (a dialog, a filter), as text (table ProposalSettings).</summary>
+	/// <summary>A named setting of a job kept for an owner (a dialog, a filter), as text and data (table ProposalSettings).</summary>
 	public class ProposalSetting : BusinessObject
 	{
 		public ProposalSetting()
@@ -41,6 +41,14 @@ namespace TalvoNix.PayItemServices
 		{
 			get { return GetColumnString("Value"); }
 			set { SetColumnValueDirect("Value", value); }
+		}
+
+		/// <summary>The setting's data kept whole (e.g. a dialog's saved data set); null when none.</summary>
+		[DatabaseColumn("Image", SqlDbType.Image, 16)]
+		public byte[] Image
+		{
+			get { return GetColumnValue("Image") as byte[]; }
+			set { SetColumnValueDirect("Image", value); }
 		}
 	}
 
@@ -82,6 +90,12 @@ namespace TalvoNix.PayItemServices
 		/// <summary>Keeps the owner's setting of that name (made on first save).</summary>
 		public void SaveSetting(Job job, string owner, string name, string value)
 		{
+			SaveSetting(job, owner, name, value, null);
+		}
+
+		/// <summary>Keeps the owner's setting of that name with its data (made on first save).</summary>
+		public void SaveSetting(Job job, string owner, string name, string value, byte[] image)
+		{
 			ProposalSetting setting = Find(job, owner, name);
 			if (setting == null)
 			{
@@ -90,6 +104,14 @@ namespace TalvoNix.PayItemServices
 				setting.Name = name;
 			}
 			setting.Value = value;
+			setting.Image = image;
+		}
+
+		/// <summary>The data of the owner's setting of that name; null when the job has none.</summary>
+		public byte[] GetImage(Job job, string owner, string name)
+		{
+			ProposalSetting setting = Find(job, owner, name);
+			return (setting == null ? null : setting.Image);
 		}
 	}
 }

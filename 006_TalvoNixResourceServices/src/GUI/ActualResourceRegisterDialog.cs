@@ -345,6 +345,9 @@ namespace TalvoNix.ResourceServices.GUI
 			RegisterController registerController;
 
 			registerController = new RegisterController(mJob, this, ActualResourceFactory.GetFactory(), grid, null, false, "ActualResourceType", (int)actualResourceType);
+			registerController.AddAction("EditActivate", "Activate", ActualResourceFactory.GetFactory().ActionConsumer, "HandleActivateDeactivate");
+			registerController.AddAction("EditDeactivate", "Deactivate", ActualResourceFactory.GetFactory().ActionConsumer, "HandleActivateDeactivate");
+			registerController.AddAction("EditAssignUserAccount", "Assign User Account...", ActualResourceFactory.GetFactory().ActionConsumer, "HandleAssignUserAccount");
 
 			// restrict the ResourceUID lookup to only valid types
 			BusinessObjectLookUpController boluc = registerController.GetBoluc(grid.PrimaryView, ActualResourceFactory.GetFactory(), "ResourceUID");

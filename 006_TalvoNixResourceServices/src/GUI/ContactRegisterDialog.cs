@@ -19,9 +19,25 @@ namespace TalvoNix.ResourceServices.GUI
 	{
 		private GridControlEx.ViewLoadedHandler mViewLoadedHandler;
 		private FilterFitEventHandler mFilterFitHandler;
+		private MenuStrip menuStrip;
+		private ToolStripMenuItem menuItemFile;
+		private ToolStripMenuItem menuItemOutlookImport;
 
 		public ContactRegisterDialog()
 		{
+			menuStrip = new MenuStrip();
+			menuItemFile = new ToolStripMenuItem();
+			menuItemOutlookImport = new ToolStripMenuItem();
+			menuStrip.Name = "menuStrip";
+			menuStrip.Items.Add(menuItemFile);
+			menuItemFile.Name = "menuItemFile";
+			menuItemFile.Text = "&File";
+			menuItemFile.DropDownItems.Add(menuItemOutlookImport);
+			menuItemOutlookImport.Name = "menuItemOutlookImport";
+			menuItemOutlookImport.Text = "Import from &Outlook...";
+			menuItemOutlookImport.Click += new EventHandler(HandleOutlookImport);
+			Controls.Add(menuStrip);
+			MainMenuStrip = menuStrip;
 			HandleVisualStyleChanged();
 		}
 

@@ -215,6 +215,7 @@ namespace TalvoNix.ResourceServices.GUI
                     // and registered with the undo controller so member edits undo together with
                     // the record.
                     mMembersRegisterController = new RegisterController(mJob, this, ResourceAssemblyMemberFactory.GetFactory(), grid, businessObjects, false, "ResourceAssemblyUID", mResourceAssembly.UID);
+                    mMembersRegisterController.AddAction("InsertResource", "Insert Resource...", ResourceAssemblyMemberFactory.GetFactory().ActionConsumer, "HandleInsertResource");
                     mRecordDialogController.UndoController.AddChildController(mMembersRegisterController);
                 }
                 else

@@ -47,6 +47,7 @@ namespace TalvoNix.ResourceServices.GUI
 
 			// Create the register controller
 			mRegisterController = new RegisterController(mJob, this, new BusinessObjectFactory[] { ResourceAssemblyFactory.GetFactory(), ResourceAssemblyMemberFactory.GetFactory() }, grid, null, false);
+			mRegisterController.AddAction("InsertResource", "Insert Resource...", ResourceAssemblyFactory.GetFactory().ActionConsumer, "HandleInsertResource");
 
             // The member detail view allows multi-select only when the grid defines a detail view.
             if (grid.DetailViewCount > 0)

@@ -18,6 +18,7 @@ namespace TalvoNix.DataFoundationServices.GUI
 
 		public WbsRecordDialog()
 		{
+			menuItemViewDefaultDataBlocks.Click += new EventHandler(HandleViewDefaultDataBlocks);
 		}
 
 		public void Init(RecordDialogController controller)

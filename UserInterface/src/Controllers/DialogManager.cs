@@ -75,6 +75,11 @@ namespace TalvoNix.UserInterface
 		{
 			Form dialog = (Form)Activator.CreateInstance(dialogType ?? typeof(StandardRegisterDialog));
 			InitRegisterDialog(dialog, job, factory);
+			if (String.IsNullOrEmpty(dialog.Text))
+			{
+				// A register whose window gives itself no title: its objects in words and the job.
+				dialog.Text = factory.HumanReadableName + " - " + job.Code;
+			}
 			RegisterOpenDialog(job, factory, dialog);
 			return dialog;
 		}

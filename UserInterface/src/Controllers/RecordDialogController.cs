@@ -52,6 +52,31 @@ namespace TalvoNix.UserInterface
 			{
 				((Form)parent).FormClosing += (s, e) => FormAboutToClose?.Invoke(this, EventArgs.Empty);
 			}
+			if (factory != null && parent != null)
+			{
+				BusinessObjectsDeletedEventHandler deletedHandler = HandleBusinessObjectsDeleted;
+				factory.BusinessObjectsDeleted += deletedHandler;
+				parent.Disposed += (s, e) => factory.BusinessObjectsDeleted -= deletedHandler;
+			}
+		}
+
+		/// <summary>The dialog lets go of its objects that were deleted (HandleBusinessObjectRemoved for each).</summary>
+		private void HandleBusinessObjectsDeleted(BusinessObjectsDeletedEventArgs e)
+		{
+			if (e.Job != mJob)
+			{
+				return;
+			}
+			if (GuiThreadInvoker.InvokeRequired)
+			{
+				GuiThreadInvoker.BeginInvoke(new BusinessObjectsDeletedEventHandler(HandleBusinessObjectsDeleted), e);
+				return;
+			}
+			foreach (BusinessObject bo in e.BusinessObjects.OfType<BusinessObject>().Where(bo => mBusinessObjects.Contains(bo)))
+			{
+				mBusinessObjects.Remove(bo);
+				HandleBusinessObjectRemoved(bo);
+			}
 		}
 
 		/// <summary>Asked for the object that the dialog's New command makes; by default the factory makes one.</summary>
@@ -607,6 +632,11 @@ namespace TalvoNix.UserInterface
 				{
 					value = 0;
 				}
+				else if (type == typeof(string))
+				{
+					// A text column holds "" when empty, as a new object's does.
+					value = String.Empty;
+				}
 				return true;
 			}
 			if (type == typeof(double))
@@ -643,8 +673,10 @@ namespace TalvoNix.UserInterface
 			{
 				return new LookUpRow[0];
 			}
+			// An object whose type gives no text of its own (ToString names the type) shows its display column.
+			ColumnInfo display = factory.ColumnInfos.FirstOrDefault(c => c.IsDisplayField);
 			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsOffered)
-				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
+				.Select(bo => new LookUpRow(bo.UID, (display != null && bo.ToString() == bo.GetType().ToString() ? bo.GetColumnValueText(display.mColumnName) : bo.ToString())))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
 			if (IsNullAllowed)

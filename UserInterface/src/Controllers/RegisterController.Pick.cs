@@ -64,8 +64,9 @@ namespace TalvoNix.UserInterface
 
 		/// <summary>
 		/// Lets the user pick objects of the factory in a selection register and inserts them
-		/// under the objects selected in the view (e.g. resources into an assembly), as the
-		/// factory of those objects allows; includeChildren copies the picked objects' children too.
+		/// under the objects selected in the view (e.g. resources into an assembly), or under the
+		/// register's record objects when the view has none, as the factory of those objects
+		/// allows; includeChildren copies the picked objects' children too.
 		/// </summary>
 		public void ShowPickRegister(Job job, BusinessObjectFactory factory, GridViewEx targetView, bool allowMultiSelect, bool includeChildren)
 		{
@@ -73,6 +74,11 @@ namespace TalvoNix.UserInterface
 			if (targets.Count == 0 && targetView.GetFocusedRow() is BusinessObject)
 			{
 				targets.Add(targetView.GetFocusedRow());
+			}
+			if (targets.Count == 0 && targetView == View && mRecordBusinessObjects != null)
+			{
+				// An empty register of a record's objects (e.g. a crew without members) inserts under the record.
+				targets.AddRange(mRecordBusinessObjects);
 			}
 			if (targets.Count == 0)
 			{

@@ -255,6 +255,43 @@ namespace TalvoNix.UserInterface
 			mActions[button] = action;
 		}
 
+		/// <summary>
+		/// Adds the action of the register's window with the identifier to the register's bar, run
+		/// by the consumer's handler of that name (a method (object, BusinessObjectActionEventArgs),
+		/// as the action consumers have) on the register's selection: when the command is chosen, or
+		/// when the window's ActionManager.DoAction runs the action while the register's grid has the
+		/// focus. The consumer has its say on the command with the register's other consumers.
+		/// </summary>
+		public void AddAction(string identifier, string text, IActionConsumer consumer, string handlerName)
+		{
+			SecurityServices.Action action = ActionRepository.Instance.GetAction(ParentForm.GetType(), identifier);
+			EventHandler<BusinessObjectActionEventArgs> handler = (EventHandler<BusinessObjectActionEventArgs>)Delegate.CreateDelegate(
+				typeof(EventHandler<BusinessObjectActionEventArgs>), consumer, handlerName);
+			EventHandler<ActionEventArgs> executeHandler = (s, e) =>
+			{
+				BusinessObjectActionEventArgs args = e as BusinessObjectActionEventArgs;
+				if (args == null && e.ParentForm == ParentForm && mGrid.ContainsFocus)
+				{
+					args = CreateActionEventArgs();
+					args.Action = e.Action;
+				}
+				if (args != null && args.Controller == this)
+				{
+					handler(s, args);
+				}
+			};
+			action.ExecuteHandler += executeHandler;
+			mGrid.Disposed += (s, e) => action.ExecuteHandler -= executeHandler;
+			AddActionConsumer(consumer);
+			AddAction(action, text, (s, e) =>
+			{
+				if (IsActionEnabled(action))
+				{
+					action.Execute(CreateActionEventArgs());
+				}
+			});
+		}
+
 		public void AddActionConsumer(IActionConsumer consumer)
 		{
 			if (!mConsumers.Contains(consumer))

@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace TalvoNix.UserInterface
 {
 	/// <summary>
-	/// The layout of the WBS record dialog: its fields above the grid of its details.
+	/// The layout of the WBS record dialog: its menu (View, Default Data Blocks), its fields above the
+	/// grid of its details.
 	/// </summary>
 	public class WbsRecordForm : RecordForm
 	{
@@ -32,6 +33,9 @@ namespace TalvoNix.UserInterface
 		public Label lblLastChangedOnTitle;
 		public GridControlEx gridDetails;
 		private Panel pnlDetails;
+		private MenuStrip menuStrip;
+		private ToolStripMenuItem menuItemView;
+		public ToolStripMenuItem menuItemViewDefaultDataBlocks;
 
 		public WbsRecordForm()
 		{
@@ -105,6 +109,16 @@ namespace TalvoNix.UserInterface
 			pnlDetails.Height = 220;
 			pnlDetails.Controls.Add(gridDetails);
 			Controls.Add(pnlDetails);
+			menuStrip = new MenuStrip();
+			menuStrip.Name = "menuStrip";
+			menuItemView = new ToolStripMenuItem("&View");
+			menuItemView.Name = "menuItemView";
+			menuItemViewDefaultDataBlocks = new ToolStripMenuItem("&Default Data Blocks");
+			menuItemViewDefaultDataBlocks.Name = "menuItemViewDefaultDataBlocks";
+			menuItemView.DropDownItems.Add(menuItemViewDefaultDataBlocks);
+			menuStrip.Items.Add(menuItemView);
+			Controls.Add(menuStrip);
+			MainMenuStrip = menuStrip;
 			pnlDetails.BringToFront();
 			pnlFields.BringToFront();
 			ClientSize = new System.Drawing.Size(560, 640);

@@ -259,6 +259,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 					gridColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
 					gridColumn.ReadOnly = !OptionsBehavior.Editable || !column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly || IsReadOnlyMember(column.FieldName);
 					gridColumn.Frozen = column.Fixed == FixedStyle.Left;
+					if (gridColumn.Frozen)
+					{
+						// A frozen column keeps its width: DataGridView refuses to fill with a frozen column.
+						gridColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+					}
 					gridColumn.Resizable = mOptionsCustomization.AllowColumnResizing && column.OptionsColumn.AllowSize ? DataGridViewTriState.True : DataGridViewTriState.False;
 					gridColumn.HeaderCell.Style.Alignment = column.AppearanceHeader.GetAlignment(DataGridViewContentAlignment.MiddleLeft);
 					gridColumn.DefaultCellStyle.Alignment = column.AppearanceCell.GetAlignment(IsNumeric(GetMemberType(column.FieldName)) ? DataGridViewContentAlignment.MiddleRight : DataGridViewContentAlignment.MiddleLeft);
@@ -369,7 +374,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 				{
 					pair.Key.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 					pair.Key.Width = pair.Key.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+					// The new width lays the grid out anew (outside BeginUpdate), which rebuilds the column map.
 					column.Width = pair.Key.Width;
+					return;
 				}
 			}
 		}

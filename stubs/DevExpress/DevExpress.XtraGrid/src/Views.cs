@@ -57,10 +57,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		internal abstract void DataSourceChanged();
 
-		/// <summary>The list the view shows (the grid's DataSource as a list).</summary>
+		/// <summary>The list the view shows (the grid's DataSource as a list: a table's DataView).</summary>
 		public object DataSource
 		{
-			get { return GridControl == null ? null : GridControl.DataSource; }
+			get { return GridControl == null ? null : GridControl.DataSource is System.Data.DataTable ? ((System.Data.DataTable)GridControl.DataSource).DefaultView : GridControl.DataSource; }
 		}
 
 		/// <summary>Writes the value in the open cell editor to its row.</summary>

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using TalvoNix.JobServices;
+using TalvoNix.ResourceServices;
+using TalvoNix.ResourceServices.GUI;
+using TalvoNix.UserInterface;
+using Xunit;
+
+namespace TalvoNix.Tests
+{
+	/// <summary>
+	/// The commands of 006's registers (the consumers' actions and the labour rates import) as the
+	/// user chooses them in the windows Estimate.exe opens; the modal windows they open are answered
+	/// as a user would.
+	/// </summary>
+	public class ResourceCommandTests
+	{
+		private static Job[] Jobs(Job job)
+		{
+			return new[] { job };
+		}
+
+		private static Resource CreateResource(Job job, string code)
+		{
+			return (Resource)BusinessObjectFactory.RequestWork(Jobs(job), ResourceFactory.GetFactory(), "CreateResource", true, job, code, LaborResource.ResourceTypeID);
+		}
+
+		private static T OpenRegister<T>(Job job, BusinessObjectFactory factory) where T : Form
+		{
+			T register = (T)DialogManager.CreateRegisterDialog(job, factory, typeof(T));
+			register.Show();
+			Application.DoEvents();
+			return register;
+		}
+
+		/// <summary>The register's command of the action (on the bar of the grid).</summary>
+		private static ToolStripItem Command(GridControlEx grid, string identifier)
+		{
+			return grid.Controls.OfType<ToolStrip>().Single().Items[identifier];
+		}
+
+		private static void Focus(GridControlEx grid, object row)
+		{
+			GridViewEx view = grid.PrimaryView;
+			for (int i = 0; i < view.RowCount; i++)
+			{
+				if (view.GetRow(view.GetVisibleRowHandle(i)) == row)
+				{
+					view.ClearSelection();
+					view.FocusedRowHandle = view.GetVisibleRowHandle(i);
+					view.SelectRow(view.FocusedRowHandle);
+				}
+			}
+		}
+
+		/// <summary>Picks the object in the selection register that comes up, with OK.</summary>
+		private static Func<Form, bool> Pick(object row)
+		{
+			return form =>
+			{
+				SelectionRegister register = form as SelectionRegister;
+				if (register == null)
+				{
+					return false;
+				}
+				Focus(register.gridControl, row);
+				((Button)register.Controls.Find("btnOK", true).Single()).PerformClick();
+				return true;
+			};
+		}
+
+		/// <summary>
+		/// A workbook of one craft in the layout the import reads: craft, location and dates in A2:A5,
+		/// "ID" in C38 and below it three sections (wage scales) of the crafts' codes, descriptions and
+		/// rates from column F (base wage, FICA, ...).
+		/// </summary>
+		private static void WriteLabourRates(string path)
+		{
+			using (XLWorkbook workbook = new XLWorkbook())
+			{
+				IXLWorksheet sheet = workbook.AddWorksheet("Carpenters 2026");
+				sheet.Cell(2, 1).Value = "Carpenter";
+				sheet.Cell(3, 1).Value = "Springfield";
+				sheet.Cell(4, 1).Value = new DateTime(2026, 1, 1);
+				sheet.Cell(5, 1).Value = new DateTime(2026, 12, 31);
+				sheet.Cell(38, 3).Value = "ID";
+				for (int section = 0; section < 3; section++)
+				{
+					int row = 39 + 3 * section;
+					sheet.Cell(row, 3).Value = "CARP";
+					sheet.Cell(row, 4).Value = "Carpenter";
+					sheet.Cell(row + 1, 3).Value = "FORE";
+					sheet.Cell(row + 1, 4).Value = "Foreman";
+					for (int column = 6; column <= 20; column++)
+					{
+						sheet.Cell(row, column).Value = (column == 6 ? 30 + 3 * section : column == 7 ? 2.5 : 0);
+						sheet.Cell(row + 1, column).Value = (column == 6 ? 40 + 4 * section : 0);
+					}
+				}
+				workbook.SaveAs(path);
+			}
+		}
+
+		[Fact]
+		public void LabourRatesImport_ReadsTheWorkbook_AndSetsTheRatesOfTheJobsLabourResources()
+		{
+			Job job = UIFixture.NewJob("UILabourImport");
+			string path = Path.Combine(Path.GetTempPath(), "TalvoNix.LabourRates.xlsx");
+			WriteLabourRates(path);
+			List<string> messages = new List<string>();
+
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			{
+				UiDriver.Run(() => Command(register.resourceRegisterControl.gridLabor, "ImportLaborExcel").PerformClick(),
+					form =>
+					{
+						ImportLaborExcelDialog dialog = form as ImportLaborExcelDialog;
+						if (dialog == null)
+						{
+							return false;
+						}
+						dialog.txtPath.Text = path;
+						dialog.btnOpen.PerformClick();
+						dialog.btnImport.PerformClick();
+						return true;
+					},
+					UiDriver.AnswerMessageBox(messages, DialogResult.OK));
+			}
+
+			Resource carpenter = (Resource)ResourceFactory.GetFactory().GetBusinessObject(job, "Code", "CARP");
+			Assert.IsType<LaborResource>(carpenter);
+			Assert.Equal("Carpenter", carpenter.Description);
+			Assert.Equal(30.0, carpenter.GetUnitCost(1, CostCategoryManager.GetCostCategoryIndex("Labor Base")).StoredValue);
+			Assert.Equal(2.5, carpenter.GetUnitCost(1, CostCategoryManager.GetCostCategoryIndex("FICA")).StoredValue);
+			Assert.Equal(36.0, carpenter.GetUnitCost(3, CostCategoryManager.GetCostCategoryIndex("Labor Base")).StoredValue);
+			Assert.Single(messages);
+			job.Close();
+		}
+
+		[Fact]
+		public void EmployeesRegister_Deactivate_MakesTheSelectedEmployeeInactive()
+		{
+			Job job = UIFixture.NewJob("UIEmployees");
+			ActualResource employee = (ActualResource)BusinessObjectFactory.RequestWork(Jobs(job), ActualResourceFactory.GetFactory(), "CreateActualResource", true,
+				job, ActualResourceTypes.Employee, "E1", "Pat", CreateResource(job, "CARP"));
+			List<string> messages = new List<string>();
+
+			using (ActualResourceRegisterDialog register = OpenRegister<ActualResourceRegisterDialog>(job, ActualResourceFactory.GetFactory()))
+			{
+				Focus(register.gridEmployees, employee);
+				Assert.False(Command(register.gridEmployees, "EditActivate").Enabled);
+				UiDriver.Run(() => Command(register.gridEmployees, "EditDeactivate").PerformClick(), UiDriver.AnswerMessageBox(messages, DialogResult.Yes));
+				// The work was queued on the business-object thread; a waited request runs after it.
+				BusinessObjectFactory.RequestWork(Jobs(job), ActualResourceFactory.GetFactory(), "GetBusinessObjectsCount", true, job);
+			}
+
+			Assert.False(employee.IsActive);
+			job.Close();
+		}
+
+		[Fact]
+		public void ResourcesRegister_CopyToResourceFile_PutsTheResourceInThePickedFile()
+		{
+			Job job = UIFixture.NewJob("UIResourceFile");
+			Resource carpenter = CreateResource(job, "CARP");
+			ResourceFile file = (ResourceFile)BusinessObjectFactory.RequestWork(Jobs(job), ResourceFileFactory.GetFactory(), "CreateResourceFile", true, job, "Carpentry");
+
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			{
+				Focus(register.resourceRegisterControl.gridAll, carpenter);
+				UiDriver.Run(() => Command(register.resourceRegisterControl.gridAll, "CopyToResourceFile").PerformClick(), Pick(file));
+			}
+
+			// In its own job the resource is its own copy: it is put in the file.
+			Assert.Equal(file, carpenter.ResourceFile);
+			job.Close();
+		}
+
+		[Fact]
+		public void CrewsRegister_InsertResource_MakesThePickedResourceAMemberOfTheCrew()
+		{
+			Job job = UIFixture.NewJob("UICrews");
+			Resource carpenter = CreateResource(job, "CARP");
+			ResourceAssembly crew = (ResourceAssembly)BusinessObjectFactory.RequestWork(Jobs(job), ResourceAssemblyFactory.GetFactory(), "CreateResourceAssembly", true, job, "CREW1");
+
+			using (ResourceAssemblyRegisterDialog register = OpenRegister<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
+			{
+				Focus(register.grid, crew);
+				UiDriver.Run(() => Command(register.grid, "InsertResource").PerformClick(), Pick(carpenter));
+			}
+
+			Assert.Equal(carpenter, ((ResourceAssemblyMember)crew.Members.Cast<object>().Single()).GetResource());
+			job.Close();
+		}
+	}
+}
