@@ -164,6 +164,42 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void WbsDetailRecordDialog_BlankedCode_IsKeptEmpty()
+		{
+			Job job = UIFixture.NewJob("UIBlankCode");
+			Wbs wbs = (Wbs)WbsFactory.GetFactory().InsertNewObjects(job, null, null, null, false).Single();
+			WbsDetail detail = (WbsDetail)WbsDetailFactory.GetFactory().InsertNewObjects(job, new System.Collections.ArrayList { wbs }, null, null, false).Single();
+			WbsDetailRecordDialog dialog = UIFixture.OpenRecord<WbsDetailRecordDialog>(job, detail);
+			dialog.txtCode.Text = "D1";
+			dialog.btnOK.PerformClick();
+			Assert.Equal("D1", detail.Code);
+
+			dialog = UIFixture.OpenRecord<WbsDetailRecordDialog>(job, detail);
+			dialog.txtCode.Text = "";
+			dialog.btnOK.PerformClick();
+
+			Assert.Equal("", detail.Code);
+			Assert.False(dialog.Visible);
+			job.Close();
+		}
+
+		[Fact]
+		public void WbsRecordDialog_ViewDefaultDataBlocks_GivesTheDialogItsFirstSize()
+		{
+			Job job = UIFixture.NewJob("UIWbsLayout");
+			Wbs wbs = (Wbs)WbsFactory.GetFactory().InsertNewObjects(job, null, null, null, false).Single();
+			WbsRecordDialog dialog = UIFixture.OpenRecord<WbsRecordDialog>(job, wbs);
+			System.Drawing.Size size = dialog.ClientSize;
+			dialog.ClientSize = new System.Drawing.Size(size.Width + 100, size.Height + 50);
+
+			dialog.menuItemViewDefaultDataBlocks.PerformClick();
+
+			Assert.Equal(size, dialog.ClientSize);
+			dialog.Close();
+			job.Close();
+		}
+
+		[Fact]
 		public void RecordDialog_Cancel_TakesBackTheObjectItMade()
 		{
 			Job job = UIFixture.NewJob("UICancel");
