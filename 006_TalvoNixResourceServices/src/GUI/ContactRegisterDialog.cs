@@ -37,7 +37,6 @@ namespace TalvoNix.ResourceServices.GUI
 			menuItemOutlookImport.Text = "Import from &Outlook...";
 			menuItemOutlookImport.Click += new EventHandler(HandleOutlookImport);
 			Controls.Add(menuStrip);
-			MainMenuStrip = menuStrip;
 			HandleVisualStyleChanged();
 		}
 

@@ -282,7 +282,6 @@ namespace TalvoNix.UserInterface
 			};
 			action.ExecuteHandler += executeHandler;
 			mGrid.Disposed += (s, e) => action.ExecuteHandler -= executeHandler;
-			AddActionConsumer(consumer);
 			AddAction(action, text, (s, e) =>
 			{
 				if (IsActionEnabled(action))
@@ -290,6 +289,7 @@ namespace TalvoNix.UserInterface
 					action.Execute(CreateActionEventArgs());
 				}
 			});
+			AddActionConsumer(consumer);
 		}
 
 		public void AddActionConsumer(IActionConsumer consumer)

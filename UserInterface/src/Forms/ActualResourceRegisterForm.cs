@@ -59,6 +59,7 @@ namespace TalvoNix.UserInterface
 			AddRow(null, tabs);
 			Controls.Add(pnlFields);
 			ClientSize = new Size(640, 480);
+			Text = "Employees and Machines";
 		}
 
 		private void AddRow(Control caption, Control control)
