@@ -233,6 +233,11 @@ namespace TalvoNix.ServiceProviders.Api
 				BusinessObject bo;
 				if (operation == Operation.Insert)
 				{
+					// The columns are checked before the object is made, so a bad record leaves none.
+					foreach (XElement column in recordXml.Elements().Where(e => e.Name.LocalName != "ObjectRef"))
+					{
+						ConvertValue(GetColumn(factory, column.Name.LocalName), column.Value);
+					}
 					using (new BatchHelper(job, factory))
 					{
 						List<BusinessObject> created = factory.InsertNewObjects(job, null, null, null, false);

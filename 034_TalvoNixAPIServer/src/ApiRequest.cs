@@ -244,9 +244,10 @@ namespace TalvoNix.API.Server
                 using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(settingsXml)))
                 {
                     // ReadOuterXml and ReadInnerXml in the cases below move the reader past the
-                    // current element. The loop must not assume it is still positioned on that
-                    // node.
-                    while (reader.Read())
+                    // current element onto the next node, so those cases go round without another
+                    // Read.
+                    reader.Read();
+                    while (!reader.EOF)
                     {
                         
                         string nodeName = reader.Name;
@@ -258,34 +259,35 @@ namespace TalvoNix.API.Server
                                 // escaped and element.Value gives back the original markup.
                                 // GetRequestIDFromAttribute parses that markup again.
                                 this.GetRequestIDFromAttribute(new XElement("ReturnURI", reader.ReadOuterXml()));
-                                break;
+                                continue;
                             case "GetRequestStatus":
                                 this.IsGetStatusUpdateRequest = true;
                                 this.GetRequestIDFromAttribute(new XElement("ReturnURI", reader.ReadOuterXml()));
-                                break;
+                                continue;
                             case "RequestID":
                                 this.RequestIncludedRequestID = true;
                                 // Any RequestID element in the settings can set the ID. A later
                                 // GetSavedResponse or GetRequestStatus node in document order
                                 // overwrites it.
                                 this.SetRequestID(reader.ReadInnerXml());
-                                break;
+                                continue;
                             case "AsyncCall":
                                 this.IsAsync = true;
                                 break;
                             case "ReturnURI":
                                 XElement returnURI = new XElement("ReturnURI", reader.ReadOuterXml());
                                 this.SetReturnUri(returnURI);
-                                break;
+                                continue;
                             case "Username":
                                 this.SetUserName(reader.ReadInnerXml());
-                                break;
+                                continue;
                             case "Password":
                                 this.SetPassword(reader.ReadInnerXml());
-                                break;
+                                continue;
                             default:
                                 break;
                         }
+                        reader.Read();
                     }
                 }
             }

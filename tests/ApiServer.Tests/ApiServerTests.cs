@@ -146,6 +146,20 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void FailedInsert_LeavesNoObject_WhenAnotherRecordOfTheJobIsSaved()
+		{
+			CreateJobFile("APIJOB3");
+			XElement reply = SendHttp(Request(Guid.NewGuid(), "", "<Jobs><Job Code=\"APIJOB3\"><Insert>" +
+				"<PriceCategory><NoSuchColumn>1</NoSuchColumn></PriceCategory><LaborBurdenClass><Code>LB1</Code></LaborBurdenClass>" +
+				"</Insert></Job></Jobs>"));
+
+			Assert.Equal(new[] { "false", "true" }, reply.Descendants("Record").Select(r => r.Attribute("Success").Value));
+			Job saved = Job.LoadJob("APIJOB3");
+			Assert.Empty(PriceCategoryFactory.GetFactory().GetBusinessObjects(saved));
+			saved.Close();
+		}
+
+		[Fact]
 		public void UpdateAndDelete_FindTheirRecordByTheObjectRefKeys()
 		{
 			CreateJobFile("APIJOB2");
@@ -181,8 +195,9 @@ namespace TalvoNix.Tests
 			Assert.Contains("Job 'NOSUCHJOB' was not found.", reply.Element("Jobs").Element("Job").Elements("Errors").Elements("Error").Select(e => e.Value));
 		}
 
+		/// <summary>Settings written without line breaks: each element after one read whole still counts.</summary>
 		[Fact]
-		public void AsyncRequest_IsAcknowledged_AndItsResponseGoesToTheReturnURI()
+		public void CompactAsyncRequest_IsAcknowledged_AndItsResponseGoesToTheReturnURI()
 		{
 			using (var receiver = new HttpListener())
 			using (var received = new ManualResetEventSlim())
@@ -202,7 +217,7 @@ namespace TalvoNix.Tests
 				}, null);
 
 				Guid id = Guid.NewGuid();
-				XElement ack = SendHttp(Request(id, "<AsyncCall/><ReturnURI>http://127.0.0.1:18808/</ReturnURI>", "<Jobs/>"));
+				XElement ack = SendHttp("<HD><Settings><RequestID>" + id + "</RequestID><AsyncCall/><ReturnURI>http://127.0.0.1:18808/</ReturnURI></Settings><Jobs/></HD>");
 				Assert.Equal(id.ToString(), ack.Element("RequestID").Value);
 				Assert.Equal("RequestReceived", ack.Element("Status").Value);
 

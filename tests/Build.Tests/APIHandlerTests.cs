@@ -6,6 +6,10 @@ using System.Web.Hosting;
 using TalvoNix.API.Common;
 using Xunit;
 
+// Mono can crash while APIHandler's test makes its ASP.NET application domain beside other tests:
+// one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TalvoNix.Tests
 {
     public class APIHandlerTests

@@ -25,6 +25,7 @@ namespace SqlServerUtility.GUI
         private readonly Button btnCreateBBUser = new Button();
         private readonly Button btnTestConnection = new Button();
         private readonly TextBox txtStatus = new TextBox();
+        private bool mIsRead;
 
         public SqlServerUtilityForm()
         {
@@ -132,7 +133,7 @@ namespace SqlServerUtility.GUI
 
         private void ReadInstance(string instanceName)
         {
-            var read = Configuration.Instance.LoadSqlConfig(instanceName);
+            var read = mIsRead = Configuration.Instance.LoadSqlConfig(instanceName);
             var config = Configuration.Instance.SqlServerConfig;
             if (config != null)
             {
@@ -158,14 +159,17 @@ namespace SqlServerUtility.GUI
         private void UpdateState()
         {
             var config = Configuration.Instance.SqlServerConfig;
+            // Settings that could not be read are unknown, and the actions that depend on them stay off.
+            var settings = mIsRead ? config : null;
+            var unknown = config == null ? "-" : "Unknown";
             lblVersion.Text = config == null ? "-" : config.IsSqlVersionSupported ? "Supported" : "Not supported";
-            lblMixedMode.Text = config == null ? "-" : config.IsMixedModeEnabled ? "Enabled" : "Disabled";
-            lblTraceFlag.Text = config == null ? "-" : config.IsTraceFlagSet ? "Set" : "Not set";
-            lblTcpIp.Text = config == null ? "-" : config.IsTcpIpEnabled ? "Enabled" : "Disabled";
-            btnEnableMixedMode.Enabled = config != null && config.CanEnableMixedMode && !config.IsMixedModeEnabled;
-            btnSetTraceFlag.Enabled = config != null && config.CanSetTraceFlags && !config.IsTraceFlagSet;
-            btnEnableTcpIp.Enabled = config != null && config.CanEnableTcpIp && !config.IsTcpIpEnabled;
-            btnCreateBBUser.Enabled = config != null && config.CanCreateBBUser;
+            lblMixedMode.Text = settings == null ? unknown : settings.IsMixedModeEnabled ? "Enabled" : "Disabled";
+            lblTraceFlag.Text = settings == null ? unknown : settings.IsTraceFlagSet ? "Set" : "Not set";
+            lblTcpIp.Text = settings == null ? unknown : settings.IsTcpIpEnabled ? "Enabled" : "Disabled";
+            btnEnableMixedMode.Enabled = settings != null && settings.CanEnableMixedMode && !settings.IsMixedModeEnabled;
+            btnSetTraceFlag.Enabled = settings != null && settings.CanSetTraceFlags && !settings.IsTraceFlagSet;
+            btnEnableTcpIp.Enabled = settings != null && settings.CanEnableTcpIp && !settings.IsTcpIpEnabled;
+            btnCreateBBUser.Enabled = settings != null && settings.CanCreateBBUser;
             btnTestConnection.Enabled = config != null;
         }
 
