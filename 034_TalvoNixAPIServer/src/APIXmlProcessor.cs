@@ -154,6 +154,7 @@ namespace TalvoNix.ServiceProviders.Api
 			if (!mAreFactoriesInitialized)
 			{
 				PriceCategoryFactory.Initialize();
+				PriceCategoryAssignmentFactory.Initialize();
 				LaborBurdenClassFactory.Initialize();
 				mAreFactoriesInitialized = true;
 			}

@@ -164,12 +164,12 @@ namespace TalvoNix.Tests
 		{
 			CreateJobFile("APIJOB2");
 			SendHttp(Request(Guid.NewGuid(), "", "<Jobs><Job Code=\"APIJOB2\"><Insert>" +
-				"<LaborBurdenClass><Code>LB1</Code></LaborBurdenClass><LaborBurdenClass><Code>LB2</Code></LaborBurdenClass>" +
+				"<LaborBurdenClass><Code>LB1</Code></LaborBurdenClass><PriceCategory><Description>PC2</Description></PriceCategory>" +
 				"</Insert></Job></Jobs>"));
 			XElement reply = SendHttp(Request(Guid.NewGuid(), "", "<Jobs><Job Code=\"APIJOB2\">" +
 				"<Update><LaborBurdenClass><ObjectRef><Key Name=\"Code\" Value=\"LB1\"/></ObjectRef><AddOnRatePercent>20</AddOnRatePercent></LaborBurdenClass>" +
 				"<LaborBurdenClass><ObjectRef><Key Name=\"Code\" Value=\"NOPE\"/></ObjectRef></LaborBurdenClass></Update>" +
-				"<Delete><LaborBurdenClass><ObjectRef><Key Name=\"Code\" Value=\"LB2\"/></ObjectRef></LaborBurdenClass></Delete>" +
+				"<Delete><PriceCategory><ObjectRef><Key Name=\"Description\" Value=\"PC2\"/></ObjectRef></PriceCategory></Delete>" +
 				"</Job></Jobs>"));
 
 			XElement job = reply.Element("Jobs").Element("Job");
@@ -180,7 +180,7 @@ namespace TalvoNix.Tests
 			Job saved = Job.LoadJob("APIJOB2");
 			LaborBurdenClassFactory factory = LaborBurdenClassFactory.GetFactory();
 			Assert.Equal(20, ((LaborBurdenClass)factory.GetBusinessObject(saved, "Code", "LB1")).AddOnRatePercent);
-			Assert.Null(factory.GetBusinessObject(saved, "Code", "LB2"));
+			Assert.Empty(PriceCategoryFactory.GetFactory().GetBusinessObjects(saved));
 			saved.Close();
 		}
 
