@@ -19,5 +19,16 @@ namespace TalvoNix.CostItemServices
 		{
 			get { return mFactory.GetBusinessObjectsCount(mJob, "ParentUID", UID) == 0; }
 		}
+
+		/// <summary>
+		/// Cost items are ordered by their place in the cost-item tree, their HiddenSort (a parent's
+		/// key begins its children's, so a parent sorts before them). Anything that is not a cost
+		/// item sorts after this one.
+		/// </summary>
+		public override int CompareTo(object obj)
+		{
+			CostItem that = obj as CostItem;
+			return (that == null ? -1 : String.CompareOrdinal(HiddenSort ?? "", that.HiddenSort ?? ""));
+		}
 	}
 }

@@ -133,6 +133,11 @@ namespace TalvoNix.JobServices
 		/// </summary>
 		private Job LoadJob(string code, Job unloadedJob)
 		{
+			if (!IsBusinessObjectThread)
+			{
+				// Making the job's objects and telling the factories it is ready (which recalculates them) is business-object work.
+				return (Job)RequestWork(new Job[0], this, "LoadJob", true, code, (object)unloadedJob ?? typeof(Job));
+			}
 			lock (mLoadedJobs)
 			{
 				Job loaded;

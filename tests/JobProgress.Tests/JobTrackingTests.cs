@@ -74,8 +74,11 @@ namespace TalvoNix.Tests
 			BusinessObjectManager.Instance.Initialize();
 		}
 
-		/// <summary>A job file with a job total and one cost item under it (each of the CBS, costs from the detail source).</summary>
-		private static Job CreateJob(string code)
+		/// <summary>
+		/// A job file with a job total and one cost item under it (each of the CBS, costs from the detail source);
+		/// withSecondItem: a second cost item under the total.
+		/// </summary>
+		private static Job CreateJob(string code, bool withSecondItem = false)
 		{
 			Initialize();
 			DataSet data = new DataSet(code);
@@ -112,7 +115,7 @@ namespace TalvoNix.Tests
 			costItems.Columns.Add("CostSourceUID", typeof(Guid));
 			costItems.Columns.Add("AllowAsBuiltChoiceId", typeof(int));
 			foreach (string column in new[] { "TakeOffQuantity", "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost",
-				"OriginalBudgetUnitCost", "CurrentBudgetUnitCost", "TotalCost", "ManHoursSummary", "ManHoursSummaryWithMaintenance" })
+				"OriginalBudgetUnitCost", "CurrentBudgetUnitCost", "TotalCost", "ManHoursSummary", "ManHoursSummaryWithMaintenance", "ManHoursPerUMSummary" })
 			{
 				costItems.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
 			}
@@ -123,6 +126,15 @@ namespace TalvoNix.Tests
 			child["TakeOffQuantity"] = 100.0;
 			child["TotalCost"] = 500.0;
 			child["ManHoursSummaryWithMaintenance"] = 40.0;
+			child["ManHoursPerUMSummary"] = 0.4;
+			if (withSecondItem)
+			{
+				DataRow second = costItems.Rows.Add(Guid.NewGuid(), "2", "0 2", root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All);
+				second["TakeOffQuantity"] = 20.0;
+				second["TotalCost"] = 300.0;
+				second["ManHoursSummaryWithMaintenance"] = 60.0;
+				second["ManHoursPerUMSummary"] = 3.0;
+			}
 			DataAccessManager.SaveDataSet(data);
 			return Job.LoadJob(code);
 		}
@@ -143,6 +155,56 @@ namespace TalvoNix.Tests
 			Assert.Equal(100.0, items[1].QuantityPlanned.StoredValue);
 			Assert.Equal(500.0, items[1].TotalCostPlanned);
 			Assert.Equal(40.0, items[1].ManHoursPlanned);
+		}
+
+		/// <summary>A progress entry on the item, made on the business-object thread as the program makes it.</summary>
+		private static void EnterProgress(Job job, ProgressItem item, double quantity, double manHours)
+		{
+			ProgressItemDetail detail = ProgressItemDetailFactory.GetFactory().CreateProgressItemDetail(job, item, ProgressItemDetail.DetailTypes.Direct);
+			detail.QuantityCompletePeriod = new Quantity(detail, quantity);
+			detail.ManHours = manHours;
+		}
+
+		/// <summary>A job with two cost items under its total, tracked, with half of each item done: the job's progress items in cost-item order.</summary>
+		private static ProgressItem[] CreateTrackedJobWithProgress(string code)
+		{
+			Job job = CreateJob(code, true);
+			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
+			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			ProgressItem[] items = ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().OrderBy(pi => pi.HiddenSort).ToArray();
+			BusinessObjectFactory.RequestWork(new[] { job }, typeof(JobTrackingTests), "EnterProgress", true, job, items[1], 50.0, 20.0);
+			BusinessObjectFactory.RequestWork(new[] { job }, typeof(JobTrackingTests), "EnterProgress", true, job, items[2], 10.0, 30.0);
+			return items;
+		}
+
+		[Fact]
+		public void JobTotal_RollsUpItsItems_OnEveryJob()
+		{
+			// The total is recalculated after the items under it whatever their UIDs.
+			for (int run = 0; run < 10; run++)
+			{
+				ProgressItem[] items = CreateTrackedJobWithProgress("TOTAL" + run);
+				Assert.Equal(50.0, items[0].ManHoursComplete);
+				Assert.Equal(100.0, items[0].ManHoursForecast);
+				items[0].JobAttachedTo.Close();
+			}
+		}
+
+		[Fact]
+		public void TrackedJobWithProgress_Reopens_WithTheSameProgressAndForecasts()
+		{
+			ProgressItem[] items = CreateTrackedJobWithProgress("REOPEN");
+			Job job = items[0].JobAttachedTo;
+			job.Save();
+			job.Close();
+
+			// Opened from a thread that is not the business-object thread, as Estimate's Job menu opens it.
+			Job reopened = Job.LoadJob("REOPEN");
+			Assert.True(reopened.IsJobTrackingActive);
+			ProgressItem[] reopenedItems = ProgressItemFactory.GetFactory().GetBusinessObjects(reopened).Cast<ProgressItem>().OrderBy(pi => pi.HiddenSort).ToArray();
+			Assert.Equal(new[] { 50.0, 20.0, 30.0 }, reopenedItems.Select(pi => pi.ManHoursComplete));
+			Assert.Equal(new[] { 100.0, 40.0, 60.0 }, reopenedItems.Select(pi => pi.ManHoursForecast));
+			reopened.Close();
 		}
 
 		[Fact]
