@@ -31,6 +31,7 @@ namespace TalvoNix.JobServices
 		{
 			SetColumnValueDirect("PredefinedID", (int)id);
 			SetColumnValueDirect(kDescription, id.ToString());
+			SetColumnValueDirect("IsMethodAllowed", true);
 		}
 
 		internal ForecastMethod(Job job, object[] columnValues, ForecastMethodFactory factory)
@@ -49,6 +50,14 @@ namespace TalvoNix.JobServices
 		{
 			get { return GetColumnString(kDescription); }
 			set { SetColumnValueDirect(kDescription, value); }
+		}
+
+		/// <summary>Whether the job's items may be given this method (the forecast method choices offer only these).</summary>
+		[DatabaseColumn("IsMethodAllowed", SqlDbType.Bit, 1)]
+		public bool IsMethodAllowed
+		{
+			get { return GetColumnBool("IsMethodAllowed"); }
+			set { SetColumnValueDirect("IsMethodAllowed", value); }
 		}
 
 		public bool IsNone { get { return PredefinedID == (int)PredefinedIds.None; } }
@@ -76,8 +85,8 @@ namespace TalvoNix.JobServices
 	}
 
 	/// <summary>
-	/// Holds each job's forecast methods (table ForecastMethods); a method is created the first time
-	/// it is asked for.
+	/// Holds each job's forecast methods (table ForecastMethods): one of each kind once the job is
+	/// ready, or made the first time it is asked for.
 	/// </summary>
 	public class ForecastMethodFactory : BusinessObjectFactory
 	{
@@ -136,6 +145,23 @@ namespace TalvoNix.JobServices
 		{
 			GetCommand getCommand = new GetCommand(id);
 			return (ForecastMethod)(GetBusinessObject(job, getCommand) ?? CreateBusinessObject(job, new CreateCommand(job, id), getCommand));
+		}
+
+		/// <summary>
+		/// The job gets the methods it lacks, so each can be chosen; a method of a job saved before the
+		/// choice was kept is allowed.
+		/// </summary>
+		public override void HandleJobReady(Job job)
+		{
+			base.HandleJobReady(job);
+			foreach (ForecastMethod.PredefinedIds id in Enum.GetValues(typeof(ForecastMethod.PredefinedIds)))
+			{
+				ForecastMethod method = GetForecastMethod(job, id);
+				if (method.GetColumnValue("IsMethodAllowed") == null)
+				{
+					method.IsMethodAllowed = true;
+				}
+			}
 		}
 
 		public ForecastMethod GetNoneForecastMethod(Job job) { return GetForecastMethod(job, ForecastMethod.PredefinedIds.None); }

@@ -35,8 +35,17 @@ namespace TalvoNix.MainInterface
 					ErrorHandler.Instance.ShowMessage(String.Join(Environment.NewLine, conflicts));
 				}
 			})) { Name = "mnuSwitchToAutoStatus" });
-			mnuTracking.DropDownItems.Add(new ToolStripMenuItem("P&ublish Jobs to Timesheet Warehouse...", null, (s, e) => TimesheetPublisher.PublishToWarehouse(this)) { Name = "mnuPublishToWarehouse" });
-			mnuTracking.DropDownItems.Add(new ToolStripMenuItem("&Remove Jobs from Timesheet Warehouse...", null, (s, e) => TimesheetPublisher.UnpublishFromWarehouse()) { Name = "mnuUnpublishFromWarehouse" });
+			// The warehouse's published jobs are the library job's (JobFactory.LibraryJob): it is loaded first, as the timesheet download loads it.
+			mnuTracking.DropDownItems.Add(new ToolStripMenuItem("P&ublish Jobs to Timesheet Warehouse...", null, (s, e) =>
+			{
+				Startup.OpenLibraryJob();
+				TimesheetPublisher.PublishToWarehouse(this);
+			}) { Name = "mnuPublishToWarehouse" });
+			mnuTracking.DropDownItems.Add(new ToolStripMenuItem("&Remove Jobs from Timesheet Warehouse...", null, (s, e) =>
+			{
+				Startup.OpenLibraryJob();
+				TimesheetPublisher.UnpublishFromWarehouse();
+			}) { Name = "mnuUnpublishFromWarehouse" });
 			mnuTracking.DropDownOpening += (s, e) =>
 			{
 				activate.Enabled = (mJob != null && !mJob.IsLibraryJob && !mJob.IsJobTrackingActive);

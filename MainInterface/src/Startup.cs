@@ -244,10 +244,10 @@ namespace TalvoNix.MainInterface
 		}
 
 		/// <summary>
-		/// Stands in for the handler of the cost-item part, which is not in the build: a job holds no
-		/// cost items, so an account's calculated quantity is what its child accounts contribute
-		/// (their primary quantity to the primary; their secondary quantity, and the primary of those
-		/// contributing it, to the secondary).
+		/// Stands in for the cost-item part's handler, which the cost-item part written here lacks: an
+		/// account's calculated quantity is what its child accounts contribute (their primary quantity
+		/// to the primary; their secondary quantity, and the primary of those contributing it, to the
+		/// secondary).
 		/// </summary>
 		private static Quantity CalculateAccountQuantity(Account account, UnitOfMeasure accountUnit, string columnName, out bool hasMismatchedUnits)
 		{

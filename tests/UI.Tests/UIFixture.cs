@@ -40,6 +40,7 @@ namespace TalvoNix.Tests
 			Directory.CreateDirectory(folder);
 			AppConfiguration.Instance.LocalDatabasesPath = folder;
 			LogManager.ReplaceLogFactory(LoggerFactory.Create(b => b.AddProvider(new CapturingProvider())));
+			GuiThreadInvoker.Initialize();
 			Startup.InitializeFactories();
 		}
 

@@ -6,12 +6,17 @@ using DevExpress.XtraEditors;
 namespace TalvoNix.UserInterface
 {
 	/// <summary>
-	/// The layout of the cash flow dialog: the date and cost item range, the finance choices and the chart (its area is named "Default"; titles 0 and 1 hold the finance cost and the schedule date).
+	/// The layout of the cash flow dialog: the date and cost item range, the finance choices, the job properties,
+	/// display settings and export (table) buttons and the chart (its area is named "Default"; titles 0 and 1 hold
+	/// the finance cost and the schedule date).
 	/// </summary>
 	public class CashFlowForm : HDForm
 	{
 		public Chart mChart;
 		public Button btnZoomReset;
+		public Button btnJobProperties;
+		public Button btnDisplaySettings;
+		public Button btnTable;
 		public CheckBox cbIncludeFinance;
 		public DateEdit deRangeStart;
 		public DateEdit deRangeEnd;
@@ -33,6 +38,9 @@ namespace TalvoNix.UserInterface
 			rbUseCash = Add(top, new RadioButton { AutoSize = true }, "Use cash");
 			rbUsePlug = Add(top, new RadioButton { AutoSize = true }, "Use plug");
 			btnZoomReset = Add(top, new Button(), "Reset zoom");
+			btnJobProperties = Add(top, new Button { AutoSize = true }, "Job properties...");
+			btnDisplaySettings = Add(top, new Button { AutoSize = true }, "Display settings...");
+			btnTable = Add(top, new Button { AutoSize = true }, "Export table...");
 			mChart = new Chart { Dock = DockStyle.Fill };
 			mChart.ChartAreas.Add(new ChartArea("Default"));
 			mChart.Legends.Add(new Legend("Default"));

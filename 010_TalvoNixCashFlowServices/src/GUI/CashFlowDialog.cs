@@ -38,6 +38,13 @@ namespace TalvoNix.CashFlowServices.GUI
 			mOptions = CashFlowOptions.LoadPrevious();
 
 			btnZoomReset.Click += new EventHandler( btnZoomReset_Click );
+			btnJobProperties.Click += new EventHandler( HandleJobProperties );
+			btnDisplaySettings.Click += new EventHandler( HandleDisplaySettings );
+			btnTable.Click += new EventHandler( HandleTable );
+			foreach( string identifier in new[] { "PrintReport", "PreviewReport", "PageSetup" } )
+			{
+				ActionManager.AddActionHandler( identifier, HandlePrintAction );
+			}
 
 			mJob = job;
 			CostItem financeCost =

@@ -379,6 +379,7 @@ namespace TalvoNix.JobProgressServices.GUI
 
 		public ForecastHistoryDialog()
 		{
+			ActionManager.AddActionHandler("ClearFilter", HandleClearFilter);
 		}
 
 		public override void Init(Job job, BusinessObjectFactory factory)

@@ -32,6 +32,7 @@ namespace TalvoNix.JobProgressServices.GUI
         text = UIContent.ForecastMethodSelectionFormTitleSelectedItems;
       }
       grpMain.Text = text;
+      chkKeepNotes.CheckedChanged += new System.EventHandler(HandleKeepNotesCheckedChanged);
 
       // Hide controls that we don't need, and adjust sizing.
       var budgetControls = tlpGroup.Controls.OfType<Control>().Where(c => Object.Equals(c.Tag, "Budget"));

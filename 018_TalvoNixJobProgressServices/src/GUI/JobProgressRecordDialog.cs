@@ -115,6 +115,12 @@ namespace TalvoNix.JobProgressServices.GUI
          btnNext.Text = UIContent.ButtonNext;
 
          DecimalPrecisionController.Changed += HandleDecimalPrecisionChanged;
+
+         // The window's actions (its ribbon's commands).
+         ActionManager.AddActionHandler("NewDirectEntry", HandleNewDirectEntry);
+         ActionManager.AddActionHandler("DefaultDataBlocks", HandleDefaultDataBlocks);
+         ActionManager.AddActionHandler("Print", HandlePrint);
+         ActionManager.AddActionHandler("PrintPreview", HandlePrintPreview);
       }
 
       private bool IsCostItem => mProgressItem is CostItemProgressItem;

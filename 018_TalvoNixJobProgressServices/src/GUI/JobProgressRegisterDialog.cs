@@ -39,6 +39,18 @@ namespace TalvoNix.JobProgressServices.GUI
 			ProgressItemFactory.GetFactory().AccruedCostsModeChanged += new System.EventHandler(HandleAccruedCostsModeChanged);
 
 			JobFactory.GetFactory().BusinessObjectsUpdated += new BusinessObjectFactory.BusinessObjectsUpdatedEventHandler(HandleJobsUpdated);
+
+			// The window's actions, under the identifiers IsActionEnabled checks.
+			ActionManager.AddActionHandler("SetForecastMethod", HandleSetForecastMethod);
+			ActionManager.AddActionHandler("SetForecastMethodSelected", HandleSetForecastMethodForSelected);
+			ActionManager.AddActionHandler("SetRangeOption", HandleSetRangeOption);
+			ActionManager.AddActionHandler("SetRangeOptionSelected", HandleSetRangeOptionForSelected);
+			ActionManager.AddActionHandler("EditPlugForecastSelected", HandleEditPlugForecast);
+			ActionManager.AddActionHandler("SetProductionDriver", HandleSetProductionDriver);
+			ActionManager.AddActionHandler("SetProductionDriverSelected", HandleSetProductionDriverForSelected);
+			ActionManager.AddActionHandler("SetAsBuiltDates", HandleSetAsBuiltDates);
+			ActionManager.AddActionHandler("FilterJobTrackingByUtilizedHasAsBuiltEntries",
+				(sender, e) => HandleFilterByUtilizedHasAsBuiltEntriesTrackingItems(sender, e as BusinessObjectActionEventArgs));
 		}
 
 		/// <summary>

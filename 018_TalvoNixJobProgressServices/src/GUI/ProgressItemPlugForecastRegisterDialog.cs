@@ -29,6 +29,11 @@ namespace TalvoNix.JobProgressServices.GUI
 		/// </summary>
 		public ProgressItemPlugForecastRegisterDialog()
 		{
+			// The window's actions: each shows or hides the caret of its forecast driver.
+			foreach (string identifier in new[] { "ShowTotalDriver", "ShowManHoursDriver", "ShowLaborDriver" })
+			{
+				ActionManager.AddActionHandler(identifier, (sender, e) => HandleShowCaret(sender, e as BusinessObjectActionEventArgs));
+			}
 		}
 
 		private Brush mManHoursBrush = Brushes.IndianRed;

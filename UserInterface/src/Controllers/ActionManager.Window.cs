@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,14 +11,16 @@ using TalvoNix.UserInterface;
 namespace TalvoNix.JobServices
 {
 	/// <summary>
-	/// The commands of one window: a menu command (and a ribbon button when the window has a ribbon)
-	/// per action of the window's type, enabled as the window says and run through the action; and,
-	/// for the window's registers, what the application's ActionManager does.
+	/// The commands of one window: a menu command per action of the window's type (a ribbon button
+	/// when the window has a ribbon, else an item of the window's Actions menu), enabled as the
+	/// window says and run through the action; and, for the window's registers, what the
+	/// application's ActionManager does.
 	/// </summary>
 	public class ActionManager
 	{
 		private readonly Form mForm;
 		private readonly Dictionary<string, ToolStripMenuItem> mMenuCommands = new Dictionary<string, ToolStripMenuItem>();
+		private ToolStripMenuItem mActionsMenu;
 
 		public ActionManager(Form form)
 		{
@@ -51,6 +54,24 @@ namespace TalvoNix.JobServices
 			}
 		}
 
+		/// <summary>
+		/// Joins the handler to the window's action of that identifier: it runs when the action is
+		/// chosen in this window, until the window is disposed.
+		/// </summary>
+		public void AddActionHandler(string identifier, EventHandler<ActionEventArgs> handler)
+		{
+			SecurityServices.Action action = ActionRepository.Instance.GetAction(mForm.GetType(), identifier);
+			EventHandler<ActionEventArgs> windowHandler = (sender, e) =>
+			{
+				if (e.ParentForm == mForm)
+				{
+					handler(sender, e);
+				}
+			};
+			action.ExecuteHandler += windowHandler;
+			mForm.Disposed += (sender, e) => action.ExecuteHandler -= windowHandler;
+		}
+
 		/// <summary>Makes the window's commands: one per action of its type that has none yet.</summary>
 		public void CreateInterface()
 		{
@@ -71,8 +92,33 @@ namespace TalvoNix.JobServices
 					item.ItemClick += (s, e) => Run(action, menuCommand);
 					ribbon.Items.Add(item);
 				}
+				else
+				{
+					GetActionsMenu().DropDownItems.Add(menuCommand);
+				}
 			}
 			UpdateActionAvailability();
+		}
+
+		/// <summary>
+		/// The Actions menu of a window without a ribbon, made on first use in the window's menu bar
+		/// (one is added at the top when its layout has none); its commands are enabled anew as it opens.
+		/// </summary>
+		private ToolStripMenuItem GetActionsMenu()
+		{
+			if (mActionsMenu == null)
+			{
+				mActionsMenu = new ToolStripMenuItem("&Actions") { Name = "mnuActions" };
+				mActionsMenu.DropDownOpening += (s, e) => UpdateActionAvailability();
+				MenuStrip menuStrip = mForm.Controls.OfType<MenuStrip>().FirstOrDefault();
+				if (menuStrip == null)
+				{
+					menuStrip = new MenuStrip { Name = "mnuWindowActions", Dock = DockStyle.Top };
+					mForm.Controls.Add(menuStrip);
+				}
+				menuStrip.Items.Add(mActionsMenu);
+			}
+			return mActionsMenu;
 		}
 
 		/// <summary>The window's command of the action; null when it has none.</summary>

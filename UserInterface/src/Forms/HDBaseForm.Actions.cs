@@ -16,6 +16,13 @@ namespace TalvoNix.UserInterface
 				return mActionManager;
 			}
 		}
+
+		/// <summary>The window's commands are made as it is first shown, once its Init has joined its actions.</summary>
+		protected override void OnLoad(System.EventArgs e)
+		{
+			base.OnLoad(e);
+			ActionManager.CreateInterface();
+		}
 	}
 }
 

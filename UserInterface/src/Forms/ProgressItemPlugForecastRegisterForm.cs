@@ -5,11 +5,12 @@ using DevExpress.XtraEditors;
 namespace TalvoNix.UserInterface
 {
 	/// <summary>
-	/// The layout of the plug forecast register: a grid of the items, the scale-man-hours choice and
-	/// OK / Cancel.
+	/// The layout of the plug forecast register: a menu bar (the window's actions), a grid of the
+	/// items, the scale-man-hours choice and OK / Cancel.
 	/// </summary>
 	public partial class ProgressItemPlugForecastRegisterForm : HDForm
 	{
+		protected MenuStrip menuStrip;
 		protected GridControlEx gridControl;
 		protected CheckEdit cbScaleManHours;
 		protected Button btnOk;
@@ -17,10 +18,13 @@ namespace TalvoNix.UserInterface
 
 		public ProgressItemPlugForecastRegisterForm()
 		{
+			menuStrip = new MenuStrip();
+			menuStrip.Name = "menuStrip";
+			menuStrip.Dock = DockStyle.Top;
 			gridControl = new GridControlEx();
 			gridControl.Name = "gridControl";
-			gridControl.Location = new Point(12, 12);
-			gridControl.Size = new Size(876, 500);
+			gridControl.Location = new Point(12, 36);
+			gridControl.Size = new Size(876, 476);
 			gridControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			cbScaleManHours = new CheckEdit();
 			cbScaleManHours.Name = "cbScaleManHours";
@@ -44,6 +48,7 @@ namespace TalvoNix.UserInterface
 			Controls.Add(cbScaleManHours);
 			Controls.Add(btnOk);
 			Controls.Add(btnCancel);
+			Controls.Add(menuStrip);
 			ClientSize = new Size(900, 560);
 		}
 	}

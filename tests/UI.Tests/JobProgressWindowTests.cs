@@ -1,0 +1,184 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using TalvoNix.CostItemServices;
+using TalvoNix.DataAccess;
+using TalvoNix.JobProgressServices;
+using TalvoNix.JobProgressServices.GUI;
+using TalvoNix.JobServices;
+using TalvoNix.UnitConversionServices;
+using TalvoNix.UserInterface;
+using Xunit;
+
+namespace TalvoNix.Tests
+{
+	/// <summary>
+	/// The commands of 018's windows (their Actions menu or ribbon) as Estimate.exe's Job Tracking menu
+	/// opens them, on a tracked job whose file holds a job total and two cost items.
+	/// </summary>
+	public class JobProgressWindowTests
+	{
+		private static Job CreateTrackedJob(string code)
+		{
+			UIFixture.NewJob(code).Close();
+			DataSet data = DataAccessManager.LoadDataSet(code);
+			DataTable sources = data.Tables[CostSourceFactory.GetFactory().TableName];
+			Guid detailUID = Guid.NewGuid();
+			DataRow source = sources.NewRow();
+			source["UID"] = detailUID;
+			source["Description"] = "Detail";
+			source["SourceType"] = (int)CostSource.SourceTypes.Detail;
+			sources.Rows.Add(source);
+			DataTable items = data.Tables.Add(CostItemFactory.GetFactory().TableName);
+			foreach (string column in new[] { "UID:Guid", "WbsCode", "HiddenSort", "ParentUID:Guid", "PredefinedID:Int32", "IsCBSItem:Boolean",
+				"CostSourceUID:Guid", "AllowAsBuiltChoiceId:Int32", "UnitOfMeasureUID:Guid", "TakeOffQuantity:Double", "TotalCost:Double", "ManHoursSummaryWithMaintenance:Double" })
+			{
+				string[] parts = column.Split(':');
+				items.Columns.Add(parts[0], parts.Length == 1 ? typeof(string) : Type.GetType("System." + parts[1]));
+			}
+			foreach (string column in new[] { "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost", "OriginalBudgetUnitCost",
+				"CurrentBudgetUnitCost", "ManHoursSummary" })
+			{
+				items.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
+			}
+			Guid eachUID = (Guid)data.Tables[UnitOfMeasureFactory.GetFactory().TableName].Select("Name = 'Each'").Single()["UID"];
+			Guid rootUID = Guid.NewGuid();
+			items.Rows.Add(rootUID, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detailUID, 0, eachUID, 1.0, 8000.0, 0.0);
+			items.Rows.Add(Guid.NewGuid(), "1", "0 1", rootUID, 0, true, detailUID, (int)CostItem.AllowAsBuiltChoices.All, eachUID, 100.0, 5000.0, 40.0);
+			items.Rows.Add(Guid.NewGuid(), "2", "0 2", rootUID, 0, true, detailUID, (int)CostItem.AllowAsBuiltChoices.All, eachUID, 20.0, 3000.0, 60.0);
+			DataAccessManager.SaveDataSet(data);
+
+			Job job = Job.LoadJob(code);
+			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
+			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			return job;
+		}
+
+		/// <summary>Job Tracking > Job Progress, with the row of the cost item of that WBS code selected.</summary>
+		private static JobProgressRegisterDialog OpenRegisterSelecting(Job job, string wbsCode)
+		{
+			JobProgressRegisterDialog register = (JobProgressRegisterDialog)DialogManager.Instance.ShowRegisterDialog(job, ProgressItemFactory.GetFactory());
+			GridViewEx view = ((GridControlEx)register.Controls.Find("gridCostItems", true).Single()).PrimaryView;
+			view.ClearSelection();
+			view.SelectRow(Enumerable.Range(0, view.RowCount).Single(h => ((ProgressItem)view.GetRow(h)).WbsCode == wbsCode));
+			return register;
+		}
+
+		/// <summary>Chooses the command from the window's Actions menu (opening the menu first, as the user does).</summary>
+		private static void ChooseAction(HDBaseForm window, string identifier)
+		{
+			((ToolStripMenuItem)window.Controls.OfType<MenuStrip>().Single().Items["mnuActions"]).ShowDropDown();
+			window.ActionManager.GetMenuCommand(identifier).PerformClick();
+		}
+
+		/// <summary>Runs work while a timer handles the first window of type T that opens (10 s at most); whether one opened.</summary>
+		private static bool WhileWindowOpens<T>(System.Action work, Func<T, bool> isIt, Action<T> handle) where T : Form
+		{
+			bool opened = false;
+			int ticks = 0;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (s, e) =>
+				{
+					T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && isIt(f));
+					if (form != null || ++ticks > 200)
+					{
+						timer.Stop();
+					}
+					if (form != null)
+					{
+						opened = true;
+						handle(form);
+					}
+				};
+				timer.Start();
+				work();
+			}
+			return opened;
+		}
+
+		private static ProgressItem GetItem(Job job, string wbsCode)
+		{
+			return ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().Single(pi => pi.WbsCode == wbsCode);
+		}
+
+		[Fact]
+		public void JobProgressRegister_SetForecastMethodSelected_ChangesOnlyTheSelectedItem()
+		{
+			Job job = CreateTrackedJob("UIForecastMethod");
+			JobProgressRegisterDialog register = OpenRegisterSelecting(job, "1");
+			ForecastMethod average = ForecastMethodFactory.GetFactory().GetAverageForecastMethod(job);
+			bool notesDisabled = false;
+
+			Assert.True(WhileWindowOpens<ForecastMethodSelectionDialog>(() => ChooseAction(register, "SetForecastMethodSelected"), f => true, dialog =>
+			{
+				// Keeping the current notes disables the box of new notes.
+				((CheckEdit)dialog.Controls.Find("chkKeepNotes", true).Single()).Checked = true;
+				notesDisabled = !dialog.Controls.Find("txtNotes", true).Single().Enabled;
+				((LookUpEdit)dialog.Controls.Find("lkupForecastMethod", true).Single()).EditValue = average.UID;
+				dialog.DialogResult = DialogResult.OK;
+			}));
+
+			Assert.True(notesDisabled);
+			Assert.Same(average, GetItem(job, "1").ForecastMethod);
+			Assert.NotSame(average, GetItem(job, "2").ForecastMethod);
+			register.Close();
+			job.Close();
+		}
+
+		[Fact]
+		public void JobProgressRegister_EditPlugForecastSelected_OpensItsPlugForecast_WhoseDriverCaretsToggle()
+		{
+			Job job = CreateTrackedJob("UIPlugForecast");
+			JobProgressRegisterDialog register = OpenRegisterSelecting(job, "2");
+			ChooseAction(register, "EditPlugForecastSelected");
+
+			ProgressItemPlugForecastRegisterDialog plugForecasts = (ProgressItemPlugForecastRegisterDialog)DialogManager.Instance.GetCachedDialog(job, typeof(ProgressItemPlugForecastRegisterDialog));
+			Assert.NotNull(plugForecasts);
+			GridViewEx view = ((GridControlEx)plugForecasts.Controls.Find("gridControl", true).Single()).PrimaryView;
+			// The new window shows its rows once it has handled its messages.
+			Application.DoEvents();
+			Assert.Equal(1, view.RowCount);
+			Assert.Same(GetItem(job, "2"), ((ProgressItemPlugForecast)view.GetRow(0)).ProgressItem);
+
+			ToolStripMenuItem showTotal = (ToolStripMenuItem)plugForecasts.ActionManager.GetMenuCommand("ShowTotalDriver");
+			bool shown = showTotal.Checked;
+			ChooseAction(plugForecasts, "ShowTotalDriver");
+			Assert.Equal(!shown, showTotal.Checked);
+			ChooseAction(plugForecasts, "ShowTotalDriver");
+			Assert.Equal(shown, showTotal.Checked);
+
+			((Button)plugForecasts.Controls.Find("btnOk", true).Single()).PerformClick();
+			register.Close();
+			job.Close();
+		}
+
+		[Fact]
+		public void JobProgressRecordDialog_PrintPreview_ShowsThePageOfTheWindow()
+		{
+			Job job = CreateTrackedJob("UIRecordPreview");
+			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "1"));
+			ToolStripItem previewButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["PrintPreview"];
+			Size pageSize = Size.Empty;
+			bool drawn = false;
+
+			Assert.True(WhileWindowOpens<Form>(() => previewButton.PerformClick(), f => f.Text == "Print Preview", preview =>
+			{
+				Bitmap page = (Bitmap)preview.Controls.OfType<Panel>().Single().Controls.OfType<PictureBox>().Single().Image;
+				pageSize = page.Size;
+				// The window's picture fills the page inside its margins.
+				drawn = page.GetPixel(120, 120).ToArgb() != Color.White.ToArgb();
+				preview.Close();
+			}));
+
+			Assert.Equal(new Size(850, 1100), pageSize);
+			Assert.True(drawn);
+			record.Close();
+			job.Close();
+		}
+	}
+}
