@@ -2,6 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using ClosedXML.Excel;
+using DevExpress.Export.Xl;
+using TalvoNix.CashFlowServices.GUI;
 using TalvoNix.CashFlowServices;
 using TalvoNix.CostItemServices;
 using TalvoNix.DataAccess;
@@ -146,6 +152,63 @@ namespace TalvoNix.Tests
 			Assert.Equal(new[] { 0.5, 0.0, 0.25, 0.25 }, days);
 			// No quantity in the range: the days share evenly.
 			Assert.Equal(new[] { 0.5, 0.5 }, item.GetPeriodQuantityDistribution(new DateTime(2026, 4, 1), new DateTime(2026, 4, 2)));
+		}
+
+		private static object Call(object target, string methodName, params object[] args)
+		{
+			return target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+		}
+
+		private static void SetField(object target, string fieldName, object value)
+		{
+			target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		[Fact]
+		public void CashFlowDialogTableExport_WritesARowPerPeriodOfTheCalculatedSeries()
+		{
+			// Mono only stubs the window's chart, so the window can't be made here: the dialog's own
+			// code makes the periods and series (GenerateXYValues) and writes them (its export's
+			// heading and data rows) on the data it holds once its Init has calculated.
+			Job job = CreateJob("CFEXPORT", CostCurve.Linear);
+			CashFlowDialog dialog = (CashFlowDialog)FormatterServices.GetUninitializedObject(typeof(CashFlowDialog));
+			CashFlowOptions options = new CashFlowOptions();
+			CashFlowCalculator calculator = new CashFlowCalculator(job);
+			calculator.GenerateReport(null, null, options);
+			SetField(dialog, "mJob", job);
+			SetField(dialog, "mOptions", options);
+			SetField(dialog, "mCalculator", calculator);
+			SetField(dialog, "mCurrency", CurrencyFactory.GetFactory().GetDisplayCurrency(job, true));
+			// What the dialog's field initializers give.
+			SetField(dialog, "mYMaxValue", Math.Pow(10, 27));
+			SetField(dialog, "mYMinValue", -Math.Pow(10, 27));
+			Call(dialog, "GenerateXYValues");
+			DateTime[] periods = (DateTime[])typeof(CashFlowDialog).GetField("mXValues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+			Dictionary<string, double[]> series = (Dictionary<string, double[]>)typeof(CashFlowDialog).GetField("mYValuesTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+
+			string file = Path.Combine(AppConfiguration.Instance.LocalDatabasesPath, "CashFlowExport.xlsx");
+			List<string> seriesNames = series.Keys.ToList();
+			using (FileStream stream = new FileStream(file, FileMode.Create, FileAccess.ReadWrite))
+			using (IXlDocument document = XlExport.CreateExporter(XlDocumentFormat.Xlsx).CreateDocument(stream))
+			using (IXlSheet sheet = document.CreateSheet())
+			{
+				Call(dialog, "AddCustomHeadings", sheet, "Job", job.ReadableCode);
+				Call(dialog, "ExportData", sheet, seriesNames);
+			}
+
+			using (XLWorkbook workbook = new XLWorkbook(file))
+			{
+				IXLWorksheet sheet = workbook.Worksheet(1);
+				Assert.Equal("CFEXPORT", sheet.Cell(1, 2).GetString());
+				Assert.Equal(1 + periods.Length, sheet.LastRowUsed().RowNumber());
+				// A day a row from the start of the schedule; 10,000 is spent evenly over 1-10 March.
+				Assert.Equal(new DateTime(2026, 3, 1), sheet.Cell(2, 1).GetDateTime());
+				int last = periods.Length - 1;
+				Assert.Equal(periods[last], sheet.Cell(2 + last, 1).GetDateTime());
+				int earnedCost = seriesNames.IndexOf(SeriesNames.EarnedCost);
+				Assert.Equal(5000.0, sheet.Cell(2 + 4, 2 + earnedCost).GetDouble(), 6);
+				Assert.Equal(10000.0, sheet.Cell(2 + last, 2 + earnedCost).GetDouble(), 6);
+			}
 		}
 	}
 }
