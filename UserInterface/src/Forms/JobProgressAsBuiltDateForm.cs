@@ -33,6 +33,7 @@ namespace TalvoNix.UserInterface
 			btnOK = new Button();
 			btnOK.Name = "btnOK";
 			btnOK.Text = "OK";
+			btnOK.DialogResult = DialogResult.OK;
 			btnOK.Location = new Point(156, 84);
 			btnCancel = new Button();
 			btnCancel.Name = "btnCancel";
