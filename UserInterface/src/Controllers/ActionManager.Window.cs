@@ -72,13 +72,13 @@ namespace TalvoNix.JobServices
 			mForm.Disposed += (sender, e) => action.ExecuteHandler -= windowHandler;
 		}
 
-		/// <summary>Makes the window's commands: one per action of its type that has none yet.</summary>
+		/// <summary>Makes the window's commands: one per action of its type that has none yet (here or in the window's own menus).</summary>
 		public void CreateInterface()
 		{
 			RibbonControl ribbon = mForm.Controls.OfType<RibbonControl>().FirstOrDefault();
 			foreach (SecurityServices.Action action in ActionRepository.Instance.GetActions(mForm.GetType()))
 			{
-				if (mMenuCommands.ContainsKey(action.Identifier))
+				if (mMenuCommands.ContainsKey(action.Identifier) || mForm.Controls.OfType<MenuStrip>().Any(menu => ContainsCommand(menu.Items, action.Identifier)))
 				{
 					continue;
 				}
@@ -98,6 +98,12 @@ namespace TalvoNix.JobServices
 				}
 			}
 			UpdateActionAvailability();
+		}
+
+		/// <summary>True when the items or their drop-downs hold a command of that name (Mono's Find does not search drop-downs).</summary>
+		private static bool ContainsCommand(ToolStripItemCollection items, string name)
+		{
+			return items.Cast<ToolStripItem>().Any(item => item.Name == name || (item is ToolStripDropDownItem && ContainsCommand(((ToolStripDropDownItem)item).DropDownItems, name)));
 		}
 
 		/// <summary>
