@@ -72,13 +72,14 @@ namespace TalvoNix.JobServices
 			mForm.Disposed += (sender, e) => action.ExecuteHandler -= windowHandler;
 		}
 
-		/// <summary>Makes the window's commands: one per action of its type that has none yet (here or in the window's own menus).</summary>
+		/// <summary>Makes the window's commands: one per action of its type that has none yet (here, in the window's own menus or on the bar of one of its registers, shown or not).</summary>
 		public void CreateInterface()
 		{
 			RibbonControl ribbon = mForm.Controls.OfType<RibbonControl>().FirstOrDefault();
 			foreach (SecurityServices.Action action in ActionRepository.Instance.GetActions(mForm.GetType()))
 			{
-				if (mMenuCommands.ContainsKey(action.Identifier) || mForm.Controls.OfType<MenuStrip>().Any(menu => ContainsCommand(menu.Items, action.Identifier)))
+				if (mMenuCommands.ContainsKey(action.Identifier) || HasCommand(mForm, action.Identifier)
+					|| RegisterController.GetLiveControllers().Any(controller => controller.ParentForm == mForm && HasCommand(controller.GridControl, action.Identifier)))
 				{
 					continue;
 				}
@@ -98,6 +99,12 @@ namespace TalvoNix.JobServices
 				}
 			}
 			UpdateActionAvailability();
+		}
+
+		/// <summary>True when a tool strip or menu of the control or of its children holds a command of that name.</summary>
+		private static bool HasCommand(Control control, string name)
+		{
+			return control.Controls.Cast<Control>().Any(child => (child is ToolStrip && ContainsCommand(((ToolStrip)child).Items, name)) || HasCommand(child, name));
 		}
 
 		/// <summary>True when the items or their drop-downs hold a command of that name (Mono's Find does not search drop-downs).</summary>
