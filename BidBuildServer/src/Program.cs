@@ -14,7 +14,6 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
 	public static class Program
 	{
 		private const string kLogFileName = "BidBuildServer";
-		private const int kShutdownTimeout = 3000;
 
 		private static ManualResetEvent mStop = new ManualResetEvent(false);
 

@@ -41,11 +41,6 @@ namespace TalvoNix.JobServices
 			get { return mIsNew; }
 		}
 
-		internal void SetIsNew(bool isNew)
-		{
-			mIsNew = isNew;
-		}
-
 		/// <summary>The job the object belongs to.</summary>
 		public Job GetJob()
 		{
@@ -194,11 +189,6 @@ namespace TalvoNix.JobServices
 		protected void OnUnitOfMeasureColumnUpdated(string columnName, double factor, bool refreshOnly)
 		{
 			UnitOfMeasureColumnUpdated?.Invoke(this, new ViewColumnUpdatedEventArgs(columnName, factor, refreshOnly));
-		}
-
-		protected void OnCurrencyColumnUpdated(string columnName, double factor, bool refreshOnly)
-		{
-			CurrencyColumnUpdated?.Invoke(this, new ViewColumnUpdatedEventArgs(columnName, factor, refreshOnly));
 		}
 
 		/// <summary>Tells the listeners that the currency-dependent columns are to be shown again.</summary>

@@ -30,12 +30,6 @@ namespace TalvoNix.JobServices
 			}
 		}
 
-		/// <summary>The localized text of a stored value of the column; the value itself when it has none.</summary>
-		public string GetLocalizedColumnValue(string columnName, string storedValue)
-		{
-			return MapLocalizedValue(columnName, storedValue, false);
-		}
-
 		/// <summary>
 		/// Indexes the column for fast look-up (AddFastLookup). The sort columns name the order callers
 		/// list the found objects in; the look-up keeps them in the order they were made.

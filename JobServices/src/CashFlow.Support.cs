@@ -33,7 +33,6 @@ namespace TalvoNix.UnitConversionServices
 	/// <summary>The system of measurement a unit belongs to (neither for units such as each or hour).</summary>
 	public class MeasurementSystem
 	{
-		public const int kNone = 0;
 		public const int kEnglish = 1;
 		public const int kMetric = 2;
 		private readonly int mValue;

@@ -9,11 +9,9 @@ using TalvoNix.DataAccess;
 
 namespace TalvoNix.JobServices
 {
-	/// <summary>Where the historical data that the job's items are benchmarked against comes from, known by its name.</summary>
+	/// <summary>Where the historical data that the job's items are benchmarked against comes from.</summary>
 	public partial interface IBenchmarkDataSource
 	{
-		string Name { get; }
-
 		/// <summary>The values the job filter column takes among the historical jobs.</summary>
 		object GetJobFilterChoices(string columnName);
 	}
@@ -142,32 +140,15 @@ namespace TalvoNix.JobServices
 
 	public partial class JobFactory
 	{
-		private readonly List<IBenchmarkDataSource> mBenchmarkDataSources = new List<IBenchmarkDataSource>();
-
-		/// <summary>Makes the data source one the jobs may benchmark against (the benchmarking parts add theirs as they start).</summary>
-		public void AddBenchmarkDataSource(IBenchmarkDataSource dataSource)
-		{
-			lock (mBenchmarkDataSources)
-			{
-				mBenchmarkDataSources.Add(dataSource);
-			}
-		}
-
-		/// <summary>The data source of that name; null when there is none.</summary>
+		/// <summary>The data source of that name: none, as no part of this product supplies a benchmark data source.</summary>
 		public IBenchmarkDataSource GetBenchmarkDataSource(string name)
 		{
-			lock (mBenchmarkDataSources)
-			{
-				return mBenchmarkDataSources.FirstOrDefault(s => String.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
-			}
+			return null;
 		}
 
 		internal string[] GetBenchmarkDataSourceNames()
 		{
-			lock (mBenchmarkDataSources)
-			{
-				return mBenchmarkDataSources.Select(s => s.Name).ToArray();
-			}
+			return new string[0];
 		}
 	}
 }

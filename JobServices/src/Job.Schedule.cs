@@ -16,11 +16,9 @@ namespace TalvoNix.JobServices
 		string Password { get; }
 	}
 
-	/// <summary>A scheduling program the job's cost items can be sent to, known by its name.</summary>
+	/// <summary>A scheduling program the job's cost items can be sent to.</summary>
 	public interface IScheduleIntegrator
 	{
-		string Name { get; }
-
 		/// <summary>True when the scheduler uses the schedule options beyond the basic ones (logins, tags, resources).</summary>
 		bool HasExtendedOptions { get; }
 
@@ -134,32 +132,15 @@ namespace TalvoNix.JobServices
 
 	public partial class JobFactory
 	{
-		private readonly List<IScheduleIntegrator> mSchedulers = new List<IScheduleIntegrator>();
-
-		/// <summary>Makes the scheduler one the jobs may choose (the scheduling parts add theirs as they start).</summary>
-		public void AddScheduler(IScheduleIntegrator scheduler)
-		{
-			lock (mSchedulers)
-			{
-				mSchedulers.Add(scheduler);
-			}
-		}
-
-		/// <summary>The scheduler of that name; null when there is none.</summary>
+		/// <summary>The scheduler of that name: none, as no part of this product supplies a scheduler.</summary>
 		public IScheduleIntegrator GetScheduler(string name)
 		{
-			lock (mSchedulers)
-			{
-				return mSchedulers.FirstOrDefault(s => String.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
-			}
+			return null;
 		}
 
 		internal string[] GetSchedulerNames()
 		{
-			lock (mSchedulers)
-			{
-				return mSchedulers.Select(s => s.Name).ToArray();
-			}
+			return new string[0];
 		}
 	}
 }

@@ -8,13 +8,14 @@ namespace TalvoNix.JobServices
 	/// </summary>
 	public partial class JobFactory
 	{
-		public delegate void RemoveCostDetailsEventHandler(Job job);
-
 		/// <summary>Asks the tracking parts to switch the job's items to automatic as-built status.</summary>
 		public event EventHandler<SwitchJobTrackingToAutoStatusEventArgs> SwitchJobTrackingToAutoStatus;
 
 		/// <summary>Asks the tracking parts to remove the job's recorded costs (job tracking is turned off).</summary>
-		public event RemoveCostDetailsEventHandler RemoveCostDetails;
+		public event Action<Job> RemoveCostDetails;
+
+		/// <summary>Each part holding tracking data tells whether the job may track by account (trackByAccount) or by cost item.</summary>
+		public event Func<Job, bool, bool> IsJobTrackingModePossible;
 
 		/// <summary>
 		/// Switches the job's tracking to automatic status (or only checks that it can be, when
@@ -29,16 +30,6 @@ namespace TalvoNix.JobServices
 				handler(this, e);
 			}
 			return e.Errors;
-		}
-
-		/// <summary>Removes the job's recorded costs: job tracking is turned off for it.</summary>
-		public void RemoveJobCostDetails(Job job)
-		{
-			RemoveCostDetailsEventHandler handler = RemoveCostDetails;
-			if (handler != null)
-			{
-				handler(job);
-			}
 		}
 	}
 

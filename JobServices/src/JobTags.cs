@@ -123,11 +123,6 @@ namespace TalvoNix.JobServices
 		{
 		}
 
-		protected internal QuoteGroupTag(Job job, string description, QuoteGroupTagFactory factory)
-			: base(job, description, factory)
-		{
-		}
-
 		protected internal QuoteGroupTag(Job job, object[] columnValues, QuoteGroupTagFactory factory)
 			: base(job, columnValues, factory)
 		{
@@ -168,24 +163,6 @@ namespace TalvoNix.JobServices
 		protected override BusinessObject CreateExistingBusinessObject(Job job, object[] columnValues)
 		{
 			return new QuoteGroupTag(job, columnValues, this);
-		}
-
-		private class CreateQuoteGroupCommand : CreateCommand
-		{
-			public CreateQuoteGroupCommand(Job job, string description)
-				: base(job, description)
-			{
-			}
-
-			public override BusinessObject NewBusinessObject(BusinessObjectFactory factory)
-			{
-				return new QuoteGroupTag(GetJob(), GetDescription(), (QuoteGroupTagFactory)factory);
-			}
-		}
-
-		public QuoteGroupTag CreateQuoteGroupTag(Job job, string description)
-		{
-			return (QuoteGroupTag)CreateBusinessObject(job, new CreateQuoteGroupCommand(job, description), new GetCommand(description));
 		}
 
 		public QuoteGroupTag GetQuoteGroupTag(Job job, Guid uid)

@@ -30,11 +30,6 @@ namespace TalvoNix.NetworkServices.BidBuild.Common
 			get { return mUserInfo; }
 		}
 
-		public string Reason
-		{
-			get { return mReason; }
-		}
-
 		/// <summary>
 		/// Same user on the same client (NetworkUserInfo's text names user, machine and client UID).
 		/// </summary>
@@ -55,19 +50,12 @@ namespace TalvoNix.NetworkServices.BidBuild.Common
 	[Serializable]
 	public class JobLockInfo : LockInfo
 	{
-		private Guid mJobUid;
 		private bool mIsInternalUpgrade;
 
 		public JobLockInfo(string jobCode, Guid jobUid, NetworkUserInfo userInfo, string reason, bool isInternalUpgrade)
 			: base(jobCode, userInfo, reason)
 		{
-			mJobUid = jobUid;
 			mIsInternalUpgrade = isInternalUpgrade;
-		}
-
-		public Guid JobUid
-		{
-			get { return mJobUid; }
 		}
 
 		public bool IsInternalUpgrade

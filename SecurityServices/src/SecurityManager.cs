@@ -17,7 +17,6 @@ namespace TalvoNix.SecurityServices
 
 		private const string kErrorLicenseFileNotFound = "No licence file was found at {0}.";
 		private const string kErrorLicenseFileNotVerified = "The licence file {0} is not valid: its signature cannot be verified.";
-		private const string kErrorModulesNotLicensed = "The licence does not include {0}.";
 
 		#endregion
 
@@ -27,7 +26,6 @@ namespace TalvoNix.SecurityServices
 		private static SecurityManager mInstance;
 
 		private ModuleFlags mModuleFlags;
-		private ModuleFlags mCheckedOutModules;
 		private string mLicenseError = string.Empty;
 		private DateTime mExpirationDate = DateTime.MinValue;
 		private string mSerialNumber = string.Empty;
@@ -179,46 +177,20 @@ namespace TalvoNix.SecurityServices
 		#region Check out / check in
 
 		/// <summary>
-		/// Takes the modules for the command about to run; each must be in the licence. Refused with
-		/// the reason in message.
+		/// Takes the modules for the command about to run. No licence is valid here (RefreshLicense
+		/// leaves no module licensed), so it is refused with the reason in message.
 		/// </summary>
 		public bool CheckOut(out string message, params ModuleFlags[] modules)
 		{
-			ModuleFlags licensed = GetModuleFlags();
-			if (licensed == 0)
-			{
-				message = GetLicenseError();
-				return false;
-			}
-
-			ModuleFlags wanted = 0;
-			foreach (ModuleFlags module in modules ?? new ModuleFlags[0])
-			{
-				wanted |= module;
-			}
-			if ((licensed & wanted) != wanted)
-			{
-				message = string.Format(kErrorModulesNotLicensed, wanted & ~licensed);
-				return false;
-			}
-
-			lock (mLock)
-			{
-				mCheckedOutModules |= wanted;
-			}
-			message = string.Empty;
-			return true;
+			message = GetLicenseError();
+			return false;
 		}
 
 		/// <summary>
-		/// Gives back modules taken by CheckOut.
+		/// Gives back modules taken by CheckOut: none is ever taken.
 		/// </summary>
 		public void CheckIn(ModuleFlags modules)
 		{
-			lock (mLock)
-			{
-				mCheckedOutModules &= ~modules;
-			}
 		}
 
 		#endregion

@@ -67,12 +67,6 @@ namespace TalvoNix.TimesheetServices
 		/// <summary>The company name of the expense's seller; empty for none.</summary>
 		public string SellerName { get; set; }
 
-		/// <summary>The codes of the expense's tags, by UserTagType.</summary>
-		public string[] UserTagCodes
-		{
-			get { return mUserTagCodes; }
-		}
-
 		/// <summary>The job's currency of the expense's currency (made when missing); null when the expense has none.</summary>
 		public Currency RecreateCurrency(Job job)
 		{

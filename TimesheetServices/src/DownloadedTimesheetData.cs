@@ -114,10 +114,5 @@ namespace TalvoNix.TimesheetServices
 			double cost;
 			return mCosts.TryGetValue(categoryIndex, out cost) ? cost : 0.0;
 		}
-
-		public void SetCost(int categoryIndex, double cost)
-		{
-			mCosts[categoryIndex] = cost;
-		}
 	}
 }

@@ -17,12 +17,6 @@ namespace TalvoNix.UserInterface
 		/// <summary>The cell just drawn (row, column, bounds) and the graphics it was drawn with.</summary>
 		public class PostDrawRowCellEventArgs : EventArgs
 		{
-			public PostDrawRowCellEventArgs(int rowHandle, GridColumn column, Rectangle bounds, Graphics graphics)
-			{
-				CellInfo = new CellDrawInfo { RowHandle = rowHandle, Column = column, Bounds = bounds };
-				DrawArgs = new CellDrawArgs { Graphics = graphics };
-			}
-
 			public CellDrawInfo CellInfo { get; private set; }
 			public CellDrawArgs DrawArgs { get; private set; }
 		}
@@ -37,12 +31,6 @@ namespace TalvoNix.UserInterface
 		public class CellDrawArgs
 		{
 			public Graphics Graphics { get; set; }
-		}
-
-		/// <summary>Tells the PostDrawRowCell handlers that the cell was drawn.</summary>
-		protected internal void OnPostDrawRowCell(PostDrawRowCellEventArgs e)
-		{
-			PostDrawRowCell?.Invoke(this, e);
 		}
 	}
 }

@@ -26,12 +26,6 @@ namespace TalvoNix.UserInterface
 		{
 			return (CustomizeFormCaption == null ? proposedCaption : CustomizeFormCaption(this, form, proposedCaption));
 		}
-
-		/// <summary>A tab's caption after the window's handlers have seen it.</summary>
-		public string GetTabCaption(Form form, string proposedCaption)
-		{
-			return (CustomizeTabCaption == null ? proposedCaption : CustomizeTabCaption(this, form, proposedCaption));
-		}
 	}
 
 	/// <summary>A record dialog asks which of its controls gets the focus.</summary>

@@ -200,11 +200,6 @@ namespace DevExpress.XtraTreeList.Nodes
 			mNodes = new TreeListNodes(mTreeNode.Nodes);
 		}
 
-		public TreeListNode ParentNode
-		{
-			get { return mTreeNode.Parent == null ? null : mTreeNode.Parent.Tag as TreeListNode; }
-		}
-
 		public TreeListNodes Nodes
 		{
 			get { return mNodes; }
