@@ -106,21 +106,7 @@ namespace TalvoNix.JobServices
 			{
 				throw new DataException(String.Format(UIContent.JobDataHasNoJobRow, job.Code));
 			}
-			job.SetColumnValueDirect("LastSaved", DateTime.Now);
-			DataTable jobTable = data.Tables[TableName];
-			if (jobTable == null)
-			{
-				jobTable = CreateDataTable();
-				data.Tables.Add(jobTable);
-			}
-			AddMissingColumns(jobTable);
-			jobTable.Rows.Clear();
-			DataRow row = jobTable.NewRow();
-			foreach (ColumnInfo info in ColumnInfos.Where(c => c.IsDatabaseColumn))
-			{
-				row[info.mColumnName] = (job.ColumnValues[info.mColumnIndex] ?? DBNull.Value);
-			}
-			jobTable.Rows.Add(row);
+			FillJobRow(data, job);
 			DataAccessManager.SaveDataSet(data);
 			job.ClearDirty();
 		}

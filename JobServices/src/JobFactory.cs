@@ -273,6 +273,15 @@ namespace TalvoNix.JobServices
 			}
 
 			job.SetColumnValueDirect("VersionNumber", BidBuildVersion.CurrentVersion);
+			FillJobRow(data, job);
+			DataAccessManager.SaveDataSet(data);
+			job.ClearDirty();
+			job.ClearJobDirty();
+		}
+
+		/// <summary>Puts the job's row, saved now, as the only row of the data set's job table.</summary>
+		private void FillJobRow(DataSet data, Job job)
+		{
 			job.SetColumnValueDirect("LastSaved", DateTime.Now);
 			DataTable jobTable = data.Tables[TableName];
 			if (jobTable == null)
@@ -288,10 +297,6 @@ namespace TalvoNix.JobServices
 				row[info.mColumnName] = (job.ColumnValues[info.mColumnIndex] ?? DBNull.Value);
 			}
 			jobTable.Rows.Add(row);
-
-			DataAccessManager.SaveDataSet(data);
-			job.ClearDirty();
-			job.ClearJobDirty();
 		}
 
 		/// <summary>
