@@ -59,6 +59,7 @@ namespace TalvoNix.MainInterface
 			QuantityRollUpFactory.Initialize();
 			LaborBurdenClassFactory.Initialize();
 			ForecastMethodFactory.Initialize();
+			JobSettingFactory.Initialize();
 			ScheduleLoginFactory.Initialize();
 			UserFactory.Initialize();
 			InitializeResourceFactories();
@@ -219,6 +220,8 @@ namespace TalvoNix.MainInterface
 			CostSourceFactory.Initialize();
 			UserAccountFactory.Initialize();
 			PublishedJobFactory.Initialize();
+			PublishedCostItemFactory.Initialize();
+			PublishedCurrencyFactory.Initialize();
 			FactoryFactory.Initialize();
 			FieldFactory.Initialize();
 			ResourceFileFactory.Initialize();

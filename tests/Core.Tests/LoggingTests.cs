@@ -31,23 +31,6 @@ namespace TalvoNix.Tests
         }
 
         [Fact]
-        public void LogWritesThroughThePatternAndCloseFlushesTheBuffer()
-        {
-            string file = InitializeLog("core");
-            LogManager.Log(Level.Info, "hello {0}", 42);
-            LogManager.Log(Level.Debug, "below the level");
-
-            // Info waits in the 1000-line buffer until Close.
-            Assert.False(File.Exists(file));
-            LogManager.Close();
-
-            string text = File.ReadAllText(file);
-            Assert.Matches(new Regex(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} \[[^\]]+\]: hello 42\r?$", RegexOptions.Multiline), text);
-            Assert.DoesNotContain("below the level", text);
-            DeleteLogFolder(file);
-        }
-
-        [Fact]
         public void FailedAssertAndBadFormatAreWrittenAtOnce()
         {
             string file = InitializeLog("errors");

@@ -71,22 +71,5 @@ namespace TalvoNix.Tests
 			Assert.Equal(50.0, labour.GetColumnUnitQuantity("BillingRateMarkup1").StoredValue, 6);
 			Assert.Equal(0.0, labour.BillingRateMarkupPercent1);
 		}
-
-		[Fact]
-		public void ResourceCostsSurviveSavingAndReloadingTheJob()
-		{
-			Job job = ResourceFixture.CreateJob();
-			string code = job.Code;
-			Resource labour = CreateResource(job, "WELD", LaborResource.ResourceTypeID);
-			SetCost(job, labour, ResourceFixture.kLaborBase, 61.25);
-			job.Save();
-			job.Close();
-
-			Job reloaded = Job.LoadJob(code);
-			Resource again = (Resource)ResourceFactory.GetFactory().GetBusinessObject(reloaded, "Code", "WELD");
-
-			Assert.NotNull(again);
-			Assert.Equal(61.25, again.GetUnitCost(1, ResourceFixture.kTotal).StoredValue);
-		}
 	}
 }

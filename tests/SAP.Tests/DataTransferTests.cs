@@ -54,8 +54,31 @@ namespace TalvoNix.Tests
 					var vendor = new ContactData { SelfRef = new ObjectReference("ReferenceNumber", "V100") };
 					service.InsertOrUpdateContacts(args[1], new[] { vendor }, null, Metadata(args[2]).ToList(), null);
 					break;
+				case "Wbs":
+					service.SendCostItemsForWbs(args[1], false, Guid.Empty, Metadata(args[2]));
+					// The log's success is handled on a pool thread that goes on after the call returns: wait (bounded)
+					// until it has saved the job's settings and let the job go.
+					for (DateTime end = DateTime.UtcNow.AddSeconds(60); DateTime.UtcNow < end && (JobFactory.GetFactory().GetLoadedJobs().Length > 0 || !HasRows(args[1], "JobSettings"));)
+					{
+						System.Threading.Thread.Sleep(200);
+					}
+					break;
 			}
 			Console.WriteLine("done");
+		}
+
+		private static bool HasRows(string database, string tableName)
+		{
+			try
+			{
+				DataTable table = DataAccessManager.LoadTable(database, tableName);
+				return table != null && table.Rows.Count > 0;
+			}
+			catch (Exception)
+			{
+				// The file is being written.
+				return false;
+			}
 		}
 
 		private static string Run(params string[] args)
@@ -135,7 +158,7 @@ namespace TalvoNix.Tests
 			AllocationAssignmentFactory.Initialize(); PayItemFactory.Initialize(); PaymentMethodFactory.Initialize(); ProposalSettingFactory.Initialize();
 			AccountBudgetItemFactory.Initialize(); CommitmentFactory.Initialize(); CommitmentDetailFactory.Initialize(); TimesheetFactory.Initialize();
 			ProgressItemFactory.Initialize(); ProgressItemPlugForecastFactory.Initialize(); ProgressItemDetailFactory.Initialize();
-			ProgressItemDetailExpenseFactory.Initialize(); ForecastHistoryItemFactory.Initialize();
+			ProgressItemDetailExpenseFactory.Initialize(); ForecastHistoryItemFactory.Initialize(); JobSettingFactory.Initialize();
 			BusinessObjectManager.Instance.Initialize();
 		}
 
@@ -265,6 +288,37 @@ namespace TalvoNix.Tests
 
 			new DataTransferService().DeleteObjects("SAPACT", new DataContractObject[] { new TrackingItemDetailData { SelfRef = new ObjectReference("UID", entryUid.ToString()) } }, ref metadata, null);
 			Assert.Equal(0, WithJob("SAPACT", job => ProgressItemDetailFactory.GetFactory().GetBusinessObjectsCount(job) + ProgressItemDetailExpenseFactory.GetFactory().GetBusinessObjectsCount(job)));
+		}
+
+		/// <summary>
+		/// The WBS interface sends the job's cost items to PI; once SAP logs the send a success, the job keeps
+		/// (as its SAPIntegration settings) that each item was sent and that no WBS item has moved since.
+		/// </summary>
+		[Fact]
+		public void WbsSendRecordsTheSentCostItemsInTheJobOnceSapLogsSuccess()
+		{
+			CreateJob("SAPWBS");
+			using (var sap = new SapLogServiceStandIn(18431, 18432))
+			using (var pi = new SapPiStandIn("http://127.0.0.1:18436/pi/"))
+			{
+				var send = Task.Run(() => Run("Wbs", "SAPWBS", "H6"));
+				Assert.True(pi.ReceiveOne(30000), "PI received nothing");
+				Assert.True(sap.WaitForStatus("H6", "SENT", 30000));
+				sap._torritec_messageLogging(new SAPWebServices.Log.Write._torritec_messageLoggingRequest(new SAPWebServices.Log.Write._torritec_messageLogging
+				{
+					TLogmsg = new[] { new SAPWebServices.Log.Write._torritec_logMessage { Loghandle = "H6", Project = "SAPWBS", Interface = "WBS", Status = "SUCCESS" } }
+				}));
+				Assert.True(send.Wait(90000));
+				send.GetAwaiter().GetResult();
+			}
+
+			WithJob("SAPWBS", job =>
+			{
+				var sent = CostItemFactory.GetFactory().GetBusinessObjects(job).Cast<CostItem>().Select(item => "IntegratedCostItem_" + item.UID + "=True");
+				Assert.Equal(sent.Concat(new[] { "WBSItemsMoved=False" }).OrderBy(s => s), JobSettingFactory.GetFactory().GetBusinessObjects(job).Cast<JobSetting>()
+					.Where(s => s.Category == "SAPIntegration").Select(s => s.Name + "=" + s.Setting).OrderBy(s => s));
+				return job;
+			});
 		}
 
 		[Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
@@ -10,6 +12,8 @@ using TalvoNix.DataAccess;
 using TalvoNix.JobProgressServices;
 using TalvoNix.JobProgressServices.GUI;
 using TalvoNix.JobServices;
+using TalvoNix.MainInterface;
+using TalvoNix.TimesheetServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using Xunit;
@@ -179,6 +183,40 @@ namespace TalvoNix.Tests
 			Assert.True(drawn);
 			record.Close();
 			job.Close();
+		}
+
+		private static PublishedJobFactory.PublishedJobInfo CreateJobInfo(Guid uid, params string[] phaseCodes)
+		{
+			return new PublishedJobFactory.PublishedJobInfo
+			{
+				Code = "J100", Description = "Bridge", UID = uid,
+				PublishedCostItemInfos = new ArrayList(phaseCodes.Select(code => new PublishedJobFactory.PublishedCostItemInfo { PhaseCode = code, IsCostItem = true, PlannedQuantity = 10 }).ToList()),
+				PublishedCurrencyInfos = new ArrayList { new PublishedJobFactory.PublishedCurrencyInfo { Name = "CAD", ConversionRate = 1.0 } }
+			};
+		}
+
+		/// <summary>
+		/// Publish/Remove in the timesheet warehouse past their SQL Server job list: the timesheet server publishes
+		/// into the library job (again: the job's items are replaced, its currency kept for the timesheets), and
+		/// Remove's work request takes the job out with its items.
+		/// </summary>
+		[Fact]
+		public void TimesheetWarehouse_PublishesJobsIntoTheLibraryJob_AndRemovesThem()
+		{
+			UIFixture.Initialize();
+			Job library = Startup.OpenLibraryJob();
+			Guid jobUid = Guid.NewGuid();
+
+			TimesheetServer.Instance.PublishJobs(new ArrayList { CreateJobInfo(jobUid, "10.1", "10.2") });
+			TimesheetServer.Instance.PublishJobs(new ArrayList { CreateJobInfo(jobUid, "20.1") });
+
+			Assert.Equal(jobUid, PublishedJobFactory.GetFactory().GetBusinessObjects(library).Cast<PublishedJob>().Single().JobUID);
+			Assert.Equal(new[] { "20.1" }, PublishedCostItemFactory.GetFactory().GetBusinessObjects(library, "PublishedJobCode", "J100").Cast<PublishedCostItem>().Select(i => i.PhaseCode));
+			Assert.Equal(new[] { "CAD" }, TimesheetItemCurrencyFactory.GetFactory().GetBusinessObjects(library, "JobCode", "J100").Cast<TimesheetItemCurrency>().Select(c => c.Name));
+
+			BusinessObjectRequestManager.RequestWork(new[] { library }, typeof(TimesheetServer), "UnpublishJobsWork", "Remove Job Codes from Timesheet Warehouse", library, new List<string> { "J100" });
+			Assert.Equal(0, (int)BusinessObjectFactory.RequestWork(new[] { library }, PublishedJobFactory.GetFactory(), "GetBusinessObjectsCount", true, library)
+				+ PublishedCostItemFactory.GetFactory().GetBusinessObjectsCount(library) + PublishedCurrencyFactory.GetFactory().GetBusinessObjectsCount(library));
 		}
 	}
 }

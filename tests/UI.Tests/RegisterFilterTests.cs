@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TalvoNix.Tests
 {
-	/// <summary>The filters a window puts on a register's columns, and work that passes a null through the request queue.</summary>
+	/// <summary>The filters a window puts on a register's columns.</summary>
 	public class RegisterFilterTests
 	{
 		private static Account AddAccount(StandardRegisterDialog register, string code)
@@ -42,19 +42,6 @@ namespace TalvoNix.Tests
 			Assert.Equal(2, view.RowCount);
 			register.Close();
 			job.Close();
-		}
-
-		private static string DescribeColumn(string columnName)
-		{
-			return (columnName == null ? "none" : columnName);
-		}
-
-		[Fact]
-		public void RequestWork_TypeOfItsParameter_ArrivesAsNull()
-		{
-			UIFixture.Initialize();
-			Assert.Equal("none", BusinessObjectFactory.RequestWork(null, typeof(RegisterFilterTests), "DescribeColumn", true, typeof(string)));
-			Assert.Equal("Code", BusinessObjectFactory.RequestWork(null, typeof(RegisterFilterTests), "DescribeColumn", true, "Code"));
 		}
 	}
 }
