@@ -359,6 +359,12 @@ namespace TalvoNix.JobServices
 		/// </summary>
 		public virtual void SetColumnValue(string columnName, object newValue, int index, bool handleViewColumn, bool requireAsEnteredMode)
 		{
+			if (!BusinessObjectFactory.IsBusinessObjectThread)
+			{
+				// The property's rules (e.g. recalculating the objects that depend on it) are business-object work.
+				BusinessObjectFactory.RequestWork(new Job[0], this, "SetColumnValue", true, columnName, newValue, index, handleViewColumn, requireAsEnteredMode);
+				return;
+			}
 			ColumnInfo info = mFactory.GetColumnInfo(columnName);
 			if (handleViewColumn && info.IsViewDependent && newValue != null && !(newValue is IViewDependentValue))
 			{
@@ -729,6 +735,12 @@ namespace TalvoNix.JobServices
 		/// </summary>
 		public void Delete(object caller, bool force)
 		{
+			if (!BusinessObjectFactory.IsBusinessObjectThread)
+			{
+				// Deleting updates the objects that depend on this one: business-object work.
+				BusinessObjectFactory.RequestWork(new Job[0], this, "Delete", true, caller, force);
+				return;
+			}
 			if (mIsDeleted || mIsDeleting)
 			{
 				return;

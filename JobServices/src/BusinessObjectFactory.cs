@@ -995,6 +995,17 @@ namespace TalvoNix.JobServices
 				// The normal creation does not run: the objects the factory made itself, if any.
 				return created;
 			}
+			if (!IsBusinessObjectThread)
+			{
+				// The questions to the user are asked; the new objects are made on the business-object thread (their defaults read its request).
+				return (List<BusinessObject>)RequestWork(new[] { job }, this, "CreateNewObjects", true, job, defaultParents, created, columnName, proposedValue);
+			}
+			return CreateNewObjects(job, defaultParents, created, columnName, proposedValue);
+		}
+
+		/// <summary>InsertNewObjects after the factory's PreCreateBusinessObjects: the objects it made, or the factory's default object.</summary>
+		private List<BusinessObject> CreateNewObjects(Job job, ArrayList defaultParents, List<BusinessObject> created, string columnName, object proposedValue)
+		{
 			BeginBatchOperation(job);
 			try
 			{

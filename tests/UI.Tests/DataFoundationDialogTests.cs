@@ -39,6 +39,8 @@ namespace TalvoNix.Tests
 			AccountRecordDialog edit = UIFixture.OpenRecord<AccountRecordDialog>(job, site);
 			edit.txtDescription.Text = "Site preparation";
 			edit.btnOK.PerformClick();
+			// The register shows the edits once it has handled its messages, as between the user's clicks.
+			System.Windows.Forms.Application.DoEvents();
 
 			register.RegisterController.View.ClearSelection();
 			register.RegisterController.View.FocusedRowHandle = register.RegisterController.View.GetRowHandle(register.RegisterController.GetShownBusinessObjects().IndexOf(spare));
@@ -91,6 +93,7 @@ namespace TalvoNix.Tests
 			Assert.Equal(1, wbsDialog.gridDetails.PrimaryView.RowCount);
 
 			WbsDetail detail = (WbsDetail)WbsDetailFactory.GetFactory().InsertNewObjects(job, new System.Collections.ArrayList { wbs }, null, null, false).Single();
+			System.Windows.Forms.Application.DoEvents();
 			Assert.Equal(2, wbsDialog.gridDetails.PrimaryView.RowCount);
 			wbsDialog.btnOK.PerformClick();
 			Assert.Equal("W1", wbs.Code);

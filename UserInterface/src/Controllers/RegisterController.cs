@@ -68,6 +68,8 @@ namespace TalvoNix.UserInterface
 			view.OptionsBehavior.Editable = false;
 			view.OptionsView.ColumnAutoWidth = false;
 			view.OptionsSelection.MultiSelect = true;
+			// A register that makes new objects offers its new-item row unless its window turns it off.
+			AllowNewItemRow = !isReadOnly;
 			view.Columns.Clear();
 			grid.DataSource = mList;
 			view.Columns.Clear();
@@ -310,6 +312,7 @@ namespace TalvoNix.UserInterface
 		public bool IsActionEnabled(SecurityServices.Action action)
 		{
 			BusinessObjectActionEventArgs args = CreateActionEventArgs();
+			args.Action = action;
 			if (!mConsumers.All(c => c.IsActionVisible(action, args) && c.IsActionEnabled(action, args)))
 			{
 				return false;
