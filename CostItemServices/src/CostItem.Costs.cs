@@ -99,10 +99,9 @@ namespace TalvoNix.CostItemServices
 
 		private double[] FillCategoryCosts(string columnPrefix, ref double[] costs)
 		{
-			int count = Math.Max(CostCategoryManager.NumberOfCostCategories, 0);
-			if (costs == null || costs.Length != count)
+			if (costs == null || costs.Length != kNumberOfCategories)
 			{
-				costs = new double[count];
+				costs = CostCategoryManager.CreateCostsArray();
 			}
 			for (int i = 0; i < costs.Length; i++)
 			{

@@ -127,15 +127,13 @@ namespace TalvoNix.JobServices
 				CostCategory category = GetCostCategoryByUID(Convert.ToInt32(row["UID"]));
 				category.Parent = (row["ParentUID"] is DBNull ? null : GetCostCategoryByUID(Convert.ToInt32(row["ParentUID"])));
 				category.Other = (row["OtherUID"] is DBNull ? null : GetCostCategoryByUID(Convert.ToInt32(row["OtherUID"])));
-				if (category.Parent == null)
-				{
-					mTopLevelCategoryIndices.Add(category.Index);
-				}
-				else
+				if (category.Parent != null)
 				{
 					category.Parent.Children.Add(category);
 				}
 			}
+			// The top-level categories are those right under the root (Total), which is not one of them.
+			mTopLevelCategoryIndices.AddRange(mCostCategories.Where(c => c.Parent != null && c.Parent.Parent == null).Select(c => c.Index));
 
 			foreach (DataRow row in determinants.Rows.Cast<DataRow>().OrderBy(r => Convert.ToInt32(r["Index"])))
 			{

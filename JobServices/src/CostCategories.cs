@@ -162,10 +162,13 @@ namespace TalvoNix.JobServices
 			return mGuidDeterminants.FirstOrDefault(d => d.Name == name);
 		}
 
-		/// <summary>An array with a slot per cost category.</summary>
+		/// <summary>The cost columns of a cost family ("_Name@0" to "_Name@102"): one for each index a cost category may have.</summary>
+		public const int kNumberOfCostColumns = 103;
+
+		/// <summary>An array with a slot per cost column index.</summary>
 		public static T[] CreateArray<T>()
 		{
-			return new T[NumberOfCostCategories];
+			return new T[kNumberOfCostColumns];
 		}
 
 		public static double[] CreateCostsArray()
@@ -173,10 +176,10 @@ namespace TalvoNix.JobServices
 			return CreateArray<double>();
 		}
 
-		/// <summary>Sets every slot of the costs to zero, making the array (a slot per category) when it has none or too few.</summary>
+		/// <summary>Sets every slot of the costs to zero, making the array (a slot per cost column index) when it has none or too few.</summary>
 		public static void InitializeCostsArray(ref double[] costs)
 		{
-			if (costs == null || costs.Length != NumberOfCostCategories)
+			if (costs == null || costs.Length != kNumberOfCostColumns)
 			{
 				costs = CreateCostsArray();
 			}

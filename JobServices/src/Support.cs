@@ -514,7 +514,7 @@ namespace TalvoNix.JobServices
 			return mCostCategories.FirstOrDefault(c => c.Index == index);
 		}
 
-		/// <summary>The indices of the categories at the top of the hierarchy (no parent), in index order (filled when the categories load).</summary>
+		/// <summary>The indices of the categories right under the root of the hierarchy, in index order (filled when the categories load).</summary>
 		public static int[] TopLevelCategoryIndices
 		{
 			get { return mTopLevelCategoryIndices.ToArray(); }

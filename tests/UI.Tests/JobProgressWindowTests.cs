@@ -158,6 +158,66 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void JobProgressRecordDialog_NewDirectEntry_EntersProgressOnTheItem()
+		{
+			Job job = CreateTrackedJob("UINewDirectEntry");
+			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "1"));
+			ToolStripItem newButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["NewDirectEntry"];
+
+			Assert.True(WhileWindowOpens<JobProgressDetailRecordDialog>(() => newButton.PerformClick(), f => true, entry =>
+			{
+				entry.txtQtyCompletePeriod.Text = "50";
+				entry.txtManHours.Text = "20";
+				entry.btnOK.PerformClick();
+			}));
+
+			ProgressItem item = GetItem(job, "1");
+			Assert.Single(ProgressItemDetailFactory.GetFactory().GetProgressItemDetails(job, item));
+			Assert.Equal(50.0, item.QuantityComplete.StoredValue);
+			Assert.Equal(20.0, item.ManHoursComplete);
+			record.Close();
+			job.Close();
+		}
+
+		[Fact]
+		public void ProgressExpenseWithACost_IsKeptWhenTheJobIsSavedAndReopened()
+		{
+			Job job = CreateTrackedJob("UIExpenseCost");
+			// Job Properties: costs may be tracked on any item.
+			job.IsTrackingAllowedForAnyItem = true;
+			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "2"));
+			ToolStripItem newButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["NewDirectEntry"];
+			CostCategory laborBase = CostCategoryManager.GetCostCategory("Labor Base");
+			bool expenseOpened = false;
+
+			Assert.True(WhileWindowOpens<JobProgressDetailRecordDialog>(() => newButton.PerformClick(), f => true, entry =>
+			{
+				entry.txtQtyCompletePeriod.Text = "10";
+				entry.txtManHours.Text = "30";
+				expenseOpened = WhileWindowOpens<JobProgressDetailExpenseRecordDialog>(() => entry.btnAddExpense.PerformClick(), f => true, expense =>
+				{
+					// The cost typed in the Total cost cell of the Labor Base row of the expense's cost tree.
+					expense.HandleCostChanged(expense.expenseControl.costTreeControl, new CostChangedEventArgs(laborBase, "TotalCost", 250.0));
+					expense.btnOK.PerformClick();
+				});
+				entry.btnOK.PerformClick();
+			}));
+			Assert.True(expenseOpened);
+			record.btnOK.PerformClick();
+			job.Save();
+			job.Close();
+
+			Job reopened = Job.LoadJob("UIExpenseCost");
+			ProgressItem item = GetItem(reopened, "2");
+			ProgressItemDetailExpense saved = ProgressItemDetailExpenseFactory.GetFactory().GetBusinessObjects(reopened).Cast<ProgressItemDetailExpense>().Single();
+			Assert.Equal(250.0, saved.GetCostValue(laborBase.Index));
+			Assert.Equal(10.0, item.QuantityComplete.StoredValue);
+			Assert.Equal(30.0, item.ManHoursComplete);
+			Assert.Equal(250.0, item.TotalCostActual);
+			reopened.Close();
+		}
+
+		[Fact]
 		public void JobProgressRecordDialog_PrintPreview_ShowsThePageOfTheWindow()
 		{
 			Job job = CreateTrackedJob("UIRecordPreview");
