@@ -484,8 +484,8 @@ namespace TalvoNix.JobServices
 		}
 
 		/// <summary>
-		/// Tells the object's own hook and the job's listeners of the factory (at the end of a batch
-		/// when one runs) that a column changed.
+		/// Tells the object's own hook, its listeners and the job's listeners of the factory (the
+		/// listeners at the end of a batch when one runs) that a column changed.
 		/// </summary>
 		public void OnBusinessObjectUpdated(string columnName, object oldValue, object newValue, bool alwaysFireEvent)
 		{
@@ -495,7 +495,10 @@ namespace TalvoNix.JobServices
 				return;
 			}
 			BusinessObjectUpdatedEventArgs args = new BusinessObjectUpdatedEventArgs(this, columnName, oldValue, newValue);
-			BusinessObjectUpdated?.Invoke(args);
+			if (BusinessObjectUpdated == null || !mFactory.HoldObjectUpdate(mJob, args))
+			{
+				BusinessObjectUpdated?.Invoke(args);
+			}
 			if (mEditLevel > 0)
 			{
 				mEditUpdates.Add(args);
@@ -504,6 +507,14 @@ namespace TalvoNix.JobServices
 			{
 				mFactory.RaiseBusinessObjectsUpdated(mJob, new[] { args });
 			}
+		}
+
+		/// <summary>
+		/// Tells the object's own listeners of its updates held during a batch, as one update of their columns.
+		/// </summary>
+		internal void OnHeldBusinessObjectUpdates(System.Collections.Generic.IList<BusinessObjectUpdatedEventArgs> updates)
+		{
+			BusinessObjectUpdated?.Invoke(updates.Count == 1 ? updates[0] : new BusinessObjectUpdatedEventArgs(updates));
 		}
 
 		protected virtual void OnBusinessObjectUpdatedEx(string columnName, object oldValue, object newValue, bool alwaysFireEvent)

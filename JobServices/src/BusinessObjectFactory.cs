@@ -117,6 +117,7 @@ namespace TalvoNix.JobServices
 			public Dictionary<ColumnInfo, Hashtable> FastInstances = new Dictionary<ColumnInfo, Hashtable>();
 			public int BatchLevel;
 			public List<BusinessObjectUpdatedEventArgs> PendingUpdates = new List<BusinessObjectUpdatedEventArgs>();
+			public List<BusinessObjectUpdatedEventArgs> HeldObjectUpdates = new List<BusinessObjectUpdatedEventArgs>();
 			public BusinessObjectsChangedEventHandler ChangedHandlers;
 			public BusinessObjectsUpdatedEventHandler UpdatedHandlers;
 			public List<BusinessObject> PendingCreated = new List<BusinessObject>();
@@ -667,7 +668,8 @@ namespace TalvoNix.JobServices
 
 		/// <summary>
 		/// Ends a batch. When the outermost batch ends, EndBatchOperationEx runs (outside the batch,
-		/// so batches it opens end in turn) and the collected updates are reported.
+		/// so batches it opens end in turn) and the collected updates are reported: each object's
+		/// own listeners hear of its updates as one, then the job's listeners of the factory.
 		/// </summary>
 		public void EndBatchOperation(Job job)
 		{
@@ -682,6 +684,12 @@ namespace TalvoNix.JobServices
 				EndBatchOperationEx(job);
 				if (objects.BatchLevel == 0)
 				{
+					List<BusinessObjectUpdatedEventArgs> held = objects.HeldObjectUpdates;
+					objects.HeldObjectUpdates = new List<BusinessObjectUpdatedEventArgs>();
+					foreach (IGrouping<BusinessObject, BusinessObjectUpdatedEventArgs> updates in held.GroupBy(a => a.AffectedBusinessObject))
+					{
+						updates.Key.OnHeldBusinessObjectUpdates(updates.ToList());
+					}
 					FirePendingUpdates(job, objects);
 				}
 			}
@@ -737,6 +745,19 @@ namespace TalvoNix.JobServices
 			{
 				FirePendingUpdates(job, objects);
 			}
+		}
+
+		/// <summary>
+		/// Holds an update for the listeners of its object while a batch of the job runs; false when none runs.
+		/// </summary>
+		internal bool HoldObjectUpdate(Job job, BusinessObjectUpdatedEventArgs args)
+		{
+			if (job == null || GetJobObjects(job).BatchLevel == 0)
+			{
+				return false;
+			}
+			GetJobObjects(job).HeldObjectUpdates.Add(args);
+			return true;
 		}
 
 		/// <summary>

@@ -66,7 +66,25 @@ namespace TalvoNix.JobServices
 			ColumnName = columnName;
 			OldValue = oldValue;
 			NewValue = newValue;
+			mColumns = (columnName == null ? new List<Column>() : new List<Column> { new Column(columnName, oldValue, newValue) });
 		}
+
+		/// <summary>
+		/// One update of an object's several updates (a batch's): each column once, with its first old
+		/// and its last new value; ColumnName, OldValue and NewValue are those of the first column.
+		/// </summary>
+		internal BusinessObjectUpdatedEventArgs(IList<BusinessObjectUpdatedEventArgs> updates)
+		{
+			AffectedBusinessObject = updates[0].AffectedBusinessObject;
+			mColumns = updates.Where(u => u.ColumnName != null).GroupBy(u => u.ColumnName)
+				.Select(g => new Column(g.Key, g.First().OldValue, g.Last().NewValue)).ToList();
+			Column first = mColumns.FirstOrDefault();
+			ColumnName = first?.ColumnName;
+			OldValue = first?.OldValue;
+			NewValue = first?.NewValue;
+		}
+
+		private List<Column> mColumns;
 
 		public BusinessObject AffectedBusinessObject { get; private set; }
 		public string ColumnName { get; private set; }
@@ -75,7 +93,7 @@ namespace TalvoNix.JobServices
 
 		public bool IsChanged(string columnName)
 		{
-			return ColumnName == columnName;
+			return mColumns.Exists(c => c.ColumnName == columnName);
 		}
 
 		/// <summary>The old and new value of an updated column.</summary>
@@ -106,7 +124,7 @@ namespace TalvoNix.JobServices
 		/// <summary>The names of the updated columns (none when the update names no column).</summary>
 		public string[] ColumnNames
 		{
-			get { return (ColumnName == null ? new string[0] : new string[] { ColumnName }); }
+			get { return mColumns.Select(c => c.ColumnName).ToArray(); }
 		}
 
 		public bool Contains(string columnName)
@@ -123,17 +141,17 @@ namespace TalvoNix.JobServices
 		/// <summary>The update of the column; null when the column was not updated.</summary>
 		public Column GetColumn(string columnName)
 		{
-			return (IsChanged(columnName) ? new Column(ColumnName, OldValue, NewValue) : null);
+			return mColumns.Find(c => c.ColumnName == columnName);
 		}
 
 		public object GetOldValue(string columnName)
 		{
-			return (IsChanged(columnName) ? OldValue : null);
+			return GetColumn(columnName)?.OldValue;
 		}
 
 		public object GetNewValue(string columnName)
 		{
-			return (IsChanged(columnName) ? NewValue : null);
+			return GetColumn(columnName)?.NewValue;
 		}
 	}
 
