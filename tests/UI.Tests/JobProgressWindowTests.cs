@@ -222,6 +222,40 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void ProgressExpense_TotalExpenseShowsTheCostTypedInItsCostTree()
+		{
+			Job job = CreateTrackedJob("UIExpenseTotal");
+			job.IsTrackingAllowedForAnyItem = true;
+			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "2"));
+			ToolStripItem newButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["NewDirectEntry"];
+			string totalShown = null;
+
+			Assert.True(WhileWindowOpens<JobProgressDetailRecordDialog>(() => newButton.PerformClick(), f => true, entry =>
+			{
+				entry.txtQtyCompletePeriod.Text = "10";
+				WhileWindowOpens<JobProgressDetailExpenseRecordDialog>(() => entry.btnAddExpense.PerformClick(), f => true, expense =>
+				{
+					Label total = expense.expenseControl.lblTotalExpense;
+					string before = total.Text;
+					expense.HandleCostChanged(expense.expenseControl.costTreeControl, new CostChangedEventArgs(CostCategoryManager.GetCostCategory("Labor Base"), "TotalCost", 250.0));
+					// The cost is set on the business-object thread; the window shows it once it has handled its messages.
+					for (int i = 0; i < 100 && total.Text == before; i++)
+					{
+						Application.DoEvents();
+						System.Threading.Thread.Sleep(50);
+					}
+					totalShown = total.Text;
+					expense.btnOK.PerformClick();
+				});
+				entry.btnOK.PerformClick();
+			}));
+
+			Assert.Equal(250.0, double.Parse(totalShown, System.Globalization.NumberStyles.Currency));
+			record.btnOK.PerformClick();
+			job.Close();
+		}
+
+		[Fact]
 		public void JobProgressRecordDialog_PrintPreview_ShowsThePageOfTheWindow()
 		{
 			Job job = CreateTrackedJob("UIRecordPreview");

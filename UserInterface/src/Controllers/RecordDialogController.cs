@@ -57,6 +57,31 @@ namespace TalvoNix.UserInterface
 				BusinessObjectsDeletedEventHandler deletedHandler = HandleBusinessObjectsDeleted;
 				factory.BusinessObjectsDeleted += deletedHandler;
 				parent.Disposed += (s, e) => factory.BusinessObjectsDeleted -= deletedHandler;
+				BusinessObjectFactory.BusinessObjectsUpdatedEventHandler updatedHandler = HandleBusinessObjectsUpdated;
+				factory.BusinessObjectsUpdated += updatedHandler;
+				parent.Disposed += (s, e) => factory.BusinessObjectsUpdated -= updatedHandler;
+			}
+		}
+
+		/// <summary>
+		/// The controls of the columns that changed in the dialog's objects (by the objects' own rules or
+		/// other work) show the new values; a text the user is changing stays.
+		/// </summary>
+		private void HandleBusinessObjectsUpdated(BusinessObjectsUpdatedEventArgs e)
+		{
+			if (e.Job != mJob)
+			{
+				return;
+			}
+			if (GuiThreadInvoker.InvokeRequired)
+			{
+				GuiThreadInvoker.BeginInvoke(new BusinessObjectFactory.BusinessObjectsUpdatedEventHandler(HandleBusinessObjectsUpdated), e);
+				return;
+			}
+			HashSet<string> columnNames = new HashSet<string>(e.UpdatedArgsList.Where(a => mBusinessObjects.Contains(a.UpdatedObject)).SelectMany(a => a.ColumnNames));
+			foreach (ControlPropertyBinding binding in mBindings.Where(b => columnNames.Contains(b.ColumnName) && !b.Control.IsDisposed))
+			{
+				binding.UpdateControl(false);
 			}
 		}
 
