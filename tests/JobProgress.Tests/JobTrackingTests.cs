@@ -81,56 +81,15 @@ namespace TalvoNix.Tests
 		private static Job CreateJob(string code, bool withSecondItem = false)
 		{
 			Initialize();
-			DataSet data = new DataSet(code);
-			DataTable jobs = data.Tables.Add("Jobs");
-			jobs.Columns.Add("UID", typeof(Guid));
-			jobs.Columns.Add("Code", typeof(string));
-			jobs.Columns.Add("VersionNumber", typeof(string));
-			jobs.Rows.Add(Guid.NewGuid(), code, BidBuildVersion.CurrentVersion);
-			Guid each = Guid.NewGuid();
-			DataTable units = data.Tables.Add("UnitsOfMeasure");
-			units.Columns.Add("UID", typeof(Guid));
-			units.Columns.Add("Name", typeof(string));
-			units.Columns.Add("IsUnitType", typeof(bool));
-			units.Rows.Add(each, "Each", true);
-			DataTable currencies = data.Tables.Add("Currencies");
-			currencies.Columns.Add("UID", typeof(Guid));
-			currencies.Columns.Add("Name", typeof(string));
-			currencies.Columns.Add("IsJobDefault", typeof(bool));
-			currencies.Rows.Add(Guid.NewGuid(), "CAD", true);
-			Guid detail = Guid.NewGuid();
-			DataTable sources = data.Tables.Add("CostSources");
-			sources.Columns.Add("UID", typeof(Guid));
-			sources.Columns.Add("Description", typeof(string));
-			sources.Columns.Add("SourceType", typeof(int));
-			sources.Rows.Add(detail, "Detail", (int)CostSource.SourceTypes.Detail);
-
-			DataTable costItems = data.Tables.Add("CostItems");
-			costItems.Columns.Add("UID", typeof(Guid));
-			costItems.Columns.Add("WbsCode", typeof(string));
-			costItems.Columns.Add("HiddenSort", typeof(string));
-			costItems.Columns.Add("ParentUID", typeof(Guid));
-			costItems.Columns.Add("PredefinedID", typeof(int));
-			costItems.Columns.Add("IsCBSItem", typeof(bool));
-			costItems.Columns.Add("CostSourceUID", typeof(Guid));
-			costItems.Columns.Add("AllowAsBuiltChoiceId", typeof(int));
-			foreach (string column in new[] { "TakeOffQuantity", "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost",
-				"OriginalBudgetUnitCost", "CurrentBudgetUnitCost", "TotalCost", "ManHoursSummary", "ManHoursSummaryWithMaintenance", "ManHoursPerUMSummary" })
-			{
-				costItems.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
-			}
-			Guid root = Guid.NewGuid();
-			DataRow top = costItems.Rows.Add(root, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detail, 0);
-			top["TakeOffQuantity"] = 1.0;
-			DataRow child = costItems.Rows.Add(Guid.NewGuid(), "1", "0 1", root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All);
-			child["TakeOffQuantity"] = 100.0;
+			DataSet data = JobFile.Create(code);
+			DataTable costItems = JobFile.AddCostItems(data, withSecondItem ? new[] { 100.0, 20.0 } : new[] { 100.0 });
+			DataRow child = costItems.Rows[1];
 			child["TotalCost"] = 500.0;
 			child["ManHoursSummaryWithMaintenance"] = 40.0;
 			child["ManHoursPerUMSummary"] = 0.4;
 			if (withSecondItem)
 			{
-				DataRow second = costItems.Rows.Add(Guid.NewGuid(), "2", "0 2", root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All);
-				second["TakeOffQuantity"] = 20.0;
+				DataRow second = costItems.Rows[2];
 				second["TotalCost"] = 300.0;
 				second["ManHoursSummaryWithMaintenance"] = 60.0;
 				second["ManHoursPerUMSummary"] = 3.0;

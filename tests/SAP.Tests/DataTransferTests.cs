@@ -166,22 +166,7 @@ namespace TalvoNix.Tests
 		internal static void CreateJob(string code)
 		{
 			Initialize();
-			DataSet data = new DataSet(code);
-			DataTable jobs = data.Tables.Add("Jobs");
-			jobs.Columns.Add("UID", typeof(Guid));
-			jobs.Columns.Add("Code", typeof(string));
-			jobs.Columns.Add("VersionNumber", typeof(string));
-			jobs.Rows.Add(Guid.NewGuid(), code, BidBuildVersion.CurrentVersion);
-			DataTable units = data.Tables.Add("UnitsOfMeasure");
-			units.Columns.Add("UID", typeof(Guid));
-			units.Columns.Add("Name", typeof(string));
-			units.Columns.Add("IsUnitType", typeof(bool));
-			units.Rows.Add(Guid.NewGuid(), "Each", true);
-			DataTable currencies = data.Tables.Add("Currencies");
-			currencies.Columns.Add("UID", typeof(Guid));
-			currencies.Columns.Add("Name", typeof(string));
-			currencies.Columns.Add("IsJobDefault", typeof(bool));
-			currencies.Rows.Add(Guid.NewGuid(), "CAD", true);
+			DataSet data = JobFile.Create(code);
 			DataTable payItems = data.Tables.Add("PayItems");
 			payItems.Columns.Add("UID", typeof(Guid));
 			payItems.Columns.Add("PayItemID", typeof(string));
@@ -189,29 +174,7 @@ namespace TalvoNix.Tests
 			payItems.Columns.Add("UnitPrice", typeof(double));
 			payItems.Columns.Add("OriginalPayQuantity", typeof(double));
 			payItems.Rows.Add(Guid.NewGuid(), "P100", "1", 12.5, 4.0);
-			Guid detail = Guid.NewGuid();
-			DataTable sources = data.Tables.Add("CostSources");
-			sources.Columns.Add("UID", typeof(Guid));
-			sources.Columns.Add("Description", typeof(string));
-			sources.Columns.Add("SourceType", typeof(int));
-			sources.Rows.Add(detail, "Detail", (int)CostSource.SourceTypes.Detail);
-			DataTable costItems = data.Tables.Add("CostItems");
-			costItems.Columns.Add("UID", typeof(Guid));
-			costItems.Columns.Add("WbsCode", typeof(string));
-			costItems.Columns.Add("HiddenSort", typeof(string));
-			costItems.Columns.Add("ParentUID", typeof(Guid));
-			costItems.Columns.Add("PredefinedID", typeof(int));
-			costItems.Columns.Add("IsCBSItem", typeof(bool));
-			costItems.Columns.Add("CostSourceUID", typeof(Guid));
-			costItems.Columns.Add("AllowAsBuiltChoiceId", typeof(int));
-			foreach (string column in new[] { "TakeOffQuantity", "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost",
-				"OriginalBudgetUnitCost", "CurrentBudgetUnitCost", "TotalCost", "ManHoursSummary", "ManHoursSummaryWithMaintenance" })
-			{
-				costItems.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
-			}
-			Guid root = Guid.NewGuid();
-			costItems.Rows.Add(root, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detail, 0)["TakeOffQuantity"] = 1.0;
-			costItems.Rows.Add(Guid.NewGuid(), "1", "0 1", root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All)["TakeOffQuantity"] = 100.0;
+			JobFile.AddCostItems(data, 100.0);
 			DataAccessManager.SaveDataSet(data);
 		}
 
