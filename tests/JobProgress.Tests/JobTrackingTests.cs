@@ -93,6 +93,12 @@ namespace TalvoNix.Tests
 				second["TotalCost"] = 300.0;
 				second["ManHoursSummaryWithMaintenance"] = 60.0;
 				second["ManHoursPerUMSummary"] = 3.0;
+				// UIDs that sort against the cost-item tree (the total's last), so only the tree's order rolls the total up after its items.
+				for (int i = 0; i < costItems.Rows.Count; i++)
+				{
+					costItems.Rows[i]["UID"] = new Guid(costItems.Rows.Count - i, 0, 0, new byte[8]);
+					costItems.Rows[i]["ParentUID"] = i == 0 ? Guid.Empty : costItems.Rows[0]["UID"];
+				}
 			}
 			DataAccessManager.SaveDataSet(data);
 			return Job.LoadJob(code);
@@ -137,28 +143,17 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
-		public void JobTotal_RollsUpItsItems_OnEveryJob()
+		public void JobTotal_RollsUpItsItems_AndReopensWithTheSameProgressAndForecasts()
 		{
-			// The total is recalculated after the items under it whatever their UIDs.
-			for (int run = 0; run < 10; run++)
-			{
-				ProgressItem[] items = CreateTrackedJobWithProgress("TOTAL" + run);
-				Assert.Equal(50.0, items[0].ManHoursComplete);
-				Assert.Equal(100.0, items[0].ManHoursForecast);
-				items[0].JobAttachedTo.Close();
-			}
-		}
-
-		[Fact]
-		public void TrackedJobWithProgress_Reopens_WithTheSameProgressAndForecasts()
-		{
-			ProgressItem[] items = CreateTrackedJobWithProgress("REOPEN");
+			ProgressItem[] items = CreateTrackedJobWithProgress("TOTAL");
+			Assert.Equal(new[] { 50.0, 20.0, 30.0 }, items.Select(pi => pi.ManHoursComplete));
+			Assert.Equal(new[] { 100.0, 40.0, 60.0 }, items.Select(pi => pi.ManHoursForecast));
 			Job job = items[0].JobAttachedTo;
 			job.Save();
 			job.Close();
 
 			// Opened from a thread that is not the business-object thread, as Estimate's Job menu opens it.
-			Job reopened = Job.LoadJob("REOPEN");
+			Job reopened = Job.LoadJob("TOTAL");
 			Assert.True(reopened.IsJobTrackingActive);
 			ProgressItem[] reopenedItems = ProgressItemFactory.GetFactory().GetBusinessObjects(reopened).Cast<ProgressItem>().OrderBy(pi => pi.HiddenSort).ToArray();
 			Assert.Equal(new[] { 50.0, 20.0, 30.0 }, reopenedItems.Select(pi => pi.ManHoursComplete));

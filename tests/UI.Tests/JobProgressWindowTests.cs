@@ -30,30 +30,18 @@ namespace TalvoNix.Tests
 		{
 			UIFixture.NewJob(code).Close();
 			DataSet data = DataAccessManager.LoadDataSet(code);
-			DataTable sources = data.Tables[CostSourceFactory.GetFactory().TableName];
-			Guid detailUID = Guid.NewGuid();
-			DataRow source = sources.NewRow();
-			source["UID"] = detailUID;
-			source["Description"] = "Detail";
-			source["SourceType"] = (int)CostSource.SourceTypes.Detail;
-			sources.Rows.Add(source);
-			DataTable items = data.Tables.Add(CostItemFactory.GetFactory().TableName);
-			foreach (string column in new[] { "UID:Guid", "WbsCode", "HiddenSort", "ParentUID:Guid", "PredefinedID:Int32", "IsCBSItem:Boolean",
-				"CostSourceUID:Guid", "AllowAsBuiltChoiceId:Int32", "UnitOfMeasureUID:Guid", "TakeOffQuantity:Double", "TotalCost:Double", "ManHoursSummaryWithMaintenance:Double" })
-			{
-				string[] parts = column.Split(':');
-				items.Columns.Add(parts[0], parts.Length == 1 ? typeof(string) : Type.GetType("System." + parts[1]));
-			}
-			foreach (string column in new[] { "SecondaryQuantity", "OriginalBudgetQuantity", "CurrentBudgetQuantity", "UnitCost", "OriginalBudgetUnitCost",
-				"CurrentBudgetUnitCost", "ManHoursSummary" })
-			{
-				items.Columns.Add(column, typeof(double)).DefaultValue = 0.0;
-			}
+			// The builder's Detail cost source stands for the job's own cost sources.
+			data.Tables.Remove(CostSourceFactory.GetFactory().TableName);
+			DataTable items = JobFile.AddCostItems(data, 100.0, 20.0);
 			Guid eachUID = (Guid)data.Tables[UnitOfMeasureFactory.GetFactory().TableName].Select("Name = 'Each'").Single()["UID"];
-			Guid rootUID = Guid.NewGuid();
-			items.Rows.Add(rootUID, "0", "0", Guid.Empty, (int)CostItem.PredefinedItemIds.MasterCostItem, true, detailUID, 0, eachUID, 1.0, 8000.0, 0.0);
-			items.Rows.Add(Guid.NewGuid(), "1", "0 1", rootUID, 0, true, detailUID, (int)CostItem.AllowAsBuiltChoices.All, eachUID, 100.0, 5000.0, 40.0);
-			items.Rows.Add(Guid.NewGuid(), "2", "0 2", rootUID, 0, true, detailUID, (int)CostItem.AllowAsBuiltChoices.All, eachUID, 20.0, 3000.0, 60.0);
+			items.Columns.Add("UnitOfMeasureUID", typeof(Guid));
+			double[][] costsAndHours = { new[] { 8000.0, 0.0 }, new[] { 5000.0, 40.0 }, new[] { 3000.0, 60.0 } };
+			for (int i = 0; i < items.Rows.Count; i++)
+			{
+				items.Rows[i]["UnitOfMeasureUID"] = eachUID;
+				items.Rows[i]["TotalCost"] = costsAndHours[i][0];
+				items.Rows[i]["ManHoursSummaryWithMaintenance"] = costsAndHours[i][1];
+			}
 			DataAccessManager.SaveDataSet(data);
 
 			Job job = Job.LoadJob(code);
@@ -162,82 +150,26 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
-		public void JobProgressRecordDialog_NewDirectEntry_EntersProgressOnTheItem()
+		public void JobProgressRecordDialog_NewDirectEntryWithAnExpense_IsShownAndKeptWhenTheJobIsSavedAndReopened()
 		{
 			Job job = CreateTrackedJob("UINewDirectEntry");
-			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "1"));
-			ToolStripItem newButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["NewDirectEntry"];
-
-			Assert.True(WhileWindowOpens<JobProgressDetailRecordDialog>(() => newButton.PerformClick(), f => true, entry =>
-			{
-				entry.txtQtyCompletePeriod.Text = "50";
-				entry.txtManHours.Text = "20";
-				entry.btnOK.PerformClick();
-			}));
-
-			ProgressItem item = GetItem(job, "1");
-			Assert.Single(ProgressItemDetailFactory.GetFactory().GetProgressItemDetails(job, item));
-			Assert.Equal(50.0, item.QuantityComplete.StoredValue);
-			Assert.Equal(20.0, item.ManHoursComplete);
-			record.Close();
-			job.Close();
-		}
-
-		[Fact]
-		public void ProgressExpenseWithACost_IsKeptWhenTheJobIsSavedAndReopened()
-		{
-			Job job = CreateTrackedJob("UIExpenseCost");
 			// Job Properties: costs may be tracked on any item.
 			job.IsTrackingAllowedForAnyItem = true;
 			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "2"));
 			ToolStripItem newButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["NewDirectEntry"];
 			CostCategory laborBase = CostCategoryManager.GetCostCategory("Labor Base");
-			bool expenseOpened = false;
-
-			Assert.True(WhileWindowOpens<JobProgressDetailRecordDialog>(() => newButton.PerformClick(), f => true, entry =>
-			{
-				entry.txtQtyCompletePeriod.Text = "10";
-				entry.txtManHours.Text = "30";
-				expenseOpened = WhileWindowOpens<JobProgressDetailExpenseRecordDialog>(() => entry.btnAddExpense.PerformClick(), f => true, expense =>
-				{
-					// The cost typed in the Total cost cell of the Labor Base row of the expense's cost tree.
-					expense.HandleCostChanged(expense.expenseControl.costTreeControl, new CostChangedEventArgs(laborBase, "TotalCost", 250.0));
-					expense.btnOK.PerformClick();
-				});
-				entry.btnOK.PerformClick();
-			}));
-			Assert.True(expenseOpened);
-			record.btnOK.PerformClick();
-			job.Save();
-			job.Close();
-
-			Job reopened = Job.LoadJob("UIExpenseCost");
-			ProgressItem item = GetItem(reopened, "2");
-			ProgressItemDetailExpense saved = ProgressItemDetailExpenseFactory.GetFactory().GetBusinessObjects(reopened).Cast<ProgressItemDetailExpense>().Single();
-			Assert.Equal(250.0, saved.GetCostValue(laborBase.Index));
-			Assert.Equal(10.0, item.QuantityComplete.StoredValue);
-			Assert.Equal(30.0, item.ManHoursComplete);
-			Assert.Equal(250.0, item.TotalCostActual);
-			reopened.Close();
-		}
-
-		[Fact]
-		public void ProgressExpense_TotalExpenseShowsTheCostTypedInItsCostTree()
-		{
-			Job job = CreateTrackedJob("UIExpenseTotal");
-			job.IsTrackingAllowedForAnyItem = true;
-			JobProgressRecordDialog record = UIFixture.OpenRecord<JobProgressRecordDialog>(job, GetItem(job, "2"));
-			ToolStripItem newButton = record.Ribbon.Controls.OfType<ToolStrip>().Single().Items["NewDirectEntry"];
 			string totalShown = null;
 
 			Assert.True(WhileWindowOpens<JobProgressDetailRecordDialog>(() => newButton.PerformClick(), f => true, entry =>
 			{
 				entry.txtQtyCompletePeriod.Text = "10";
+				entry.txtManHours.Text = "30";
 				WhileWindowOpens<JobProgressDetailExpenseRecordDialog>(() => entry.btnAddExpense.PerformClick(), f => true, expense =>
 				{
 					Label total = expense.expenseControl.lblTotalExpense;
 					string before = total.Text;
-					expense.HandleCostChanged(expense.expenseControl.costTreeControl, new CostChangedEventArgs(CostCategoryManager.GetCostCategory("Labor Base"), "TotalCost", 250.0));
+					// The cost typed in the Total cost cell of the Labor Base row of the expense's cost tree.
+					expense.HandleCostChanged(expense.expenseControl.costTreeControl, new CostChangedEventArgs(laborBase, "TotalCost", 250.0));
 					// The cost is set on the business-object thread; the window shows it once it has handled its messages.
 					for (int i = 0; i < 100 && total.Text == before; i++)
 					{
@@ -249,10 +181,20 @@ namespace TalvoNix.Tests
 				});
 				entry.btnOK.PerformClick();
 			}));
-
 			Assert.Equal(250.0, double.Parse(totalShown, System.Globalization.NumberStyles.Currency));
+			Assert.Single(ProgressItemDetailFactory.GetFactory().GetProgressItemDetails(job, GetItem(job, "2")));
 			record.btnOK.PerformClick();
+			job.Save();
 			job.Close();
+
+			Job reopened = Job.LoadJob("UINewDirectEntry");
+			ProgressItem item = GetItem(reopened, "2");
+			ProgressItemDetailExpense saved = ProgressItemDetailExpenseFactory.GetFactory().GetBusinessObjects(reopened).Cast<ProgressItemDetailExpense>().Single();
+			Assert.Equal(250.0, saved.GetCostValue(laborBase.Index));
+			Assert.Equal(10.0, item.QuantityComplete.StoredValue);
+			Assert.Equal(30.0, item.ManHoursComplete);
+			Assert.Equal(250.0, item.TotalCostActual);
+			reopened.Close();
 		}
 
 		[Fact]
