@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using TalvoNix.UserInterface;
 
 namespace TalvoNix.JobServices
@@ -21,10 +22,25 @@ namespace TalvoNix.JobServices
 		{
 		}
 
-		/// <summary>The text that tells this object from the others of its factory.</summary>
+		/// <summary>
+		/// The text that tells this object from the others of its factory: its unique-descriptor column
+		/// (else its display column, the first shown one first); what a user calls its kind when that has no text.
+		/// </summary>
 		public virtual string UniqueDescriptor
 		{
-			get { return ReadableName; }
+			get
+			{
+				ColumnInfo info = mFactory.ColumnInfos.Where(i => i.mAttribute.IsUniqueDescriptor || i.IsDisplayField)
+					.OrderByDescending(i => i.mAttribute.IsUniqueDescriptor).ThenBy(i => i.HumanReadableIndex).FirstOrDefault();
+				string text = (info == null ? null : GetColumnValueText(info.mColumnName));
+				return (String.IsNullOrEmpty(text) ? ReadableName : text);
+			}
+		}
+
+		/// <summary>The object's name as grids, look-ups and menus show it.</summary>
+		public override string ToString()
+		{
+			return UniqueDescriptor;
 		}
 
 		/// <summary>Several objects of the factory, e.g. "Resources".</summary>

@@ -698,10 +698,8 @@ namespace TalvoNix.UserInterface
 			{
 				return new LookUpRow[0];
 			}
-			// An object whose type gives no text of its own (ToString names the type) shows its display column.
-			ColumnInfo display = factory.ColumnInfos.FirstOrDefault(c => c.IsDisplayField);
 			List<LookUpRow> rows = factory.GetBusinessObjects(job).Cast<BusinessObject>().Where(IsOffered)
-				.Select(bo => new LookUpRow(bo.UID, (display != null && bo.ToString() == bo.GetType().ToString() ? bo.GetColumnValueText(display.mColumnName) : bo.ToString())))
+				.Select(bo => new LookUpRow(bo.UID, bo.ToString()))
 				.OrderBy(r => r.Text, StringComparer.CurrentCulture)
 				.ToList();
 			if (IsNullAllowed)
