@@ -193,7 +193,7 @@ namespace TalvoNix.WebServices
 			RunOnJob(jobCode, "DeleteObjectsWork", objects);
 		}
 
-		/// <summary>Runs the work on the business-object thread of the job, which the scope saves when it changed.</summary>
+		/// <summary>Runs the work on the business-object thread of the job and saves the job when the work changed it without error.</summary>
 		private void RunOnJob(string jobCode, string methodName, DataContractObject[] objects)
 		{
 			using (var scope = new JobScope(jobCode, false))

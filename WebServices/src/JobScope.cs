@@ -8,21 +8,21 @@ namespace TalvoNix.WebServices
 	/// <summary>
 	/// Gives a request the job of a code: the loaded job, or the job loaded for the scope and closed
 	/// again when the scope ends. While a job is entered (Enter .. Exit, e.g. a batch of SAP
-	/// interfaces) the scopes leave it loaded. Job is null when the job can't be loaded.
+	/// interfaces) the scopes leave it loaded. Job is null when the job can't be loaded. A scope
+	/// saves nothing: work that ends without error saves the job itself, so a job the scope loaded
+	/// is closed without the changes of work that threw.
 	/// </summary>
 	public class JobScope : IDisposable
 	{
 		private static readonly Dictionary<string, int> mEnteredJobs = new Dictionary<string, int>();
 
 		private readonly string mJobCode;
-		private readonly bool mIsReadOnly;
 		private readonly Job mJob;
 		private readonly bool mLoadedByScope;
 
 		public JobScope(string jobCode, bool isReadOnly)
 		{
 			mJobCode = jobCode;
-			mIsReadOnly = isReadOnly;
 			mLoadedByScope = Array.Find(JobFactory.GetFactory().GetLoadedJobs(), job => job.Code == jobCode) == null;
 			try
 			{
@@ -83,8 +83,7 @@ namespace TalvoNix.WebServices
 		}
 
 		/// <summary>
-		/// A job the scope loaded is closed unless it is entered; a writable scope saves it first
-		/// when it changed.
+		/// A job the scope loaded is closed unless it is entered.
 		/// </summary>
 		public void Dispose()
 		{
@@ -93,10 +92,6 @@ namespace TalvoNix.WebServices
 				return;
 			}
 
-			if (!mIsReadOnly && mJob.IsJobDirty)
-			{
-				mJob.Save();
-			}
 			mJob.Close();
 		}
 	}

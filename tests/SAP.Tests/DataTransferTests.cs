@@ -280,6 +280,7 @@ namespace TalvoNix.Tests
 				var sent = CostItemFactory.GetFactory().GetBusinessObjects(job).Cast<CostItem>().Select(item => "IntegratedCostItem_" + item.UID + "=True");
 				Assert.Equal(sent.Concat(new[] { "WBSItemsMoved=False" }).OrderBy(s => s), JobSettingFactory.GetFactory().GetBusinessObjects(job).Cast<JobSetting>()
 					.Where(s => s.Category == "SAPIntegration").Select(s => s.Name + "=" + s.Setting).OrderBy(s => s));
+				Assert.True(job.IsTrackingMethodReadOnly);
 				return job;
 			});
 		}

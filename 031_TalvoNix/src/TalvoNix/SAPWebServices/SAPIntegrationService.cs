@@ -468,6 +468,11 @@ namespace TalvoNix.SAPWebServices
             {
                 var job = scope.Job;
                 TalvoNix.JobServices.BusinessObjectRequestManager.RequestWorkOnProperty(TalvoNix.JobServices.BidMaster.JobArray, job, "IsTrackingMethodReadOnly", true);
+
+                if (job.IsJobDirty)
+                {
+                    job.Save();
+                }
             }
         }
 
