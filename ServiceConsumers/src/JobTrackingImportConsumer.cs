@@ -23,6 +23,7 @@ namespace TalvoNix.ServiceConsumers.BidBuild
 		private const string kServiceType = "ImportJT";
 		private const string kTrackingDetail = "TrackingDetail";
 		private const string kTrackingItemRef = "TrackingItemRef";
+		private const string kItemNotFound = "Tracking item {0} is not in job {1}.";
 
 		public JobTrackingImportConsumer()
 		{
@@ -109,7 +110,11 @@ namespace TalvoNix.ServiceConsumers.BidBuild
 				if (itemKeys.Length > 0)
 				{
 					TrackingItemData item = service.GetObjectsByKey(jobCode, "TrackingItem", GetReference(itemKeys), ref metadata, null).TrackingItems.FirstOrDefault();
-					keys.Add(new ObjectReferenceKey { Name = "ProgressItemUID", Value = (item == null ? Guid.Empty : item.ID.Value).ToString() });
+					if (item == null)
+					{
+						throw new InvalidOperationException(string.Format(kItemNotFound, string.Join(", ", itemKeys.Select(key => (string)key.Attribute("Name") + " = " + (string)key.Attribute("Value"))), jobCode));
+					}
+					keys.Add(new ObjectReferenceKey { Name = "ProgressItemUID", Value = item.ID.Value.ToString() });
 				}
 				foreach (XElement key in objectRefKeys.Except(itemKeys))
 				{

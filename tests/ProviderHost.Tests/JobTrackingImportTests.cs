@@ -99,5 +99,29 @@ namespace TalvoNix.Tests
 			Assert.Single(status.StatusByOperation[Operation.Delete].Records);
 			Assert.Equal("0: 1:5@2026-01-05 2:12@2026-01-05", ReadProgress("IMPJT"));
 		}
+
+		/// <summary>
+		/// A request naming a tracking item the job doesn't have is answered with the not-found error and leaves
+		/// the job's file as it was: details on item 1 and the unknown item 9, and the overwrite (Delete) of item 9's entry.
+		/// </summary>
+		[Fact]
+		public void ARequestNamingAnUnknownItemIsAnsweredWithTheErrorAndLeavesTheJobFileAsItWas()
+		{
+			CreateTrackedJob("IMPJT9");
+			string file = Path.Combine(AppConfiguration.Instance.LocalDatabasesPath, "IMPJT9.xml");
+			byte[] saved = File.ReadAllBytes(file);
+			HDServiceCallbackDelegate callback = new JobTrackingImportConsumer().GetCallback("ImportJT");
+
+			string entered = callback(new HDServiceRequest("ImportJT", null),
+				"<HD><Jobs><Job Code=\"IMPJT9\"><CreateOrUpdate>" + Detail("1", 7) + Detail("9", 3) + "</CreateOrUpdate></Job></Jobs></HD>", "XML", null);
+			string deleted = callback(new HDServiceRequest("ImportJT", null), "<HD><Jobs><Job Code=\"IMPJT9\"><Delete><TrackingDetail><ObjectRef>" +
+				"<Key Name=\"Start\" Value=\"2026-01-05\" /><Key Name=\"End\" Value=\"2026-01-11\" /><Key Name=\"WbsCode\" Value=\"9\" Ref=\"TrackingItemRef\" />" +
+				"</ObjectRef></TrackingDetail></Delete></Job></Jobs></HD>", "XML", null);
+
+			string[] error = { "Tracking item WbsCode = 9 is not in job IMPJT9." };
+			Assert.Equal(error, ResponseXmlParser.ParseResponseXml(entered).JobStatuses["IMPJT9"].StatusByOperation[Operation.Insert].Errors);
+			Assert.Equal(error, ResponseXmlParser.ParseResponseXml(deleted).JobStatuses["IMPJT9"].StatusByOperation[Operation.Delete].Errors);
+			Assert.Equal(saved, File.ReadAllBytes(file));
+		}
 	}
 }
