@@ -579,7 +579,8 @@ namespace TalvoNix.API.Server
                 {
                     string response = request.Response;
 
-                    if (request.HasValidationErrors || request.HasOtherErrors)
+                    // A refused record sets neither flag: its response says CompletedWithErrors.
+                    if (request.HasValidationErrors || request.HasOtherErrors || (string)XElement.Parse(response).Element("Status") == nameof(ProcessStatus.CompletedWithErrors))
                     {
                         HDApiDataAccess.UpdateToCompleted(request.RequestID.ToString(), ProcessStatus.CompletedWithErrors, response, out errors);
                     }

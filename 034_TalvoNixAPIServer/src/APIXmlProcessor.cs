@@ -232,13 +232,16 @@ namespace TalvoNix.ServiceProviders.Api
 			try
 			{
 				BusinessObject bo;
-				if (operation == Operation.Insert)
+				if (operation != Operation.Delete)
 				{
-					// The columns are checked before the object is made, so a bad record leaves none.
+					// The columns are checked before any change, so a bad record makes or changes nothing.
 					foreach (XElement column in recordXml.Elements().Where(e => e.Name.LocalName != "ObjectRef"))
 					{
 						ConvertValue(GetColumn(factory, column.Name.LocalName), column.Value);
 					}
+				}
+				if (operation == Operation.Insert)
+				{
 					using (new BatchHelper(job, factory))
 					{
 						List<BusinessObject> created = factory.InsertNewObjects(job, null, null, null, false);

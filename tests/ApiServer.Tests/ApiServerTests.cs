@@ -185,6 +185,40 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void UpdateWithABadColumn_IsRefused_AndChangesNothing()
+		{
+			CreateJobFile("APIJOB4");
+			SendHttp(Request(Guid.NewGuid(), "", "<Jobs><Job Code=\"APIJOB4\"><Insert><LaborBurdenClass><Code>LB-OK</Code><Description>as inserted</Description></LaborBurdenClass></Insert></Job></Jobs>"));
+			XElement reply = SendHttp(Request(Guid.NewGuid(), "", "<Jobs><Job Code=\"APIJOB4\"><Insert><LaborBurdenClass><Code>LB-Z</Code></LaborBurdenClass></Insert>" +
+				"<Update><LaborBurdenClass><ObjectRef><Key Name=\"Code\" Value=\"LB-OK\"/></ObjectRef><Description>half updated</Description><Bogus>1</Bogus></LaborBurdenClass></Update>" +
+				"</Job></Jobs>"));
+
+			Assert.Equal(new[] { "true", "false" }, reply.Descendants("Record").Select(r => r.Attribute("Success").Value));
+			Job saved = Job.LoadJob("APIJOB4");
+			Assert.Equal("as inserted", ((LaborBurdenClass)LaborBurdenClassFactory.GetFactory().GetBusinessObject(saved, "Code", "LB-OK")).Description);
+			saved.Close();
+		}
+
+		/// <summary>A refused record answers CompletedWithErrors; the request's stored status says the same.</summary>
+		[Fact]
+		public void ARequestWithARefusedRecord_IsStoredAsCompletedWithErrors()
+		{
+			CreateJobFile("APIJOB5");
+			Guid id = Guid.NewGuid();
+			XElement reply = SendHttp(Request(id, "", "<Jobs><Job Code=\"APIJOB5\"><Insert><Account><Code>10</Code></Account></Insert></Job></Jobs>"));
+
+			// The response is saved after it is sent: wait for the request to complete.
+			XElement status = null;
+			for (int i = 0; i < 100 && (status == null || status.Element("TimeCompleted").Value == ""); i++)
+			{
+				Thread.Sleep(100);
+				status = SendTcp("<HD><Settings><GetRequestStatus RequestID=\"" + id + "\"/></Settings></HD>");
+			}
+			Assert.Equal("CompletedWithErrors", reply.Element("Status").Value);
+			Assert.Equal("CompletedWithErrors", status.Element("ProcessStatus").Value);
+		}
+
+		[Fact]
 		public void TcpRequest_IsAnsweredOnItsConnection_WithTheJobsErrors()
 		{
 			Guid id = Guid.NewGuid();

@@ -11,7 +11,8 @@ namespace TalvoNix.API.Data
 		SendingToHDServer = 1400,
 		Processing = SendingToHDServer,
 		Completed = 1800,
+		// Declared before Error, so the stored value reads back (ToString) as the status the API answers.
+		CompletedWithErrors = 1900,
 		Error = 1900,
-		CompletedWithErrors = Error,
 	}
 }
