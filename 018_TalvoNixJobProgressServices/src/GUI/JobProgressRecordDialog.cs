@@ -121,6 +121,8 @@ namespace TalvoNix.JobProgressServices.GUI
          ActionManager.AddActionHandler("DefaultDataBlocks", HandleDefaultDataBlocks);
          ActionManager.AddActionHandler("Print", HandlePrint);
          ActionManager.AddActionHandler("PrintPreview", HandlePrintPreview);
+         ActionManager.AddActionHandler("ViewCurrentEstimate", HandleToggleEstimateBudget);
+         ActionManager.AddActionHandler("ViewCurrentBudget", HandleToggleEstimateBudget);
       }
 
       private bool IsCostItem => mProgressItem is CostItemProgressItem;

@@ -40,7 +40,7 @@ namespace TalvoNix.JobProgressServices.GUI
 
 			JobFactory.GetFactory().BusinessObjectsUpdated += new BusinessObjectFactory.BusinessObjectsUpdatedEventHandler(HandleJobsUpdated);
 
-			// The window's actions, under the identifiers IsActionEnabled checks.
+			// The window's actions: under the identifiers IsActionEnabled checks, SetAsBuiltDates (which it does not check) after its handler.
 			ActionManager.AddActionHandler("SetForecastMethod", HandleSetForecastMethod);
 			ActionManager.AddActionHandler("SetForecastMethodSelected", HandleSetForecastMethodForSelected);
 			ActionManager.AddActionHandler("SetRangeOption", HandleSetRangeOption);
