@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
 using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
 
 namespace TalvoNix.UserInterface
 {
 	/// <summary>
 	/// Lets a register draw over a cell after the grid drew it (e.g. a marker of the active driver).
-	/// The stand-in grid paints no cells, so nothing raises PostDrawRowCell yet.
 	/// </summary>
 	public partial class GridViewEx
 	{
@@ -17,6 +17,12 @@ namespace TalvoNix.UserInterface
 		/// <summary>The cell just drawn (row, column, bounds) and the graphics it was drawn with.</summary>
 		public class PostDrawRowCellEventArgs : EventArgs
 		{
+			public PostDrawRowCellEventArgs(int rowHandle, GridColumn column, Rectangle bounds, Graphics graphics)
+			{
+				CellInfo = new CellDrawInfo { RowHandle = rowHandle, Column = column, Bounds = bounds };
+				DrawArgs = new CellDrawArgs { Graphics = graphics };
+			}
+
 			public CellDrawInfo CellInfo { get; private set; }
 			public CellDrawArgs DrawArgs { get; private set; }
 		}
@@ -31,6 +37,17 @@ namespace TalvoNix.UserInterface
 		public class CellDrawArgs
 		{
 			public Graphics Graphics { get; set; }
+		}
+
+		/// <summary>With PostDrawRowCell handlers, the cell is drawn first and they draw over it.</summary>
+		protected override void RaiseCustomDrawCell(RowCellCustomDrawEventArgs e)
+		{
+			if (PostDrawRowCell != null)
+			{
+				e.DefaultDraw();
+				e.Handled = true;
+				PostDrawRowCell(this, new PostDrawRowCellEventArgs(e.RowHandle, e.Column, e.Bounds, e.Graphics));
+			}
 		}
 	}
 }

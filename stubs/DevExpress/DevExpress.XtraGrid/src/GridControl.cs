@@ -108,6 +108,13 @@ namespace DevExpress.XtraGrid
 		{
 			get { return mUpdateCount > 0; }
 		}
+
+		/// <summary>The rows are drawn again with the grid (a window's Refresh reaches only its own controls under Mono).</summary>
+		protected override void OnInvalidated(InvalidateEventArgs e)
+		{
+			base.OnInvalidated(e);
+			mDataGrid.Invalidate();
+		}
 	}
 
 	public class ViewCollection : IEnumerable<BaseView>

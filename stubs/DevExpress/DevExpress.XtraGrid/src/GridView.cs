@@ -175,6 +175,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.ColumnWidthChanged += HandleColumnWidthChanged;
 			grid.CellBeginEdit += HandleCellBeginEdit;
 			grid.CellValidating += HandleCellValidating;
+			grid.CellPainting += HandleCellPainting;
 		}
 
 		protected override void OnDetached()
@@ -191,6 +192,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.ColumnWidthChanged -= HandleColumnWidthChanged;
 			grid.CellBeginEdit -= HandleCellBeginEdit;
 			grid.CellValidating -= HandleCellValidating;
+			grid.CellPainting -= HandleCellPainting;
 		}
 
 		/// <summary>An edited cell is about to be left: the column's editor (ColumnEdit) may refuse the value.</summary>
