@@ -102,12 +102,21 @@ namespace TalvoNix.JobServices
 			return new JobScheduleLogin(ScheduleServerInstanceName, ScheduleDatabase, ScheduleUserName, SchedulePassword);
 		}
 
-		/// <summary>A schedule tag choice picked for a tag field is kept as the value it stands for.</summary>
+		/// <summary>
+		/// A schedule tag choice picked for a tag field is kept as the value it stands for. The tracking mode
+		/// (IsTrackingByAccount) changes only when the parts holding tracking data allow it.
+		/// </summary>
 		public override bool PreProcessDataColumnEvent(string columnName, InputSource inputSource, ref object proposedValue, ref UserInterface.ValidationResult validationResult)
 		{
 			if (proposedValue is PrimaveraScheduleHelper.ScheduleTagChoice)
 			{
 				proposedValue = ((PrimaveraScheduleHelper.ScheduleTagChoice)proposedValue).Value;
+			}
+			if (columnName == "IsTrackingByAccount" && proposedValue is bool && (bool)proposedValue != IsTrackingByAccount
+				&& !JobFactory.GetFactory().GetIsJobTrackingModePossible(this, (bool)proposedValue))
+			{
+				validationResult.AddError(columnName, mFactory.GetColumnInfo(columnName).mCaption, UserInterface.UIContent.JobTrackingModeNotPossible);
+				return false;
 			}
 			return base.PreProcessDataColumnEvent(columnName, inputSource, ref proposedValue, ref validationResult);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TalvoNix.JobServices
 {
@@ -16,6 +17,13 @@ namespace TalvoNix.JobServices
 
 		/// <summary>Each part holding tracking data tells whether the job may track by account (trackByAccount) or by cost item.</summary>
 		public event Func<Job, bool, bool> IsJobTrackingModePossible;
+
+		/// <summary>True when every part holding tracking data lets the job track by account (trackByAccount) or by cost item.</summary>
+		public bool GetIsJobTrackingModePossible(Job job, bool trackByAccount)
+		{
+			Func<Job, bool, bool> handlers = IsJobTrackingModePossible;
+			return handlers == null || handlers.GetInvocationList().Cast<Func<Job, bool, bool>>().All(handler => handler(job, trackByAccount));
+		}
 
 		/// <summary>
 		/// Switches the job's tracking to automatic status (or only checks that it can be, when

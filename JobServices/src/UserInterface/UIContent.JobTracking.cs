@@ -6,5 +6,10 @@ namespace TalvoNix.UserInterface
 		{
 			get { return ResourceManager.GetString("JobTrackingActivationRemovesAllocations", Culture); }
 		}
+
+		public static string JobTrackingModeNotPossible
+		{
+			get { return ResourceManager.GetString("JobTrackingModeNotPossible", Culture); }
+		}
 	}
 }

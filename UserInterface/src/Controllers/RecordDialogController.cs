@@ -251,6 +251,12 @@ namespace TalvoNix.UserInterface
 			HandleValueChanged(sender, e);
 		}
 
+		/// <summary>The bindings of the other radio buttons of the control's group (its parent).</summary>
+		internal List<ControlPropertyBinding> GetRadioButtonBindingsBeside(Control control)
+		{
+			return mBindings.Where(b => b.Control is RadioButton && b.Control != control && b.Control.Parent == control.Parent).ToList();
+		}
+
 		/// <summary>The objects Previous and Next step through (a register's rows).</summary>
 		public ArrayList NavigationList
 		{
@@ -606,10 +612,27 @@ namespace TalvoNix.UserInterface
 			{
 				return;
 			}
-			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : mControl is RadioButton ? (object)((RadioButton)mControl).Checked : ((LookUpEditEx)mControl).EditValue);
-			if (!mController.CommitValue(mInfo, value))
+			RadioButton radioButton = mControl as RadioButton;
+			if (radioButton != null && !radioButton.Checked && mController.GetRadioButtonBindingsBeside(mControl).Any(b => ((RadioButton)b.Control).Checked))
+			{
+				// Cleared once the radio button checked in its place is committed; shown again if that is refused.
+				return;
+			}
+			object value = (mControl is CheckBox ? (object)((CheckBox)mControl).Checked : radioButton != null ? (object)radioButton.Checked : ((LookUpEditEx)mControl).EditValue);
+			bool isCommitted = mController.CommitValue(mInfo, value);
+			if (!isCommitted)
 			{
 				UpdateControl(true);
+			}
+			if (radioButton != null && true.Equals(value))
+			{
+				foreach (ControlPropertyBinding other in mController.GetRadioButtonBindingsBeside(mControl))
+				{
+					if (!isCommitted || !mController.CommitValue(other.mInfo, false))
+					{
+						other.UpdateControl(true);
+					}
+				}
 			}
 			mController.OnBoundValueChanged(mControl, e);
 		}
