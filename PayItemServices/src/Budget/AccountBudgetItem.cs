@@ -165,6 +165,17 @@ namespace TalvoNix.PayItemServices.Budget
 		}
 
 		#endregion
+
+		/// <summary>Tells the account of a change of its budget: of the original values (Original..., IsOriginal, IsNodeOriginal) or of the current ones.</summary>
+		protected override void OnBusinessObjectUpdatedEx(string columnName, object oldValue, object newValue, bool alwaysFireEvent)
+		{
+			Account account = AccountFactory.GetFactory().GetAccount(mJob, AccountUID);
+			if (account != null)
+			{
+				bool original = columnName.Contains("Original");
+				account.OnBudgetUpdated(original, !original);
+			}
+		}
 	}
 
 	/// <summary>
