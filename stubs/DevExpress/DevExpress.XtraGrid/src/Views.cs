@@ -224,10 +224,11 @@ namespace DevExpress.XtraGrid.Views.Base
 			LayoutChanged();
 		}
 
-		/// <summary>Rebuilds the shown rows: filter (CustomRowFilter) and sort (SortedColumns).</summary>
+		/// <summary>Rebuilds the shown rows: filter (CustomRowFilter) and sort (SortedColumns). While the grid is
+		/// update-locked the rows follow the data; only their painting waits for EndUpdate.</summary>
 		public void RefreshData()
 		{
-			if (GridControl == null || GridControl.IsUpdateLocked || mRefreshing)
+			if (GridControl == null || mRefreshing)
 			{
 				return;
 			}
@@ -257,7 +258,10 @@ namespace DevExpress.XtraGrid.Views.Base
 			{
 				mRefreshing = false;
 			}
-			RowsChanged();
+			if (!GridControl.IsUpdateLocked)
+			{
+				RowsChanged();
+			}
 		}
 
 		private int CompareRows(int a, int b, IList<GridColumn> sorted)
