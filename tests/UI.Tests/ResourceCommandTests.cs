@@ -29,7 +29,7 @@ namespace TalvoNix.Tests
 			return (Resource)BusinessObjectFactory.RequestWork(Jobs(job), ResourceFactory.GetFactory(), "CreateResource", true, job, code, LaborResource.ResourceTypeID);
 		}
 
-		private static T OpenRegister<T>(Job job, BusinessObjectFactory factory) where T : Form
+		internal static T OpenRegister<T>(Job job, BusinessObjectFactory factory) where T : Form
 		{
 			T register = (T)DialogManager.CreateRegisterDialog(job, factory, typeof(T));
 			register.Show();
@@ -38,7 +38,7 @@ namespace TalvoNix.Tests
 		}
 
 		/// <summary>The register's command of the action (on the bar of the grid).</summary>
-		private static ToolStripItem Command(GridControlEx grid, string identifier)
+		internal static ToolStripItem Command(GridControlEx grid, string identifier)
 		{
 			return grid.Controls.OfType<ToolStrip>().Single().Items[identifier];
 		}
@@ -78,7 +78,7 @@ namespace TalvoNix.Tests
 		/// "ID" in C38 and below it three sections (wage scales) of the crafts' codes, descriptions and
 		/// rates from column F (base wage, FICA, ...).
 		/// </summary>
-		private static void WriteLabourRates(string path)
+		internal static void WriteLabourRates(string path)
 		{
 			using (XLWorkbook workbook = new XLWorkbook())
 			{
