@@ -359,6 +359,11 @@ namespace TalvoNix.JobProgressServices
                 mJobsToUpdatePrivileges.Remove(job);
             }
 
+            // The forecast history queued in this batch is taken before the recalculation below,
+            // whose own batches begin with empty lists.
+            ArrayList fhObjects;
+            mForecastHistoryItems.TryGetValue(job, out fhObjects);
+
             ArrayList piObjects;
             ArrayList businessObjectsFilteredByCurrentDate = null;
             // A deleted item is dropped before anything is calculated for it. The index steps back
@@ -487,8 +492,7 @@ namespace TalvoNix.JobProgressServices
                 CalculateProfit(job);
             }
 
-            ArrayList fhObjects;
-            if (mForecastHistoryItems.TryGetValue(job, out fhObjects) && (fhObjects != null))
+            if (fhObjects != null)
             {
                 // Deleted forecast history items are skipped by the same step-back removal used
                 // for progress items. The rest are refreshed inside one batch.

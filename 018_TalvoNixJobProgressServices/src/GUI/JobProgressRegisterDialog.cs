@@ -51,6 +51,18 @@ namespace TalvoNix.JobProgressServices.GUI
 			ActionManager.AddActionHandler("SetAsBuiltDates", HandleSetAsBuiltDates);
 			ActionManager.AddActionHandler("FilterJobTrackingByUtilizedHasAsBuiltEntries",
 				(sender, e) => HandleFilterByUtilizedHasAsBuiltEntriesTrackingItems(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingResource", (sender, e) => menuItemFilterResource_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingAssembly", (sender, e) => menuItemFilterAssembly_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingCBSLevel", menuItemFilterCBSLevel_Click);
+			ActionManager.AddActionHandler("FilterJobTrackingLeaves", menuItemFilterLeaves_Click);
+			ActionManager.AddActionHandler("FilterJobTrackingNonLeaves", menuItemFilterNonLeaves_Click);
+			ActionManager.AddActionHandler("FilterJobTrackingClear", menuItemFilterClear_Click);
+			ActionManager.AddActionHandler("FilterJobTrackingAsBuiltResource", (sender, e) => menuItemFilterAsBuiltResource_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingAsBuiltActualResource", (sender, e) => menuItemFilterAsBuiltActualResource_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingAsBuiltDateRange", menuItemFilterAsBuiltDateRange_Click);
+			ActionManager.AddActionHandler("FilterJobTrackingAsBuiltCostRange", (sender, e) => menuItemFilterAsBuiltCostRange_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingAsBuiltExpenseTag", (sender, e) => menuItemFilterAsBuiltExpenseTag_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterJobTrackingAsBuiltTimesheetTag", (sender, e) => menuItemFilterAsBuiltTimesheetTag_Click(sender, e as BusinessObjectActionEventArgs));
 		}
 
 		/// <summary>
@@ -499,6 +511,8 @@ namespace TalvoNix.JobProgressServices.GUI
 							if (dlg.ShowDialog(this) == DialogResult.OK)
 							{
 								forecastMethod = dlg.SelectedForecastMethod;
+								result = !dlg.KeepCurrentNotes;
+								notes = dlg.Notes;
 							}
 						}
 
@@ -1155,8 +1169,8 @@ namespace TalvoNix.JobProgressServices.GUI
 		/// Runs for every row the view tests. A row passes only if it already passed the grid
 		/// filter and every custom filter whose column has an active filter. The loop stops at the
 		/// first function that rejects the row. If no custom column is filtering at all, the
-		/// handler unsubscribes itself and lets the row through, so it costs nothing until a filter
-		/// is set again.
+		/// handler unsubscribes itself and lets a row through that passed the grid filter, so it
+		/// costs nothing until a filter is set again.
 		/// </summary>
 		public void HandleViewFilterFit(object sender, FilterFitEventArgs e)
 		{
@@ -1182,7 +1196,7 @@ namespace TalvoNix.JobProgressServices.GUI
 					e.IsFilterFit = isFilterFit;
 				}
 			}
-			if (!isFiltering)
+			if (!isFiltering && e.IsFilterFit)
 			{
 				// Unsubscribes from the current tab's view, not from the sender. If the event came
 				// from the other tab's view, that subscription stays in place.

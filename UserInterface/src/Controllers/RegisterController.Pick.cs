@@ -30,8 +30,8 @@ namespace TalvoNix.UserInterface
 
 		/// <summary>
 		/// A row is shown only when its object meets the filters put on the view's columns (e.g.
-		/// "utilized only"); a filter on a column the factory does not hold is left to the window's
-		/// own FilterFit handler.
+		/// "utilized only"); a filter on a column the factory does not hold, or on one of its FilterBy…
+		/// columns (which only mark the filter and its value), is left to the window's own FilterFit handler.
 		/// </summary>
 		private void HandleColumnFilterFit(object sender, FilterFitEventArgs e)
 		{
@@ -43,7 +43,7 @@ namespace TalvoNix.UserInterface
 			{
 				ColumnFilterInfoEx info = column.FilterInfo as ColumnFilterInfoEx;
 				if (info != null && info.Filter != null && info.Filter.Conditions.Count > 0
-					&& info.Filter.Conditions.Cast<DataAccess.Condition>().All(c => e.BusinessObject.Factory.GetColumnInfo(c.FieldName) != null)
+					&& info.Filter.Conditions.Cast<DataAccess.Condition>().All(c => e.BusinessObject.Factory.GetColumnInfo(c.FieldName) != null && !c.FieldName.StartsWith("FilterBy"))
 					&& !GridViewEx.IsFilterFit(info.Filter, e.BusinessObject))
 				{
 					e.IsFilterFit = false;
