@@ -98,11 +98,16 @@ namespace TalvoNix.UserInterface
 		{
 			mFilter = filter;
 			IsSelectionModeActive = true;
+			SetSelectionHiddenFilter();
 		}
 
-		/// <summary>Applies the filter of selection mode that the user does not see.</summary>
+		/// <summary>Applies the filter of selection mode that the user does not see (to the shown grid).</summary>
 		protected virtual void SetSelectionHiddenFilter()
 		{
+			if (GridView != null)
+			{
+				GridView.HiddenFilter = mFilter;
+			}
 		}
 
 		public virtual bool IsActionEnabled(SecurityServices.Action action, SecurityServices.ActionEventArgs e)

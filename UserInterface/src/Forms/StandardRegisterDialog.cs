@@ -16,7 +16,6 @@ namespace TalvoNix.JobServices.GUI
 		protected Job mJob;
 		protected BusinessObjectFactory mFactory;
 		protected RegisterController mRegisterController;
-		protected Filter mFilter;
 		protected DecimalPrecisionController mDpController = new DecimalPrecisionController();
 
 		public StandardRegisterDialog()
@@ -55,6 +54,7 @@ namespace TalvoNix.JobServices.GUI
 			Condition condition = (mFilter.Conditions.Count > 0 ? (Condition)mFilter.Conditions[0] : null);
 			mRegisterController = new RegisterController(job, this, factory, gridControl, null, IsRegisterReadOnly,
 				(condition == null ? null : condition.FieldName), (condition == null ? null : condition.FilterValue));
+			SetGridView(gridControl.PrimaryView);
 			Text = factory.TableName + " - " + job.Code;
 		}
 	}
