@@ -18,6 +18,7 @@ namespace TalvoNix.UserInterface
 
 		public ProgressItemPlugForecastRegisterForm()
 		{
+			ClientSize = new Size(900, 560);
 			menuStrip = new MenuStrip();
 			menuStrip.Name = "menuStrip";
 			menuStrip.Dock = DockStyle.Top;
@@ -49,7 +50,6 @@ namespace TalvoNix.UserInterface
 			Controls.Add(btnOk);
 			Controls.Add(btnCancel);
 			Controls.Add(menuStrip);
-			ClientSize = new Size(900, 560);
 		}
 	}
 }
