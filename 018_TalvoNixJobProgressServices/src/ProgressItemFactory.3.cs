@@ -225,10 +225,11 @@ namespace TalvoNix.JobProgressServices
 				UpdateIsForecastActive(progressItem, null, ref processedUIDs);
 
 			// Forecasts are recalculated only after every method and active flag has been settled
-			// above.
+			// above. The production columns then show the driver's new forecast rate.
 			foreach(var progressItem in forecastValuesHolder.GetProgressItems(true))
 			{
 				progressItem.RecalculateForecast();
+				progressItem.UpdateProductionColumnValues();
 				progressItem.OnBusinessObjectUpdated("TotalCostForecast", progressItem.TotalCostForecast);
 
 				if(progressItem.HasPlugForecast)
