@@ -1,5 +1,11 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using TalvoNix.DataAccess;
+using TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.JobServices
 {
@@ -29,6 +35,37 @@ namespace TalvoNix.JobServices
 			values[mKeyColumnIndex] = BidMaster.StaticUID;
 			values[(int)mColumnValueIndices["Code"]] = BidMaster.StaticCode;
 			OnJobLoaded(new Job(values, this), jobState);
+		}
+
+		/// <summary>The codes of the jobs in the jobs folder, the library job and system databases left out.</summary>
+		public static IEnumerable<string> GetJobCodes()
+		{
+			string folder = AppConfiguration.Instance.LocalDatabasesPath;
+			if (!Directory.Exists(folder))
+			{
+				return new string[0];
+			}
+			return Directory.GetFiles(folder, "*.xml")
+				.Select(f => Path.GetFileNameWithoutExtension(f))
+				.Where(c => !IsLibraryJobCode(c) && !String.Equals(c, BidMaster.StaticCode, StringComparison.OrdinalIgnoreCase))
+				.OrderBy(c => c, StringComparer.CurrentCultureIgnoreCase)
+				.ToList();
+		}
+
+		/// <summary>
+		/// The system database lists the jobs of the jobs folder (GetJobCodes, as Estimate's Open offers
+		/// them): each loaded job, or one known by its entry (the row of its data); a job's own data holds
+		/// itself only.
+		/// </summary>
+		public override ArrayList GetBusinessObjects(Job job)
+		{
+			if (!job.IsBidMaster)
+			{
+				return base.GetBusinessObjects(job);
+			}
+			return new ArrayList(GetJobCodes()
+				.Select(code => IsLoaded(code) ? GetJob(code) : new Job(ReadJobValues(code, DataAccessManager.LoadDataSet(code).Tables[TableName]), this))
+				.ToList());
 		}
 	}
 }

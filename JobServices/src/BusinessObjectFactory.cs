@@ -595,7 +595,7 @@ namespace TalvoNix.JobServices
 		/// <summary>
 		/// A new list of the job's objects.
 		/// </summary>
-		public ArrayList GetBusinessObjects(Job job)
+		public virtual ArrayList GetBusinessObjects(Job job)
 		{
 			return new ArrayList(GetJobObjects(job).Objects);
 		}

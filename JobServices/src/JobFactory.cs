@@ -158,17 +158,7 @@ namespace TalvoNix.JobServices
 			{
 				throw new DataException(String.Format(UIContent.JobDataHasNoJobRow, code));
 			}
-			DataRow jobRow = jobTable.Rows[0];
-			object[] jobValues = new object[ColumnInfos.Count()];
-			foreach (ColumnInfo info in ColumnInfos)
-			{
-				jobValues[info.mColumnIndex] = (jobTable.Columns.Contains(info.mColumnName) && !(jobRow[info.mColumnName] is DBNull) ? jobRow[info.mColumnName] : null);
-			}
-			if (jobValues[mKeyColumnIndex] == null)
-			{
-				jobValues[mKeyColumnIndex] = Guid.NewGuid();
-			}
-			jobValues[(int)mColumnValueIndices["Code"]] = code;
+			object[] jobValues = ReadJobValues(code, jobTable);
 			Job job = unloadedJob ?? new Job(jobValues, this);
 			if (unloadedJob != null)
 			{
@@ -247,6 +237,23 @@ namespace TalvoNix.JobServices
 				job.ClearJobDirty();
 			}
 			return job;
+		}
+
+		/// <summary>The values of the job of that code as the Jobs table of its data gives them (a new UID when it has none).</summary>
+		private object[] ReadJobValues(string code, DataTable jobTable)
+		{
+			DataRow jobRow = jobTable.Rows[0];
+			object[] jobValues = new object[ColumnInfos.Count()];
+			foreach (ColumnInfo info in ColumnInfos)
+			{
+				jobValues[info.mColumnIndex] = (jobTable.Columns.Contains(info.mColumnName) && !(jobRow[info.mColumnName] is DBNull) ? jobRow[info.mColumnName] : null);
+			}
+			if (jobValues[mKeyColumnIndex] == null)
+			{
+				jobValues[mKeyColumnIndex] = Guid.NewGuid();
+			}
+			jobValues[(int)mColumnValueIndices["Code"]] = code;
+			return jobValues;
 		}
 
 		/// <summary>

@@ -193,7 +193,7 @@ namespace TalvoNix.MainInterface
 			using (Form prompt = new Form())
 			{
 				ComboBox cboCode = new ComboBox { Left = 12, Top = 30, Width = 260 };
-				cboCode.Items.AddRange(Startup.GetJobCodes().Cast<object>().ToArray());
+				cboCode.Items.AddRange(JobFactory.GetJobCodes().Cast<object>().ToArray());
 				Button btnOK = new Button { Text = "OK", Left = 116, Top = 64, DialogResult = DialogResult.OK };
 				Button btnCancel = new Button { Text = "Cancel", Left = 197, Top = 64, DialogResult = DialogResult.Cancel };
 				prompt.Controls.AddRange(new Control[] { new Label { Text = "Job code (a new code makes a new job):", Left = 12, Top = 9, AutoSize = true }, cboCode, btnOK, btnCancel });

@@ -269,21 +269,6 @@ namespace TalvoNix.MainInterface
 			return new Quantity(account, sum, ViewDependentValueType.StoredValue);
 		}
 
-		/// <summary>The codes of the jobs in the jobs folder, the library job and system databases left out.</summary>
-		public static IEnumerable<string> GetJobCodes()
-		{
-			string folder = AppConfiguration.Instance.LocalDatabasesPath;
-			if (!Directory.Exists(folder))
-			{
-				return new string[0];
-			}
-			return Directory.GetFiles(folder, "*.xml")
-				.Select(f => Path.GetFileNameWithoutExtension(f))
-				.Where(c => !String.Equals(c, kLibraryJobCode, StringComparison.OrdinalIgnoreCase) && !String.Equals(c, BidMaster.StaticCode, StringComparison.OrdinalIgnoreCase))
-				.OrderBy(c => c, StringComparer.CurrentCultureIgnoreCase)
-				.ToList();
-		}
-
 		/// <summary>The library job, made with the reference data a job needs when the install has none.</summary>
 		public static Job OpenLibraryJob()
 		{
