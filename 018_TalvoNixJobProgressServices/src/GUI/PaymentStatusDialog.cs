@@ -135,6 +135,24 @@ namespace TalvoNix.JobProgressServices.GUI
 		public PaymentStatusDialog()
 		{
             mContactsUpdatedHandler = new BusinessObjectFactory.BusinessObjectsUpdatedEventHandler(HandleContactsUpdated);
+
+			// The window's actions, under the identifiers their handlers check.
+			ActionManager.AddActionHandler(ActionAddNewAll, mnuItemAddNewAll_Click);
+			ActionManager.AddActionHandler(ActionReplaceAll, mnuItemAddNewAll_Click);
+			ActionManager.AddActionHandler(ActionAddNewSelected, mnuItemAddNewSelected_Click);
+			ActionManager.AddActionHandler(ActionReplaceSelected, mnuItemAddNewSelected_Click);
+			ActionManager.AddActionHandler(ActionDeleteAll, mnuItemDeleteAll_Click);
+			ActionManager.AddActionHandler(ActionDeleteSelected, mnuItemDeleteSelected_Click);
+			ActionManager.AddActionHandler(ActionUpdateIsBilledAll, mnuItemUpdateIsBilledAll_Click);
+			ActionManager.AddActionHandler(ActionUpdateIsBilledSelected, mnuItemUpdateIsBilledSelected_Click);
+			ActionManager.AddActionHandler(ActionToggleIsBilledEditable, mnuItemToggleIsBilledEditable_Click);
+			foreach (string identifier in new[] { ActionApproveCurrentAll, ActionApproveThisAll, ActionApprovePriorAll, ActionApproveTotalAll,
+				ActionApproveSelected, ActionApproveCurrentSelected, ActionApprovePriorSelected, ActionApproveTotalSelected })
+			{
+				ActionManager.AddActionHandler(identifier, mnuItemSetApprove_Click);
+			}
+			ActionManager.AddActionHandler(ActionUpdateApprovedAll, mnuItemUpdateApproved_Click);
+			ActionManager.AddActionHandler(ActionUpdateApprovedSelected, mnuItemUpdateApproved_Click);
 		}
 
 		#endregion

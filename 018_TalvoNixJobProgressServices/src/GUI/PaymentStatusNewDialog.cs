@@ -63,6 +63,10 @@ namespace TalvoNix.JobProgressServices.GUI
 
 			this.dtPeriodEnd.Properties.ShowClear = true;
 			this.dtPeriodEnd.Properties.ShowToday = true;
+
+			// The window's actions, under the identifiers the handler checks.
+			ActionManager.AddActionHandler(ActionUpdateAcceptedAll, mnuItemAcceptPending_Click);
+			ActionManager.AddActionHandler(ActionUpdateAcceptedSelected, mnuItemAcceptPending_Click);
 		}
 
 		public void Init(Job job, ArrayList items, bool replace)

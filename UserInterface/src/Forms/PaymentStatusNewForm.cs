@@ -4,11 +4,12 @@ using System.Windows.Forms;
 namespace TalvoNix.UserInterface
 {
 	/// <summary>
-	/// The layout of the new payment status dialog: the period end date above a grid of the items,
-	/// and an OK button.
+	/// The layout of the new payment status dialog: a menu bar (the window's actions), the period end
+	/// date above a grid of the items, and an OK button.
 	/// </summary>
 	public class PaymentStatusNewForm : HDForm
 	{
+		protected MenuStrip menuStrip;
 		protected Label lblDate;
 		protected DateEditEx dtPeriodEnd;
 		protected GridControlEx gridItems;
@@ -16,30 +17,36 @@ namespace TalvoNix.UserInterface
 
 		public PaymentStatusNewForm()
 		{
+			// The size comes first, so the anchored grid and OK button keep their places in it.
+			ClientSize = new Size(800, 560);
+			menuStrip = new MenuStrip();
+			menuStrip.Name = "menuStrip";
+			menuStrip.Dock = DockStyle.Top;
 			lblDate = new Label();
 			lblDate.Name = "lblDate";
 			lblDate.Text = "Period end:";
-			lblDate.Location = new Point(12, 15);
+			lblDate.Location = new Point(12, 39);
 			lblDate.AutoSize = true;
 			dtPeriodEnd = new DateEditEx();
 			dtPeriodEnd.Name = "dtPeriodEnd";
-			dtPeriodEnd.Location = new Point(120, 12);
+			dtPeriodEnd.Location = new Point(120, 36);
 			dtPeriodEnd.Width = 140;
 			gridItems = new GridControlEx();
 			gridItems.Name = "gridItems";
-			gridItems.Location = new Point(12, 44);
-			gridItems.Size = new Size(776, 470);
+			gridItems.Location = new Point(12, 68);
+			gridItems.Size = new Size(776, 446);
 			gridItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			btnOk = new Button();
 			btnOk.Name = "btnOk";
 			btnOk.Text = "OK";
+			btnOk.DialogResult = DialogResult.OK;
 			btnOk.Location = new Point(713, 524);
 			btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			Controls.Add(lblDate);
 			Controls.Add(dtPeriodEnd);
 			Controls.Add(gridItems);
 			Controls.Add(btnOk);
-			ClientSize = new Size(800, 560);
+			Controls.Add(menuStrip);
 		}
 	}
 }
