@@ -405,7 +405,8 @@ namespace TalvoNix.JobServices
 			{
 				if (info.mAttribute.IsDateDefaultNow)
 				{
-					values[info.mColumnIndex] = DateTime.Now;
+					// A date-only column (a period's start or end) defaults to today's date, not the time of day.
+					values[info.mColumnIndex] = (info.mAttribute.IsDateOnly ? DateTime.Today : DateTime.Now);
 				}
 				else if (info.mDotNetType == typeof(bool))
 				{
