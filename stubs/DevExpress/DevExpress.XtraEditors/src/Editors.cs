@@ -246,6 +246,8 @@ namespace DevExpress.XtraEditors
 			ToolStripControlHost host = new ToolStripControlHost(popupControl);
 			host.Margin = Padding.Empty;
 			host.Padding = Padding.Empty;
+			// The control keeps its own font (the drop-down's larger one would not fit the list's rows).
+			host.Font = popupControl.Font;
 			mDropDown.Items.Add(host);
 			mDropDown.Closed += (s, e) => OnPopupClosed();
 			mDropDown.Show(this, new Point(0, Height));
