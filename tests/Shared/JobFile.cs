@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using TalvoNix.CostItemServices;
 using TalvoNix.JobServices;
+using TalvoNix.PayItemServices;
 using TalvoNix.UtilityServices.Configuration;
 
 namespace TalvoNix.Tests
@@ -12,7 +13,7 @@ namespace TalvoNix.Tests
 	/// </summary>
 	internal static class JobFile
 	{
-		/// <summary>A job's data set: its Jobs row, the unit Each and the job's default currency CAD.</summary>
+		/// <summary>A job's data set: its Jobs row, the unit Each (factor 1) and the job's default currency CAD.</summary>
 		public static DataSet Create(string code)
 		{
 			DataSet data = new DataSet(code);
@@ -25,7 +26,8 @@ namespace TalvoNix.Tests
 			units.Columns.Add("UID", typeof(Guid));
 			units.Columns.Add("Name", typeof(string));
 			units.Columns.Add("IsUnitType", typeof(bool));
-			units.Rows.Add(Guid.NewGuid(), "Each", true);
+			units.Columns.Add("Factor", typeof(double));
+			units.Rows.Add(Guid.NewGuid(), "Each", true, 1.0);
 			DataTable currencies = data.Tables.Add("Currencies");
 			currencies.Columns.Add("UID", typeof(Guid));
 			currencies.Columns.Add("Name", typeof(string));
@@ -68,6 +70,43 @@ namespace TalvoNix.Tests
 				costItems.Rows.Add(Guid.NewGuid(), code, "0 " + code, root, 0, true, detail, (int)CostItem.AllowAsBuiltChoices.All)["TakeOffQuantity"] = takeOffQuantities[i];
 			}
 			return costItems;
+		}
+
+		/// <summary>
+		/// A unit-price pay item "P1", "P2", ... per cost item under the total (its quantities the item's take-off,
+		/// in Each) with its payment status; the cost item earns all its revenue for it.
+		/// </summary>
+		public static DataTable AddPayItems(DataSet data, DataTable costItems, double unitPrice)
+		{
+			Guid unitCost = Guid.NewGuid();
+			DataTable methods = data.Tables.Add("PaymentMethod");
+			methods.Columns.Add("UID", typeof(Guid));
+			methods.Columns.Add("TypeName", typeof(string));
+			methods.Rows.Add(unitCost, PaymentMethod.UnitCostTypeName);
+			DataTable payItems = data.Tables.Add("PayItems");
+			foreach (string column in new[] { "UID:Guid", "PayItemID", "PositionCode", "HiddenSort", "Description", "IsLeaf:Boolean", "PaymentMethodUID:Guid",
+				"UnitOfMeasureUID:Guid", "OriginalPayQuantity:Double", "OriginalForecastQuantity:Double", "UnitPrice:Double", "TotalPrice:Double" })
+			{
+				string[] parts = column.Split(':');
+				payItems.Columns.Add(parts[0], parts.Length == 1 ? typeof(string) : Type.GetType("System." + parts[1]));
+			}
+			DataTable statuses = data.Tables.Add("PaymentStatuses");
+			statuses.Columns.Add("UID", typeof(Guid));
+			statuses.Columns.Add("PayItemUID", typeof(Guid));
+			costItems.Columns.Add("PayItemUID", typeof(Guid));
+			costItems.Columns.Add("RevenuePercent", typeof(double)).DefaultValue = 0.0;
+			Guid each = (Guid)data.Tables["UnitsOfMeasure"].Rows[0]["UID"];
+			for (int i = 1; i < costItems.Rows.Count; i++)
+			{
+				DataRow costItem = costItems.Rows[i];
+				double quantity = (double)costItem["TakeOffQuantity"];
+				Guid uid = Guid.NewGuid();
+				payItems.Rows.Add(uid, "P" + i, i.ToString(), i.ToString(), "Pay item " + i, true, unitCost, each, quantity, quantity, unitPrice, quantity * unitPrice);
+				statuses.Rows.Add(Guid.NewGuid(), uid);
+				costItem["PayItemUID"] = uid;
+				costItem["RevenuePercent"] = 100.0;
+			}
+			return payItems;
 		}
 	}
 }
