@@ -311,6 +311,10 @@ namespace TalvoNix.ResourceServices
         mParentForm.treeCosts.RepositoryItems.Add(repositoryItemIndicator);
       }
 
+      // A cost tree cell editor that loses the focus is closed, so its value is written.
+      mParentForm.ritxtPercent.LostFocus += RepositoryItem_LostFocus;
+      mParentForm.richkEdit.LostFocus += RepositoryItem_LostFocus;
+
       // The saved tree layout is kept separately for each resource type, because each type has
       // different optional columns.
       string layoutKey = "ResourceRecordDialog" + ResourceZero.ResourceType.ToString() + ".treeCosts";

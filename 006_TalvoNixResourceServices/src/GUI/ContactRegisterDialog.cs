@@ -37,6 +37,9 @@ namespace TalvoNix.ResourceServices.GUI
 			menuItemOutlookImport.Text = "Import from &Outlook...";
 			menuItemOutlookImport.Click += new EventHandler(HandleOutlookImport);
 			Controls.Add(menuStrip);
+			ActionManager.AddActionHandler("FilterByResource", (sender, e) => menuItemFilterResource_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterByQuoteGroup", (sender, e) => menuItemFilterQuoteGroup_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterClear", menuItemFilterClear_Click);
 			HandleVisualStyleChanged();
 		}
 

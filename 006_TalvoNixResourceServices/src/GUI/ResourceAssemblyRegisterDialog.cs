@@ -37,6 +37,12 @@ namespace TalvoNix.ResourceServices.GUI
             // The handler is stored once so the same delegate instance can be both added to and
             // removed from FilterFit.
             mFilterFitHandler = HandleViewFilterFit;
+
+			// The window's actions; CopyToLibrary is the identifier IsActionEnabled and IsActionVisible check.
+			ActionManager.AddActionHandler("FilterByResource", (sender, e) => menuItemFilterByResource_Click(sender, e as BusinessObjectActionEventArgs));
+			ActionManager.AddActionHandler("FilterClear", menuItemFilterClear_Click);
+			ActionManager.AddActionHandler(CopyToLibrary, mnuItemCopyToLibrary_Click);
+			ActionManager.AddActionHandler("CopyFromJob", mnuItemCopyFromJob_Click);
 		}
 
 		#region IRegisterDialog Members
@@ -115,7 +121,7 @@ namespace TalvoNix.ResourceServices.GUI
 
 			// Pre-selects the resource code already in the filter, or an empty string when no
 			// filter is set.
-			string code = Convert.ToString(((ColumnFilterInfoEx)filterColumn.FilterInfo)?.GetFirstFilterValue());
+			string code = Convert.ToString((filterColumn.FilterInfo as ColumnFilterInfoEx)?.GetFirstFilterValue());
 
 			Resource selectedResource = null;
 			using (FilterByResourceDialog dialog = new FilterByResourceDialog(mJob, code))

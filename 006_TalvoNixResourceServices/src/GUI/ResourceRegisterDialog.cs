@@ -41,6 +41,17 @@ namespace TalvoNix.ResourceServices.GUI
 			mResourceTypes = new int[] { (int)FilterableObjectTypes.None, (int)FilterableObjectTypes.Labor, 
 			(int)FilterableObjectTypes.Equipment, (int)FilterableObjectTypes.RentedEquipment, (int)FilterableObjectTypes.InstalledMaterial,
 			(int)FilterableObjectTypes.InstalledEquipment, (int)FilterableObjectTypes.Supply, (int)FilterableObjectTypes.Unique };
+
+			// The window's actions; CostDetails, Utilization, CopyToLibrary and ImportResourcesFrom (copy from a
+			// job) are the identifiers IsActionEnabled and IsActionVisible check.
+			ActionManager.AddActionHandler("FilterClear", menuItemFilterClear_Click);
+			ActionManager.AddActionHandler("FilterUtilized", menuItemFilterUtilized_Click);
+			ActionManager.AddActionHandler("FilterNotUtilized", menuItemFilterNotUtilized_Click);
+			ActionManager.AddActionHandler("FilterHasExcelLinks", menuItemFilterFilterHasExcelLink_Click);
+			ActionManager.AddActionHandler("CostDetails", menuItemCostDetails_Click);
+			ActionManager.AddActionHandler("Utilization", menuItemUtilization_Click);
+			ActionManager.AddActionHandler("CopyToLibrary", mnuItemCopyToLibrary_Click);
+			ActionManager.AddActionHandler("ImportResourcesFrom", mnuItemCopyFromJob_Click);
 		}
 
 		#region IRegisterDialog Members

@@ -33,6 +33,14 @@ namespace DevExpress.XtraEditors.Repository
 			EditValueChanged?.Invoke(sender, EventArgs.Empty);
 		}
 
+		/// <summary>Raised when a cell editor that edits through this item loses the focus.</summary>
+		public event EventHandler LostFocus;
+
+		internal void RaiseLostFocus(object editor)
+		{
+			LostFocus?.Invoke(editor, EventArgs.Empty);
+		}
+
 		protected void OnPropertiesChanged()
 		{
 			PropertiesChanged?.Invoke(this, EventArgs.Empty);

@@ -902,7 +902,11 @@ namespace DevExpress.XtraTreeList
 						if (e.KeyCode == Keys.Enter) CloseEditor();
 						else if (e.KeyCode == Keys.Escape) HideEditor();
 					};
-					mEditor.LostFocus += (s, e) => CloseEditor();
+					mEditor.LostFocus += (s, e) =>
+					{
+						args.RepositoryItem?.RaiseLostFocus(s);
+						CloseEditor();
+					};
 					mTreeView.Controls.Add(mEditor);
 					mEditor.Focus();
 					mEditor.SelectAll();
