@@ -24,6 +24,12 @@ namespace TalvoNix.JobServices
 		{
 		}
 
+		/// <summary>The job's record of the same description (what a copy into that job refers to).</summary>
+		public override BusinessObject GetLikeInstance(Job job, BusinessObject parent)
+		{
+			return ((BareDescriptionFactory)mFactory).GetBareDescription(job, Description);
+		}
+
 		[DatabaseColumn(kDescription, SqlDbType.NVarChar, 255, HumanReadableIndex = 0, IsDisplayField = true, IsUnique = true, IsUniqueDescriptor = true)]
 		public virtual string Description
 		{

@@ -219,7 +219,9 @@ namespace TalvoNix.MainInterface
 			}
 			using (new WaitCursor())
 			{
-				mJob = (String.Equals(code, Startup.kLibraryJobCode, StringComparison.OrdinalIgnoreCase) ? Startup.OpenLibraryJob() : Startup.OpenOrCreateJob(code));
+				// The library job is loaded beside the job: the registers copy into it (Copy to Library).
+				Job library = Startup.OpenLibraryJob();
+				mJob = (String.Equals(code, Startup.kLibraryJobCode, StringComparison.OrdinalIgnoreCase) ? library : Startup.OpenOrCreateJob(code));
 			}
 			UpdateCommands();
 		}

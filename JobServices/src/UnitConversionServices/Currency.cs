@@ -23,6 +23,12 @@ namespace TalvoNix.UnitConversionServices
 			get { return GetColumnString("Name"); }
 		}
 
+		/// <summary>The job's currency of the same name (what a copy into that job refers to).</summary>
+		public override BusinessObject GetLikeInstance(Job job, BusinessObject parent)
+		{
+			return mFactory.GetBusinessObject(job, "Name", Name);
+		}
+
 		[DatabaseColumn("IsJobDefault", SqlDbType.Bit, 1)]
 		public bool IsJobDefault
 		{

@@ -31,6 +31,12 @@ namespace TalvoNix.UnitConversionServices
 			get { return GetColumnString("Name"); }
 		}
 
+		/// <summary>The job's unit of the same name (what a copy into that job refers to).</summary>
+		public override BusinessObject GetLikeInstance(Job job, BusinessObject parent)
+		{
+			return mFactory.GetBusinessObject(job, "Name", Name);
+		}
+
 		[DatabaseColumn("DefaultAlternateUID", SqlDbType.UniqueIdentifier, 16, FactoryName = "TalvoNix.UnitConversionServices.UnitOfMeasureFactory")]
 		public Guid DefaultAlternateUID
 		{

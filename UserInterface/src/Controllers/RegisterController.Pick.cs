@@ -30,8 +30,9 @@ namespace TalvoNix.UserInterface
 
 		/// <summary>
 		/// A row is shown only when its object meets the filters put on the view's columns (e.g.
-		/// "utilized only"); a filter on a column the factory does not hold is left to the window's
-		/// own FilterFit handler.
+		/// "utilized only"); a filter on a column the factory does not hold, or on one that only
+		/// carries the filter's value (not stored, reading as empty text: the windows'
+		/// FilterByResource columns), is left to the window's own FilterFit handler.
 		/// </summary>
 		private void HandleColumnFilterFit(object sender, FilterFitEventArgs e)
 		{
@@ -43,13 +44,19 @@ namespace TalvoNix.UserInterface
 			{
 				ColumnFilterInfoEx info = column.FilterInfo as ColumnFilterInfoEx;
 				if (info != null && info.Filter != null && info.Filter.Conditions.Count > 0
-					&& info.Filter.Conditions.Cast<DataAccess.Condition>().All(c => e.BusinessObject.Factory.GetColumnInfo(c.FieldName) != null)
+					&& info.Filter.Conditions.Cast<DataAccess.Condition>().All(c => IsValueColumn(e.BusinessObject, c.FieldName))
 					&& !GridViewEx.IsFilterFit(info.Filter, e.BusinessObject))
 				{
 					e.IsFilterFit = false;
 					return;
 				}
 			}
+		}
+
+		private static bool IsValueColumn(BusinessObject bo, string columnName)
+		{
+			ColumnInfo column = bo.Factory.GetColumnInfo(columnName);
+			return column != null && (column.IsDatabaseColumn || !String.Empty.Equals(bo.GetPropertyValue(column)));
 		}
 
 		/// <summary>The register controllers whose grids are still shown.</summary>

@@ -39,9 +39,13 @@ namespace TalvoNix.JobServices.GUI
 			mDestinationJob = destinationJob;
 			mFactories = factories;
 
-			lvwObjects = new ListView { Name = "lvwObjects", View = View.Details, CheckBoxes = true, FullRowSelect = true, Dock = DockStyle.Fill };
-			grpSelectedObjects = new GroupBox { Name = "grpSelectedObjects", Text = UIContent.CopyBusinessObjectsDialogGroupSelected, Dock = DockStyle.Bottom, Height = 90 };
-			lblSelectedNew = new Label { Name = "lblSelectedNew", AutoSize = true, Location = new Point(12, 24) };
+			// Laid out by anchors, so a subclass may narrow the group at the bottom left (e.g. for its options beside it).
+			ClientSize = new Size(760, 480);
+			lvwObjects = new ListView { Name = "lvwObjects", View = View.Details, CheckBoxes = true, FullRowSelect = true, Bounds = new Rectangle(0, 0, 760, 352),
+				Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right };
+			grpSelectedObjects = new GroupBox { Name = "grpSelectedObjects", Text = UIContent.CopyBusinessObjectsDialogGroupSelected, Bounds = new Rectangle(8, 356, 744, 86),
+				Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right };
+			lblSelectedNew = new Label { Name = "lblSelectedNew", Bounds = new Rectangle(12, 24, 180, 20) };
 			grpSelectedObjects.Controls.Add(lblSelectedNew);
 			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
 			btnCancel = new Button { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
@@ -52,7 +56,6 @@ namespace TalvoNix.JobServices.GUI
 			Controls.Add(buttons);
 			AcceptButton = btnOK;
 			CancelButton = btnCancel;
-			ClientSize = new Size(760, 480);
 			Text = String.Format("{0} -> {1}", sourceJob.Code, destinationJob.Code);
 			btnOK.Click += HandleOKClick;
 			lvwObjects.ItemChecked += (s, e) => UpdateSelectedCounts();
@@ -62,8 +65,9 @@ namespace TalvoNix.JobServices.GUI
 		{
 			base.OnLoad(e);
 			mHelper = new CopyBusinessObjectsHelper { mControl = this, mFactory = mFactories[0] };
-			Populate();
+			// A subclass's options (e.g. the resources' quoted prices) decide what the list shows.
 			AddOptionalUI(mHelper);
+			Populate();
 		}
 
 		/// <summary>The objects that OK copies.</summary>
@@ -135,7 +139,9 @@ namespace TalvoNix.JobServices.GUI
 			{
 				Hashtable responses = GetUserResponses(mHelper);
 				BusinessObjectFactory factory = mFactories[0];
-				factory.InsertBusinessObjects(mDestinationJob, null, selected, BusinessObjectFactory.InsertActionFlags.Copy, responses, false);
+				// The copies are made on the business-object thread.
+				BusinessObjectFactory.RequestWork(new[] { mDestinationJob }, factory, "InsertBusinessObjects", true,
+					mDestinationJob, null, selected, BusinessObjectFactory.InsertActionFlags.Copy, responses, false);
 			}
 			DialogResult = DialogResult.OK;
 			Close();
@@ -206,9 +212,8 @@ namespace TalvoNix.JobServices.GUI
 				{
 					return null;
 				}
-				Job loaded = JobFactory.GetFactory().GetJob(cboJob.Text);
-				isLoaded = (loaded != null);
-				return loaded ?? Job.LoadJob(cboJob.Text);
+				isLoaded = JobFactory.GetFactory().IsLoaded(cboJob.Text);
+				return (isLoaded ? JobFactory.GetFactory().GetJob(cboJob.Text) : Job.LoadJob(cboJob.Text));
 			}
 		}
 	}

@@ -288,6 +288,19 @@ namespace DevExpress.XtraEditors
 
 		public event CloseUpEventHandler CloseUp;
 
+		/// <summary>The first button opens the list whatever its kind (e.g. one given a picker image), as a popup editor's action button.</summary>
+		protected override void OnButtonPressed(EditorButton button)
+		{
+			if (button == Properties.Buttons[0])
+			{
+				ShowPopup();
+			}
+			else
+			{
+				base.OnButtonPressed(button);
+			}
+		}
+
 		protected override Control CreatePopupControl()
 		{
 			ListBox list = new ListBox();
