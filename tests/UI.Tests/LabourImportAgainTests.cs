@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using ClosedXML.Excel;
 using TalvoNix.JobServices;
 using TalvoNix.ResourceServices;
@@ -55,6 +57,32 @@ namespace TalvoNix.Tests
 			}
 
 			Assert.Equal(0, rowsListed);
+			Assert.Contains(UIContent.ImportLaborExcelErrorNoSheetsSelected, Assert.Single(messages));
+			job.Close();
+		}
+
+		[Fact]
+		public void Import_WithTheIncludeBoxOfTheOnlySheetCleared_SaysNoneIsSelected()
+		{
+			Job job = UIFixture.NewJob("UILabourCleared");
+			string path = Path.Combine(Path.GetTempPath(), "TalvoNix.LabourRatesCleared.xlsx");
+			ResourceCommandTests.WriteLabourRates(path);
+			List<string> messages = new List<string>();
+
+			using (ResourceRegisterDialog register = ResourceCommandTests.OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			{
+				// The user clears the sheet's Include box (its editor posts the value as it changes), then clicks the next cell.
+				Import(register, path, messages, dialog =>
+				{
+					DataGridView grid = dialog.gridSheets.Controls.OfType<DataGridView>().Single();
+					grid.CurrentCell = grid[0, 0];
+					grid.BeginEdit(false);
+					((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = false;
+					grid.NotifyCurrentCellDirty(true);
+					grid.CurrentCell = grid[1, 0];
+				});
+			}
+
 			Assert.Contains(UIContent.ImportLaborExcelErrorNoSheetsSelected, Assert.Single(messages));
 			job.Close();
 		}

@@ -58,6 +58,8 @@ namespace TalvoNix.Tests
 				records.ShowDropDown();
 				burdenClasses.ShowDropDown();
 				Assert.Equal(new[] { "New...", "LB1" }, burdenClasses.DropDownItems.Cast<ToolStripItem>().Select(item => item.Text).ToArray());
+				burdenClasses.HideDropDown();
+				records.HideDropDown();
 				job.Close();
 			}
 		}

@@ -58,6 +58,8 @@ namespace TalvoNix.Tests
 		/// <summary>Selects the rows of the pay items of those IDs (the window's rows are made anew as its objects change).</summary>
 		private static void SelectPayItems(PaymentStatusDialog window, params string[] payItemIDs)
 		{
+			// The rows made anew for the last change are shown once the window has handled its messages.
+			Application.DoEvents();
 			Select(window, "gridPaymentStatus", h => payItemIDs.Contains(((PaymentStatus)GetView(window, "gridPaymentStatus").GetRow(h)).PayItemID));
 		}
 

@@ -120,6 +120,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private int mFocusedRowHandle = GridControl.InvalidRowHandle;
 		private object mNewRow;
 		private bool mRebuilding;
+		private bool mPostingEditor;
 
 		public GridView()
 		{
@@ -602,11 +603,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 			RefreshData();
 		}
 
+		/// <summary>Writes the open cell editor's value; an editor's EditValueChanged handler that posts again while it is written does nothing.</summary>
 		public override void PostEditor()
 		{
-			if (Grid != null && Grid.IsCurrentCellInEditMode)
+			if (Grid != null && Grid.IsCurrentCellInEditMode && !mPostingEditor)
 			{
-				Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+				mPostingEditor = true;
+				try
+				{
+					Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+				}
+				finally
+				{
+					mPostingEditor = false;
+				}
 			}
 		}
 
