@@ -14,6 +14,7 @@ using TalvoNix.JobServices;
 using TalvoNix.PayItemServices.Budget;
 using TalvoNix.UserInterface;
 using Xunit;
+using static TalvoNix.Tests.UIFixture;
 
 namespace TalvoNix.Tests
 {
@@ -27,31 +28,12 @@ namespace TalvoNix.Tests
 		/// <summary>A job made as Estimate makes one, whose file then gets a job total and two cost items (in Each); tracked by CBS code, its original budget established.</summary>
 		private static Job CreateTrackedJob(string code)
 		{
-			UIFixture.NewJob(code).Close();
-			DataSet data = DataAccessManager.LoadDataSet(code);
-			if (data.Tables.Contains("CostSources"))
-			{
-				data.Tables.Remove("CostSources");
-			}
-			DataTable costItems = JobFile.AddCostItems(data, 100.0, 20.0);
-			costItems.Columns.Add("UnitOfMeasureUID", typeof(Guid)).DefaultValue = data.Tables["UnitsOfMeasure"].Select("Name = 'Each'").Single()["UID"];
-			foreach (DataRow row in costItems.Rows)
-			{
-				row["UnitOfMeasureUID"] = costItems.Columns["UnitOfMeasureUID"].DefaultValue;
-			}
-			DataAccessManager.SaveDataSet(data);
-
+			DataAccessManager.SaveDataSet(UIFixture.NewJobWithCostItems(code, 100.0, 20.0).DataSet);
 			Job job = Job.LoadJob(code);
 			job.SetColumnValueDirect("IsOriginalBudgetEstablished", true);
 			job.IsUsingCbsCodes = true;
-			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
-			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			UIFixture.ActivateJobTracking(job);
 			return job;
-		}
-
-		private static ProgressItem GetItem(Job job, string wbsCode)
-		{
-			return ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().Single(pi => pi.WbsCode == wbsCode);
 		}
 
 		private static void EnterProgress(Job job, ProgressItem item)
@@ -182,8 +164,7 @@ namespace TalvoNix.Tests
 			DataAccessManager.SaveDataSet(data);
 			Job job = Job.LoadJob("UIAccountBudget");
 			job.IsTrackingByAccount = true;
-			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
-			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			UIFixture.ActivateJobTracking(job);
 			Account account = AccountFactory.GetFactory().GetAccount(job, accountUid);
 			ProgressItem progressItem = ProgressItemFactory.GetFactory().GetProgressItem(job, account);
 			List<string> updated = new List<string>();

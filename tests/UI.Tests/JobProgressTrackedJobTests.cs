@@ -14,6 +14,7 @@ using TalvoNix.MainInterface;
 using TalvoNix.ResourceServices;
 using TalvoNix.UserInterface;
 using Xunit;
+using static TalvoNix.Tests.UIFixture;
 
 namespace TalvoNix.Tests
 {
@@ -60,13 +61,8 @@ namespace TalvoNix.Tests
 		/// <summary>The job's progress items in cost-item order: the total, then items 1, 2 and 3.</summary>
 		private static ProgressItem[] CreateTrackedJob(string code)
 		{
-			// A job made as Estimate makes it, given cost items (its cost sources kept beside the items' Detail source).
-			UIFixture.NewJob(code).Close();
-			DataSet data = DataAccessManager.LoadDataSet(code);
-			DataTable sources = data.Tables[CostSourceFactory.GetFactory().TableName];
-			data.Tables.Remove(sources);
-			DataTable costItems = JobFile.AddCostItems(data, 100.0, 20.0, 50.0);
-			data.Tables[sources.TableName].Merge(sources);
+			DataTable costItems = UIFixture.NewJobWithCostItems(code, 100.0, 20.0, 50.0);
+			DataSet data = costItems.DataSet;
 			double[] costs = { 10000, 5000, 3000, 2000 }, hours = { 160, 40, 60, 60 };
 			for (int i = 0; i < 4; i++)
 			{
@@ -83,8 +79,7 @@ namespace TalvoNix.Tests
 			employments.Rows.Add(Guid.NewGuid(), costItems.Rows[2]["UID"], "C1", Guid.NewGuid());
 			DataAccessManager.SaveDataSet(data);
 			Job job = Job.LoadJob(code);
-			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
-			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			UIFixture.ActivateJobTracking(job);
 			ProgressItem[] items = GetItems(job);
 			BusinessObjectFactory.RequestWork(new[] { job }, typeof(JobProgressTrackedJobTests), "EnterProgress", true, job, items[1], 25.0, 10.0);
 			BusinessObjectFactory.RequestWork(new[] { job }, typeof(JobProgressTrackedJobTests), "EnterProgress", true, job, items[2], 5.0, 20.0);
@@ -101,38 +96,14 @@ namespace TalvoNix.Tests
 			return ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().OrderBy(pi => pi.HiddenSort).ToArray();
 		}
 
-		/// <summary>Chooses the command from the window's Actions menu (opening the menu first, as the user does).</summary>
-		private static void ChooseAction(HDBaseForm window, string identifier)
-		{
-			((ToolStripMenuItem)window.Controls.OfType<MenuStrip>().Single().Items["mnuActions"]).ShowDropDown();
-			window.ActionManager.GetMenuCommand(identifier).PerformClick();
-		}
-
 		/// <summary>Runs work while a timer fills the first dialog of type T that opens and closes it with OK; whether one opened.</summary>
 		private static bool WhileDialogOpens<T>(System.Action work, Action<T> fill) where T : Form
 		{
-			bool opened = false;
-			int ticks = 0;
-			using (Timer timer = new Timer { Interval = 50 })
+			return WhileWindowOpens<T>(work, f => f.Modal, dialog =>
 			{
-				timer.Tick += (s, e) =>
-				{
-					T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
-					if (dialog != null || ++ticks > 200)
-					{
-						timer.Stop();
-					}
-					if (dialog != null)
-					{
-						opened = true;
-						fill(dialog);
-						dialog.DialogResult = DialogResult.OK;
-					}
-				};
-				timer.Start();
-				work();
-			}
-			return opened;
+				fill(dialog);
+				dialog.DialogResult = DialogResult.OK;
+			});
 		}
 
 		/// <summary>Chooses the filter (filling its dialog, when it has one) and gives the WBS codes of the rows then shown.</summary>

@@ -17,6 +17,7 @@ using TalvoNix.TimesheetServices;
 using TalvoNix.UnitConversionServices;
 using TalvoNix.UserInterface;
 using Xunit;
+using static TalvoNix.Tests.UIFixture;
 
 namespace TalvoNix.Tests
 {
@@ -28,25 +29,17 @@ namespace TalvoNix.Tests
 	{
 		private static Job CreateTrackedJob(string code)
 		{
-			UIFixture.NewJob(code).Close();
-			DataSet data = DataAccessManager.LoadDataSet(code);
-			// The builder's Detail cost source stands for the job's own cost sources.
-			data.Tables.Remove(CostSourceFactory.GetFactory().TableName);
-			DataTable items = JobFile.AddCostItems(data, 100.0, 20.0);
-			Guid eachUID = (Guid)data.Tables[UnitOfMeasureFactory.GetFactory().TableName].Select("Name = 'Each'").Single()["UID"];
-			items.Columns.Add("UnitOfMeasureUID", typeof(Guid));
+			DataTable items = UIFixture.NewJobWithCostItems(code, 100.0, 20.0);
 			double[][] costsAndHours = { new[] { 8000.0, 0.0 }, new[] { 5000.0, 40.0 }, new[] { 3000.0, 60.0 } };
 			for (int i = 0; i < items.Rows.Count; i++)
 			{
-				items.Rows[i]["UnitOfMeasureUID"] = eachUID;
 				items.Rows[i]["TotalCost"] = costsAndHours[i][0];
 				items.Rows[i]["ManHoursSummaryWithMaintenance"] = costsAndHours[i][1];
 			}
-			DataAccessManager.SaveDataSet(data);
+			DataAccessManager.SaveDataSet(items.DataSet);
 
 			Job job = Job.LoadJob(code);
-			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
-			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			UIFixture.ActivateJobTracking(job);
 			return job;
 		}
 
@@ -58,44 +51,6 @@ namespace TalvoNix.Tests
 			view.ClearSelection();
 			view.SelectRow(Enumerable.Range(0, view.RowCount).Single(h => ((ProgressItem)view.GetRow(h)).WbsCode == wbsCode));
 			return register;
-		}
-
-		/// <summary>Chooses the command from the window's Actions menu (opening the menu first, as the user does).</summary>
-		private static void ChooseAction(HDBaseForm window, string identifier)
-		{
-			((ToolStripMenuItem)window.Controls.OfType<MenuStrip>().Single().Items["mnuActions"]).ShowDropDown();
-			window.ActionManager.GetMenuCommand(identifier).PerformClick();
-		}
-
-		/// <summary>Runs work while a timer handles the first window of type T that opens (10 s at most); whether one opened.</summary>
-		private static bool WhileWindowOpens<T>(System.Action work, Func<T, bool> isIt, Action<T> handle) where T : Form
-		{
-			bool opened = false;
-			int ticks = 0;
-			using (Timer timer = new Timer { Interval = 50 })
-			{
-				timer.Tick += (s, e) =>
-				{
-					T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && isIt(f));
-					if (form != null || ++ticks > 200)
-					{
-						timer.Stop();
-					}
-					if (form != null)
-					{
-						opened = true;
-						handle(form);
-					}
-				};
-				timer.Start();
-				work();
-			}
-			return opened;
-		}
-
-		private static ProgressItem GetItem(Job job, string wbsCode)
-		{
-			return ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().Single(pi => pi.WbsCode == wbsCode);
 		}
 
 		[Fact]

@@ -11,6 +11,7 @@ using TalvoNix.JobServices;
 using TalvoNix.ResourceServices;
 using TalvoNix.UserInterface;
 using Xunit;
+using static TalvoNix.Tests.UIFixture;
 
 namespace TalvoNix.Tests
 {
@@ -32,8 +33,7 @@ namespace TalvoNix.Tests
 			contacts.Rows.Add(Guid.NewGuid(), "Seller");
 			DataAccessManager.SaveDataSet(data);
 			Job job = Job.LoadJob(code);
-			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
-			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+			UIFixture.ActivateJobTracking(job);
 			BusinessObjectFactory.RequestWork(new[] { job }, typeof(PaymentStatusTests), "EnterProgress", true, job, "1", 40.0);
 			BusinessObjectFactory.RequestWork(new[] { job }, typeof(PaymentStatusTests), "EnterProgress", true, job, "2", 10.0);
 			return job;
@@ -78,46 +78,13 @@ namespace TalvoNix.Tests
 			}
 		}
 
-		/// <summary>Chooses the command from the window's Actions menu (opening the menu first, as the user does).</summary>
-		private static void ChooseAction(HDBaseForm window, string identifier)
-		{
-			((ToolStripMenuItem)window.Controls.OfType<MenuStrip>().Single().Items["mnuActions"]).ShowDropDown();
-			window.ActionManager.GetMenuCommand(identifier).PerformClick();
-		}
-
-		/// <summary>Runs work while a timer handles the first window of type T that opens (10 s at most); whether one opened.</summary>
-		private static bool WhileWindowOpens<T>(System.Action work, Action<T> handle) where T : Form
-		{
-			bool opened = false;
-			int ticks = 0;
-			using (Timer timer = new Timer { Interval = 50 })
-			{
-				timer.Tick += (s, e) =>
-				{
-					T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-					if (form != null || ++ticks > 200)
-					{
-						timer.Stop();
-					}
-					if (form != null)
-					{
-						opened = true;
-						handle(form);
-					}
-				};
-				timer.Start();
-				work();
-			}
-			return opened;
-		}
-
 		/// <summary>
 		/// Chooses the window's command that opens the new-entries dialog, there does what is asked and gives a comment
 		/// to each row that accepts nothing (so it may be saved), then OK.
 		/// </summary>
 		private static void AddEntries(PaymentStatusDialog window, string identifier, Action<PaymentStatusNewDialog> inDialog = null, string comment = "none accepted")
 		{
-			Assert.True(WhileWindowOpens<PaymentStatusNewDialog>(() => ChooseAction(window, identifier), dialog =>
+			Assert.True(WhileWindowOpens<PaymentStatusNewDialog>(() => ChooseAction(window, identifier), f => true, dialog =>
 			{
 				inDialog?.Invoke(dialog);
 				GridViewEx view = GetView(dialog, "gridItems");
@@ -227,7 +194,7 @@ namespace TalvoNix.Tests
 
 			foreach (string identifier in new[] { "DeleteSelected", "DeleteAll" })
 			{
-				Assert.True(WhileWindowOpens<HDYesNoForm>(() => ChooseAction(window, identifier), confirm => ((Button)confirm.Controls.Find("btnYes", true).Single()).PerformClick()));
+				Assert.True(WhileWindowOpens<HDYesNoForm>(() => ChooseAction(window, identifier), f => true, confirm => ((Button)confirm.Controls.Find("btnYes", true).Single()).PerformClick()));
 			}
 			Assert.Empty(GetStatus(job, "P1").GetOrderedDetails());
 			Assert.Single(GetStatus(job, "P2").GetOrderedDetails());

@@ -1,9 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Extensions.Logging;
+using TalvoNix.DataAccess;
+using TalvoNix.JobProgressServices;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
 using TalvoNix.MainInterface;
@@ -48,6 +53,74 @@ namespace TalvoNix.Tests
 		{
 			Initialize();
 			return Startup.OpenOrCreateJob(code);
+		}
+
+		/// <summary>
+		/// A job made as Estimate makes it whose file then gets a job total and cost items of those take-off quantities
+		/// (in Each, costed from the builder's Detail source beside the job's own cost sources); the cost items' table,
+		/// whose data set the caller saves.
+		/// </summary>
+		public static DataTable NewJobWithCostItems(string code, params double[] takeOffQuantities)
+		{
+			NewJob(code).Close();
+			DataSet data = DataAccessManager.LoadDataSet(code);
+			DataTable sources = data.Tables["CostSources"];
+			data.Tables.Remove(sources);
+			DataTable costItems = JobFile.AddCostItems(data, takeOffQuantities);
+			data.Tables[sources.TableName].Merge(sources);
+			costItems.Columns.Add("UnitOfMeasureUID", typeof(Guid));
+			object each = data.Tables["UnitsOfMeasure"].Select("Name = 'Each'").Single()["UID"];
+			foreach (DataRow row in costItems.Rows)
+			{
+				row["UnitOfMeasureUID"] = each;
+			}
+			return costItems;
+		}
+
+		/// <summary>Job Tracking > Activate Job Tracking, off the window thread as the menu runs it.</summary>
+		public static void ActivateJobTracking(Job job)
+		{
+			Task activation = Task.Run(() => ProgressItemFactory.GetFactory().ActivateJobTracking(job, false));
+			Assert.True(activation.Wait(TimeSpan.FromSeconds(60)), "activation did not end");
+		}
+
+		/// <summary>The progress item of the cost item of that WBS code.</summary>
+		public static ProgressItem GetItem(Job job, string wbsCode)
+		{
+			return ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().Single(pi => pi.WbsCode == wbsCode);
+		}
+
+		/// <summary>Chooses the command from the window's Actions menu (opening the menu first, as the user does).</summary>
+		public static void ChooseAction(HDBaseForm window, string identifier)
+		{
+			((ToolStripMenuItem)window.Controls.OfType<MenuStrip>().Single().Items["mnuActions"]).ShowDropDown();
+			window.ActionManager.GetMenuCommand(identifier).PerformClick();
+		}
+
+		/// <summary>Runs work while a timer handles the first window of type T that opens (10 s at most); whether one opened.</summary>
+		public static bool WhileWindowOpens<T>(System.Action work, Func<T, bool> isIt, Action<T> handle) where T : Form
+		{
+			bool opened = false;
+			int ticks = 0;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (s, e) =>
+				{
+					T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && isIt(f));
+					if (form != null || ++ticks > 200)
+					{
+						timer.Stop();
+					}
+					if (form != null)
+					{
+						opened = true;
+						handle(form);
+					}
+				};
+				timer.Start();
+				work();
+			}
+			return opened;
 		}
 
 		public static StandardRegisterDialog OpenRegister(Job job, BusinessObjectFactory factory)
