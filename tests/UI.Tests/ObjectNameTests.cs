@@ -16,13 +16,6 @@ namespace TalvoNix.Tests
 	/// <summary>Objects are shown by their names (code, description), not by their type, where Estimate.exe lists them.</summary>
 	public class ObjectNameTests
 	{
-		private static T Open<T>(Job job, BusinessObjectFactory factory) where T : Form
-		{
-			T register = (T)DialogManager.CreateRegisterDialog(job, factory, factory.GetRegisterDialogType());
-			register.Show();
-			return register;
-		}
-
 		[Fact]
 		public void GridCellsLookUpsAndRecordsMenu_ShowTheObjectsNames()
 		{
@@ -35,14 +28,14 @@ namespace TalvoNix.Tests
 				BusinessObjectFactory.RequestWork(new[] { job }, LaborBurdenClassFactory.GetFactory(), "CreateLaborBurdenClass", true, job, "LB1", "Burden", 1.0, "");
 
 				// The Resources register's cost-curve cell shows the curve's description.
-				using (ResourceRegisterDialog register = Open<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+				using (ResourceRegisterDialog register = ResourceCommandTests.OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
 				{
 					GridViewEx view = register.resourceRegisterControl.gridAll.PrimaryView;
 					Assert.Equal(carpenter.CostCurve.Description, view.GetRowCellDisplayText(view.GetVisibleRowHandle(0), view.Columns.ColumnByFieldName("CostCurveUID")));
 				}
 
 				// Resource Costs: the resource cell and the resource look-up show the resource's code.
-				using (ResourceCostRegisterDialog register = Open<ResourceCostRegisterDialog>(job, ResourceCostFactory.GetFactory()))
+				using (ResourceCostRegisterDialog register = ResourceCommandTests.OpenRegister<ResourceCostRegisterDialog>(job, ResourceCostFactory.GetFactory()))
 				{
 					GridViewEx view = register.gridResourceCosts.PrimaryView;
 					GridColumn resourceColumn = view.Columns.ColumnByFieldName("ResourceUID");

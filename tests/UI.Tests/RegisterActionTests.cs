@@ -11,6 +11,8 @@ using TalvoNix.ResourceServices;
 using TalvoNix.ResourceServices.GUI;
 using TalvoNix.UserInterface;
 using Xunit;
+using static TalvoNix.Tests.ResourceCommandTests;
+using static TalvoNix.Tests.UIFixture;
 
 namespace TalvoNix.Tests
 {
@@ -20,16 +22,6 @@ namespace TalvoNix.Tests
 	/// </summary>
 	public class RegisterActionTests
 	{
-		private static Job[] Jobs(Job job)
-		{
-			return new[] { job };
-		}
-
-		private static Resource CreateResource(Job job, string code)
-		{
-			return (Resource)BusinessObjectFactory.RequestWork(Jobs(job), ResourceFactory.GetFactory(), "CreateResource", true, job, code, LaborResource.ResourceTypeID);
-		}
-
 		private static ResourceAssembly CreateCrew(Job job, string code, Resource member)
 		{
 			ResourceAssembly crew = (ResourceAssembly)BusinessObjectFactory.RequestWork(Jobs(job), ResourceAssemblyFactory.GetFactory(), "CreateResourceAssembly", true, job, code);
@@ -45,20 +37,6 @@ namespace TalvoNix.Tests
 			Contact contact = (Contact)BusinessObjectFactory.RequestWork(Jobs(job), ContactFactory.GetFactory(), "CreateContact", true, job, null);
 			contact.LastName = lastName;
 			return contact;
-		}
-
-		private static T Open<T>(Job job, BusinessObjectFactory factory) where T : HDBaseForm
-		{
-			T register = (T)DialogManager.CreateRegisterDialog(job, factory, typeof(T));
-			register.Show();
-			Application.DoEvents();
-			return register;
-		}
-
-		/// <summary>Chooses the window's command of the action (its Actions menu).</summary>
-		private static void Choose(HDBaseForm window, string identifier)
-		{
-			window.ActionManager.GetMenuCommand(identifier).PerformClick();
 		}
 
 		/// <summary>The column's values of the rows the grid shows, in order.</summary>
@@ -129,19 +107,19 @@ namespace TalvoNix.Tests
 			used.UtilizationCount = (Quantity)used.CreateViewDependentValue("UtilizationCount", 8.0, ViewDependentValueType.StoredValue);
 			List<string> messages = new List<string>();
 
-			using (ResourceRegisterDialog register = Open<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
 			{
 				GridControlEx grid = register.resourceRegisterControl.gridAll;
-				UiDriver.Run(() => Choose(register, "FilterUtilized"), UiDriver.AnswerMessageBox(messages, DialogResult.OK));
+				UiDriver.Run(() => ChooseAction(register, "FilterUtilized"), UiDriver.AnswerMessageBox(messages, DialogResult.OK));
 				Assert.Equal(new[] { "USED" }, Shown(grid));
-				UiDriver.Run(() => Choose(register, "FilterNotUtilized"), UiDriver.AnswerMessageBox(messages, DialogResult.OK));
+				UiDriver.Run(() => ChooseAction(register, "FilterNotUtilized"), UiDriver.AnswerMessageBox(messages, DialogResult.OK));
 				Assert.Equal(new[] { "IDLE" }, Shown(grid));
-				Choose(register, "FilterClear");
+				ChooseAction(register, "FilterClear");
 				Assert.Equal(new[] { "IDLE", "USED" }, Shown(grid));
 				// No resource has cells linked to a spreadsheet in this build.
-				UiDriver.Run(() => Choose(register, "FilterHasExcelLinks"), UiDriver.AnswerMessageBox(messages, DialogResult.OK));
+				UiDriver.Run(() => ChooseAction(register, "FilterHasExcelLinks"), UiDriver.AnswerMessageBox(messages, DialogResult.OK));
 				Assert.Empty(Shown(grid));
-				Choose(register, "FilterClear");
+				ChooseAction(register, "FilterClear");
 				Assert.Equal(2, Shown(grid).Length);
 			}
 			job.Close();
@@ -151,10 +129,10 @@ namespace TalvoNix.Tests
 		public void ResourcesRegister_CostDetailsAndUtilization_OpenTheirRegistersOfTheJob()
 		{
 			Job job = UIFixture.NewJob("UIResourceViews");
-			using (ResourceRegisterDialog register = Open<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
 			{
-				Choose(register, "CostDetails");
-				Choose(register, "Utilization");
+				ChooseAction(register, "CostDetails");
+				ChooseAction(register, "Utilization");
 			}
 			foreach (BusinessObjectFactory factory in new[] { ResourceCostFactory.GetFactory(), BusinessObjectManager.Instance.GetFactory(DataModelID.EmploymentCosts) })
 			{
@@ -176,10 +154,10 @@ namespace TalvoNix.Tests
 			Job job = UIFixture.NewJob("UIResourceCopies");
 			CreateResource(job, "TOLIB");
 
-			using (ResourceRegisterDialog register = Open<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
 			{
-				UiDriver.Run(() => Choose(register, "CopyToLibrary"), CopyChecked("TOLIB"));
-				UiDriver.Run(() => Choose(register, "ImportResourcesFrom"), SourceJob(source.Code), CopyChecked("FROMJOB"));
+				UiDriver.Run(() => ChooseAction(register, "CopyToLibrary"), CopyChecked("TOLIB"));
+				UiDriver.Run(() => ChooseAction(register, "ImportResourcesFrom"), SourceJob(source.Code), CopyChecked("FROMJOB"));
 			}
 
 			// The copies keep their unit and currency (those of the same name in the job they are copied to).
@@ -200,11 +178,11 @@ namespace TalvoNix.Tests
 			CreateCrew(job, "FRAMING", carpenter);
 			CreateCrew(job, "CLEANUP", null);
 
-			using (ResourceAssemblyRegisterDialog register = Open<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
+			using (ResourceAssemblyRegisterDialog register = OpenRegister<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
 			{
-				UiDriver.Run(() => Choose(register, "FilterByResource"), PickInFilterDialog(carpenter));
+				UiDriver.Run(() => ChooseAction(register, "FilterByResource"), PickInFilterDialog(carpenter));
 				Assert.Equal(new[] { "FRAMING" }, Shown(register.grid));
-				Choose(register, "FilterClear");
+				ChooseAction(register, "FilterClear");
 				Assert.Equal(new[] { "CLEANUP", "FRAMING" }, Shown(register.grid));
 			}
 			job.Close();
@@ -224,10 +202,10 @@ namespace TalvoNix.Tests
 			BusinessObjectFactory.RequestWork(Jobs(JobFactory.LibraryJob), ResourceFactory.GetFactory(), "InsertBusinessObjects", true,
 				JobFactory.LibraryJob, null, new ArrayList { member }, BusinessObjectFactory.InsertActionFlags.Copy, new Hashtable(), false);
 
-			using (ResourceAssemblyRegisterDialog register = Open<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
+			using (ResourceAssemblyRegisterDialog register = OpenRegister<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
 			{
-				UiDriver.Run(() => Choose(register, "CopyToLibrary"), CopyChecked("TOLIBCREW"));
-				UiDriver.Run(() => Choose(register, "CopyFromJob"), SourceJob(source.Code), CopyChecked("FROMJOBCREW"));
+				UiDriver.Run(() => ChooseAction(register, "CopyToLibrary"), CopyChecked("TOLIBCREW"));
+				UiDriver.Run(() => ChooseAction(register, "CopyFromJob"), SourceJob(source.Code), CopyChecked("FROMJOBCREW"));
 			}
 
 			// A copied member is the resource of the same code in the job it is copied to.
@@ -257,14 +235,14 @@ namespace TalvoNix.Tests
 			DefaultSellerSettingFactory.GetFactory().CreateDefaultSellerSetting(job, framer, carpenter);
 			DefaultSellerSettingFactory.GetFactory().CreateDefaultSellerSetting(job, supplier, concrete);
 
-			using (ContactRegisterDialog register = Open<ContactRegisterDialog>(job, ContactFactory.GetFactory()))
+			using (ContactRegisterDialog register = OpenRegister<ContactRegisterDialog>(job, ContactFactory.GetFactory()))
 			{
-				UiDriver.Run(() => Choose(register, "FilterByResource"), PickInFilterDialog(carpenter));
+				UiDriver.Run(() => ChooseAction(register, "FilterByResource"), PickInFilterDialog(carpenter));
 				Assert.Equal(new[] { "Framer" }, Shown(register.gridControl, "LastName"));
-				Choose(register, "FilterClear");
-				UiDriver.Run(() => Choose(register, "FilterByQuoteGroup"), PickInFilterDialog(concrete));
+				ChooseAction(register, "FilterClear");
+				UiDriver.Run(() => ChooseAction(register, "FilterByQuoteGroup"), PickInFilterDialog(concrete));
 				Assert.Equal(new[] { "Supplier" }, Shown(register.gridControl, "LastName"));
-				Choose(register, "FilterClear");
+				ChooseAction(register, "FilterClear");
 				Assert.Equal(new[] { "Framer", "Supplier" }, Shown(register.gridControl, "LastName"));
 			}
 			job.Close();

@@ -19,12 +19,12 @@ namespace TalvoNix.Tests
 	/// </summary>
 	public class ResourceCommandTests
 	{
-		private static Job[] Jobs(Job job)
+		internal static Job[] Jobs(Job job)
 		{
 			return new[] { job };
 		}
 
-		private static Resource CreateResource(Job job, string code)
+		internal static Resource CreateResource(Job job, string code)
 		{
 			return (Resource)BusinessObjectFactory.RequestWork(Jobs(job), ResourceFactory.GetFactory(), "CreateResource", true, job, code, LaborResource.ResourceTypeID);
 		}
