@@ -141,7 +141,7 @@ namespace TalvoNix.JobServices
 
 		protected virtual string DefaultUniqueDescriptor
 		{
-			get { return GetType().Name; }
+			get { return GetReadableName(GetType()); }
 		}
 
 		/// <summary>

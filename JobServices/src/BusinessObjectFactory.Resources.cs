@@ -15,19 +15,23 @@ namespace TalvoNix.JobServices
 		/// <summary>The objects of the factory in words, e.g. "Resource Assemblies" for the table ResourceAssemblies.</summary>
 		public string HumanReadableName
 		{
-			get
+			get { return ToWords(mTableName); }
+		}
+
+		/// <summary>A name run together in words, e.g. "Labor Burden Class" for LaborBurdenClass ("PBS Item" for PBSItem).</summary>
+		internal static string ToWords(string name)
+		{
+			StringBuilder words = new StringBuilder();
+			name = name ?? String.Empty;
+			for (int i = 0; i < name.Length; i++)
 			{
-				StringBuilder words = new StringBuilder();
-				foreach (char c in mTableName ?? String.Empty)
+				if (i > 0 && Char.IsUpper(name[i]) && (!Char.IsUpper(name[i - 1]) || (i + 1 < name.Length && Char.IsLower(name[i + 1]))))
 				{
-					if (Char.IsUpper(c) && words.Length > 0)
-					{
-						words.Append(' ');
-					}
-					words.Append(c);
+					words.Append(' ');
 				}
-				return words.ToString();
+				words.Append(name[i]);
 			}
+			return words.ToString();
 		}
 
 		/// <summary>
