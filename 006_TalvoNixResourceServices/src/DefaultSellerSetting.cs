@@ -306,7 +306,7 @@ namespace TalvoNix.ResourceServices
                     {
                         validationResult.AddError(columnName, GetHumanReadableName(columnName),
                             String.Format(UIContent.DefaultSellerSettingsItemExists,
-                                (columnName == "ResourceUID") ? "Resource" : "QuoteGroup"));
+                                (columnName == "ResourceUID") ? "Resource" : "Quote Group"));
                         return false;
                     }
                 }

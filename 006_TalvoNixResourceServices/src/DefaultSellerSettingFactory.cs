@@ -333,7 +333,7 @@ namespace TalvoNix.ResourceServices
 						if (UIHelper.IsUserInteractionAllowed)
 						{
 							ErrorHandler.Instance.ShowError(UIContent.InvalidDataEntered, string.Format(
-								UIContent.DefaultSellerSettingsItemExists, columnName == "ResourceUID" ? "Resource" : "QuoteGroup"));
+								UIContent.DefaultSellerSettingsItemExists, columnName == "ResourceUID" ? "Resource" : "Quote Group"));
 						}
 						aborted = true;
 					}
