@@ -835,8 +835,8 @@ namespace TalvoNix.JobServices
 		/// <summary>
 		/// Copies the object into the job. When the job already holds a like instance, that one is
 		/// returned and cloned is false. The parent column takes newParent; other references are
-		/// kept in the same job, mapped to their like instances in another job, and dropped when
-		/// the factory refuses to clone them.
+		/// kept in the same job, mapped to their like instances in another job (cloned there the
+		/// same way when it holds none), and dropped when the factory refuses to clone them.
 		/// </summary>
 		public virtual BusinessObject CloneTo(Job job, bool isMove, out bool cloned, string parentColumnName, BusinessObject newParent)
 		{
@@ -873,7 +873,7 @@ namespace TalvoNix.JobServices
 					}
 					else if (job != mJob && referenced != null)
 					{
-						BusinessObject referencedLike = referenced.GetLikeInstance(job, null);
+						BusinessObject referencedLike = referenced.GetLikeInstance(job, null) ?? referenced.CloneTo(job, false);
 						value = (referencedLike == null ? null : (object)referencedLike.UID);
 					}
 				}

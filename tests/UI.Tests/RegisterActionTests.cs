@@ -1,11 +1,11 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using TalvoNix.DataAccess;
+using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
 using TalvoNix.ResourceServices;
 using TalvoNix.ResourceServices.GUI;
@@ -198,9 +198,16 @@ namespace TalvoNix.Tests
 			Job job = UIFixture.NewJob("UICrewCopies");
 			Resource member = CreateResource(job, "MEMBER");
 			CreateCrew(job, "TOLIBCREW", member);
-			// The library holds a copy of the member's resource.
-			BusinessObjectFactory.RequestWork(Jobs(JobFactory.LibraryJob), ResourceFactory.GetFactory(), "InsertBusinessObjects", true,
-				JobFactory.LibraryJob, null, new ArrayList { member }, BusinessObjectFactory.InsertActionFlags.Copy, new Hashtable(), false);
+			// The member's resource, not in the library, rolls up to a roll-up under another.
+			foreach (string code in new[] { "A", "A.1" })
+			{
+				using (new BatchHelper(job, QuantityRollUpFactory.GetFactory()))
+				{
+					QuantityRollUp rollUp = QuantityRollUpFactory.GetFactory().CreateQuantityRollUp(job);
+					rollUp.Code = code;
+					member.QuantityRollUpUID = rollUp.UID;
+				}
+			}
 
 			using (ResourceAssemblyRegisterDialog register = OpenRegister<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
 			{
@@ -208,9 +215,14 @@ namespace TalvoNix.Tests
 				UiDriver.Run(() => ChooseAction(register, "CopyFromJob"), SourceJob(source.Code), CopyChecked("FROMJOBCREW"));
 			}
 
-			// A copied member is the resource of the same code in the job it is copied to.
+			// A copied member is the resource of the same code in the job it is copied to, copied there with its
+			// roll-up but not the roll-up's parent (parent links are never copied).
 			ResourceAssembly copy = (ResourceAssembly)ResourceAssemblyFactory.GetFactory().GetBusinessObject(JobFactory.LibraryJob, "Code", "TOLIBCREW");
-			Assert.Equal(JobFactory.LibraryJob, ((ResourceAssemblyMember)copy.Members.Cast<object>().Single()).GetResource().JobAttachedTo);
+			Resource copied = ((ResourceAssemblyMember)copy.Members.Cast<object>().Single()).GetResource();
+			Assert.Equal("MEMBER", copied.Code);
+			Assert.Equal(JobFactory.LibraryJob, copied.JobAttachedTo);
+			Assert.Equal("A.1", copied.QuantityRollUp.Code);
+			Assert.Null(QuantityRollUpFactory.GetFactory().GetQuantityRollUp(JobFactory.LibraryJob, "A"));
 			copy = (ResourceAssembly)ResourceAssemblyFactory.GetFactory().GetBusinessObject(job, "Code", "FROMJOBCREW");
 			Assert.Same(member, ((ResourceAssemblyMember)copy.Members.Cast<object>().Single()).GetResource());
 			job.Close();
