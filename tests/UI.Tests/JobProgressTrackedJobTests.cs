@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
 using TalvoNix.CostItemServices;
 using TalvoNix.DataAccess;
 using TalvoNix.JobProgressServices;
@@ -175,13 +176,20 @@ namespace TalvoNix.Tests
 			ForecastHistoryItem[] rows = Enumerable.Range(0, historyView.RowCount).Select(h => (ForecastHistoryItem)historyView.GetRow(h)).ToArray();
 			Assert.Equal(new[] { "Crew slower than planned" }, rows.Select(h => h.ForecastMethodChangeNotes));
 
-			// Limited to the history of item 2 (none), the register is empty until its ClearFilter.
-			Filter filter = new Filter();
-			filter.AddCondition("ProgressItemUID", Condition.OperatorType.Equals, GetItems(job)[2].UID);
-			history.ActivateSelectionMode(false, filter);
-			Assert.Equal(0, historyView.RowCount);
-			ChooseAction(history, "ClearFilter");
-			Assert.Equal(1, historyView.RowCount);
+			// Show Forecast History from item 2's record dialog lists its history (none) until the history's ClearFilter.
+			JobProgressRecordDialog record = OpenRecord<JobProgressRecordDialog>(job, GetItems(job)[2]);
+			XtraTabControl tabs = (XtraTabControl)record.Controls.Find("tabControl", true).Single();
+			tabs.SelectedTabPage = tabs.TabPages.Single(p => p.Name == "tpForecastDetails");
+			int[] counts = null;
+			Assert.True(WhileWindowOpens<ForecastHistoryDialog>(() => ((Button)record.Controls.Find("btnShowHistory", true).Single()).PerformClick(), h => h.IsSelectionModeActive, h =>
+			{
+				int before = h.GridView.RowCount;
+				ChooseAction(h, "ClearFilter");
+				counts = new[] { before, h.GridView.RowCount };
+				h.Close();
+			}));
+			Assert.Equal(new[] { 0, 1 }, counts);
+			record.Close();
 			register.Close();
 			history.Close();
 			job.Close();

@@ -57,17 +57,17 @@ namespace TalvoNix.Tests
 			}
 		}
 
-		/// <summary>Picks the object in the selection register that comes up, with OK.</summary>
-		private static Func<Form, bool> Pick(object row)
+		/// <summary>Picks the object in the register of type T that comes up in selection mode, with OK.</summary>
+		private static Func<Form, bool> Pick<T>(object row) where T : HDBaseForm
 		{
 			return form =>
 			{
-				SelectionRegister register = form as SelectionRegister;
-				if (register == null)
+				T register = form as T;
+				if (register == null || !register.IsSelectionModeActive)
 				{
 					return false;
 				}
-				Focus(register.gridControl, row);
+				Focus(register.GridView.GridControlEx, row);
 				((Button)register.Controls.Find("btnOK", true).Single()).PerformClick();
 				return true;
 			};
@@ -172,7 +172,7 @@ namespace TalvoNix.Tests
 			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
 			{
 				Focus(register.resourceRegisterControl.gridAll, carpenter);
-				UiDriver.Run(() => Command(register.resourceRegisterControl.gridAll, "CopyToResourceFile").PerformClick(), Pick(file));
+				UiDriver.Run(() => Command(register.resourceRegisterControl.gridAll, "CopyToResourceFile").PerformClick(), Pick<ResourceFileRegisterDialog>(file));
 			}
 
 			// In its own job the resource is its own copy: it is put in the file.
@@ -180,6 +180,7 @@ namespace TalvoNix.Tests
 			job.Close();
 		}
 
+		/// <summary>Crews > Insert Resource... shows the Resources register in selection mode; its pick becomes a member.</summary>
 		[Fact]
 		public void CrewsRegister_InsertResource_MakesThePickedResourceAMemberOfTheCrew()
 		{
@@ -190,7 +191,7 @@ namespace TalvoNix.Tests
 			using (ResourceAssemblyRegisterDialog register = OpenRegister<ResourceAssemblyRegisterDialog>(job, ResourceAssemblyFactory.GetFactory()))
 			{
 				Focus(register.grid, crew);
-				UiDriver.Run(() => Command(register.grid, "InsertResource").PerformClick(), Pick(carpenter));
+				UiDriver.Run(() => Command(register.grid, "InsertResource").PerformClick(), Pick<ResourceRegisterDialog>(carpenter));
 			}
 
 			Assert.Equal(carpenter, ((ResourceAssemblyMember)crew.Members.Cast<object>().Single()).GetResource());

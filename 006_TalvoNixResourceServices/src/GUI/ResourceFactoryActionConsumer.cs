@@ -60,12 +60,12 @@ namespace TalvoNix.ResourceServices.GUI
 			mObjectsToCopy = e.SelectedObjects;
 			if (mObjectsToCopy != null && mObjectsToCopy.Count > 0)
 			{
-				SelectionRegister sr = DialogManager.Instance.ShowSelectionRegisterDialog(e.Job, ResourceFileFactory.GetFactory(), false, e.ParentForm);
+				HDBaseForm sr = DialogManager.Instance.ShowSelectionRegisterDialog(e.Job, ResourceFileFactory.GetFactory(), false, e.ParentForm);
 				this.HandleResourceFilePickFinished(sr, sr.SelectedRows, sr.Cancelled);
 			}
 		}
 
-		private void HandleResourceFilePickFinished(SelectionRegister register, System.ComponentModel.IEditableObject[] selectedRows, bool cancelled)
+		private void HandleResourceFilePickFinished(HDBaseForm register, System.ComponentModel.IEditableObject[] selectedRows, bool cancelled)
 		{
 			if (!cancelled && register.SelectedRow != null)
 			{

@@ -1353,12 +1353,12 @@ namespace TalvoNix.CashFlowServices.GUI
 		private delegate void ShowPickRegisterEventHandler( Filter filter );
 		private void ShowPickRegister( Filter filter )
 		{
-			SelectionRegister picForm = DialogManager.Instance.ShowSelectionRegisterDialog(
+			HDBaseForm picForm = DialogManager.Instance.ShowSelectionRegisterDialog(
 				mJob, CostItemFactory.GetFactory(), false, this, filter );
 			HandleSelectionFinished( picForm, picForm.SelectedRows, picForm.Cancelled );
 		}
 
-		private void HandleSelectionFinished( SelectionRegister register,
+		private void HandleSelectionFinished( HDBaseForm register,
 			IEditableObject[] selectedRows, bool cancelled )
 		{
 			// A cancelled or empty pick leaves the selection as it was. Only the first selected

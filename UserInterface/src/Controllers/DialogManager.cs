@@ -9,7 +9,7 @@ namespace TalvoNix.UserInterface
 	/// <summary>
 	/// Opens the dialogs the business objects and factories name: a record dialog for objects
 	/// (BusinessObject.GetRecordDialogType), a register dialog for a factory's objects
-	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none).
+	/// (GetRegisterDialogType, a StandardRegisterDialog when it names none, a SelectionRegister to pick from).
 	/// </summary>
 	public sealed partial class DialogManager
 	{
@@ -27,12 +27,14 @@ namespace TalvoNix.UserInterface
 
 		/// <summary>
 		/// Shows the register of the factory's objects in the job (those the filter, as the factory
-		/// modifies it, lets through) for the user to pick from; the register tells what was picked.
+		/// modifies it, lets through) for the user to pick from: the register the factory names (a
+		/// SelectionRegister when it names none) in selection mode; the register tells what was picked.
 		/// </summary>
-		public SelectionRegister ShowSelectionRegisterDialog(Job job, BusinessObjectFactory factory, bool multiSelect, IWin32Window owner, Filter filter = null)
+		public HDBaseForm ShowSelectionRegisterDialog(Job job, BusinessObjectFactory factory, bool multiSelect, IWin32Window owner, Filter filter = null)
 		{
-			SelectionRegister register = (factory is JobFactory ? new JobRegisterDialog() : new SelectionRegister());
-			register.Init(job, factory, multiSelect, factory.ModifySelectionRegisterFilter(job, filter ?? new Filter()));
+			Type dialogType = factory.GetRegisterDialogType() ?? (factory is JobFactory ? typeof(JobRegisterDialog) : typeof(SelectionRegister));
+			HDBaseForm register = (HDBaseForm)NewRegisterDialog(job, factory, dialogType);
+			register.ActivateSelectionMode(multiSelect, factory.ModifySelectionRegisterFilter(job, filter ?? new Filter()));
 			register.ShowDialog(owner);
 			return register;
 		}
@@ -73,6 +75,14 @@ namespace TalvoNix.UserInterface
 		/// <summary>The dialog of the given type (an IRegisterDialog) initialised for the factory's objects of the job.</summary>
 		public static Form CreateRegisterDialog(Job job, BusinessObjectFactory factory, Type dialogType)
 		{
+			Form dialog = NewRegisterDialog(job, factory, dialogType);
+			RegisterOpenDialog(job, factory, dialog);
+			return dialog;
+		}
+
+		/// <summary>The dialog of the given type initialised for the factory's objects of the job, not yet the job's open register of them.</summary>
+		private static Form NewRegisterDialog(Job job, BusinessObjectFactory factory, Type dialogType)
+		{
 			Form dialog = (Form)Activator.CreateInstance(dialogType ?? typeof(StandardRegisterDialog));
 			InitRegisterDialog(dialog, job, factory);
 			if (String.IsNullOrEmpty(dialog.Text))
@@ -80,7 +90,6 @@ namespace TalvoNix.UserInterface
 				// A register whose window gives itself no title: its objects in words and the job.
 				dialog.Text = factory.HumanReadableName + " - " + job.Code;
 			}
-			RegisterOpenDialog(job, factory, dialog);
 			return dialog;
 		}
 	}

@@ -85,7 +85,7 @@ namespace TalvoNix.UserInterface
 				return;
 			}
 			ArrayList picked;
-			using (SelectionRegister register = DialogManager.Instance.ShowSelectionRegisterDialog(job, factory, allowMultiSelect, ParentForm))
+			using (HDBaseForm register = DialogManager.Instance.ShowSelectionRegisterDialog(job, factory, allowMultiSelect, ParentForm))
 			{
 				if (register.Cancelled || register.SelectedRows.Length == 0)
 				{

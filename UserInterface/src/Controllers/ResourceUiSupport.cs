@@ -87,16 +87,21 @@ namespace TalvoNix.UserInterface
 			get { return true; }
 		}
 
-		/// <summary>The rows chosen in selection mode.</summary>
+		/// <summary>The rows chosen in selection mode: those picked with OK, until then the shown grid's selected rows.</summary>
 		public virtual System.ComponentModel.IEditableObject[] SelectedRows
 		{
-			get { return new System.ComponentModel.IEditableObject[0]; }
+			get { return mPickedRows ?? GetSelectedViewRows(); }
 		}
 
-		/// <summary>The window becomes a register to pick objects from, limited by the filter.</summary>
+		/// <summary>The window becomes a register to pick objects from (with OK and Cancel), limited by the filter.</summary>
 		public virtual void ActivateSelectionMode(bool allowMultiSelect, Filter filter)
 		{
 			mFilter = filter;
+			mAllowMultiSelect = allowMultiSelect;
+			if (!IsSelectionModeActive)
+			{
+				AddSelectionButtons();
+			}
 			IsSelectionModeActive = true;
 			SetSelectionHiddenFilter();
 		}
