@@ -372,7 +372,12 @@ namespace TalvoNix.JobServices
 			}
 			if (info.mProperty != null && info.mProperty.CanWrite)
 			{
-				if (newValue is double && typeof(Quantity).IsAssignableFrom(info.mProperty.PropertyType))
+				if (newValue is IViewDependentValue && info.mProperty.PropertyType == typeof(double))
+				{
+					// A number property of a view-dependent column (e.g. a cost shown in the display currency) takes the stored value.
+					newValue = ((IViewDependentValue)newValue).StoredValue;
+				}
+				else if (newValue is double && typeof(Quantity).IsAssignableFrom(info.mProperty.PropertyType))
 				{
 					// A number typed for a quantity (or unit value) column that the view does not convert.
 					newValue = (info.mProperty.PropertyType == typeof(UnitQuantity) ? new UnitQuantity(this, (double)newValue, ViewDependentValueType.Displayed) : new Quantity(this, (double)newValue, ViewDependentValueType.Displayed));

@@ -104,6 +104,41 @@ namespace TalvoNix.Tests
 			job.Close();
 		}
 
+		/// <summary>Types the text over the cell of the forecast column in the first row of the Plug Forecasts grid, then leaves the cell.</summary>
+		private static void TypeForecast(ProgressItemPlugForecastRegisterDialog plugForecasts, string fieldName, string text)
+		{
+			GridControlEx gridControl = (GridControlEx)plugForecasts.Controls.Find("gridControl", true).Single();
+			DataGridView grid = gridControl.Controls.OfType<DataGridView>().Single();
+			grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == gridControl.PrimaryView.Columns.ColumnByFieldName(fieldName).Caption).Index, 0];
+			Assert.True(grid.BeginEdit(true));
+			grid.EditingControl.Text = text;
+			Assert.True(grid.EndEdit());
+		}
+
+		[Fact]
+		public void PlugForecasts_ForecastTypedInACell_IsTheItemsPlugForecast_AndScaleManHoursScalesItsHours()
+		{
+			Job job = CreateTrackedJob("UIPlugTyped");
+			JobProgressRegisterDialog register = OpenRegisterSelecting(job, "2");
+			ChooseAction(register, "EditPlugForecastSelected");
+			ProgressItemPlugForecastRegisterDialog plugForecasts = (ProgressItemPlugForecastRegisterDialog)DialogManager.Instance.GetCachedDialog(job, typeof(ProgressItemPlugForecastRegisterDialog));
+			Application.DoEvents();
+			ProgressItem item = GetItem(job, "2");
+
+			TypeForecast(plugForecasts, "TotalCostForecast", "2000");
+			Assert.True(item.ForecastMethod.IsPlug);
+			Assert.Equal(2000.0, item.TotalCostForecast);
+			TypeForecast(plugForecasts, "ManHoursForecast", "100");
+			((CheckEdit)plugForecasts.Controls.Find("cbScaleManHours", true).Single()).Checked = true;
+			TypeForecast(plugForecasts, "TotalCostForecast", "3000");
+			((Button)plugForecasts.Controls.Find("btnOk", true).Single()).PerformClick();
+
+			Assert.Equal(3000.0, item.TotalCostForecast);
+			Assert.Equal(150.0, item.ManHoursForecast, 6);
+			register.Close();
+			job.Close();
+		}
+
 		[Fact]
 		public void JobProgressRecordDialog_NewDirectEntryWithAnExpense_IsShownAndKeptWhenTheJobIsSavedAndReopened()
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -64,7 +65,10 @@ namespace TalvoNix.UserInterface
 		}
 	}
 
-	/// <summary>A column of a factory's objects as a read-only member.</summary>
+	/// <summary>
+	/// A column of a factory's objects as a member: one the column's objects may take typing in is
+	/// written as the user's change of the column (the factory's and the object's rules apply).
+	/// </summary>
 	internal class ColumnPropertyDescriptor : PropertyDescriptor
 	{
 		private readonly BusinessObjectFactory mFactory;
@@ -108,9 +112,10 @@ namespace TalvoNix.UserInterface
 			get { return (IsReference ? typeof(string) : mInfo.mDotNetType); }
 		}
 
+		/// <summary>A reference column (shown as its object's text) or one no one may type into (in any job).</summary>
 		public override bool IsReadOnly
 		{
-			get { return true; }
+			get { return IsReference || mInfo.IsReadOnly(null); }
 		}
 
 		public override object GetValue(object component)
@@ -143,7 +148,17 @@ namespace TalvoNix.UserInterface
 
 		public override void SetValue(object component, object value)
 		{
-			throw new NotSupportedException();
+			BusinessObject bo = (BusinessObject)component;
+			try
+			{
+				bo.Factory.RequestColumnChange(bo.JobAttachedTo, InputSource.User, mInfo.mColumnName, -1,
+					new ArrayList { new ColumnChangeInfo(bo.UID, GetValue(bo), value) }, true, null);
+			}
+			catch (BusinessObjectException exception)
+			{
+				// The object refuses the value; the cell shows the one it keeps.
+				ErrorHandler.Instance.ShowError(exception.Message);
+			}
 		}
 
 		public override bool ShouldSerializeValue(object component)

@@ -200,8 +200,8 @@ namespace TalvoNix.UserInterface
 		}
 
 		/// <summary>
-		/// Adds a rule that can make columns of objects read only in this register (the grid takes no
-		/// typing in this build, so the rule waits for an editable register).
+		/// Adds a rule that can make columns of objects read only in this register (asked as a cell's
+		/// editor opens).
 		/// </summary>
 		public void AddBusinessObjectReadOnlyHandler(BusinessObjectReadOnlyEventHandler handler)
 		{

@@ -65,7 +65,9 @@ namespace TalvoNix.UserInterface
 
 			mList = new BusinessObjectList(factory);
 			GridViewEx view = grid.PrimaryView;
-			view.OptionsBehavior.Editable = false;
+			// The cells that the register and its objects don't hold read-only are edited in place.
+			view.OptionsBehavior.Editable = !isReadOnly;
+			view.ShowingEditor += HandleShowingEditor;
 			view.OptionsView.ColumnAutoWidth = false;
 			view.OptionsSelection.MultiSelect = true;
 			// A register that makes new objects offers its new-item row unless its window turns it off.
