@@ -59,6 +59,14 @@ namespace TalvoNix.SecurityServices
 			IActionHost host = consumer as IActionHost;
 			return (host == null || (host.IsActionVisible(this, e) && host.IsActionEnabled(this, e)));
 		}
+
+		/// <summary>True when the window (an IActionHost) shows the action; a window that does not say shows it.</summary>
+		public bool GetIsVisible(object consumer, ActionEventArgs e)
+		{
+			e.Action = this;
+			IActionHost host = consumer as IActionHost;
+			return (host == null || host.IsActionVisible(this, e));
+		}
 	}
 
 	public partial class ActionEventArgs

@@ -18,6 +18,9 @@ namespace TalvoNix.JobServices
 	/// </summary>
 	public class ActionManager
 	{
+		/// <summary>The identifier of the Actions menu, which its actions sit under (their ParentIdentifier).</summary>
+		private const string kActionsMenuIdentifier = "Actions";
+
 		private readonly Form mForm;
 		private readonly Dictionary<string, ToolStripMenuItem> mMenuCommands = new Dictionary<string, ToolStripMenuItem>();
 		private ToolStripMenuItem mActionsMenu;
@@ -44,13 +47,15 @@ namespace TalvoNix.JobServices
 			UserInterface.ActionManager.DoAction(identifier, chosenInterface);
 		}
 
-		/// <summary>Shows and enables the commands of the registers and of this window anew.</summary>
+		/// <summary>Shows and enables the commands of the registers and of this window anew (a command the window hides is not shown).</summary>
 		public void UpdateActionAvailability()
 		{
 			UserInterface.ActionManager.UpdateActionAvailability();
 			foreach (KeyValuePair<string, ToolStripMenuItem> pair in mMenuCommands)
 			{
-				pair.Value.Enabled = IsEnabled(ActionRepository.Instance.GetAction(mForm.GetType(), pair.Key), pair.Value);
+				SecurityServices.Action action = ActionRepository.Instance.GetAction(mForm.GetType(), pair.Key);
+				pair.Value.Available = action.GetIsVisible(mForm, CreateActionEventArgs());
+				pair.Value.Enabled = IsEnabled(action, pair.Value);
 			}
 		}
 
@@ -95,6 +100,7 @@ namespace TalvoNix.JobServices
 				}
 				else
 				{
+					action.ParentIdentifier = kActionsMenuIdentifier;
 					GetActionsMenu().DropDownItems.Add(menuCommand);
 				}
 			}
