@@ -52,21 +52,26 @@ namespace TalvoNix.UserInterface
 
 		/// <summary>
 		/// Adds a column of the field to the view at the visible index (-1: hidden), edited with the
-		/// editor (the view's default when null).
+		/// editor (the view's default when null); a column the view has of the field already keeps its
+		/// place and takes the caption, editor and read-only setting.
 		/// </summary>
 		public GridColumn AddColumn(GridView view, string fieldName, string caption, int visibleIndex, RepositoryItem editor, bool isReadOnly)
 		{
-			GridColumn column = view.Columns.AddField(fieldName);
+			GridColumn existing = view.Columns.ColumnByFieldName(fieldName);
+			GridColumn column = existing ?? view.Columns.AddField(fieldName);
 			column.Caption = caption;
 			if (editor != null)
 			{
 				column.ColumnEdit = editor;
 			}
 			column.ReadOnly = isReadOnly;
-			column.Visible = visibleIndex >= 0;
-			if (visibleIndex >= 0)
+			if (existing == null)
 			{
-				column.VisibleIndex = visibleIndex;
+				column.Visible = visibleIndex >= 0;
+				if (visibleIndex >= 0)
+				{
+					column.VisibleIndex = visibleIndex;
+				}
 			}
 			return column;
 		}
