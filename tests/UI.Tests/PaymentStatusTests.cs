@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
@@ -179,6 +180,54 @@ namespace TalvoNix.Tests
 			Assert.Equal(500.0, seller.ApprovedTotal);
 			Assert.Equal(0.0, seller.Approve);
 			Assert.NotEqual(DataAccessManager.EmptyDateTime, seller.LastApprovalDate);
+			window.Close();
+			job.Close();
+		}
+
+		/// <summary>The commands the window's Actions menu shows as it opens.</summary>
+		private static string[] GetShownActions(PaymentStatusDialog window)
+		{
+			ToolStripMenuItem menu = (ToolStripMenuItem)window.Controls.OfType<MenuStrip>().Single().Items["mnuActions"];
+			menu.ShowDropDown();
+			string[] shown = menu.DropDownItems.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Name).ToArray();
+			menu.HideDropDown();
+			return shown;
+		}
+
+		[Fact]
+		public void ActionsMenu_ShowsOnlyTheCommandsOfTheTab_TheSelectedOnesOnlyWithASelection()
+		{
+			Job job = CreateTrackedJob("PSMenu");
+			PaymentStatusDialog window = OpenPaymentStatus(job);
+			string[] requests = GetShownActions(window);
+			((XtraTabControl)window.Controls.Find("tabControl1", true).Single()).SelectedTabPageIndex = 1;
+			DataGridView approvals = window.Controls.Find("gridPaymentApproval", true).Single().Controls.OfType<DataGridView>().Single();
+			approvals.CurrentCell = null;
+			approvals.ClearSelection();
+			string[] approvalsUnselected = GetShownActions(window);
+			Select(window, "gridPaymentApproval", h => true);
+
+			Assert.Equal(PaymentStatusDialog.RequestActionIDs, requests.OrderBy(id => id, StringComparer.Ordinal));
+			Assert.Equal(PaymentStatusDialog.ApprovalActionIDs.Where(id => !id.EndsWith("Selected")), approvalsUnselected.OrderBy(id => id, StringComparer.Ordinal));
+			Assert.Equal(PaymentStatusDialog.ApprovalActionIDs, GetShownActions(window).OrderBy(id => id, StringComparer.Ordinal));
+			window.Close();
+			job.Close();
+		}
+
+		[Fact]
+		public void NewEntriesDialog_ShowsTheSameColumnsAtEachOpening()
+		{
+			Job job = CreateTrackedJob("PSColumns");
+			PaymentStatusDialog window = OpenPaymentStatus(job);
+			List<string[]> captions = new List<string[]>();
+			for (int i = 0; i < 2; i++)
+			{
+				AddEntries(window, "AddNewAll", dialog => captions.Add(((GridControlEx)dialog.Controls.Find("gridItems", true).Single()).Controls.OfType<DataGridView>().Single()
+					.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray()));
+			}
+
+			Assert.Equal(captions[0], captions[1]);
+			Assert.Single(captions[1], DefaultColumnCaptions.PaymentStatuses_PayItemID);
 			window.Close();
 			job.Close();
 		}
