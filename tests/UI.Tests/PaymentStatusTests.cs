@@ -184,6 +184,30 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void SellerPickedFromTheLibrarysContacts_IsKept_ShowsItsName_AndHasItsApprovalRow()
+		{
+			Job job = CreateTrackedJob("PSLibrarySeller");
+			Job library = MainInterface.Startup.OpenLibraryJob();
+			Contact builder = (Contact)BusinessObjectFactory.RequestWork(new[] { library }, ContactFactory.GetFactory(), "CreateContact", true, library, null);
+			builder.CompanyName = "Builder";
+			ProgressItemDetailExpense expense = (ProgressItemDetailExpense)ProgressItemDetailExpenseFactory.GetFactory().GetBusinessObjects(job)[0];
+			using (JobProgressDetailExpenseRecordDialog dialog = OpenRecord<JobProgressDetailExpenseRecordDialog>(job, expense))
+			{
+				LookUpEditEx seller = (LookUpEditEx)dialog.Controls.Find("lkupSeller", true).Single();
+				seller.EditValue = builder.UID;
+				Assert.Equal("Builder", seller.Text);
+			}
+			Assert.Equal(builder.UID.ToString(), expense.Contact.OutlookEntryID);
+
+			PaymentStatusDialog window = OpenPaymentStatus(job);
+			((XtraTabControl)window.Controls.Find("tabControl1", true).Single()).SelectedTabPageIndex = 1;
+			GridViewEx approvals = GetView(window, "gridPaymentApproval");
+			Assert.Contains("Builder", Enumerable.Range(0, approvals.RowCount).Select(h => ((PaymentApproval)approvals.GetRow(h)).Contact.ToString()));
+			window.Close();
+			job.Close();
+		}
+
+		[Fact]
 		public void Delete_SelectedThenAll_RemovesTheLastEntryOfEachItem()
 		{
 			Job job = CreateTrackedJob("PSDelete");

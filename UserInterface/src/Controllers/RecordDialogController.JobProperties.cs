@@ -146,10 +146,10 @@ namespace TalvoNix.UserInterface
 			UpdateControl(true);
 		}
 
-		/// <summary>The job whose objects a look-up control offers: the one set, else the dialog's job.</summary>
+		/// <summary>The job whose objects a look-up control offers: the one set, else the library job for a column so marked, else the dialog's job.</summary>
 		internal virtual Job LookUpJob
 		{
-			get { return mController.Job; }
+			get { return (mInfo.mDatabaseColumn.UseLibraryJobInPickRegister ? JobFactory.LibraryJob : mController.Job); }
 		}
 
 		/// <summary>True when the look-up controller of the control (if any) lets the object through its filter.</summary>
