@@ -127,6 +127,34 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void AddNewAll_AcceptedBelowPendingWithoutComment_IsRefused_TheDialogKeepsWhatWasTyped()
+		{
+			Job job = CreateTrackedJob("PSRefused");
+			PaymentStatusDialog window = OpenPaymentStatus(job);
+			Assert.True(WhileWindowOpens<PaymentStatusNewDialog>(() => ChooseAction(window, "AddNewAll"), f => true, dialog =>
+			{
+				GridViewEx view = GetView(dialog, "gridItems");
+				DataRow[] rows = Enumerable.Range(0, view.RowCount).Select(view.GetDataRow).OrderBy(r => r["PayItemID"]).ToArray();
+				rows[0]["Comment"] = "none accepted";
+				rows[1]["QuantityAcceptedPeriod"] = 4.0;
+				Button ok = (Button)dialog.Controls.Find("btnOk", true).Single();
+				LoggedMessages.Clear();
+				ok.PerformClick();
+				Assert.Contains(LoggedMessages, message => message.Contains("P2"));
+				// After the next message (as the user's next keystroke) the dialog is still open with what was typed.
+				dialog.BeginInvoke((System.Action)(() => dialog.BeginInvoke((System.Action)(() =>
+				{
+					rows[1]["Comment"] = "short delivery";
+					ok.PerformClick();
+				}))));
+			}));
+
+			Assert.Equal(new[] { 4.0 }, GetAccepted(job, "P2"));
+			window.Close();
+			job.Close();
+		}
+
+		[Fact]
 		public void AcceptPending_SelectedThenAll_FillsTheAcceptedQuantities()
 		{
 			Job job = CreateTrackedJob("PSAccept");

@@ -220,7 +220,8 @@ namespace TalvoNix.UserInterface
 			columnHeader3 = new ColumnHeader();
 			columnHeader4 = new ColumnHeader();
 			columnHeader5 = new ColumnHeader();
-			lvFieldValues.Columns.AddRange(new[] { columnHeader2, columnHeader3, columnHeader4, columnHeader5 });
+			// The first column holds the field values' captions; the dialog sizes five columns.
+			lvFieldValues.Columns.AddRange(new[] { new ColumnHeader(), columnHeader2, columnHeader3, columnHeader4, columnHeader5 });
 			cmbResourceQuantity = Add(resources, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "");
 			cmbResourceCost = Add(resources, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "");
 			cmbResourceAsBuiltQuantity = Add(resources, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "");

@@ -147,7 +147,6 @@ namespace TalvoNix.CashFlowServices.GUI
 			UpdateUIFromOptions();
 
 			btnOk.Click += btnOk_Click;
-			btnOk.DialogResult = DialogResult.OK;
 
 			cbResources.CheckedChanged += cbResources_CheckedChanged;
 			// Called directly so the enabled state matches the checkbox values loaded above.
@@ -278,8 +277,8 @@ namespace TalvoNix.CashFlowServices.GUI
 
 			if (cancel)
 			{
-				// The button's DialogResult is OK, so it is reset here to keep the form from
-				// closing.
+				// DialogResult stays None, which keeps the form from closing; the button has none,
+				// as under Mono a button's DialogResult closes the form before this handler runs.
 				DialogResult = DialogResult.None;
 				return;
 			}
@@ -287,6 +286,7 @@ namespace TalvoNix.CashFlowServices.GUI
 			UpdateOptionsFromUI();
 
 			mOutputSettingsManager.SavePrevious();
+			DialogResult = DialogResult.OK;
 		}
 
 		private void HandleColorButton(object sender, EventArgs e)

@@ -135,6 +135,10 @@ namespace TalvoNix.JobProgressServices.GUI
 				TalvoNix.UserInterface.Utility.MessageBoxShow(UIContent.FilterByDateDialog_DateRangeError);
 				this.DialogResult = System.Windows.Forms.DialogResult.None;
 			}
+			else
+			{
+				this.DialogResult = System.Windows.Forms.DialogResult.OK;
+			}
 		}
 
 		#region Date editing Helper Methods
@@ -288,8 +292,10 @@ namespace TalvoNix.JobProgressServices.GUI
 				{
 					TalvoNix.UserInterface.Utility.MessageBoxShow(UIContent.ForecastAverageRangeDateError);
 					this.DialogResult = System.Windows.Forms.DialogResult.None;
+					return;
 				}
 			}
+			this.DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
 
 		#endregion

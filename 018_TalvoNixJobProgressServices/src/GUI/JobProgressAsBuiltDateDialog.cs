@@ -22,10 +22,12 @@ namespace TalvoNix.JobProgressServices.GUI
 
     private void btnOK_Click(object sender, EventArgs e)
     {
-      // Setting DialogResult back to None keeps the dialog open when the start date is after the
+      // DialogResult stays None, which keeps the dialog open, when the start date is after the
       // end date.
       if (!ValidateRange())
         this.DialogResult = System.Windows.Forms.DialogResult.None;
+      else
+        this.DialogResult = System.Windows.Forms.DialogResult.OK;
     }
 
     private bool ValidateRange()

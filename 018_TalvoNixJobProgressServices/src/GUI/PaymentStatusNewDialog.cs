@@ -575,8 +575,8 @@ namespace TalvoNix.JobProgressServices.GUI
 		};
 
 		/// <summary>
-		/// Saving is blocked by setting DialogResult to None, which keeps the modal dialog open; an
-		/// invalid period end is rejected before the billing checks run.
+		/// Saving is blocked by leaving DialogResult None (OK is given once the checks pass), which
+		/// keeps the modal dialog open; an invalid period end is rejected before the billing checks run.
 		/// </summary>
 		private void btnOk_Click(object sender, EventArgs e)
 		{
@@ -630,6 +630,10 @@ namespace TalvoNix.JobProgressServices.GUI
 				ErrorHandler.Instance.ShowError(UIContent.CommonValidation,
 					String.Join("\r\n", overOrUnderbilledItems.ToArray()));
 				this.DialogResult = DialogResult.None;
+			}
+			else
+			{
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 

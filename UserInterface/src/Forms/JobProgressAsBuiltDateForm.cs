@@ -33,7 +33,7 @@ namespace TalvoNix.UserInterface
 			btnOK = new Button();
 			btnOK.Name = "btnOK";
 			btnOK.Text = "OK";
-			btnOK.DialogResult = DialogResult.OK;
+			// No DialogResult: the dialog gives OK once its checks pass (under Mono a button's DialogResult closes it before they run).
 			btnOK.Location = new Point(156, 84);
 			btnCancel = new Button();
 			btnCancel.Name = "btnCancel";

@@ -39,7 +39,7 @@ namespace TalvoNix.UserInterface
 			btnOk = new Button();
 			btnOk.Name = "btnOk";
 			btnOk.Text = "OK";
-			btnOk.DialogResult = DialogResult.OK;
+			// No DialogResult: the dialog gives OK once its checks pass (under Mono a button's DialogResult closes it before they run).
 			btnOk.Location = new Point(713, 524);
 			btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			Controls.Add(lblDate);
