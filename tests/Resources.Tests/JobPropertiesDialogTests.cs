@@ -38,6 +38,23 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void JobProperties_TrackingModeBasisAndForAnyItem_AreEachTheirOwnOptionGroup()
+		{
+			Job job = ResourceFixture.CreateJob();
+			JobPropertiesForm dialog = OpenJobProperties(job);
+			dialog.rbTrackPhaseCode.PerformClick();
+			dialog.rbPercentCompleteManHour.PerformClick();
+			dialog.rbForAnyItem.PerformClick();
+			dialog.rbPercentCompleteCB.PerformClick();
+			dialog.btnOK.PerformClick();
+			Assert.True(job.IsUsingPhaseCodes && job.IsPercentCompleteByManHourContribution && job.IsTrackingAllowedForAnyItem && job.IsPercentCompleteByCurrentBudget);
+
+			dialog = OpenJobProperties(job);
+			Assert.True(dialog.rbTrackPhaseCode.Checked && dialog.rbPercentCompleteManHour.Checked && dialog.rbForAnyItem.Checked && dialog.rbPercentCompleteCB.Checked);
+			dialog.btnCancel.PerformClick();
+		}
+
+		[Fact]
 		public void ScheduleTagsToggle_IncludesAllAndCancelPutsEachTagBack()
 		{
 			Job job = ResourceFixture.CreateJob();

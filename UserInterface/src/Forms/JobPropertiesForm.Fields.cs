@@ -95,6 +95,14 @@ namespace TalvoNix.UserInterface
 			return number;
 		}
 
+		/// <summary>A row of option buttons in a container of their own, so that they are one group of their own.</summary>
+		private FlowLayoutPanel NewOptionGroup(params RadioButton[] options)
+		{
+			FlowLayoutPanel group = new FlowLayoutPanel { AutoSize = true };
+			group.Controls.AddRange(options);
+			return group;
+		}
+
 		/// <summary>Shows or hides the schedule options that only some schedulers use (resources, price per unit).</summary>
 		protected void SetScheduleOptionsVisible(bool isVisible)
 		{
