@@ -683,6 +683,8 @@ namespace TalvoNix.UserInterface
 		{
 			btnGraph = new Button();
 			btnGraph.Name = "btnGraph";
+			btnGraph.Text = "Redraw Graph";
+			btnGraph.AutoSize = true;
 			btnGraph.Location = new Point(8, 8);
 			Controls.Add(btnGraph);
 			cmbProductionDriver = new ComboBoxEdit();
@@ -861,6 +863,8 @@ namespace TalvoNix.UserInterface
 		{
 			btnGraph = new Button();
 			btnGraph.Name = "btnGraph";
+			btnGraph.Text = "Redraw Graph";
+			btnGraph.AutoSize = true;
 			btnGraph.Location = new Point(8, 8);
 			Controls.Add(btnGraph);
 			lblExpendedToDate = new Label();
