@@ -82,13 +82,8 @@ namespace TalvoNix.Tests
 		{
 			Job job = CreateTrackedJob("UIPlugForecast");
 			JobProgressRegisterDialog register = OpenRegisterSelecting(job, "2");
-			ChooseAction(register, "EditPlugForecastSelected");
-
-			ProgressItemPlugForecastRegisterDialog plugForecasts = (ProgressItemPlugForecastRegisterDialog)DialogManager.Instance.GetCachedDialog(job, typeof(ProgressItemPlugForecastRegisterDialog));
-			Assert.NotNull(plugForecasts);
+			ProgressItemPlugForecastRegisterDialog plugForecasts = EditPlugForecastSelected(job, register);
 			GridViewEx view = ((GridControlEx)plugForecasts.Controls.Find("gridControl", true).Single()).PrimaryView;
-			// The new window shows its rows once it has handled its messages.
-			Application.DoEvents();
 			Assert.Equal(1, view.RowCount);
 			Assert.Same(GetItem(job, "2"), ((ProgressItemPlugForecast)view.GetRow(0)).ProgressItem);
 
@@ -102,6 +97,17 @@ namespace TalvoNix.Tests
 			((Button)plugForecasts.Controls.Find("btnOk", true).Single()).PerformClick();
 			register.Close();
 			job.Close();
+		}
+
+		/// <summary>Job Progress > EditPlugForecastSelected: the Plug Forecasts window it opens, once that has shown its rows.</summary>
+		private static ProgressItemPlugForecastRegisterDialog EditPlugForecastSelected(Job job, JobProgressRegisterDialog register)
+		{
+			ChooseAction(register, "EditPlugForecastSelected");
+			ProgressItemPlugForecastRegisterDialog plugForecasts = (ProgressItemPlugForecastRegisterDialog)DialogManager.Instance.GetCachedDialog(job, typeof(ProgressItemPlugForecastRegisterDialog));
+			Assert.NotNull(plugForecasts);
+			// The new window shows its rows once it has handled its messages.
+			Application.DoEvents();
+			return plugForecasts;
 		}
 
 		/// <summary>Types the text over the cell of the forecast column in the first row of the Plug Forecasts grid, then leaves the cell.</summary>
@@ -120,9 +126,7 @@ namespace TalvoNix.Tests
 		{
 			Job job = CreateTrackedJob("UIPlugTyped");
 			JobProgressRegisterDialog register = OpenRegisterSelecting(job, "2");
-			ChooseAction(register, "EditPlugForecastSelected");
-			ProgressItemPlugForecastRegisterDialog plugForecasts = (ProgressItemPlugForecastRegisterDialog)DialogManager.Instance.GetCachedDialog(job, typeof(ProgressItemPlugForecastRegisterDialog));
-			Application.DoEvents();
+			ProgressItemPlugForecastRegisterDialog plugForecasts = EditPlugForecastSelected(job, register);
 			ProgressItem item = GetItem(job, "2");
 
 			TypeForecast(plugForecasts, "TotalCostForecast", "2000");
