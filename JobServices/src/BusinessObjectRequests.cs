@@ -260,19 +260,15 @@ namespace TalvoNix.JobServices
 			BusinessObjectRequest request = new BusinessObjectRequest(kColumnChangeRequestType, false, null, null,
 				Array.ConvertAll(jobs, j => j.UID), Array.ConvertAll(jobs, j => j.UID));
 			request.Data = data;
-			if (IsBusinessObjectThread)
+			object result = (IsBusinessObjectThread ? BusinessObjectRequestProcessor.Execute(request, data)
+				: BusinessObjectRequestManager.SendRequestCommon(request, null, null));
+			if (parentData != null)
 			{
-				bool applied = (bool)BusinessObjectRequestProcessor.Execute(request, data);
-				if (parentData != null)
+				foreach (IRequest undo in data.UndoRequests)
 				{
-					foreach (IRequest undo in data.UndoRequests)
-					{
-						parentData.UndoRequests.Add(undo);
-					}
+					parentData.UndoRequests.Add(undo);
 				}
-				return applied;
 			}
-			object result = BusinessObjectRequestManager.SendRequestCommon(request, null, null);
 			return (result is bool && (bool)result);
 		}
 

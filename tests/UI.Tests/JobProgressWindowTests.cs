@@ -144,6 +144,32 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void PlugForecasts_ForecastTypedThenCancelled_LeavesTheItemsForecastAsBefore()
+		{
+			Job job = CreateTrackedJob("UIPlugCancelled");
+			JobProgressRegisterDialog register = OpenRegisterSelecting(job, "2");
+			ProgressItemPlugForecastRegisterDialog plugForecasts = EditPlugForecastSelected(job, register);
+			ProgressItem item = GetItem(job, "2");
+			ForecastMethod method = item.ForecastMethod;
+			double totalCost = item.TotalCostForecast;
+			double manHours = item.ManHoursForecast;
+
+			((CheckEdit)plugForecasts.Controls.Find("cbScaleManHours", true).Single()).Checked = true;
+			TypeForecast(plugForecasts, "TotalCostForecast", "2000");
+			((Button)plugForecasts.Controls.Find("btnCancel", true).Single()).PerformClick();
+
+			Assert.Same(method, item.ForecastMethod);
+			Assert.False(item.HasPlugForecast);
+			Assert.Equal(totalCost, item.TotalCostForecast, 6);
+			Assert.Equal(manHours, item.ManHoursForecast, 6);
+			// A forecast typed when the window opens again is taken.
+			TypeForecast(EditPlugForecastSelected(job, register), "TotalCostForecast", "3000");
+			Assert.Equal(3000.0, item.TotalCostForecast);
+			register.Close();
+			job.Close();
+		}
+
+		[Fact]
 		public void JobProgressRecordDialog_NewDirectEntryWithAnExpense_IsShownAndKeptWhenTheJobIsSavedAndReopened()
 		{
 			Job job = CreateTrackedJob("UINewDirectEntry");

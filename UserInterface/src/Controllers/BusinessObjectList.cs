@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using TalvoNix.DataAccess;
 using TalvoNix.JobServices;
+using TalvoNix.NetworkServices.Common;
 
 namespace TalvoNix.UserInterface
 {
@@ -17,10 +18,10 @@ namespace TalvoNix.UserInterface
 	{
 		private readonly PropertyDescriptorCollection mProperties;
 
-		public BusinessObjectList(BusinessObjectFactory factory)
+		public BusinessObjectList(BusinessObjectFactory factory, UndoController undoController)
 		{
 			mProperties = new PropertyDescriptorCollection(factory.ColumnInfos
-				.Select(info => (PropertyDescriptor)new ColumnPropertyDescriptor(factory, info)).ToArray());
+				.Select(info => (PropertyDescriptor)new ColumnPropertyDescriptor(factory, info, undoController)).ToArray());
 			AllowNew = false;
 		}
 
@@ -67,18 +68,21 @@ namespace TalvoNix.UserInterface
 
 	/// <summary>
 	/// A column of a factory's objects as a member: one the column's objects may take typing in is
-	/// written as the user's change of the column (the factory's and the object's rules apply).
+	/// written as the user's change of the column (the factory's and the object's rules apply), and the
+	/// register's undo controller keeps what takes it back.
 	/// </summary>
 	internal class ColumnPropertyDescriptor : PropertyDescriptor
 	{
 		private readonly BusinessObjectFactory mFactory;
 		private readonly ColumnInfo mInfo;
+		private readonly UndoController mUndoController;
 
-		public ColumnPropertyDescriptor(BusinessObjectFactory factory, ColumnInfo info)
+		public ColumnPropertyDescriptor(BusinessObjectFactory factory, ColumnInfo info, UndoController undoController)
 			: base(info.mColumnName, null)
 		{
 			mFactory = factory;
 			mInfo = info;
+			mUndoController = undoController;
 		}
 
 		public ColumnInfo Info
@@ -149,10 +153,18 @@ namespace TalvoNix.UserInterface
 		public override void SetValue(object component, object value)
 		{
 			BusinessObject bo = (BusinessObject)component;
+			// The edit's undo requests (its own and those of what it changed, e.g. a plug forecast's item) are gathered here.
+			IRequest edit = BusinessObjectRequestManager.CreateWorkRequest(null, null, bo, "ToString", false, true, false, false, "Edit");
 			try
 			{
-				bo.Factory.RequestColumnChange(bo.JobAttachedTo, InputSource.User, mInfo.mColumnName, -1,
-					new ArrayList { new ColumnChangeInfo(bo.UID, GetValue(bo), value) }, true, null);
+				if (bo.Factory.RequestColumnChange(bo.JobAttachedTo, InputSource.User, mInfo.mColumnName, -1,
+					new ArrayList { new ColumnChangeInfo(bo.UID, GetValue(bo), value) }, true, edit))
+				{
+					foreach (IRequest undo in ((IBusinessObjectRequestData)edit.Data).UndoRequests)
+					{
+						mUndoController.Push(undo);
+					}
+				}
 			}
 			catch (BusinessObjectException exception)
 			{

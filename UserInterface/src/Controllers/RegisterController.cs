@@ -63,7 +63,7 @@ namespace TalvoNix.UserInterface
 			mFilterValue = NormalizeFilterValue(filterValue);
 			RegisterLiveController(this);
 
-			mList = new BusinessObjectList(factory);
+			mList = new BusinessObjectList(factory, mUndoController);
 			GridViewEx view = grid.PrimaryView;
 			// The cells that the register and its objects don't hold read-only are edited in place.
 			view.OptionsBehavior.Editable = !isReadOnly;
