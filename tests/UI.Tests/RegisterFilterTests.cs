@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using TalvoNix.DataAccess;
 using TalvoNix.DataFoundationServices;
 using TalvoNix.JobServices;
@@ -8,7 +9,7 @@ using Xunit;
 
 namespace TalvoNix.Tests
 {
-	/// <summary>The filters a window puts on a register's columns.</summary>
+	/// <summary>The filters a window puts on a register's columns, and its cells typed in place.</summary>
 	public class RegisterFilterTests
 	{
 		private static Account AddAccount(StandardRegisterDialog register, string code)
@@ -40,6 +41,34 @@ namespace TalvoNix.Tests
 
 			register.gridControl.ClearUserFilter(view);
 			Assert.Equal(2, view.RowCount);
+			register.Close();
+			job.Close();
+		}
+
+		[Fact]
+		public void CollapsibleCodeCell_LeftWithoutTyping_KeepsItsCode_AndATypedCodeIsKept()
+		{
+			Job job = UIFixture.NewJob("UICodeCell");
+			StandardRegisterDialog register = UIFixture.OpenRegister(job, AccountFactory.GetFactory());
+			Account kept = AddAccount(register, "100");
+			Account typed = AddAccount(register, "200");
+			GridViewEx view = register.RegisterController.View;
+			DataGridView grid = register.gridControl.Controls.OfType<DataGridView>().Single();
+			int code = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == view.Columns.ColumnByFieldName("Code").Caption).Index;
+			int keptRow = Enumerable.Range(0, view.RowCount).Single(i => view.GetRow(i) == kept);
+
+			// The editor starts from the code, not the shown text (the level's indentation and marker), which the other rows keep.
+			grid.CurrentCell = grid[code, keptRow];
+			Assert.True(grid.BeginEdit(true));
+			Assert.Equal("100", grid.EditingControl.Text);
+			Assert.Equal("  200", grid[code, 1 - keptRow].FormattedValue);
+			Assert.True(grid.EndEdit());
+			grid.CurrentCell = grid[code, 1 - keptRow];
+			Assert.True(grid.BeginEdit(true));
+			grid.EditingControl.Text = "250";
+			Assert.True(grid.EndEdit());
+			Assert.Equal("100", kept.Code);
+			Assert.Equal("250", typed.Code);
 			register.Close();
 			job.Close();
 		}

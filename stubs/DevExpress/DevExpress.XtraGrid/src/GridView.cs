@@ -430,7 +430,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 			if (!(Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn))
 			{
-				e.Value = GetRowCellDisplayText(e.RowIndex, column);
+				// The editor opening on the cell (BeginEdit formats it once in edit mode) starts from the value, not the shown text.
+				bool isEdited = Grid.IsCurrentCellInEditMode && Grid.CurrentCell.RowIndex == e.RowIndex && Grid.CurrentCell.ColumnIndex == e.ColumnIndex;
+				e.Value = isEdited ? GetRowCellEditText(e.RowIndex, column) : GetRowCellDisplayText(e.RowIndex, column);
 				e.FormattingApplied = true;
 			}
 			AppearanceObject appearance = new AppearanceObject();
@@ -452,6 +454,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			{
 				e.CellStyle.Alignment = appearance.GetAlignment(e.CellStyle.Alignment);
 			}
+		}
+
+		/// <summary>The cell's value as the text that converts back to it (empty for none): where its editor starts.</summary>
+		private string GetRowCellEditText(int rowHandle, GridColumn column)
+		{
+			return Convert.ToString(GetRowCellValue(rowHandle, column), CultureInfo.CurrentCulture);
 		}
 
 		private static void CopyAppearance(AppearanceObject source, AppearanceObject target)
@@ -484,6 +492,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			GridColumn column = ColumnAt(e.ColumnIndex);
 			if (column == null)
 			{
+				return;
+			}
+			if (e.RowIndex < mRows.Count && Equals(e.Value, GetRowCellEditText(e.RowIndex, column)))
+			{
+				// Mono pushes the editor's text when it closes, typed or not: the value's own text changes nothing.
 				return;
 			}
 			if (e.RowIndex >= mRows.Count)
