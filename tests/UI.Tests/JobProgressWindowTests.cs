@@ -110,14 +110,17 @@ namespace TalvoNix.Tests
 			return plugForecasts;
 		}
 
-		/// <summary>Types the text over the cell of the forecast column in the first row of the Plug Forecasts grid, then leaves the cell.</summary>
+		/// <summary>Types the text (none when null) over the cell of the forecast column in the first row of the Plug Forecasts grid, then leaves the cell.</summary>
 		private static void TypeForecast(ProgressItemPlugForecastRegisterDialog plugForecasts, string fieldName, string text)
 		{
 			GridControlEx gridControl = (GridControlEx)plugForecasts.Controls.Find("gridControl", true).Single();
 			DataGridView grid = gridControl.Controls.OfType<DataGridView>().Single();
 			grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == gridControl.PrimaryView.Columns.ColumnByFieldName(fieldName).Caption).Index, 0];
 			Assert.True(grid.BeginEdit(true));
-			grid.EditingControl.Text = text;
+			if (text != null)
+			{
+				grid.EditingControl.Text = text;
+			}
 			Assert.True(grid.EndEdit());
 		}
 
@@ -154,6 +157,9 @@ namespace TalvoNix.Tests
 			double totalCost = item.TotalCostForecast;
 			double manHours = item.ManHoursForecast;
 
+			// A cell entered and left without typing changes nothing.
+			TypeForecast(plugForecasts, "TotalCostForecast", null);
+			Assert.False(item.ForecastMethod.IsPlug);
 			((CheckEdit)plugForecasts.Controls.Find("cbScaleManHours", true).Single()).Checked = true;
 			TypeForecast(plugForecasts, "TotalCostForecast", "2000");
 			((Button)plugForecasts.Controls.Find("btnCancel", true).Single()).PerformClick();

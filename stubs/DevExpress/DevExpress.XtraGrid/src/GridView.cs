@@ -494,9 +494,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 			{
 				return;
 			}
-			if (e.RowIndex < mRows.Count && Equals(e.Value, GetRowCellEditText(e.RowIndex, column)))
+			if (e.RowIndex < mRows.Count && Convert.ToString(e.Value, CultureInfo.CurrentCulture) == GetRowCellEditText(e.RowIndex, column))
 			{
-				// Mono pushes the editor's text when it closes, typed or not: the value's own text changes nothing.
+				// Mono pushes the editor's value (its text, or that parsed to the cell's type) when it closes, typed or not: the value's own text changes nothing.
 				return;
 			}
 			if (e.RowIndex >= mRows.Count)
