@@ -453,8 +453,8 @@ namespace NSpring.Logging.Common.Pattern
                     result = e.Code;
                     break;
                 case EventPropertyType.Year:
-                    /* speed things a little by assuming we won't have many 100+ year old log entries */
-                    sb.Append(yearStrings[e.Timestamp.Year]);
+                    /* years inside the lookup table use the precomputed string; later years fall back to ToString */
+                    sb.Append(e.Timestamp.Year < yearStrings.Length ? yearStrings[e.Timestamp.Year] : e.Timestamp.Year.ToString());
                     return;
                 case EventPropertyType.Month:
                     sb.Append(dateStrings[e.Timestamp.Month]);
@@ -475,8 +475,8 @@ namespace NSpring.Logging.Common.Pattern
                     sb.Append(millisecondStrings[e.Timestamp.Millisecond]);
                     return;
                 case EventPropertyType.Date:
-                    // Indexes the year table directly, with the same range limit as the Year case.
-                    sb.Append(yearStrings[e.Timestamp.Year]).Append(HYPHEN_CHAR);
+                    // Uses the year table with the same ToString fallback as the Year case.
+                    sb.Append(e.Timestamp.Year < yearStrings.Length ? yearStrings[e.Timestamp.Year] : e.Timestamp.Year.ToString()).Append(HYPHEN_CHAR);
                     sb.Append(dateStrings[e.Timestamp.Month]).Append(HYPHEN_CHAR);
                     sb.Append(dateStrings[e.Timestamp.Day]);
                     return;
@@ -487,8 +487,8 @@ namespace NSpring.Logging.Common.Pattern
                     sb.Append(millisecondStrings[e.Timestamp.Millisecond]);
                     return;
                 case EventPropertyType.Timestamp:
-                    // Indexes the year table directly, with the same range limit as the Year case.
-                    sb.Append(yearStrings[e.Timestamp.Year]).Append(HYPHEN_CHAR);
+                    // Uses the year table with the same ToString fallback as the Year case.
+                    sb.Append(e.Timestamp.Year < yearStrings.Length ? yearStrings[e.Timestamp.Year] : e.Timestamp.Year.ToString()).Append(HYPHEN_CHAR);
                     sb.Append(dateStrings[e.Timestamp.Month]).Append(HYPHEN_CHAR);
                     sb.Append(dateStrings[e.Timestamp.Day]).Append(SPACE_CHAR);
                     sb.Append(dateStrings[e.Timestamp.Hour]).Append(COLON_CHAR);
