@@ -28,7 +28,7 @@ namespace TalvoNix.UtilityServices.Configuration {
 					.FirstOrDefault(asm => asm.GetCustomAttributes().Any(attr => attr.GetType().Name == "OwinStartupAttribute"))
 					?.CodeBase;
 				if (config != null) 
-					asm = AssemblyName.GetAssemblyName(new Uri(config).AbsolutePath);
+					asm = AssemblyName.GetAssemblyName(new Uri(config).LocalPath);
 			}
 
 			return asm;
@@ -46,9 +46,14 @@ namespace TalvoNix.UtilityServices.Configuration {
 		/// entry assembly, or beside this assembly when none was found.
 		/// </summary>
 		public static Type LoadTypeFromAssembly(string assemblyFileName, string fullTypeName) {
-			var assembly = Assembly.Load(assemblyFileName);
+			Assembly assembly;
+			try {
+				assembly = Assembly.Load(assemblyFileName);
+			} catch (FileNotFoundException) {
+				assembly = null;
+			}
 			if (assembly == null) {
-				var path = Path.Combine(Path.GetDirectoryName(new Uri((SafeGetEntryAssembly() ?? Assembly.GetExecutingAssembly().GetName()).CodeBase).AbsolutePath), assemblyFileName + ".dll");
+				var path = Path.Combine(Path.GetDirectoryName(new Uri((SafeGetEntryAssembly() ?? Assembly.GetExecutingAssembly().GetName()).CodeBase).LocalPath), assemblyFileName + ".dll");
 				if (!File.Exists(path))
 					throw new FileNotFoundException($"LoadTypeFromAssembly could not find assembly '{assemblyFileName}'.", path);
 				assembly = Assembly.LoadFile(path);
