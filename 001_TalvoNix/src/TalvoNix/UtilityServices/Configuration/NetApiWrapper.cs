@@ -264,7 +264,7 @@ namespace TalvoNix.UtilityServices.Configuration
                 aServer = null;
             else if (!aServer.StartsWith(@"\\"))
             {
-                aServer.Insert(0, @"\\");
+                aServer = aServer.Insert(0, @"\\");
             }
             if (aPath.EndsWith("\\"))
                 aPath = aPath.Substring(0, aPath.Length - 1);
@@ -304,7 +304,7 @@ namespace TalvoNix.UtilityServices.Configuration
                 aServer = null;
             else if (!aServer.StartsWith(@"\\"))
             {
-                aServer.Insert(0, @"\\");
+                aServer = aServer.Insert(0, @"\\");
             }
             if (aPath.EndsWith("\\"))
                 aPath = aPath.Substring(0, aPath.Length - 1);
