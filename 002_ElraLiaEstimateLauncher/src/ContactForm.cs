@@ -16,11 +16,11 @@ namespace ElraLia.Estimate.Launcher
 
       // LinkData holds the target, so the click handlers read it from e.Link, not from the label
       // text.
-      var linkLink = new LinkLabel.Link();
+      var linkLink = new LinkLabel.Link(0, linkWebsite.Text.Length);
       linkLink.LinkData = Localization.ElraLiaWebSiteHome;
       linkWebsite.Links.Add(linkLink);
 
-      var serviceLink = new LinkLabel.Link();
+      var serviceLink = new LinkLabel.Link(0, linkSupportEmail.Text.Length);
       serviceLink.LinkData = Localization.ElraLiaSupportEmail;
       linkSupportEmail.Links.Add(serviceLink);
 
