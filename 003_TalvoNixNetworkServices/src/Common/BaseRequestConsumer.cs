@@ -230,6 +230,7 @@ namespace TalvoNix.NetworkServices.Common
             {
                 if (!mIsThreadActive)
                 {
+                    mIsThreadActive = true;
                     mReceiveThread = new Thread(new ThreadStart(ReceiveThreadProc));
                     mReceiveThread.Name = DedicatedThreadName;
                     mReceiveThread.IsBackground = true;
