@@ -57,8 +57,9 @@ namespace TalvoNix.Tests
 		protected override IRequest[] PreprocessRequest(IRequest request)
 		{
 			IRequest awaited = request.GetDataValue("WaitFor") as IRequest;
+			object timeout = request.GetDataValue("Timeout");
 			if (awaited != null)
-				CreateDependency(null, request, mTimeout, awaited);
+				CreateDependency(null, request, timeout is TimeSpan ? (TimeSpan)timeout : mTimeout, awaited);
 			return base.PreprocessRequest(request);
 		}
 	}
@@ -296,6 +297,38 @@ namespace TalvoNix.Tests
 				IRequest answer = awaited.CreateResponse("AwaitedResponse");
 				processor.Enqueue(answer);
 				Assert.True(consumer.Processed.WaitOne(kTimeout));
+				Assert.Same(answer, request.GetDataValue("AwaitedResponse"));
+			}
+			finally
+			{
+				consumer.Shutdown(1000);
+				processor.ShutDown(1000);
+			}
+		}
+
+		[Fact]
+		public void HeldRequestStillGetsTheResponseAfterAnotherOnTheSameResponseTimesOut()
+		{
+			HoldingProcessor processor = new HoldingProcessor(null, TimeSpan.FromMilliseconds(kTimeout * 2));
+			EchoConsumer consumer = new EchoConsumer(ThreadingModel.DedicatedThread);
+			processor.RegisterConsumers(null, consumer);
+			Request awaited = new Request(Guid.Empty, "AwaitedRequest", false, null);
+			Request shortWait = new Request(Guid.Empty, "EchoRequest", false, null);
+			shortWait.AppendDataValue("WaitFor", awaited);
+			shortWait.AppendDataValue("Timeout", TimeSpan.FromMilliseconds(200));
+			Request request = new Request(Guid.Empty, "EchoRequest", false, null);
+			request.AppendDataValue("WaitFor", awaited);
+			try
+			{
+				processor.Enqueue(shortWait);
+				processor.Enqueue(request);
+				Assert.True(consumer.Processed.WaitOne(kTimeout));
+				Assert.False(shortWait.IsWaitingForData);
+				Assert.True(request.IsWaitingForData);
+
+				IRequest answer = awaited.CreateResponse("AwaitedResponse");
+				processor.Enqueue(answer);
+				Assert.True(SpinWait.SpinUntil(() => !request.IsWaitingForData, kTimeout));
 				Assert.Same(answer, request.GetDataValue("AwaitedResponse"));
 			}
 			finally

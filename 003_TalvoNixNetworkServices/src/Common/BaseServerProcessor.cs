@@ -578,7 +578,7 @@ namespace TalvoNix.NetworkServices.Common
 			{
 				foreach(Guid responseUID in dependency.OutstandingResponseUIDs)
 				{
-					mRequestDependencies.Remove(responseUID);
+					RemoveResponseDependency(responseUID, dependency);
 				}
 
 				dependency.ReleaseAll();
@@ -813,6 +813,17 @@ namespace TalvoNix.NetworkServices.Common
 		{
 		}
 
+		private void RemoveResponseDependency(Guid responseUID, RequestDependency dependency)
+		{
+			ArrayList waiting = (ArrayList)mRequestDependencies[responseUID];
+			if (waiting != null)
+			{
+				waiting.Remove(dependency);
+				if (waiting.Count == 0)
+					mRequestDependencies.Remove(responseUID);
+			}
+		}
+
 		/// <summary>
 		/// Logging sits inside its own try so that a failure to build or write the status cannot
 		/// stop the release below.
@@ -828,7 +839,7 @@ namespace TalvoNix.NetworkServices.Common
 
 			foreach (Guid responseUID in dependency.OutstandingResponseUIDs)
 			{
-				mRequestDependencies.Remove(responseUID);
+				RemoveResponseDependency(responseUID, dependency);
 			}
 
 			dependency.ReleaseAll();
