@@ -139,7 +139,7 @@ namespace TalvoNix.NetworkServices.Transports.Common
 
         public bool IsPartialTransfer
         {
-            get { return mReceiveData.Length < mReceiveDataSize; }
+            get { return mReceiveData != null && mReceiveData.Length < mReceiveDataSize; }
         }
 
 		#region ITransferPacket Members
