@@ -188,7 +188,7 @@ namespace TalvoNix.ResourceServices
 		/// </summary>
 		public override BusinessObject CloneTo(Job job, bool isMove)
 		{
-			CostCurve clone = (CostCurve) base.CloneTo(job, false);
+			CostCurve clone = (CostCurve) base.CloneTo(job, isMove);
 
 			clone.SetColumnValueDirect("CanBeDeleted",
 				(clone.Description != BackLoaded &&
