@@ -251,6 +251,7 @@ namespace TalvoNix.ResourceServices
                 var oldAccountUID = AccountUID;
                 SetColumnValueDirect(kAccountUID, ConvertGuid(value));
                 var newAccountUID = AccountUID;
+                UpdateFuelAccountFields();
 
                 if (oldAccountUID != Guid.Empty)
                 {
@@ -590,9 +591,8 @@ namespace TalvoNix.ResourceServices
                     newFuelCost.UnitOfMeasureUID = (Guid)columnValues[(int)mColumnValueIndices[FuelCost.kUnitOfMeasureUID]];
 
                     UnitQuantity unitQuantity = (UnitQuantity)(columnValues[(int)mColumnValueIndices[FuelCost.kCost]]);
-                    // The stored value is reapplied as-is, as an amount, so no rate conversion
-                    // runs against the current view.
-                    newFuelCost.Cost = (UnitQuantity)newFuelCost.CreateViewDependentValue(FuelCost.kCost, unitQuantity.StoredValue, ViewDependentValueType.Amount);
+                    // The stored value is reapplied as a rate, matching how Cost is first created.
+                    newFuelCost.Cost = (UnitQuantity)newFuelCost.CreateViewDependentValue(FuelCost.kCost, unitQuantity.StoredValue, ViewDependentValueType.Rate);
 
                     newFuelCost.CreateInputControls(undeleteInfo.ProtectedColumnNames);
                     OnBusinessObjectUidChanged(job, this, (Guid)columnValues[mKeyColumnIndex], newFuelCost.UID);
