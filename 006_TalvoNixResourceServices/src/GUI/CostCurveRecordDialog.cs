@@ -287,10 +287,11 @@ namespace TalvoNix.ResourceServices.GUI
 			var costCurve = (CostCurve) businessObjects[0];
 			var result = true;
 			
-			var valuesSum = GetPointValues().Select(kvp => kvp.Value).Sum();
+			var points = GetPointValues();
+			var valuesSum = points.Select(kvp => kvp.Value).Sum();
 			// Values are stored as fractions, so the total is compared with 1.0 within the IsZero
 			// tolerance rather than exactly.
-			if (!BusinessObject.IsZero(valuesSum - 1.0))
+			if (!BusinessObject.IsZero(valuesSum - 1.0) || points.Any(kvp => double.IsNaN(kvp.Key) || double.IsNaN(kvp.Value)))
 			{
 				Utility.MessageBoxShow(this, UIContent.CostCurveRecordDialogValidationTotal, UIContent.Attention);
 				result = false;
@@ -313,7 +314,7 @@ namespace TalvoNix.ResourceServices.GUI
 
 		private List<KeyValuePair<double, double>> GetPointValues()
 		{
-			var result = mPointsTable.AsEnumerable().Select(r => new KeyValuePair<double, double>((double)r[COL_DURATION_PCT] / 100, (double)r[COL_VALUE_PCT] / 100)).ToList();
+			var result = mPointsTable.AsEnumerable().Select(r => new KeyValuePair<double, double>((r.Field<double?>(COL_DURATION_PCT) ?? double.NaN) / 100, (r.Field<double?>(COL_VALUE_PCT) ?? double.NaN) / 100)).ToList();
 
 			return result;
 		}
