@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.ComponentModel;
+using System.Globalization;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
@@ -307,8 +308,8 @@ namespace TalvoNix.ResourceServices.GUI
 			// start and starts on or before the end. For example, 01/03/2020 to 30/06/2020 stays
 			// in for a filter from 01/05/2020 with no end date. DataView date literals use
 			// #MM/dd/yyyy#.
-			string startDateFilter = "EndDate >= " + startFilter.ToString("#MM/dd/yyyy#");
-			string endDateFilter = "StartDate <= " + endFilter.ToString("#MM/dd/yyyy#");
+			string startDateFilter = "EndDate >= " + startFilter.ToString("#MM/dd/yyyy#", CultureInfo.InvariantCulture);
+			string endDateFilter = "StartDate <= " + endFilter.ToString("#MM/dd/yyyy#", CultureInfo.InvariantCulture);
 
 			this.mFilterValues[0] = startDateFilter;
 			this.mFilterValues[1] = endDateFilter;
@@ -731,8 +732,12 @@ namespace TalvoNix.ResourceServices.GUI
 						row.SheetNumber = i;
 						row.Include = true;
 						row.Label = tool.CurrentWorksheet.Name;
-						row.Craft = tool.GetValue(2, 1).Trim();
-						row.Location = tool.GetValue(3, 1).Trim();
+						string craft = tool.GetValue(2, 1);
+						if (null != craft)
+							row.Craft = craft.Trim();
+						string location = tool.GetValue(3, 1);
+						if (null != location)
+							row.Location = location.Trim();
 
 						ArrayList owners = new ArrayList();
 						ArrayList plants = new ArrayList();
