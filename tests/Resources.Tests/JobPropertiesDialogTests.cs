@@ -55,6 +55,22 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void PrimaveraSubcontractAndSuppliesBoxes_ShowAndKeepTheirOwnExpenseCategory()
+		{
+			Job job = ResourceFixture.CreateJob();
+			job.PrimaveraExpenseCategorySubcontract = "Subcontracts";
+			job.PrimaveraExpenseCategorySupplies = "Consumables";
+			JobPropertiesForm dialog = OpenJobProperties(job);
+			Assert.Equal("Subcontracts", dialog.cboPrimaveraExpenseCategorySubcontract.Text);
+			Assert.Equal("Consumables", dialog.cboPrimaveraExpenseCategorySupplies.Text);
+
+			dialog.cboPrimaveraExpenseCategorySubcontract.Text = "Trade contracts";
+			dialog.btnOK.PerformClick();
+			Assert.Equal("Trade contracts", job.PrimaveraExpenseCategorySubcontract);
+			Assert.Equal("Consumables", job.PrimaveraExpenseCategorySupplies);
+		}
+
+		[Fact]
 		public void ScheduleTagsToggle_IncludesAllAndCancelPutsEachTagBack()
 		{
 			Job job = ResourceFixture.CreateJob();

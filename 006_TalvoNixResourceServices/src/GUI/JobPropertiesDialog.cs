@@ -550,9 +550,9 @@ namespace TalvoNix.ResourceServices.GUI
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryLabor, "PrimaveraExpenseCategoryLabor");
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryOwnedEquipment, "PrimaveraExpenseCategoryOwnedEquipment");
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryRentedEquipment, "PrimaveraExpenseCategoryRentedEquipment");
-			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategorySubcontract, "PrimaveraExpenseCategorySupplies");
+			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategorySubcontract, "PrimaveraExpenseCategorySubcontract");
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryMaterials, "PrimaveraExpenseCategoryMaterials");
-			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategorySupplies, "PrimaveraExpenseCategorySubcontract");
+			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategorySupplies, "PrimaveraExpenseCategorySupplies");
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryFees, "PrimaveraExpenseCategoryFees");
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryAllowance, "PrimaveraExpenseCategoryAllowance");
 			mRecordDialogController.BindControlToProperty(cboPrimaveraExpenseCategoryCustomCategory1, "PrimaveraExpenseCategoryCustomCategory1");
