@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
+using System.Windows.Forms;
 using TalvoNix.JobServices;
 using TalvoNix.ResourceServices;
+using TalvoNix.ResourceServices.GUI;
+using TalvoNix.UserInterface;
 using Xunit;
 
 namespace TalvoNix.Tests
@@ -26,6 +29,25 @@ namespace TalvoNix.Tests
 
 			Assert.Equal(2, crew.Members.Count);
 			Assert.Equal(105.0, crew.UnitCost.StoredValue);
+		}
+
+		[Fact]
+		public void CrewDialogOpenedOnTwoCrews_NewShowsTheNewCrewsCostSummaryAndMembers()
+		{
+			Job job = ResourceFixture.CreateJob();
+			Job[] jobs = { job };
+			ResourceAssembly one = (ResourceAssembly)BusinessObjectFactory.RequestWork(jobs, ResourceAssemblyFactory.GetFactory(), "CreateResourceAssembly", true, job, "CREW1");
+			ResourceAssembly two = (ResourceAssembly)BusinessObjectFactory.RequestWork(jobs, ResourceAssemblyFactory.GetFactory(), "CreateResourceAssembly", true, job, "CREW2");
+			ResourceAssemblyDialog dialog = (ResourceAssemblyDialog)DialogManager.CreateRecordDialog(job, new ArrayList { one, two }, null);
+			dialog.Show();
+			Application.DoEvents();
+			Assert.False(dialog.grid.Enabled);
+
+			dialog.btnNew.PerformClick();
+			Application.DoEvents();
+			Assert.NotEqual(0, dialog.treeCosts.Nodes.Count);
+			Assert.True(dialog.grid.Enabled);
+			dialog.btnCancel.PerformClick();
 		}
 	}
 }

@@ -56,8 +56,8 @@ namespace TalvoNix.ResourceServices.GUI
         private const string mTreeLayoutKey = "ResourceAssemblyDialog.treeCosts";
 
         /// <summary>
-        /// Controls are bound, and the tree and member grid set up, only on the first Init; later
-        /// Inits only switch records.
+        /// Controls are bound only on the first Init; the tree and member grid are set up on the
+        /// first Init with a single selection. Later Inits only switch records.
         /// </summary>
         private bool mIsFirstInit = true;
 
@@ -116,6 +116,7 @@ namespace TalvoNix.ResourceServices.GUI
             if(mRecordDialogController != null)
             {
                 mRecordDialogController.BusinessObjectsSet -= HandleBusinessObjectsSet;
+                CurrencyFactory.GetFactory().RemoveBusinessObjectsUpdatedEventHandler(mJob, HandleCurrenciesUpdated);
             }
             mRecordDialogController = controller;
             // Runs the handler once directly so mJob, mResourceAssembly and mMultiselect are set
@@ -142,11 +143,11 @@ namespace TalvoNix.ResourceServices.GUI
                 controller.BindControlToProperty(txtLastChangedBy, "LastChangedBy");
                 controller.BindControlToProperty(txtLastChangedOn, "LastChanged");
                 controller.BindControlToProperty(txtNotes, "Notes");
+            }
 
-                // If the first Init comes with a multiple selection, the tree and member grid
-                // setup here is skipped and is not done by any later Init.
-                if (!mMultiselect)
-                {
+            // The tree and member grid are set up on the first Init with a single selection.
+            if (!mMultiselect && mCostsTable == null)
+            {
                     // Build the tree in the resources tab
                     BuildCostTree();
                     // Hidden key column that links each member row to its assembly; it is not
@@ -170,7 +171,6 @@ namespace TalvoNix.ResourceServices.GUI
                         }
                     }
                     grid.ReadOnlyWhenInsertColumns = readOnlyWhenInsert;
-                }
             }
             if (!mMultiselect)
             {
@@ -225,6 +225,8 @@ namespace TalvoNix.ResourceServices.GUI
                     // at the new assembly.
                     mMembersRegisterController.RecordBusinessObjects = businessObjects;
                 }
+                mMembersRegisterController.GridControl.Enabled = true;
+                RefreshCostSummary();
             }
         }
 
@@ -331,9 +333,9 @@ namespace TalvoNix.ResourceServices.GUI
         /// </summary>
         private void RefreshCostSummary()
         {
-            // Events posted with BeginInvoke can arrive after disposal or while nothing is
-            // single-selected.
-            if (IsHDDisposed || mResourceAssembly == null)
+            // Events posted with BeginInvoke can arrive after disposal, while nothing is
+            // single-selected, or before the tree is built.
+            if (IsHDDisposed || mResourceAssembly == null || mCostsTable == null)
             {
                 return;
             }
