@@ -10,8 +10,7 @@ namespace TalvoNix.ResourceServices.GUI
     public static class ResourceDetailRegisterUtility
     {
         /// <summary>
-        /// Built once and cached, so a later change in the number of cost categories does not
-        /// resize it.
+        /// Cached, and rebuilt when the number of cost categories grows past its length.
         /// </summary>
         private static string[] mIndexedColumnNames;
 
@@ -19,7 +18,7 @@ namespace TalvoNix.ResourceServices.GUI
         {
             get
             {
-                if (mIndexedColumnNames == null)
+                if (mIndexedColumnNames == null || mIndexedColumnNames.Length < CostCategoryManager.NumberOfCostCategories)
                 {
                     // Field names run "_UnitCost@0", "_UnitCost@1", and so on, one per cost
                     // category slot.
@@ -112,8 +111,8 @@ namespace TalvoNix.ResourceServices.GUI
 
                     // A new first column is placed just before the next category's column; any
                     // other new column is placed just after the previous one. The first case reads
-                    // the element at index 1, so it needs at least two categories.
-                    if (i == 0)
+                    // the element at index 1, so it is skipped when there is only one category.
+                    if (i == 0 && columnsToRefresh.Count > 1)
                     {
                         CostCategory nextCostCategory = (CostCategory)columnsToRefresh[i + 1];
                         GridColumn nextColumn = grid.PrimaryView.Columns.ColumnByFieldName(prefix + nextCostCategory.Index);
@@ -122,7 +121,7 @@ namespace TalvoNix.ResourceServices.GUI
                             gridColumn.VisibleIndex = nextColumn.VisibleIndex - 1;
                         }
                     }
-                    else
+                    else if (i > 0)
                     {
                         CostCategory priorCostCategory = (CostCategory)columnsToRefresh[i - 1];
                         GridColumn priorColumn = grid.PrimaryView.Columns.ColumnByFieldName(prefix + priorCostCategory.Index);
@@ -170,7 +169,12 @@ namespace TalvoNix.ResourceServices.GUI
             // Remove any columns not in the cost category list anymore.
             int length = prefix.Length;
             // Sorted so BinarySearch can look up the integer index parsed from each column name.
-            columnsToRefresh.Sort();
+            var categoryIndexes = new System.Collections.Generic.List<int>();
+            foreach (CostCategory category in columnsToRefresh)
+            {
+                categoryIndexes.Add(category.Index);
+            }
+            categoryIndexes.Sort();
             for (int n = 0; n < grid.PrimaryView.Columns.Count; n++)
             {
                 GridColumn currentColumn = grid.PrimaryView.Columns[n];
@@ -179,7 +183,7 @@ namespace TalvoNix.ResourceServices.GUI
                     // Any field starting with the prefix must end in an integer, or int.Parse
                     // throws.
                     int index = int.Parse(currentColumn.FieldName.Substring(length));
-                    if (columnsToRefresh.BinarySearch(index) < 0)
+                    if (categoryIndexes.BinarySearch(index) < 0)
                     {
                         currentColumn.Dispose();
                         // Disposing removes the column from the collection, so the index steps
