@@ -248,7 +248,16 @@ namespace TalvoNix.ResourceServices
                     var member_group = GetFactory().GetGroup(group.JobAttachedTo, member.GroupUID);
                     if (member_group != null)
                     {
-                        GetGroupMembers(member_group, membersByGroup);
+                        Hashtable nestedMembers = new Hashtable();
+                        GetGroupMembers(member_group, nestedMembers);
+                        if (nestedMembers.ContainsKey(member_group.UID))
+                        {
+                            if (!membersByGroup.ContainsKey(group.UID))
+                            {
+                                membersByGroup[group.UID] = new ArrayList();
+                            }
+                            ((ArrayList)membersByGroup[group.UID]).AddRange((ArrayList)nestedMembers[member_group.UID]);
+                        }
                     }
                 }
             }
