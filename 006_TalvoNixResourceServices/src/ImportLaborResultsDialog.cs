@@ -23,6 +23,11 @@ namespace TalvoNix.ResourceServices
         /// </summary>
         const int PRINT_CHAR_NUMBER = 100;
 
+        /// <summary>
+        /// The rest of a long line that did not fit on the previous page.
+        /// </summary>
+        string mPendingLine;
+
         System.IO.StringReader mStringReader;       
         
         public ImportLaborResultsDialog() : base()
@@ -72,6 +77,7 @@ namespace TalvoNix.ResourceServices
             // A fresh reader per print job; PrintPage keeps reading from it across pages, so it
             // must be reset here or a second print would start at the end.
             mStringReader = new System.IO.StringReader( strTotalErrorText );
+            mPendingLine = null;
             
             if (mDlgPrint.ShowDialog() == DialogResult.OK)
             {
@@ -103,8 +109,9 @@ namespace TalvoNix.ResourceServices
                 fPrintLinNum = ev.MarginBounds.Height / printFont.GetHeight( ev.Graphics );
 
                 // 페이지 라인수보다 적거나 문자가 존재 하면 반복
-                while( lineCount < fPrintLinNum && ((strErrorLine = mStringReader.ReadLine()) != null) )
+                while( lineCount < fPrintLinNum && ((strErrorLine = mPendingLine ?? mStringReader.ReadLine()) != null) )
                 {
+                    mPendingLine = null;
                     // Each chunk of a long line uses one printed line, so a 250-character line
                     // takes three lines: 100, 100 and 50.
                     if( strErrorLine.Length > PRINT_CHAR_NUMBER )
@@ -112,6 +119,11 @@ namespace TalvoNix.ResourceServices
                         // 문서 가로폭에 맞춰 PRINT_CHAR_NUMBER만큼 끊어서 출력해준다.
                         for( int i = 0; i < strErrorLine.Length; i += PRINT_CHAR_NUMBER )
                         {
+                            if( lineCount >= fPrintLinNum )
+                            {
+                                mPendingLine = strErrorLine.Substring( i );
+                                break;
+                            }
                             yPos = topMargin + ( lineCount * printFont.GetHeight( ev.Graphics ) );
                             // The last chunk is shorter than PRINT_CHAR_NUMBER, so only the
                             // remaining characters are taken.
@@ -124,8 +136,7 @@ namespace TalvoNix.ResourceServices
                                 ev.Graphics.DrawString( strErrorLine.Substring( i, PRINT_CHAR_NUMBER ), printFont, myBrush, leftMargin, yPos, new StringFormat() );
                             }
 
-                            // Chunks of one long line are not checked against the page line count,
-                            // so a long line near the bottom can run past the margin.
+                            // Chunks that do not fit on this page are kept and printed on the next page.
                             lineCount++;
                         }
 
