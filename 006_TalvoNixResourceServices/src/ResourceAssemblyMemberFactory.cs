@@ -341,7 +341,7 @@ namespace TalvoNix.ResourceServices {
 			}
 			#endregion
 			#region Refresh Affected Assembly Employments
-			else if (e.UpdatedArgsList.Count > 0) {
+			if (e.UpdatedArgsList.Count > 0) {
 				using (BatchHelper helper = new BatchHelper(e.Job, this)) {
 					foreach (BusinessObjectUpdatedEventArgs args in e.UpdatedArgsList) {
 						if (args.Contains("ResourceFileUID") || args.Contains("OrganizationalCategoryUID") || args.Contains("GeographicAreaUID") || args.Contains("WageZoneUID")) {
