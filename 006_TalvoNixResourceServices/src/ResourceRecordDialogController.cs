@@ -1503,10 +1503,10 @@ namespace TalvoNix.ResourceServices
             string columnName = GetColumnName(uid, column.FieldName);
             if (columnName != null)
             {
-              TreeListEx.SetColumnReadOnly(column, Convert.IsDBNull(e.Node[column.FieldName]));
               // Amount is locked when the displayed currency varies, because a single value cannot
               // be shown or entered for it.
-              TreeListEx.SetColumnReadOnly(mParentForm.colAmount, isUnitVaries || IsColumnReadOnly(columnName));
+              TreeListEx.SetColumnReadOnly(column, Convert.IsDBNull(e.Node[column.FieldName]) || IsColumnReadOnly(columnName) ||
+                  (isUnitVaries && column.FieldName == mParentForm.colAmount.FieldName));
             }
             else
             {
