@@ -105,10 +105,17 @@ namespace TalvoNix.ResourceServices
 
 					if (ga != null)
 					{
-						// Index i is a position in the area list of each job, so the rate lands on
-						// whichever target area sorts into slot i, not always the area it came
-						// from.
-						wc.SetRate(i, GetRate(i));
+						// The rate is stored against the matching area of the target job, found
+						// by likeness rather than by position.
+						WorkersCompValue wcv = WorkersCompValueFactory.GetFactory().GetWorkersCompValue(job, ga.UID, wc.UID);
+						if (wcv == null)
+						{
+							wcv = WorkersCompValueFactory.GetFactory().CreateWorkersCompValue(job, ga.UID, wc.UID);
+						}
+						if (wcv != null)
+						{
+							wcv.Rate = GetRate(i);
+						}
 					}
 				}
 				if (geographicBatchStarted)
