@@ -45,7 +45,7 @@ namespace TalvoNix.ServiceProviders.Common.Controls
                     while (!sr.EndOfStream)
                     {
                         // Only the text between the first and second '|' becomes the value, so a
-                        // value holding an escaped "\|" is read back cut short; a line with no '|'
+                        // value holding an unescaped '|' is read back cut short; a line with no '|'
                         // throws.
                         string[] arr = sr.ReadLine().Split('|');
                         mData[arr[0]] = arr[1];
@@ -149,18 +149,22 @@ namespace TalvoNix.ServiceProviders.Common.Controls
         /// </summary>
         private string Escape(string s)
         {
-            s = s.Replace("|", "\\|");
+            s = s.Replace("|", "{~p~}");
             s = s.Replace("\\r\\n", "{~rn~}");
             s = s.Replace("\\r", "{~r~}");
             s = s.Replace("\\n", "{~n~}");
+            s = s.Replace("\r", "{~cr~}");
+            s = s.Replace("\n", "{~lf~}");
             return s;
         }
         private string Unescape(string s)
         {
-            s = s.Replace("\\|", "|");
+            s = s.Replace("{~p~}", "|");
             s = s.Replace("{~rn~}", "\\r\\n");
             s = s.Replace("{~r~}", "\\r");
             s = s.Replace("{~n~}", "\\n");
+            s = s.Replace("{~cr~}", "\r");
+            s = s.Replace("{~lf~}", "\n");
             return s;
         }
     }
