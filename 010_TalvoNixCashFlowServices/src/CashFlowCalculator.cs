@@ -813,7 +813,7 @@ namespace TalvoNix.CashFlowServices
 
 						// Planned cost to date is the planned total times the share of the planned
 						// quantity completed in this period.
-						double percentComplete = progressDetail.QuantityCompletePeriod / progressDetail.QuantityPlanned;
+						double percentComplete = progressDetail.QuantityPlanned.StoredValue == 0 ? 0 : progressDetail.QuantityCompletePeriod / progressDetail.QuantityPlanned;
 						if (mPlannedCostToDate != null)
 						{
 							AddAsBuiltCost(mPlannedCostToDate, progressDetail.ProgressItem.TotalCostPlanned * percentComplete, detailStartIndex, detailSpan);
