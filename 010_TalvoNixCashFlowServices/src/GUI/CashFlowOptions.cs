@@ -132,9 +132,8 @@ namespace TalvoNix.CashFlowServices.GUI
 		public CashFlowOptions()
 			: base()
 		{
-			// Sixteen slots are allocated although LoadDefaultColors fills only 0 to 7, so entries
-			// 8 to 15 stay as the default Color value.
-			SeriesColors = new Color[16];
+			// Eight slots are allocated, matching the entries 0 to 7 that LoadDefaultColors fills.
+			SeriesColors = new Color[8];
 			SelectedResourceGroups = new List<ResourceGroupInfo>();
 			LoadDefaults();
 		}
@@ -224,9 +223,8 @@ namespace TalvoNix.CashFlowServices.GUI
 		[OnDeserialized()]
 		internal void UpgradeValues(StreamingContext context)
 		{
-			// Only an older layout kept 16 series colours; the constructor allocates 16 too, but
-			// default-constructed objects are not deserialized, so this branch only runs for old
-			// saved data.
+			// Only an older layout kept 16 series colours; the constructor allocates 8, so this
+			// branch only runs for old saved data.
 			if ((SeriesColors != null) && (SeriesColors.Length == 16))
 			{
 				//category colors and arrays were added
