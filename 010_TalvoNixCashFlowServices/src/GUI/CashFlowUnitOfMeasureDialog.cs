@@ -21,8 +21,8 @@ namespace TalvoNix.CashFlowServices.GUI
 			string column = "Name";
 
 			Filter filter = new Filter();
-            // The filter compares MeasurementTypeUID against the type's Name.
-            filter.AddCondition("MeasurementTypeUID", Condition.OperatorType.IsEqual, measurementType.Name);
+            // The filter compares MeasurementTypeUID against the type's UID.
+            filter.AddCondition("MeasurementTypeUID", Condition.OperatorType.IsEqual, measurementType.UID);
 
 			mBoluc.SetFilterAndSort(filter, column);
 		}
