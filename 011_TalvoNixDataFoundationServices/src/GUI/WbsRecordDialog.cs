@@ -78,7 +78,7 @@ namespace TalvoNix.DataFoundationServices.GUI
 				{
 					// On later records, the existing register is pointed at the new Wbs and is not
 					// rebuilt.
-					mDetailsRegisterController.SetDefaultFilter("WbsUID", obj);
+					mDetailsRegisterController.SetDefaultFilter("WbsUID", obj.UID);
 					mDetailsRegisterController.RecordBusinessObjects = wbses;
 				}
 			}
