@@ -142,7 +142,7 @@ namespace TalvoNix.DataFoundationServices
 			if( cloned )
 				using( new BatchHelper( job, WbsDetailFactory.GetFactory() ) )
 					foreach( var detail in GetDetails() )
-						detail.CloneTo( job, false, out cloned, "WbsUID", newWbs );
+						detail.CloneTo( job, false, out _, "WbsUID", newWbs );
 			return newWbs;
 		}
 
