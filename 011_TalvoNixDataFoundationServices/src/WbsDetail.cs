@@ -545,10 +545,10 @@ namespace TalvoNix.DataFoundationServices
 
 			foreach (QuantityRollUp childRollUp in rollUp.Children)
 			{
-				// The factor is 1 when both units share a measurement type; otherwise it is the
-				// ratio of unit factors, e.g. factors 1 and 0.001 give 1000.
+				// The factor is the ratio of unit factors when both units share a measurement type,
+				// e.g. factors 1 and 0.001 give 1000; otherwise it is 1.
 				double factor = (rollUp.UnitOfMeasure.MeasurementTypeUID == childRollUp.UnitOfMeasure.MeasurementTypeUID) ?
-					1.0 : (rollUp.UnitOfMeasure.Factor / childRollUp.UnitOfMeasure.Factor);
+					(rollUp.UnitOfMeasure.Factor / childRollUp.UnitOfMeasure.Factor) : 1.0;
 				quantity += factor * this.CalculateRolledUpQuantity(childRollUp);
 			}
 
