@@ -425,8 +425,7 @@ namespace TalvoNix.DataFoundationServices
                 storedUomColumn = null;
             }
 
-            // Upgrade branches are exclusive, so a file only gets the step for the oldest range it
-            // falls in.
+            // Upgrade steps run in order, so a file gets every step for each range it falls in.
             if (BidBuildVersion.IsVersionOlder(originalVersionNumber, "17.0.0.31"))
             {
                 foreach (DataRow row in table.Rows)
@@ -460,7 +459,7 @@ namespace TalvoNix.DataFoundationServices
                     }
                 }
             }
-            else if (BidBuildVersion.IsVersionOlder(originalVersionNumber, "20.1.0.7"))
+            if (BidBuildVersion.IsVersionOlder(originalVersionNumber, "20.1.0.7"))
             {
                 defaultEach = DataAccessManager.GetSafeDbGuid(uomTable.Select("Name='Each'")[0]["UID"]);
                 foreach (DataRow row in table.DataSet.Tables[WbsFactory.GetFactory().TableName].Rows)
@@ -489,7 +488,7 @@ namespace TalvoNix.DataFoundationServices
                     }
                 }
             }
-            else if (BidBuildVersion.IsVersionOlder(originalVersionNumber, "21.1.0.1"))
+            if (BidBuildVersion.IsVersionOlder(originalVersionNumber, "21.1.0.1"))
             {
                 foreach (DataRow row in table.Rows)
                 {

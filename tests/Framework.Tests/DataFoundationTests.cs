@@ -329,6 +329,19 @@ namespace TalvoNix.Tests
 			Assert.Equal(1, root.Quantity.StoredValue);
 			Assert.Equal(JobFixture.CurrencyUID, root.CurrencyUID);
 			old20.Close();
+
+			// 17.0: older still, its WBS gets the later steps too, the root among them.
+			Guid wbs17Uid = Guid.NewGuid();
+			Job old17 = JobFixture.CreateJobFile("OLD17", "17.0", data =>
+			{
+				DataTable wbses = data.Tables.Add("Wbses");
+				wbses.Columns.Add("UID", typeof(Guid));
+				wbses.Columns.Add("Code", typeof(string));
+				wbses.Columns.Add("HierarchySeparator", typeof(string));
+				wbses.Rows.Add(wbs17Uid, "W1", ".");
+			});
+			Assert.True(WbsFactory.GetFactory().GetWbs(old17, wbs17Uid).GetDetails().Single().IsRoot);
+			old17.Close();
 		}
 	}
 }
