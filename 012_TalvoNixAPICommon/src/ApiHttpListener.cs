@@ -98,6 +98,8 @@ namespace TalvoNix.API.Common
 					while (total < length)
 					{
 						int read = mRequest.InputStream.Read(bytes, 0, Math.Min(bytes.Length, length - total));
+						if (read <= 0)
+							throw new EndOfStreamException("request body ended before the declared content length");
 						body.Write(bytes, 0, read);
 						total += read;
 					}
