@@ -63,6 +63,7 @@ namespace TalvoNix.API.Common
 				finally
 				{
 					mListener.Close();
+					mListener = null;
 				}
 			}
 		}
@@ -131,42 +132,67 @@ namespace TalvoNix.API.Common
 			Socket mWorkSocket = state.WorkSocket;
 
 			// Read data from the client socket. 
-			int bytesRead = mWorkSocket.EndReceive(ar);
-			if (bytesRead > 0)
+			try
 			{
-				if (state.Signature.Equals(Guid.Empty))
+				int bytesRead = mWorkSocket.EndReceive(ar);
+				if (bytesRead > 0)
 				{
-					while (bytesRead < HDAPI.HeaderSize)
-						bytesRead += mWorkSocket.Receive(state.Buffer, bytesRead, HDAPI.HeaderSize - bytesRead, SocketFlags.None);
-
-					using (MemoryStream ms = new MemoryStream(state.Buffer))
-					using (BinaryReader br = new BinaryReader(ms))
+					if (state.Signature.Equals(Guid.Empty))
 					{
-						state.Signature = new Guid(br.ReadBytes(16));
-						state.DataLength = br.ReadInt32();
+						while (bytesRead < HDAPI.HeaderSize)
+						{
+							int headerRead = mWorkSocket.Receive(state.Buffer, bytesRead, HDAPI.HeaderSize - bytesRead, SocketFlags.None);
+							if (headerRead == 0)
+							{
+								mWorkSocket.Close();
+								return;
+							}
+							bytesRead += headerRead;
+						}
+
+						using (MemoryStream ms = new MemoryStream(state.Buffer))
+						using (BinaryReader br = new BinaryReader(ms))
+						{
+							state.Signature = new Guid(br.ReadBytes(16));
+							state.DataLength = br.ReadInt32();
+						}
+
+						if (state.DataLength < 0 || !state.Signature.Equals(HDAPI.API_REQUEST_SIGNATURE))
+							state.DataLength = 0;
+
+						state.Buffer = new byte[Math.Min(state.DataLength, ReceiveChunkSize)];
+						mWorkSocket.BeginReceive(state.Buffer, 0, state.Buffer.Length, SocketFlags.None, new AsyncCallback(ReadCallback), state);
+						return;
 					}
 
-					if (state.DataLength < 0 || !state.Signature.Equals(HDAPI.API_REQUEST_SIGNATURE))
-						state.DataLength = 0;
-
-					state.Buffer = new byte[Math.Min(state.DataLength, ReceiveChunkSize)];
-					mWorkSocket.BeginReceive(state.Buffer, 0, state.Buffer.Length, SocketFlags.None, new AsyncCallback(ReadCallback), state);
-					return;
-				}
-
-				using (MemoryStream body = new MemoryStream())
-				{
-					body.Write(state.Buffer, 0, bytesRead);
-					while (bytesRead < state.DataLength)
+					using (MemoryStream body = new MemoryStream())
 					{
-						int read = mWorkSocket.Receive(state.Buffer, 0, Math.Min(state.Buffer.Length, state.DataLength - bytesRead), SocketFlags.None);
-						body.Write(state.Buffer, 0, read);
-						bytesRead += read;
-					}
+						body.Write(state.Buffer, 0, bytesRead);
+						while (bytesRead < state.DataLength)
+						{
+							int read = mWorkSocket.Receive(state.Buffer, 0, Math.Min(state.Buffer.Length, state.DataLength - bytesRead), SocketFlags.None);
+							if (read == 0)
+							{
+								mWorkSocket.Close();
+								return;
+							}
+							body.Write(state.Buffer, 0, read);
+							bytesRead += read;
+						}
 
-					if (ReceiveComplete != null)
-						ReceiveComplete(this, mWorkSocket, null, Encoding.UTF8.GetString(body.GetBuffer(), 0, (int)body.Length));
+						if (ReceiveComplete != null)
+							ReceiveComplete(this, mWorkSocket, null, Encoding.UTF8.GetString(body.GetBuffer(), 0, (int)body.Length));
+					}
 				}
+				else
+				{
+					mWorkSocket.Close();
+				}
+			}
+			catch (Exception e)
+			{
+				Log(e);
+				mWorkSocket.Close();
 			}
 		}
 
@@ -192,9 +218,19 @@ namespace TalvoNix.API.Common
 		private void SendCallback(IAsyncResult ar)
 		{
 			Socket handler = (Socket)ar.AsyncState;
-			handler.EndSend(ar);
-			handler.Shutdown(SocketShutdown.Both);
-			handler.Close();
+			try
+			{
+				handler.EndSend(ar);
+				handler.Shutdown(SocketShutdown.Both);
+			}
+			catch (Exception e)
+			{
+				Log(e);
+			}
+			finally
+			{
+				handler.Close();
+			}
 		}
 
 		private void Log(Exception ex)

@@ -41,6 +41,29 @@ namespace TalvoNix.Tests
         }
 
         [Fact]
+        public void TcpListenerClosesAConnectionThatEndsInsideTheHeader()
+        {
+            int port = FreePort();
+            var listener = new ApiSocketListener(port);
+            Echo(listener);
+            try
+            {
+                using (var client = new TcpClient("127.0.0.1", port))
+                {
+                    client.Client.ReceiveTimeout = 5000;
+                    client.GetStream().Write(HDAPI.API_REQUEST_SIGNATURE.ToByteArray(), 0, 8);
+                    client.Client.Shutdown(SocketShutdown.Send);
+
+                    Assert.Equal(0, client.GetStream().Read(new byte[HDAPI.HeaderSize], 0, HDAPI.HeaderSize));
+                }
+            }
+            finally
+            {
+                listener.StopListening();
+            }
+        }
+
+        [Fact]
         public void HttpListenerAnswersTheHDAPIClient()
         {
             string prefix = "http://127.0.0.1:" + FreePort() + "/";
