@@ -50,7 +50,12 @@ namespace TalvoNix.API.Common
 				byte[] bytes = new byte[length];
 				int total = 0;
 				while (total < length)
-					total += mRequest.InputStream.Read(bytes, total, length - total);
+				{
+					int read = mRequest.InputStream.Read(bytes, total, length - total);
+					if (read <= 0)
+						break;
+					total += read;
+				}
 
 				if (ReceiveComplete != null)
 					ReceiveComplete(this, evnt, mResponse, Encoding.UTF8.GetString(bytes, 0, total));
