@@ -53,11 +53,21 @@ namespace TalvoNix.API.Common
 				{
 					int length = (int)resp.ContentLength;
 
-					byte[] bytes = new byte[length];
-					int total = 0;
-					while (total < length)
-						total += br.Read(bytes, total, length - total);
-					strResponse = Encoding.UTF8.GetString(bytes, 0, total);
+					if (length < 0)
+						strResponse = new StreamReader(br.BaseStream, Encoding.UTF8).ReadToEnd();
+					else
+					{
+						byte[] bytes = new byte[length];
+						int total = 0;
+						while (total < length)
+						{
+							int n = br.Read(bytes, total, length - total);
+							if (n == 0)
+								throw new EndOfStreamException("HDAPI Response: Connection closed before body was complete.");
+							total += n;
+						}
+						strResponse = Encoding.UTF8.GetString(bytes, 0, total);
+					}
 				}
 				resp.Close();
 			}
@@ -106,7 +116,12 @@ namespace TalvoNix.API.Common
 					if (cnt > 0)
 					{
 						while (cnt < HeaderSize)
-							cnt += ns.Read(temp, cnt, HeaderSize - cnt);
+						{
+							int n = ns.Read(temp, cnt, HeaderSize - cnt);
+							if (n == 0)
+								throw new EndOfStreamException("HDAPI Response: Connection closed before header was complete.");
+							cnt += n;
+						}
 
 						int length = -1;
 						using (MemoryStream ms1 = new MemoryStream(temp))
@@ -127,7 +142,12 @@ namespace TalvoNix.API.Common
 							if (cnt > 0)
 							{
 								while (cnt < length)
-									cnt += ns.Read(temp, cnt, length - cnt);
+								{
+									int n = ns.Read(temp, cnt, length - cnt);
+									if (n == 0)
+										throw new EndOfStreamException("HDAPI Response: Connection closed before body was complete.");
+									cnt += n;
+								}
 								strResponse = Encoding.UTF8.GetString(temp, 0, cnt);
 							}
 						}

@@ -64,6 +64,31 @@ namespace TalvoNix.Tests
         }
 
         [Fact]
+        public void HttpClientReadsAReplySentWithoutContentLength()
+        {
+            string prefix = "http://127.0.0.1:" + FreePort() + "/";
+            var server = new HttpListener();
+            server.Prefixes.Add(prefix);
+            server.Start();
+            server.BeginGetContext(ar =>
+            {
+                HttpListenerContext context = server.EndGetContext(ar);
+                context.Response.SendChunked = true;
+                byte[] reply = System.Text.Encoding.UTF8.GetBytes("<HD>chunked</HD>");
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                context.Response.Close();
+            }, null);
+            try
+            {
+                Assert.Equal("<HD>chunked</HD>", HDAPI.SendXmlHttp(prefix, "<HD>http</HD>"));
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        [Fact]
         public void HttpListenerAnswersTheHDAPIClient()
         {
             string prefix = "http://127.0.0.1:" + FreePort() + "/";
