@@ -151,6 +151,7 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
                 Guid originalRequestUid = (Guid)request.GetDataValue("OriginalRequestUID");
                 ArrayList remoteConsumers = (ArrayList)request.GetDataValue("RemoteConsumers");
                 List<Guid> availableConsumerUids = null;
+                bool registered = false;
 
                 logger.CustomProperties["JobUID"] = jobUid;
                 logger.CustomProperties["OriginalRequestUID"] = originalRequestUid;
@@ -162,6 +163,7 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
                     {
                         // Add throws if the same OriginalRequestUID is already being gathered.
                         mModifiedStates.Add(originalRequestUid, mNeedsResult);
+                        registered = true;
                     }
 
                     lock (mAvailableClientUids.SyncRoot)
@@ -193,11 +195,13 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
                 }
                 finally
                 {
+                    if (registered)
                     lock (mModifiedStates.SyncRoot)
                     {
                         mModifiedStates.Remove(originalRequestUid);
                     }
 
+                    if (registered)
                     lock (mAvailableClientUids.SyncRoot)
                     {
                         mAvailableClientUids.Remove(originalRequestUid);
