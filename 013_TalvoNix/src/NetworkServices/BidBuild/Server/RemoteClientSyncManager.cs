@@ -111,6 +111,8 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
 			catch (Exception ex)
 			{
 				LogManager.Log(ex);
+				if (mFileHasheList != null)
+					mFileHasheList = Array.FindAll(mFileHasheList, kv => kv.Key != null);
 			}
 		}
 
