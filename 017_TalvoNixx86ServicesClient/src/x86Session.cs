@@ -140,8 +140,10 @@ namespace TalvoNix.x86Services.Client
                 loadedAssemblies = new Dictionary<string, string>();
                 foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    // Add throws on a duplicate full name, as when the same assembly is loaded
-                    // twice in different contexts.
+                    // Dynamic assemblies have no location, and an assembly loaded twice in
+                    // different contexts is recorded once.
+                    if (asm.IsDynamic || loadedAssemblies.ContainsKey(asm.FullName))
+                        continue;
                     loadedAssemblies.Add(asm.FullName, asm.Location);
                 }
             }
