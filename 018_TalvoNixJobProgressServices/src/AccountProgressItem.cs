@@ -680,7 +680,7 @@ namespace TalvoNix.JobProgressServices
         }
 
         /// <summary>
-        /// Returns null unless the account quantity is nonzero and every current budget category
+        /// Returns null unless the account quantity is nonzero and at least one current budget category
         /// cost is nonzero; each cost is then divided by the quantity. For example, 1000 over 250
         /// gives 4.
         /// </summary>
@@ -692,7 +692,7 @@ namespace TalvoNix.JobProgressServices
                 // Null forces a fresh costs array, so no caller array is overwritten.
                 double[] o = null;
                 double[] totalCosts = GetCurrentBudgetTotalCosts(ref o);
-                if (!totalCosts.Any(c => IsZero(c)))
+                if (totalCosts.Any(c => !IsZero(c)))
                 {
                     double quantity = account.Quantity.StoredValue;
                     return totalCosts.Select(c => IsZero(c) ? ZeroUnitQuantityObject : new UnitQuantity(this, c / quantity, ViewDependentValueType.Physical)).ToArray();
