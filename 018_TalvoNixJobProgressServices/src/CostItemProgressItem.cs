@@ -620,14 +620,14 @@ namespace TalvoNix.JobProgressServices
         public override UnitQuantity[] GetCurrentBudgetUnitCosts()
         {
             CostItem ci = CostItem;
-            // Unit costs exist only for a nonzero take-off quantity. If any category total is
+            // Unit costs exist only for a nonzero take-off quantity. If every category total is
             // zero, the method returns null for the whole set.
             if ((ci != null) && (!IsZero(ci.TakeOffQuantity)))
             {
                 double[] costs = null;
                 double[] totalCosts = GetCurrentBudgetTotalCosts(ref costs);
 
-                if (!totalCosts.Any(c => IsZero(c)))
+                if (totalCosts.Any(c => !IsZero(c)))
                 {
                     double tokeOfQuantity = ci.TakeOffQuantity.StoredValue;
 
