@@ -81,12 +81,7 @@ namespace TalvoNix.JobProgressServices.GUI
 			// Init would leave each controller event wired twice.
 			RemoveControllerHandlers();
 
-			if(mIsFirstTime)
-			{
-				// Only the first controller passed in is ever stored. On later calls the argument
-				// is ignored and the stored controller is reused.
-				mRecordDialogController = controller;
-			}
+			mRecordDialogController = controller;
 
 			AddHandlers();
 

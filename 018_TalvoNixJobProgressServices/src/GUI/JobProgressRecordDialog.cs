@@ -145,7 +145,7 @@ namespace TalvoNix.JobProgressServices.GUI
       public void Init(RecordDialogController controller)
       {
          // The first call wires everything up. Later calls come from reuse with another controller
-         // and reattach the same handlers to the stored controller.
+         // and move the same handlers from the stored controller to the new one.
          mIsFirstTime = (mRecordDialogController == null);
 
          if (!mIsFirstTime)
@@ -154,6 +154,7 @@ namespace TalvoNix.JobProgressServices.GUI
             mRecordDialogController.BusinessObjectsSet -= HandleBusinessObjectsSet;
             mRecordDialogController.PostValidate -= HandleRecordDialogControllerPostValidate;
             mRecordDialogController.IsRecordDirty2 -= HandleRecordDialogControllerIsRecordDirty2;
+            mRecordDialogController = controller;
          }
          else
          {
