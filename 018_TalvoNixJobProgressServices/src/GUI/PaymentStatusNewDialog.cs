@@ -178,7 +178,10 @@ namespace TalvoNix.JobProgressServices.GUI
 			// This adds the pay item column once with the text editor; the AddGridColumn call
 			// below finds it by field name and only updates its editor, caption and read-only
 			// state.
-			gridItems.AddColumn(gridItems.PrimaryView, COL_PAYITEM_ID, DefaultColumnCaptions.PaymentStatuses_PayItemID, gridItems.TextEditor, true);
+			if (gridItems.PrimaryView.Columns.ColumnByFieldName(COL_PAYITEM_ID) == null)
+			{
+				gridItems.AddColumn(gridItems.PrimaryView, COL_PAYITEM_ID, DefaultColumnCaptions.PaymentStatuses_PayItemID, gridItems.TextEditor, true);
+			}
 		   
 			AddGridColumn(COL_POSITION_CODE, DefaultColumnCaptions.PaymentStatuses_PositionCode, true);
 			AddGridColumn(COL_PAYITEM_ID, DefaultColumnCaptions.PaymentStatuses_PayItemID, true);
@@ -722,7 +725,9 @@ namespace TalvoNix.JobProgressServices.GUI
 			// The editable state of the focused cell is worked out per row, so the
 			// accepted-this-period quantity or revenue column opens for editing only on the rows
 			// where it applies.
-			if (focusedColumn != null && !focusedColumn.ReadOnly)
+			if (focusedColumn != null && (!focusedColumn.ReadOnly
+				|| focusedColumn.FieldName == COL_QTY_ACCEPTED_PERIOD
+				|| focusedColumn.FieldName == COL_REVENUE_ACCEPTED_PERIOD))
 			{
 				object rowObj = gridItems.PrimaryView.GetRow(focusedView.FocusedRowHandle);
 				if (rowObj != null)
