@@ -111,7 +111,7 @@ namespace TalvoNix.JobProgressServices.GUI
 		private bool IsSetAsForecastDriverAllowed(BusinessObjectActionEventArgs e)
 		{
 			// No need to do anything if we don't have a selected column or a datasource
-			if (e.ActualView.FocusedColumn == null || e.ActualView.SelectedRowsCount == 0)
+			if (e.ActualView == null || e.ActualView.FocusedColumn == null || e.ActualView.SelectedRowsCount == 0)
 				return false;
 
 			// Verify the focused column is a "forecast field"
