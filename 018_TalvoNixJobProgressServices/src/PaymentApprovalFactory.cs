@@ -135,7 +135,7 @@ namespace TalvoNix.JobProgressServices
             }
 
             {
-                ArrayList PaymentApprovals = GetBusinessObjects(job);
+                ArrayList PaymentApprovals = (ArrayList)GetBusinessObjects(job).Clone();
                 foreach (PaymentApproval aPaymentApproval in PaymentApprovals)
                 {
                     int found = contactUIDsInExpense.BinarySearch(aPaymentApproval.ContactUID);
