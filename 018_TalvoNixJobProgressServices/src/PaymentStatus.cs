@@ -296,7 +296,7 @@ namespace TalvoNix.JobProgressServices
 				// The stored percent is turned back into QuantityComplete against the forecast
 				// quantity. The getter, however, always derives the percent from QuantityComplete,
 				// not from the stored column.
-				QuantityComplete = PercentComplete * PayItem.OriginalForecastQuantity / 100;
+				QuantityComplete = value * PayItem.OriginalForecastQuantity / 100;
 			}
 		}
 		
@@ -435,7 +435,7 @@ namespace TalvoNix.JobProgressServices
 						{
 							foreach (ProgressItemDetail detail in item.Details)
 							{
-								int divisions = 1 + Math.Min(
+								int divisions = 1 + Math.Max(
 									(detail.PeriodEnd.Subtract(detail.PeriodStart)).Days, 0);
 								for (int i=0; i<divisions; i++)
 									AddValue(percentCompleteByDate, detail.PeriodStart.AddDays(i),
@@ -469,7 +469,7 @@ namespace TalvoNix.JobProgressServices
 							{
 								if (expense.IsBillable)
 								{
-									int divisions = 1 + Math.Min(
+									int divisions = 1 + Math.Max(
 										(detail.PeriodEnd.Subtract(detail.PeriodStart)).Days, 0);
 									for (int i=0; i<divisions; i++)
 										AddValue(expenseByDate, detail.PeriodStart.AddDays(i),
