@@ -27,7 +27,10 @@ namespace TalvoNix.JobProgressServices
 
 		protected internal PaymentStatusDetail(Job job, PaymentStatus approval, PaymentStatusDetailFactory factory) : base(job,factory)
 		{
-			this.PaymentStatusUID = approval.UID;
+			if(approval != null)
+			{
+				this.PaymentStatusUID = approval.UID;
+			}
 		}
 
 		protected internal PaymentStatusDetail(Job job, object[] columnValues, PaymentStatusDetailFactory factory) : base(job, columnValues, factory)
