@@ -651,8 +651,8 @@ namespace TalvoNix.JobProgressServices
         [ViewDependentColumn("TotalProfitRemaining", ViewDependency.ViewCurrency)]
         public double TotalProfitRemaining
         {
-            // This is the actual profit minus the planned profit, passed through GetGoodValue.
-            get { return GetGoodValue(this.TotalProfitActual - this.TotalProfitPlanned); }
+            // This is the planned profit minus the actual profit, passed through GetGoodValue.
+            get { return GetGoodValue(this.TotalProfitPlanned - this.TotalProfitActual); }
         }
 
         #endregion P/L Tabs
