@@ -399,7 +399,7 @@ namespace TalvoNix.JobProgressServices
         public double GetDisplayedTotalProfitRemaining(int index)
         {
             if (index == 0)
-                return GetDisplayedTotalProfitActual(0) - TotalProfitPlanned;
+                return TotalProfitPlanned - GetDisplayedTotalProfitActual(0);
             else
                 return 0;
         }
