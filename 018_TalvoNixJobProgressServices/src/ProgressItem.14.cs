@@ -818,7 +818,7 @@ namespace TalvoNix.JobProgressServices
                 // Each calendar day from the first start to the last productive end is checked. If
                 // no detail is productive, the end date is EmptyDateTime and the loop does not
                 // run.
-                for (DateTime day = firstProductiveDay; (day <= lastProductiveDay); day = day.AddDays(1))
+                for (DateTime day = firstProductiveDay.Date; (day <= lastProductiveDay); day = day.AddDays(1))
                 {
                     Quantity quantity = new Quantity(this);
                     double duration = 0, time = 0, shift = 0;
@@ -829,9 +829,9 @@ namespace TalvoNix.JobProgressServices
                     {
                         ProgressItemDetail detail = (ProgressItemDetail)details[detailIndex];
 
-                        // A detail counts towards every day its period covers, so a multi-day
-                        // detail adds its full hours and quantity to each of those days.
-                        if (detail.PeriodStart <= day && day <= detail.PeriodEnd)
+                        // A detail counts towards the day its period starts on, so a multi-day
+                        // detail adds its hours and quantity only once.
+                        if (detail.PeriodStart.Date == day)
                         {
                             if (IsProductive(detail, true))
                             {
