@@ -814,7 +814,7 @@ namespace TalvoNix.JobProgressServices
                             // Gathers the remaining details with costs or progress from this item
                             // and from descendants under items that cannot record them, leaving
                             // out the copied ones.
-                            PopulateDetails(this, detailsWithCostsByProgressItem, detailsWithProgressByProgressItem, detailsInCopy);
+                            PopulateDetails(this, detailsWithProgressByProgressItem, detailsWithCostsByProgressItem, detailsInCopy);
 
                             if (CanRecordCosts == false && detailsWithCostsByProgressItem.Count > 0)
                             {
@@ -909,7 +909,7 @@ namespace TalvoNix.JobProgressServices
             {
                 foreach (ProgressItem childItem in progressItem.ChildProgressItems)
                 {
-                    PopulateDetails(childItem, detailsWithCostsByProgressItem, detailsWithProgressByProgressItem, detailsToExclude);
+                    PopulateDetails(childItem, detailsWithProgressByProgressItem, detailsWithCostsByProgressItem, detailsToExclude);
                 }
             }
         }
