@@ -1134,12 +1134,12 @@ namespace TalvoNix.JobProgressServices
         }
 
         /// <summary>
-        /// Computed as actual minus planned. That is the reverse order from the cost "remaining"
-        /// figures, which take actual away from planned.
+        /// Computed as planned minus actual, the same order as the cost "remaining" figures,
+        /// which take actual away from planned.
         /// </summary>
         public double TotalProfitRemaining
         {
-            get { return GetGoodValue(TotalProfitActual - TotalProfitPlanned); }
+            get { return GetGoodValue(TotalProfitPlanned - TotalProfitActual); }
         }
 
         public UnitQuantity UnitProfitRemaining
