@@ -1513,10 +1513,10 @@ namespace TalvoNix.JobProgressServices
 				if (expenseSourceUnitCostValue != null && !IsZero(expenseSourceUnitCostValue))
 				{
 					// The source's unit cost is converted to display units, multiplied by the
-					// displayed quantity, and then stored through the source's own conversion so
+					// displayed quantity, and then stored through this expense's own conversion so
 					// unit and currency factors stay consistent.
 					double expenseTotalCostValue = expenseSource.GetDisplayedUnitCostValue(expenseSourceUnitCostValue) * Quantity.DisplayValue;
-					newCostValue = expenseSource.GetStoredTotalCostValue(expenseTotalCostValue);
+					newCostValue = GetStoredTotalCostValue(expenseTotalCostValue);
 				}
 
 				SetCostValue(categoryCost.Index, newCostValue);
