@@ -93,7 +93,7 @@ namespace TalvoNix.JobProgressServices
 					)
 				);
 
-                return true;
+                return false;
             }
 
             return true;
@@ -133,7 +133,7 @@ namespace TalvoNix.JobProgressServices
 					)
 				);
 
-                return true;
+                return false;
             }
 
             return true;
