@@ -190,8 +190,8 @@ namespace TalvoNix.JobProgressServices
 
 			// These flags are true only on items reached from below on this pass, not on the item
 			// that itself started the chain.
-			progressItem.CanChildrenRecordCosts = costsChanged;
-			progressItem.CanChildrenRecordProgress = progressChanged;
+			progressItem.CanChildrenRecordCosts = costsChanged || processedCosts.Contains(progressItem);
+			progressItem.CanChildrenRecordProgress = progressChanged || processedProgress.Contains(progressItem);
 
 			// The climb stops at the root or at a parent that is not a ProgressItem.
 			if(childrenCanRecord && progressItem.Parent is ProgressItem)

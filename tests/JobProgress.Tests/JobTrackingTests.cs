@@ -27,7 +27,7 @@ namespace TalvoNix.Tests
 		private static bool mInitialized;
 
 		/// <summary>The factories the program's start initializes, and cost categories as the system database gives them.</summary>
-		private static void Initialize()
+		internal static void Initialize()
 		{
 			if (mInitialized)
 			{
