@@ -87,11 +87,11 @@ namespace TalvoNix.JobProgressServices
 					if (bo.Factory == costItemFactory)
 					{
 						// Также для строк CBS добавляем родителей вплоть до конца.
-						foreach (CostItem costItem in bo.DeletedArgsList.OfType<BusinessObjectDeletedEventArgs>().Select(args => args.AffectedBusinessObject).OfType<CostItem>().Where(ci => ci.CostItemType != 0 && ci.CostItemType != 1))
+						foreach (CostItem costItem in bo.DeletedArgsList.OfType<BusinessObjectDeletedEventArgs>().Select(args => args.AffectedBusinessObject).OfType<CostItem>().Where(ci => ci.CostItemType != 0))
 						{
 							// The deleted item is recorded once, then every ancestor still in the
-							// job is queued for update so its totals drop the removed child. Types
-							// 0 and 1 are skipped here. Creation skips only type 0.
+							// job is queued for update so its totals drop the removed child. Type
+							// 0 is skipped here, as on creation.
 							for (CostItem currentCostItem = costItem; currentCostItem != null; currentCostItem = costItemFactory.GetCostItem(job, currentCostItem.ParentUID))
 							{
 								jobPriveligesNeedToBeUpdated = true;
