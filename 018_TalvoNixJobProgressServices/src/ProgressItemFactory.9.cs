@@ -266,7 +266,7 @@ namespace TalvoNix.JobProgressServices
 										trackable = null;
 									}
 								}
-								else if (isUsingPhaseCodes)
+								else
 								{
 									// Account by account tracking that is missing an account (expected) or cost by operation that is
 									// missing a cost item (suspect it is highly unlikely)
