@@ -1536,9 +1536,9 @@ namespace TalvoNix.JobProgressServices {
             DecimalPrecision = DecimalPrecision.Three, FieldFormat = FieldFormat.Integer, IsDisplayedInLookUpEdit = false)]
         public double ProductivityForecast {
             get {
-                // For example, 1000 planned hours over 800 forecast gives 1.25. This always
-                // divides by planned hours, even when forecasting by current budget.
-                return GetGoodValue((ManHoursPlanned) / this.ManHoursForecast);
+                // For example, 1000 planned hours over 800 forecast gives 1.25. Current-budget
+                // hours are used instead when forecasting by current budget.
+                return GetGoodValue((ForecastIsCurrentBudget ? CurrentBudgetManHours : ManHoursPlanned) / this.ManHoursForecast);
             }
             set {
                 EditManHoursValue(this.ProductivityForecast, value, PlugForecastDriver.ForecastProductivity);
