@@ -639,9 +639,11 @@ namespace TalvoNix.JobProgressServices
 							entry.Currency = LookUpForeignObject( currencyLookupCommand, entry.Currency );
 							double factor;
 							entry.PlannedUM = LookUpUnitOfMeasure( conn, ( Guid ) rateIndices[ rateIndex++ ], out factor );
-							// Only the planned quantity is scaled here. Budget quantity and unit
-							// cost are taken as stored.
+							// The planned and budget quantities and the budget unit cost are
+							// scaled here, as for cost items.
 							entry.PlannedQuantity /= factor;
+							entry.CurrentBudgetQuantity /= factor;
+							entry.CurrentBudgetUnitCost *= factor;
 							entry.Tag1 = LookUpForeignObject( tagLookupCommand, entry.Tag1 );
 							entry.Tag2 = LookUpForeignObject( tagLookupCommand, entry.Tag2 );
 							entry.Tag3 = LookUpForeignObject( tagLookupCommand, entry.Tag3 );
