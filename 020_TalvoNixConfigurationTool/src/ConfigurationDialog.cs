@@ -625,7 +625,7 @@ namespace TalvoNix.ConfigurationTool
 			}
 			else
 			{
-				long value = Convert.ToInt64(maxMemory);
+				long.TryParse(maxMemory, out long value);
 				if (value > 0)
 				{
 					this.rbCustom.Checked = true;

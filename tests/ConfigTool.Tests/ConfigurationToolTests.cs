@@ -127,6 +127,26 @@ namespace TalvoNix.Tests
             Assert.Equal("-Xmx1024m", (string)java.Attribute("jvmOptions.1"));
         }
 
+        [Fact]
+        public void TheDialogOpensWhenTheStoredJavaMemoryIsBlank()
+        {
+            const string primaveraService = "BID-BUILD Primavera Integration Server";
+            Registry.LocalMachine.CreateSubKey(kServicesKey + @"\" + primaveraService).Close();
+            File.WriteAllText(Path.Combine(mInstallPath, "HDPrimaSrv.exe.config"),
+                @"<configuration><configSections /><jnbridge><dotNetToJavaConfig jvmOptions.1="""" /></jnbridge></configuration>");
+            try
+            {
+                Assert.Contains("tpPrimaveraIntegration", Run("ConfigTool.Tests.exe"));
+            }
+            finally
+            {
+                using (RegistryKey services = Registry.LocalMachine.OpenSubKey(kServicesKey, true))
+                {
+                    services.DeleteSubKeyTree(primaveraService, false);
+                }
+            }
+        }
+
         private void InstallApiServer()
         {
             Registry.LocalMachine.CreateSubKey(kServicesKey + @"\" + kApiService).Close();
