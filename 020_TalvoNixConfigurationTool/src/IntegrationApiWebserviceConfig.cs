@@ -173,6 +173,7 @@ namespace TalvoNix.ConfigurationTool
 						if (SaveConfig()) ConfigurationManager.RefreshSection("system.serviceModel/client");
 					}
 
+					clientSection = (mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection) ?? clientSection;
 					clientSection.Endpoints.Cast<System.ServiceModel.Configuration.ChannelEndpointElement>()
 						.First(ep => ep.Name == mSAPClientEndpointLogMessageName).Address = new Uri(value);
 				}
@@ -211,6 +212,7 @@ namespace TalvoNix.ConfigurationTool
 						if (SaveConfig()) ConfigurationManager.RefreshSection("system.serviceModel/client");
 					}
 
+					clientSection = (mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection) ?? clientSection;
 					clientSection.Endpoints.Cast<System.ServiceModel.Configuration.ChannelEndpointElement>()
 						.First(ep => ep.Name == mSAPClientEndpointLogDisplayName).Address = new Uri(value);
 				}
@@ -249,6 +251,7 @@ namespace TalvoNix.ConfigurationTool
 						if (SaveConfig()) ConfigurationManager.RefreshSection("system.serviceModel/client");
 					}
 
+					clientSection = (mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection) ?? clientSection;
 					clientSection.Endpoints.Cast<System.ServiceModel.Configuration.ChannelEndpointElement>()
 						.First(ep => ep.Name == mSAPClientEndpointAsyncOutUrlName).Address = new Uri(value);
 				}
@@ -287,6 +290,7 @@ namespace TalvoNix.ConfigurationTool
 						if (SaveConfig()) ConfigurationManager.RefreshSection("system.serviceModel/client");
 					}
 
+					clientSection = (mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection) ?? clientSection;
 					clientSection.Endpoints.Cast<System.ServiceModel.Configuration.ChannelEndpointElement>()
 						.First(ep => ep.Name == mSAPClientEndpointSyncOutUrlName).Address = new Uri(value);
 				}
