@@ -644,6 +644,7 @@ namespace TalvoNix.ConfigurationTool
                         if (SaveConfig())
                         {
                             ConfigurationManager.RefreshSection("system.serviceModel/client");
+                            serviceModel = mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection;
                         }
                     }
 
@@ -711,6 +712,7 @@ namespace TalvoNix.ConfigurationTool
                         if (SaveConfig())
                         {
                             ConfigurationManager.RefreshSection("system.serviceModel/client");
+                            serviceModel = mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection;
                         }
                     }
 
@@ -778,6 +780,7 @@ namespace TalvoNix.ConfigurationTool
                         if (SaveConfig())
                         {
                             ConfigurationManager.RefreshSection("system.serviceModel/client");
+                            serviceModel = mConfiguration?.GetSection("system.serviceModel/client") as System.ServiceModel.Configuration.ClientSection;
                         }
                     }
 
