@@ -627,8 +627,8 @@ namespace TalvoNix.ConfigurationTool
 
 
         /// <summary>
-        /// Comma-separated, forward-slash paths of the boot class path candidates found in the API
-        /// lib folder, e.g. "D:/x/api/lib/xalan.jar,D:/x/api/lib/xml-apis.jar". Empty under the
+        /// Semicolon-separated, forward-slash paths of the boot class path candidates found in the API
+        /// lib folder, e.g. "D:/x/api/lib/xalan.jar;D:/x/api/lib/xml-apis.jar". Empty under the
         /// same conditions as GetDefaultClassPath, or when no candidate is present.
         /// </summary>
         public string GetDefaultBootClassPath()
@@ -651,7 +651,7 @@ namespace TalvoNix.ConfigurationTool
                 }
 
                 if (jars.Count > 0)
-                    return string.Join(",", jars.ToArray());
+                    return string.Join(";", jars.ToArray());
             }
 
             return string.Empty;
