@@ -150,6 +150,7 @@ namespace TalvoNix.NetworkServices.Client
 				catch(Exception ex)
 				{
 					LogManager.Log(Level.Critical, ex.ToString());
+					mSendQueue.Dequeue();
 				}
 				finally
 				{
