@@ -53,10 +53,30 @@ namespace TalvoNix.API
                 using (BinaryReader lRespReader = new BinaryReader(lInStream))
                 {
                     int lRespLen = (int)lWebResp.ContentLength;
-                    byte[] lRespBuf = new byte[lRespLen];
-                    int lRecieved = 0;
-                    while (lRecieved < lRespLen)
-                        lRecieved += lRespReader.Read(lRespBuf, lRecieved, (lRespLen - lRecieved));
+                    byte[] lRespBuf;
+                    if (lRespLen < 0)
+                    {
+                        using (MemoryStream lMem = new MemoryStream())
+                        {
+                            byte[] lChunk = new byte[8192];
+                            int lRead;
+                            while ((lRead = lRespReader.Read(lChunk, 0, lChunk.Length)) > 0)
+                                lMem.Write(lChunk, 0, lRead);
+                            lRespBuf = lMem.ToArray();
+                        }
+                    }
+                    else
+                    {
+                        lRespBuf = new byte[lRespLen];
+                        int lRecieved = 0;
+                        while (lRecieved < lRespLen)
+                        {
+                            int lRead = lRespReader.Read(lRespBuf, lRecieved, (lRespLen - lRecieved));
+                            if (lRead == 0)
+                                throw new EndOfStreamException("The API server closed the connection before the whole response was sent.");
+                            lRecieved += lRead;
+                        }
+                    }
 
                     context.Response.ContentType = "text/xml";
                     context.Response.BinaryWrite(lRespBuf);
@@ -68,6 +88,7 @@ namespace TalvoNix.API
             catch (Exception e)
             {
                 WriteLog(e.Message + "\r\n" + e.StackTrace, 999);
+                context.Response.StatusCode = (int)HttpStatusCode.InternalServerError;
             }
         }
 
