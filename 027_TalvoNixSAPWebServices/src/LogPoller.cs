@@ -101,9 +101,11 @@ namespace TalvoNix.SAPWebServices
 
         private void mTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            bool callbackInvoked = false;
             Action actionOnTimeout = () =>
                                      {
                                          mTimer.Dispose();
+                                         callbackInvoked = true;
                                          mCompleteCallback(false, null, mState);
                                      };
 
@@ -126,6 +128,7 @@ namespace TalvoNix.SAPWebServices
                 if (logEntry == null)
                 {
                     mTimer.Dispose();
+                    callbackInvoked = true;
                     mCompleteCallback(false, null, mState);
                     return;
                 }
@@ -134,6 +137,7 @@ namespace TalvoNix.SAPWebServices
                 if (mCompletePredicate(logEntry) || RequestIsBypassed())
                 {
                     mTimer.Dispose();
+                    callbackInvoked = true;
                     mCompleteCallback(true, logEntry, mState);
                     return;
                 }
@@ -146,7 +150,10 @@ namespace TalvoNix.SAPWebServices
                 // the same way as a timeout.
                 string completeMessage = string.Format(Common.LocalizedStrings.LogPollingError, ex.Message + Environment.NewLine + ex.StackTrace, mJobCode, mInterfaceName);
                 EventLogHelper.WriteToLog(completeMessage, EventLogEntryType.Error, 500);
-                actionOnTimeout();
+                if (!callbackInvoked)
+                {
+                    actionOnTimeout();
+                }
             }
         }
     }
