@@ -385,9 +385,12 @@ namespace TalvoNix.ServiceProviders.BidBuild
                             }
                             else
                             {
-                                foreach (ModuleFlags module in modules)
+                                if (modules != null)
                                 {
-                                    checkedFlags |= module;
+                                    foreach (ModuleFlags module in modules)
+                                    {
+                                        checkedFlags |= module;
+                                    }
                                 }
                                 contextManager.RequestService(serviceType, provider, args);
                             }
