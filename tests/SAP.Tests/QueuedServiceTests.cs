@@ -86,6 +86,33 @@ namespace TalvoNix.Tests
         }
 
         /// <summary>
+        /// A batch for a job with no file fails as it opens the job; the host keeps serving and the
+        /// job's next request still runs.
+        /// </summary>
+        [Fact]
+        public void AFailedRequestLeavesTheHostServingTheJobsQueue()
+        {
+            string exe = BuildHost("SapServiceHost.exe", string.Empty);
+            using (var sap = new SapLogServiceStandIn(18441, 18442))
+            using (Process host = Start(exe, null))
+            {
+                Assert.Equal("open", host.StandardOutput.ReadLine());
+                var factory = new ChannelFactory<ISAPIntegrationService>(new BasicHttpBinding(), "http://127.0.0.1:18434/service/");
+                ISAPIntegrationService service = factory.CreateChannel();
+
+                service.SendWbsBudgetAndForecast("J1", false, Metadata("H4"), false, false, Guid.Empty, null);
+                service.SendPayItemsForSalesOrder("J1", "SO1", Metadata("H5"));
+
+                Assert.True(sap.WaitForStatus("H5", "ERROR", 20000));
+                Assert.True(WaitUntil(() => service.GetAllInterfaceQueues().Count == 0, 10000));
+                Assert.False(host.HasExited);
+                factory.Close();
+                host.StandardInput.WriteLine();
+                Assert.True(host.WaitForExit(15000));
+            }
+        }
+
+        /// <summary>
         /// Not queued: the call goes straight to SAP's synchronous WBS deletion, and each message SAP
         /// returns becomes the error of its phase code.
         /// </summary>

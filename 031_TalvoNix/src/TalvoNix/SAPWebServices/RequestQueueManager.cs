@@ -256,7 +256,16 @@ namespace TalvoNix.SAPWebServices
                 }
                 // Runs outside the lock so that long SAP calls do not block enqueueing, bypassing
                 // or snapshots for other jobs.
-                ProcessRequest(request, queue);
+                try
+                {
+                    ProcessRequest(request, queue);
+                }
+                catch (Exception e)
+                {
+                    // One failed request must not stop the rest of the job's queue from draining.
+                    EventLogHelper.WriteToLog(string.Format("Request for {0} failed: {1}", Description(queue.JobCode, request),
+                        EventLogHelper.ExceptionToMessage(e)), System.Diagnostics.EventLogEntryType.Error, 500);
+                }
             }
         }
 
