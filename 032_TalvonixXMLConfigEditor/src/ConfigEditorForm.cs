@@ -116,7 +116,15 @@ namespace Talvonix.XMLConfigEditor
             if ( fd.ShowDialog( this ) == DialogResult.OK )
             {
                 // The tree is cleared only after the new file has been read.
-                mConfigFile = new ConfigFile( fd.FileName );
+                try
+                {
+                    mConfigFile = new ConfigFile( fd.FileName );
+                }
+                catch ( Exception ex )
+                {
+                    MessageBox.Show( ex.Message, "The application encountered and error loading the file." );
+                    return;
+                }
                 mCurrentNode = null;
 
                 this.tvTables.Nodes.Clear();
