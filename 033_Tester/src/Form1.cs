@@ -526,6 +526,11 @@ namespace Tester
             // This file lives inside the tested folder, so while it exists GetFiles below picks it
             // up and it is sent on every cycle. The plain load test deletes it so that only real
             // request files are sent.
+            if (string.IsNullOrEmpty(mRequestDirectory) || mRequestDirectory.Trim().Length == 0)
+            {
+                lblMessages.Text = @"Directory does not exist";
+                return;
+            }
             string abortFilePath = Path.Combine(mRequestDirectory, "_____emptyfile.xml");
             if (IncludeBlankXmlFiles)
             {
