@@ -472,11 +472,21 @@ namespace TalvoNix.API.Server.HDAPITestResponseReceiver
         private static void SendCallback(IAsyncResult ar)
         {
             Socket handler = (Socket)ar.AsyncState;
-            // EndSend throws here if the send failed. It runs on a thread-pool callback outside
-            // any try/catch in this class.
-            handler.EndSend(ar);
-            handler.Shutdown(SocketShutdown.Both);
-            handler.Close();
+            // EndSend throws here if the send failed. It runs on a thread-pool callback, so the
+            // exception is caught here and the socket is closed either way.
+            try
+            {
+                handler.EndSend(ar);
+                handler.Shutdown(SocketShutdown.Both);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+            finally
+            {
+                handler.Close();
+            }
         }
 
         private static string RespondXmlHttp(string url, string xmlIn, string user, string pwd, string domain)
@@ -499,9 +509,9 @@ namespace TalvoNix.API.Server.HDAPITestResponseReceiver
             }
 
             req.ContentType = "text/xml";
-            // ContentLength is set from the character count, which matches the UTF-8 byte count
-            // only for ASCII content.
-            req.ContentLength = xmlIn.Length;
+            // ContentLength is set from the UTF-8 byte count of the request body.
+            byte[] requestBytes = Encoding.UTF8.GetBytes(xmlIn);
+            req.ContentLength = requestBytes.Length;
             req.Method = "POST";
             req.AllowWriteStreamBuffering = true;
             req.Headers[API_REQUEST_HEADER] = API_REQUEST_HEADER;
@@ -509,20 +519,34 @@ namespace TalvoNix.API.Server.HDAPITestResponseReceiver
             if (timeoutMinutes > 0)
                 req.Timeout = timeoutMinutes * 60 * 1000;
 
+            stream = req.GetRequestStream();
+            stream.Write(requestBytes, 0, requestBytes.Length);
+            stream.Close();
+
             // obtain the response
             HttpWebResponse response = (HttpWebResponse)req.GetResponse();
             stream = response.GetResponseStream();
 
             using (BinaryReader reader = new BinaryReader(stream))
             {
-                // The buffer is sized from the response's ContentLength, so the response must
-                // declare a non-negative length.
+                // The buffer is sized from the response's ContentLength; without one (-1, e.g. a
+                // chunked reply) the response is read to its end.
                 int responseContentLength = (int)response.ContentLength;
-                byte[] bytes = new byte[responseContentLength];
-                int pos = 0;
-                while (pos < responseContentLength)
-                    pos += reader.Read(bytes, pos, responseContentLength - pos);
-                xmlOut = Encoding.UTF8.GetString(bytes, 0, pos); //truncate in case over-read
+                if (responseContentLength < 0)
+                    xmlOut = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
+                else
+                {
+                    byte[] bytes = new byte[responseContentLength];
+                    int pos = 0;
+                    while (pos < responseContentLength)
+                    {
+                        int read = reader.Read(bytes, pos, responseContentLength - pos);
+                        if (read == 0)
+                            throw new EndOfStreamException("Connection closed before the response was complete.");
+                        pos += read;
+                    }
+                    xmlOut = Encoding.UTF8.GetString(bytes, 0, pos); //truncate in case over-read
+                }
 
             }
 
