@@ -41,6 +41,54 @@ namespace TalvoNix.Tests
         }
 
         [Fact]
+        public void TcpListenerClosesAConnectionThatEndsInsideTheHeader()
+        {
+            int port = FreePort();
+            var listener = new ApiSocketListener(port);
+            Echo(listener);
+            try
+            {
+                using (var client = new TcpClient("127.0.0.1", port))
+                {
+                    client.Client.ReceiveTimeout = 5000;
+                    client.GetStream().Write(HDAPI.API_REQUEST_SIGNATURE.ToByteArray(), 0, 8);
+                    client.Client.Shutdown(SocketShutdown.Send);
+
+                    Assert.Equal(0, client.GetStream().Read(new byte[HDAPI.HeaderSize], 0, HDAPI.HeaderSize));
+                }
+            }
+            finally
+            {
+                listener.StopListening();
+            }
+        }
+
+        [Fact]
+        public void HttpClientReadsAReplySentWithoutContentLength()
+        {
+            string prefix = "http://127.0.0.1:" + FreePort() + "/";
+            var server = new HttpListener();
+            server.Prefixes.Add(prefix);
+            server.Start();
+            server.BeginGetContext(ar =>
+            {
+                HttpListenerContext context = server.EndGetContext(ar);
+                context.Response.SendChunked = true;
+                byte[] reply = System.Text.Encoding.UTF8.GetBytes("<HD>chunked</HD>");
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                context.Response.Close();
+            }, null);
+            try
+            {
+                Assert.Equal("<HD>chunked</HD>", HDAPI.SendXmlHttp(prefix, "<HD>http</HD>"));
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        [Fact]
         public void HttpListenerAnswersTheHDAPIClient()
         {
             string prefix = "http://127.0.0.1:" + FreePort() + "/";
