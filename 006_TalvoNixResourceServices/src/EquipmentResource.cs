@@ -5,7 +5,6 @@ using TalvoNix.UtilityServices;
 using TalvoNix.JobServices;
 using TalvoNix.SecurityServices;
 using System.Windows.Forms;
-using ExDataType = System.Data.DataTable;
 using TalvoNix.ResourceServices;
 
 namespace TalvoNix.ResourceServices

@@ -20,7 +20,6 @@ using TalvoNix.JobServices;
 using TalvoNix.DataAccess;
 using TalvoNix.UserInterface;
 using TalvoNix.UnitConversionServices;
-using Cnfg = TalvoNix.UtilityServices.Configuration;
 using TalvoNix.UtilityServices.Configuration;
 using BillingRateDriver = TalvoNix.ResourceServices.BillingInfoDrivers;
 

@@ -1,9 +1,3 @@
-using CoIC = TalvoNix.CostItemServices;
-using JS = TalvoNix.JobServices;
-using PIC = TalvoNix.PayItemServices;
-using QSC = TalvoNix.QuoteServices;
-using SSC = TalvoNix.SecurityServices;
-using TSC = TalvoNix.TimesheetServices;
 using TalvoNix.CostItemServices;
 using TalvoNix.JobServices;
 using TalvoNix.JobServices.GUI;
