@@ -344,9 +344,9 @@ namespace TalvoNix.API.Server.HDAPITestResponseReceiver
         {
             //NOTE: when schema validation fails, the message in e points to the last position on the line
             string message = exception.Message;
-            Exception eindent;
-            for (eindent = exception.InnerException; eindent != null; eindent = eindent.InnerException)
-                message += (Environment.NewLine + eindent.Message);
+            Exception inner;
+            for (inner = exception.InnerException; inner != null; inner = inner.InnerException)
+                message += (Environment.NewLine + inner.Message);
 
             int lineNumber = 0;
             int linePosition = 0;
