@@ -743,7 +743,7 @@ namespace TalvoNix.JobProgressServices
 						double manHoursPlanned;
 						double currentBudgetManHours;
 
-						/* Bug 1080 Indeterminable but potentially vast
+						/* Indeterminable but potentially vast
 						 * inaccuracies exist in calculation of %complete, dates, and hours.
 						 */
 						if (progressItem is AccountProgressItem && item is CostItemProgressItem)
@@ -821,7 +821,7 @@ namespace TalvoNix.JobProgressServices
 					// values). Its ManHoursComplete already includes its children.
 					if (progressItem is AccountProgressItem && item is CostItemProgressItem)
 					{
-						// Fix Bug 980 - false account hours due to cost item children
+						// Avoids false account hours due to cost item children
 						manHoursCompleteNode += item.DateFilteredValues.ManHoursCompleteNode;
 						equipHoursCompleteNode += item.DateFilteredValues.EquipHoursCompleteNode;
 					}
@@ -1237,7 +1237,7 @@ namespace TalvoNix.JobProgressServices
 			UnitQuantity forecastManHoursPerUM = null;
 			UnitQuantity forecastEquipHoursPerUM = null;
 
-			// Issue #505 - set quantity remaining anew based on currentbudget versus planned when recalculating forecasts
+			// Sets quantity remaining anew based on currentbudget versus planned when recalculating forecasts
 			var quantityRemaining = job.IsPercentCompleteByCurrentBudget && job.IsOriginalBudgetEstablished ? values.CurrentBudgetQuantityRemaining : values.QuantityRemaining;
 
 			if (forecastMethod.IsPlanned)
@@ -1369,7 +1369,7 @@ namespace TalvoNix.JobProgressServices
 				values.ManHoursForecast = CalculateForecastValue(productiveValues.MH + actualValues.MH, forecastManHoursPerUM, quantityRemaining);
 			}
 
-			// Issue #503 - added forecast variance for man-hours
+			// Forecast variance for man-hours
 			values.ManHoursForecastVariance = GetVariance(progressItem.ManHoursPlanned, values.ManHoursForecast, true);
 			values.ManHoursForecastVariancePercent = GetVariancePercent(values.ManHoursForecastVariance, progressItem.ManHoursPlanned);
 
@@ -1394,7 +1394,7 @@ namespace TalvoNix.JobProgressServices
 				values.EquipHoursForecast = CalculateForecastValue(productiveValues.EH + actualValues.EH, forecastEquipHoursPerUM, quantityRemaining);
 			}
 
-			// Issue #503 - added forecast variance for equipment-hours
+			// Forecast variance for equipment-hours
 			values.EquipHoursForecastVariance = GetVariance(progressItem.EquipHoursPlanned, values.EquipHoursForecast, true);
 			values.EquipHoursForecastVariancePercent = GetVariancePercent(values.EquipHoursForecastVariance, progressItem.EquipHoursPlanned);
 
@@ -1552,7 +1552,7 @@ namespace TalvoNix.JobProgressServices
 				double quantityRemaining = 1 - quantityComplete;
 				double currentBudgetQuantityRemainingForecast = 1;
 
-				// Issue #505 - revise accrued forecast upon change to current budget.
+				// Revises the accrued forecast upon change to current budget.
 				if (progressItem.ForecastMethod.IsCurrentBudget)
 				{
 					// This scales the remaining budget to the planned quantity. For example, 400
