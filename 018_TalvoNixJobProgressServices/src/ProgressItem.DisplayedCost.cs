@@ -1,4 +1,3 @@
-#define vnext
 #pragma warning disable 0618 /* for attribute-based lifecycle */
 
 using System;
