@@ -196,15 +196,16 @@ namespace TalvoNix.NetworkServices.BidBuild.Server
                 finally
                 {
                     if (registered)
-                    lock (mModifiedStates.SyncRoot)
                     {
-                        mModifiedStates.Remove(originalRequestUid);
-                    }
+                        lock (mModifiedStates.SyncRoot)
+                        {
+                            mModifiedStates.Remove(originalRequestUid);
+                        }
 
-                    if (registered)
-                    lock (mAvailableClientUids.SyncRoot)
-                    {
-                        mAvailableClientUids.Remove(originalRequestUid);
+                        lock (mAvailableClientUids.SyncRoot)
+                        {
+                            mAvailableClientUids.Remove(originalRequestUid);
+                        }
                     }
 
                     lock (mCompletedRequestUidsLock)
