@@ -1995,9 +1995,9 @@ namespace TalvoNix.ConfigurationTool
 			}
 			else if ( sender == this.btnOK )
 			{
-				// The validation order is SAP timespan, network ports, API ports, role membership,
-				// then attachment path. The first failure returns and leaves the dialog open with
-				// nothing saved.
+				// The validation order is SAP timespan, network ports, API ports, custom Java memory,
+				// role membership, then attachment path. The first failure returns and leaves the
+				// dialog open with nothing saved.
 				if(!ValidateSapHdServerSettings())
 				{
 					return;
@@ -2009,6 +2009,11 @@ namespace TalvoNix.ConfigurationTool
 				}
 
 				if (!ValidateApiSettings())
+				{
+					return;
+				}
+
+				if ((this.mPrimaConfig?.IsServiceInstalled ?? false) && this.rbCustom.Checked && !ValidateCustomMemoryValue())
 				{
 					return;
 				}

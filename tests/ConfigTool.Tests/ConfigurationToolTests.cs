@@ -147,6 +147,31 @@ namespace TalvoNix.Tests
             }
         }
 
+        [Fact]
+        public void OkRefusesABlankCustomJavaMemoryAndSavesNothing()
+        {
+            const string primaveraService = "BID-BUILD Primavera Integration Server";
+            const string primaConfig = @"<configuration><configSections /><jnbridge><dotNetToJavaConfig jvmOptions.1=""-Xmx1000m"" /></jnbridge></configuration>";
+            Registry.LocalMachine.CreateSubKey(kServicesKey + @"\" + primaveraService).Close();
+            File.WriteAllText(Path.Combine(mInstallPath, "HDPrimaSrv.exe.config"), primaConfig);
+            try
+            {
+                // The stored 1000 MB opens in custom mode; the box is emptied before OK.
+                string output = Run("ConfigTool.Tests.exe", "txtCustomMemoryVal=");
+
+                Assert.Contains("MESSAGE=The value for Java Maximum Memory Custom Value must fit these conditions:", output);
+                Assert.Contains("CLOSED=False", output);
+                Assert.Equal(primaConfig, File.ReadAllText(Path.Combine(mInstallPath, "HDPrimaSrv.exe.config")));
+            }
+            finally
+            {
+                using (RegistryKey services = Registry.LocalMachine.OpenSubKey(kServicesKey, true))
+                {
+                    services.DeleteSubKeyTree(primaveraService, false);
+                }
+            }
+        }
+
         private void InstallApiServer()
         {
             Registry.LocalMachine.CreateSubKey(kServicesKey + @"\" + kApiService).Close();
