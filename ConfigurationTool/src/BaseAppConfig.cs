@@ -236,7 +236,8 @@ namespace TalvoNix.ConfigurationTool
         public bool SetConfigAttribute(string path, string attribute, string value)
         {
             // A missing element is created together with any missing ancestors. False is returned
-            // only when nothing could be created, for example when ConfigXML is null.
+            // only when nothing could be created, for example when ConfigXML is null or a missing
+            // step is not a plain element name.
             XmlElement element = ConfigXML?.SelectSingleNode(path) as XmlElement;
             if (element == null)
             {
@@ -263,20 +264,24 @@ namespace TalvoNix.ConfigurationTool
         /// <summary>
         /// Walks the path one segment at a time from the document root, reusing an existing child
         /// element for each segment and appending a new one otherwise. Each segment is used both as
-        /// an XPath step and as an element name, so only plain element names work here. A leading
-        /// "/" yields an empty first segment, and predicates or attribute steps cannot become
-        /// element names.
+        /// an XPath step and as an element name, so a leading "/" is skipped, and a missing step
+        /// that is no plain element name (a predicate or attribute step) gives null.
         /// </summary>
         private XmlElement CreateNode(string path)
         {
             XmlElement element = null;
             XmlNode position = ConfigXML;
-            string[] levels = path.Split('/');
+            string[] levels = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string level in levels)
             {
                 XmlElement newElement = position?.SelectSingleNode(level) as XmlElement;
                 if (newElement == null)
                 {
+                    if (!XmlReader.IsName(level))
+                    {
+                        return null;
+                    }
+
                     newElement = position?.AppendChild(ConfigXML.CreateElement(level)) as XmlElement;
                 }
 
