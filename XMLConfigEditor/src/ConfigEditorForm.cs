@@ -144,12 +144,13 @@ namespace Talvonix.XMLConfigEditor
         }
 
         /// <summary>
-        /// If no file is loaded, Save does nothing and the application still exits.
+        /// If no file is loaded, Save does nothing and the application still exits. A failed save
+        /// keeps the editor open.
         /// </summary>
         private void btnOK_Click( object sender, EventArgs e )
         {
-            Save();
-            Application.Exit();
+            if ( Save() )
+                Application.Exit();
         }
 
         private void mMenuFileSave_Click( object sender, EventArgs e )
@@ -169,8 +170,14 @@ namespace Talvonix.XMLConfigEditor
             {
                 // The clone is read again from the current file's path. Tree tags still point at
                 // this instance's tables, which hold the edits, and Save copies them across.
+                ConfigFile previous = mConfigFile;
                 mConfigFile = mConfigFile.Clone( fd.FileName );
-                Save();
+                if ( !Save() )
+                {
+                    // The editor stays on the file it had, which the next Save As clones.
+                    mConfigFile = previous;
+                    return;
+                }
 
                 // The root node label follows the new file name.
                 this.tvTables.Nodes[ 0 ].Text = mConfigFile.FileName;
@@ -307,17 +314,26 @@ namespace Talvonix.XMLConfigEditor
 
         #region Util - Xml File Modifiers
 
-        private void Save()
+        private bool Save()
         {
             if ( mConfigFile == null || tvTables.Nodes.Count == 0 )
-                return;
+                return true;
 
             // Pending grid edits must reach the table before the rows are copied below.
             if ( ( mCurrentNode != null ) && ( mCurrentNode.Tag != null ) )
                 WriteCurrentNodeInfo();
 
             RecurseTreeNodesSave( tvTables.Nodes[ 0 ] );
-            mConfigFile.WriteXML();
+            try
+            {
+                mConfigFile.WriteXML();
+            }
+            catch ( Exception ex )
+            {
+                MessageBox.Show( ex.Message, "The application encountered an error saving the file." );
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

@@ -62,12 +62,8 @@ namespace Talvonix.XMLConfigEditor
 
         public void WriteXML()
         {
-            try
-            {
-                // Callers are never told whether the write failed.
-                mDataSet.WriteXml( mFullFileName );
-            }
-            catch { }   // two or more assemblies might try to save...just forget errors here.
+            // A failed write throws, so the caller can report it.
+            mDataSet.WriteXml( mFullFileName );
         }
     }
 }

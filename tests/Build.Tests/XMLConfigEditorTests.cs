@@ -20,5 +20,20 @@ namespace TalvoNix.Tests
             Assert.Equal("8100", reloaded.Tables["setting"].Rows[0]["value"]);
             Assert.Equal("localhost", reloaded.Tables["setting"].Rows[1]["value"]);
         }
+
+        [Fact]
+        public void ConfigFileSaveFailsWhenItsFolderIsGone()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, "settings.xml");
+            File.WriteAllText(path, "<config><setting key=\"port\" value=\"8007\"/></config>");
+
+            var file = new ConfigFile(path);
+            file.Tables["setting"].Rows[0]["value"] = "8100";
+            Directory.Delete(folder, true);
+
+            Assert.ThrowsAny<IOException>(() => file.WriteXML());
+        }
     }
 }
