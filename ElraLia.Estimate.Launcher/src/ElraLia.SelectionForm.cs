@@ -81,7 +81,11 @@ namespace ElraLia.Estimate.Launcher
 				if (cbPluginOnCenter.Checked) { mSelections.Add(InstallSelections.OnCenter); }
 				if (cbPluginRichardson.Checked) { mSelections.Add(InstallSelections.Richardson); }
 				if (cbPluginRSMeans.Checked) { mSelections.Add(InstallSelections.RSMeans); }
+				if (cbPrimavera.Checked) { mSelections.Add(InstallSelections.Primavera); }
 				if (cbAPIService.Checked) { mSelections.Add(InstallSelections.APIService); }
+				if (cbAPIHandler.Checked) { mSelections.Add(InstallSelections.APIHandler); }
+				if (cbAPIWebServices.Checked) { mSelections.Add(InstallSelections.APIWebServices); }
+				if (cbSOAIntegration.Checked) { mSelections.Add(InstallSelections.SOAIntegration); }
 				if (cbDataProviderService.Checked) { mSelections.Add(InstallSelections.DataProviderService); }
 				if (cbSAPIntegration.Checked) { mSelections.Add(InstallSelections.SAPIntegration); }
 				if (cbTimesheetCollector.Checked) { mSelections.Add(InstallSelections.TimesheetCollector); }

@@ -31,6 +31,25 @@ namespace TalvoNix.Tests
         }
 
         [Fact]
+        public void BeginInstallationListsThePrimaveraApiAndSoaComponents()
+        {
+            using (var form = new SelectionForm(null, null))
+            {
+                form.Show();
+                var begin = (Button)form.Controls.Find("btnBeginInstall", true).Single();
+                foreach (var name in new[] { "cbSOAIntegration", "cbAPIWebServices", "cbAPIHandler", "cbPrimavera" })
+                {
+                    ((CheckBox)form.Controls.Find(name, true).Single()).Checked = true;
+                }
+
+                begin.PerformClick();
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(new[] { "Primavera", "APIHandler", "APIWebServices", "SOAIntegration" }, form.Selections.Select(s => s.ToString()).ToArray());
+            }
+        }
+
+        [Fact]
         public void ContactFormLinksToTheWebSiteAndSupportAddress()
         {
             using (var form = new ContactForm())
