@@ -341,8 +341,9 @@ namespace Tester
                  || (rbTcp.Checked && !string.IsNullOrEmpty(GetHost()) && GetPort() >= 0)
                  || (rbCustom.Checked && !string.IsNullOrEmpty(lblUri.Text) && Uri.IsWellFormedUriString(lblUri.Text, UriKind.RelativeOrAbsolute)));
             // The two run buttons are kept mutually exclusive: enabling the single-file run
-            // disables the load test, and UpdateLoadRunnability does the reverse.
-            btnLoadTest.Enabled = !btnRunSingleFile.Enabled;
+            // disables the load test, and UpdateLoadRunnability does the reverse. The load test
+            // also needs an existing request folder.
+            btnLoadTest.Enabled = !btnRunSingleFile.Enabled && !string.IsNullOrEmpty(mRequestDirectory) && Directory.Exists(mRequestDirectory);
         }
 
         private void UpdateLoadRunnability()
@@ -501,6 +502,7 @@ namespace Tester
         private void txtRequestDirectory_TextChanged(object sender, EventArgs e)
         {
             mRequestDirectory = txtRequestDirectory.Text;
+            UpdateRunnability();
         }
 
         private void btnLoadTest_Click(object sender, EventArgs e)

@@ -145,6 +145,36 @@ namespace TalvoNix.Tests
         }
 
         [Fact]
+        public void TesterLoadTestNeedsAnExistingDirectory()
+        {
+            string directory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            try
+            {
+                OnUiThread(() =>
+                {
+                    using (Tester.Form1 form = new Tester.Form1())
+                    {
+                        Button loadTest = Member<Button>(form, "btnLoadTest");
+                        Member<RadioButton>(form, "rbTcp").Checked = true;
+                        Member<TextBox>(form, "txtPort").Text = "65536";
+                        Assert.False(Member<Button>(form, "btnRunSingleFile").Enabled);
+                        Assert.False(loadTest.Enabled);
+
+                        Member<TextBox>(form, "txtRequestDirectory").Text = directory;
+                        Assert.True(loadTest.Enabled);
+
+                        Member<TextBox>(form, "txtRequestDirectory").Text = Path.Combine(directory, "missing");
+                        Assert.False(loadTest.Enabled);
+                    }
+                });
+            }
+            finally
+            {
+                Directory.Delete(directory, true);
+            }
+        }
+
+        [Fact]
         public void ResponseXmlBuilderListsOnlyNonBlankErrorsAsXmlSafeText()
         {
             string xml = ResponseXmlBuilder.ToUTF8(new List<string> { "bad <Jobs> \u0001element", "", null }, new List<string>());
