@@ -60,16 +60,27 @@ namespace TalvoNix.x86Services.Client
             }
 
             // Single instance with a 0,0 buffer size, and the ACL grants access only to the
-            // current user, so only a process running as this user can connect.
-            mServerPipe = new NamedPipeServerStream(mPipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, pipeSecurity);
+            // current user, so only a process running as this user can connect. Asynchronous, so
+            // that the wait for the server can be given up when the server exits.
+            mServerPipe = new NamedPipeServerStream(mPipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, pipeSecurity);
             mWriter = new BinaryWriter(mServerPipe);
             mReader = new BinaryReader(mServerPipe);
 
             mServerProcess = System.Diagnostics.Process.Start(psi);
 
-            // The server process is started before this blocking wait because it is the only
-            // client that will connect; if it fails to start, the constructor never returns.
-            mServerPipe.WaitForConnection();
+            // The server process is started before this wait because it is the only client that
+            // will connect; when it exits without connecting, the session is released and throws.
+            var connecting = mServerPipe.BeginWaitForConnection(null, null);
+            while (!connecting.AsyncWaitHandle.WaitOne(100))
+            {
+                if (mServerProcess.HasExited)
+                {
+                    var message = string.Format("{0} exited with code {1} before connecting.", serverLocation, mServerProcess.ExitCode);
+                    Dispose();
+                    throw new InvalidOperationException(message);
+                }
+            }
+            mServerPipe.EndWaitForConnection(connecting);
         }
 
         /// <inheritdoc />
