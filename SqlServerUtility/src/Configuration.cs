@@ -20,6 +20,7 @@ namespace SqlServerUtility
         private string mDbUser;
         private string mDbPassword;
         private bool mIsWindowsAuthentication;
+        private string mBBUserPassword = "bidbuilduser";
         private SqlServerConfig mSqlServerConfig = null;
         public SqlServerConfig SqlServerConfig
         {
@@ -90,6 +91,7 @@ namespace SqlServerUtility
 
                 mDbName = (string) GetSetting(xmlDocument, "Application", "DBInstanceName", "HDBid");
                 mDbHost = (string) GetSetting(xmlDocument, "Application", "DBHost", "(local)");
+                mBBUserPassword = (string) GetSetting(xmlDocument, "Application", "DatabasePassword", mBBUserPassword);
             }
             catch { }
         }
@@ -132,6 +134,15 @@ namespace SqlServerUtility
         public string DatabaseHost
         {
             get { return mDbHost; }
+        }
+
+        /// <summary>
+        /// The password CreateBBUser gives the bidbuilduser login: the settings file's
+        /// DatabasePassword, the one the product's servers connect with, or "bidbuilduser".
+        /// </summary>
+        public string BBUserPassword
+        {
+            get { return mBBUserPassword; }
         }
 
         /// <summary>

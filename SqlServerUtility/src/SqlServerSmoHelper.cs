@@ -149,8 +149,9 @@ namespace SqlServerUtility
         }
 
         /// <summary>
-        /// Any existing login of this name is dropped and recreated, so it always ends up with this
-        /// password and sysadmin rights. A connect failure throws before the try block.
+        /// Any existing login of this name is dropped and recreated, so it always ends up with
+        /// Configuration's BBUserPassword and sysadmin rights. A connect failure throws before the
+        /// try block.
         /// </summary>
         public static bool CreateBBUser(SqlServerConfig config)
         {
@@ -181,7 +182,7 @@ namespace SqlServerUtility
                 // Turns off the password policy for this login before it is created.
                 user.PasswordPolicyEnforced = false;
                 user.LoginType = LoginType.SqlLogin;
-                user.Create("bidbuilduser");
+                user.Create(Configuration.Instance.BBUserPassword);
                 user.AddToRole("sysadmin");
                 user.Alter();
                 bResult = true;
