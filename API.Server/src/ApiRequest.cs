@@ -385,7 +385,7 @@ namespace TalvoNix.API.Server
                         {
                             // The Uri constructor throws on relative or malformed text. The catch
                             // below turns that into an invalid-receiver error.
-                            returnUri = new Uri(reader.ReadInnerXml());
+                            returnUri = new Uri(reader.ReadElementContentAsString());
                             this.HasValidResponseReceiver = true;
                             break;
                         }

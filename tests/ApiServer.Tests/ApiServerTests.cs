@@ -262,6 +262,31 @@ namespace TalvoNix.Tests
 			}
 		}
 
+		/// <summary>A ReturnURI whose query joins its parameters with an escaped ampersand.</summary>
+		[Fact]
+		public void AsyncResponse_GoesToTheReturnURIWithItsQueryUnescaped()
+		{
+			using (var receiver = new HttpListener())
+			using (var received = new ManualResetEventSlim())
+			{
+				receiver.Prefixes.Add("http://127.0.0.1:18809/callback/");
+				receiver.Start();
+				string query = null;
+				receiver.BeginGetContext(ar =>
+				{
+					HttpListenerContext context = receiver.EndGetContext(ar);
+					query = context.Request.Url.Query;
+					context.Response.Close();
+					received.Set();
+				}, null);
+
+				SendHttp(Request(Guid.NewGuid(), "<AsyncCall/><ReturnURI>http://127.0.0.1:18809/callback/?job=J1&amp;part=2</ReturnURI>", "<Jobs/>"));
+
+				Assert.True(received.Wait(20000), "no response at the ReturnURI");
+				Assert.Equal("?job=J1&part=2", query);
+			}
+		}
+
 		[Fact]
 		public void GetRequestStatus_AndGetSavedResponse_AreAnsweredFromTheDatabase()
 		{
