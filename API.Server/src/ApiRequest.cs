@@ -243,9 +243,9 @@ namespace TalvoNix.API.Server
                 DocumentData.Load(rootedSettings);
                 using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(settingsXml)))
                 {
-                    // ReadOuterXml and ReadInnerXml in the cases below move the reader past the
-                    // current element onto the next node, so those cases go round without another
-                    // Read.
+                    // ReadOuterXml, ReadInnerXml and ReadElementContentAsString in the cases below
+                    // move the reader past the current element onto the next node, so those cases
+                    // go round without another Read.
                     reader.Read();
                     while (!reader.EOF)
                     {
@@ -279,10 +279,10 @@ namespace TalvoNix.API.Server
                                 this.SetReturnUri(returnURI);
                                 continue;
                             case "Username":
-                                this.SetUserName(reader.ReadInnerXml());
+                                this.SetUserName(reader.ReadElementContentAsString());
                                 continue;
                             case "Password":
-                                this.SetPassword(reader.ReadInnerXml());
+                                this.SetPassword(reader.ReadElementContentAsString());
                                 continue;
                             default:
                                 break;

@@ -287,6 +287,34 @@ namespace TalvoNix.Tests
 			}
 		}
 
+		/// <summary>Username and Password of the settings, written with escaped ampersand and less-than.</summary>
+		[Fact]
+		public void AsyncResponse_SignsInAtTheReturnURIWithTheUnescapedUsernameAndPassword()
+		{
+			using (var receiver = new HttpListener())
+			using (var received = new ManualResetEventSlim())
+			{
+				receiver.Prefixes.Add("http://127.0.0.1:18810/");
+				receiver.AuthenticationSchemes = AuthenticationSchemes.Basic;
+				receiver.Start();
+				HttpListenerBasicIdentity identity = null;
+				receiver.BeginGetContext(ar =>
+				{
+					HttpListenerContext context = receiver.EndGetContext(ar);
+					identity = context.User.Identity as HttpListenerBasicIdentity;
+					context.Response.Close();
+					received.Set();
+				}, null);
+
+				SendHttp(Request(Guid.NewGuid(), "<AsyncCall/><ReturnURI>http://127.0.0.1:18810/</ReturnURI>" +
+					"<Username>R&amp;D</Username><Password>a&lt;b&amp;c</Password>", "<Jobs/>"));
+
+				Assert.True(received.Wait(20000), "no response at the ReturnURI");
+				Assert.EndsWith("\\R&D", identity.Name);
+				Assert.Equal("a<b&c", identity.Password);
+			}
+		}
+
 		[Fact]
 		public void GetRequestStatus_AndGetSavedResponse_AreAnsweredFromTheDatabase()
 		{
