@@ -572,8 +572,8 @@ namespace TalvoNix.API.Server.HDAPITestResponseReceiver
                 settingName = "httpPort";
             }
 
-            // A setting that is present but unparsable or outside 0–65535 falls back to the
-            // default port. A setting that is absent returns 0.
+            // A setting that is absent, or present but unparsable or outside 0–65535, falls
+            // back to the default port.
             if (ConfigurationManager.AppSettings[settingName] != null)
             {
                 settingValue = ConfigurationManager.AppSettings[settingName];
@@ -593,10 +593,7 @@ namespace TalvoNix.API.Server.HDAPITestResponseReceiver
                     return TCP_PORT_DEFAULT; // return default
                 }
             }
-            // In this path, 0 is passed straight to the listener constructors by Start.
-            return 0; // If we're here, then there's no setting in the config file for this; so we can't return anything
-            // It may be necessary to throw an exception, but for now we're just going to return 0,
-            // which will likely cause an exception in any case
+            return protocol == Protocol.Socket ? TCP_PORT_DEFAULT : HTTP_PORT_DEFAULT; // no setting in the config file for this
         }
 
         #region "Event handler code"

@@ -75,6 +75,37 @@ namespace TalvoNix.Tests
             }
         }
 
+        private static void StartReceiver() { sReceiver.GetMethod("Start").Invoke(null, null); }
+        private static void StopReceiver() { sReceiver.GetMethod("Stop").Invoke(null, null); }
+
+        /// <summary>Runs the receiver in a domain whose config file has no httpPort and tcpPort settings.</summary>
+        [Fact]
+        public void ResponseReceiverWithoutPortSettingsListensOnItsDefaultPorts()
+        {
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings/></configuration>");
+            AppDomain domain = AppDomain.CreateDomain("receiver", null,
+                new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(StartReceiver);
+                try
+                {
+                    AssertAcknowledgement(Within(() => HDAPI.SendXmlHttp("http://127.0.0.1:8030/", "<HD/>", null, null, null, 10000)));
+                    AssertAcknowledgement(Within(() => HDAPI.SendXMLTcp("127.0.0.1", 8031, "<HD/>")));
+                }
+                finally
+                {
+                    domain.DoCallBack(StopReceiver);
+                }
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
         [Fact]
         public void TesterRunSendsTheRequestFileOverHttpAndTcpAndShowsTheReply()
         {
