@@ -376,23 +376,6 @@ namespace TalvoNix.JobProgressServices
 						}
 					}
 
-					// Man and equipment hours roll up from children even when this item has its
-					// own progress. Cost-item children under an account add only their node hours,
-					// which come from their own details.
-					foreach (ProgressItem progressItem in ChildrenWithManHoursRecorded.OfType<ProgressItem>().ToList())
-					{
-						if (this is AccountProgressItem && progressItem is CostItemProgressItem)
-						{
-							manHoursComplete += progressItem.ManHoursCompleteNode;
-							equipHoursComplete += progressItem.EquipHoursCompleteNode;
-						}
-						else
-						{
-							manHoursComplete += progressItem.ManHoursComplete;
-							equipHoursComplete += progressItem.EquipHoursComplete;
-						}
-					}
-
 					if (!hasProgressRecorded)
 					{
 						// The percent is converted back to a quantity on this item's plan. For
@@ -407,6 +390,23 @@ namespace TalvoNix.JobProgressServices
 						AddCosts(ref commitedTotalCosts, childrenWithCostsRecorded.OfType<ProgressItem>(), item => item.mActualTotalCosts);
 						AddCosts(ref changeOrderTotalCosts, childrenWithCostsRecorded.OfType<ProgressItem>(), item => item.mIgnoreAccrualTotalCosts);
 						AddCosts(ref ignoreAccrualTotalCosts, childrenWithCostsRecorded.OfType<ProgressItem>(), item => item.mActualTotalCostsRange);
+					}
+				}
+
+				// Man and equipment hours roll up from children even when this item has its
+				// own progress and costs. Cost-item children under an account add only their
+				// node hours, which come from their own details.
+				foreach (ProgressItem progressItem in ChildrenWithManHoursRecorded.OfType<ProgressItem>().ToList())
+				{
+					if (this is AccountProgressItem && progressItem is CostItemProgressItem)
+					{
+						manHoursComplete += progressItem.ManHoursCompleteNode;
+						equipHoursComplete += progressItem.EquipHoursCompleteNode;
+					}
+					else
+					{
+						manHoursComplete += progressItem.ManHoursComplete;
+						equipHoursComplete += progressItem.EquipHoursComplete;
 					}
 				}
 

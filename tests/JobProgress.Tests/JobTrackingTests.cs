@@ -161,6 +161,29 @@ namespace TalvoNix.Tests
 			reopened.Close();
 		}
 
+		/// <summary>A progress entry with an expense of that cost, made on the business-object thread as the program makes it.</summary>
+		private static void EnterProgressWithCost(Job job, ProgressItem item, double quantity, double manHours, double cost)
+		{
+			ProgressItemDetail detail = ProgressItemDetailFactory.GetFactory().CreateProgressItemDetail(job, item, ProgressItemDetail.DetailTypes.Direct);
+			detail.QuantityCompletePeriod = new Quantity(detail, quantity);
+			detail.ManHours = manHours;
+			ProgressItemDetailExpense expense = ProgressItemDetailExpenseFactory.GetFactory().CreateProgressItemDetailExpense(job, detail, "Ad-hoc");
+			expense.SetCostAmount(CostCategoryManager.GetCostCategory("Undefined Labor").Index, cost, false);
+		}
+
+		[Fact]
+		public void JobTotal_WithItsOwnProgressAndCosts_StillAddsItsItemsManHours()
+		{
+			ProgressItem[] items = CreateTrackedJobWithProgress("TOTALOWN");
+			Job job = items[0].JobAttachedTo;
+			BusinessObjectFactory.RequestWork(new[] { job }, typeof(JobTrackingTests), "EnterProgressWithCost", true, job, items[0], 10.0, 5.0, 100.0);
+
+			Assert.True(items[0].HasProgressRecorded);
+			Assert.True(items[0].HasCostsRecorded);
+			Assert.Equal(55.0, items[0].ManHoursComplete);
+			job.Close();
+		}
+
 		[Fact]
 		public void CostItemLegs_WbsCodesAndAsBuiltChoices()
 		{
