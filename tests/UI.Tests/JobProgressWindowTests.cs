@@ -77,6 +77,51 @@ namespace TalvoNix.Tests
 			job.Close();
 		}
 
+		/// <summary>
+		/// SetRangeOption on the Accounts tab of a job tracked by account whose file also holds an account,
+		/// answering No to the change of forecast method: only the account's item takes the Interval option.
+		/// </summary>
+		[Fact]
+		public void JobProgressRegister_SetRangeOptionOnTheAccountsTab_KeepingTheMethods_ChangesOnlyTheAccountsItems()
+		{
+			DataTable costItems = UIFixture.NewJobWithCostItems("UIRangeOption", 100.0, 20.0);
+			DataSet data = costItems.DataSet;
+			if (data.Tables.Contains("Accounts"))
+			{
+				data.Tables.Remove("Accounts");
+			}
+			DataTable accounts = data.Tables.Add("Accounts");
+			accounts.Columns.Add("UID", typeof(Guid));
+			accounts.Columns.Add("UnitOfMeasureUID", typeof(Guid));
+			accounts.Columns.Add("CurrencyUID", typeof(Guid));
+			accounts.Columns.Add("Code", typeof(string));
+			accounts.Rows.Add(Guid.NewGuid(), costItems.Rows[0]["UnitOfMeasureUID"], data.Tables["Currencies"].Rows[0]["UID"], "100");
+			DataAccessManager.SaveDataSet(data);
+			Job job = Job.LoadJob("UIRangeOption");
+			job.IsTrackingByAccount = true;
+			UIFixture.ActivateJobTracking(job);
+			JobProgressRegisterDialog register = (JobProgressRegisterDialog)DialogManager.Instance.ShowRegisterDialog(job, ProgressItemFactory.GetFactory());
+			List<string> messages = new List<string>();
+
+			UiDriver.Run(() => ChooseAction(register, "SetRangeOption"), form =>
+			{
+				if (!(form is ForecastAverageRangeOptionDialog))
+				{
+					return false;
+				}
+				UiDriver.Get<RadioButton>(form, "rbInterval").Checked = true;
+				UiDriver.Click(form, "btnOK");
+				return true;
+			}, UiDriver.AnswerMessageBox(messages, DialogResult.No));
+
+			ProgressItem[] items = ProgressItemFactory.GetFactory().GetBusinessObjects(job).Cast<ProgressItem>().ToArray();
+			Assert.Equal((int)ProgressItem.ForecastAverageRangeOptions.Interval, items.OfType<AccountProgressItem>().Single().ForecastAverageRangeOption);
+			Assert.Equal(3, items.OfType<CostItemProgressItem>().Count());
+			Assert.All(items.OfType<CostItemProgressItem>(), pi => Assert.Equal((int)ProgressItem.ForecastAverageRangeOptions.None, pi.ForecastAverageRangeOption));
+			register.Close();
+			job.Close();
+		}
+
 		[Fact]
 		public void JobProgressRegister_EditPlugForecastSelected_OpensItsPlugForecast_WhoseDriverCaretsToggle()
 		{

@@ -617,9 +617,12 @@ namespace TalvoNix.JobProgressServices.GUI
 						if (changeForecastMethod)
 						{
 							// Only when the method changes to the average method are invalid items
-							// dropped. Otherwise every item passed in is used, including items of
-							// the other type when the full job list was loaded.
+							// dropped. Otherwise every item of the current tab's type is used.
 							allProgressItems = new ArrayList(CheckForecastMethodValidity(progressItems, ForecastMethodFactory.GetFactory().GetAverageForecastMethod(mJob)).Where(e => string.IsNullOrEmpty(e.Value)).Select(e => e.Key).OrderBy(pi => pi.HiddenSort).ToArray());
+						}
+						else
+						{
+							allProgressItems = new ArrayList(progressItems);
 						}
 						if (allProgressItems.Count>0)
 						{
