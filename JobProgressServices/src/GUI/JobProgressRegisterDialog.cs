@@ -427,8 +427,8 @@ namespace TalvoNix.JobProgressServices.GUI
 		private void DownloadTimesheets(object sender, System.EventArgs e)
 		{
 			// RequestTaskLock returns the user who already holds the lock, or null when the lock
-			// was granted. The finally block always unlocks the task, including on the early
-			// return when the lock was not granted.
+			// was granted. The finally block unlocks the task only when this call was granted it,
+			// so the early return leaves another user's lock in place.
 			string currentUser = BusinessObjectFactory.RequestTaskLock("DownloadTimesheets" + mJob.Code);
 			try
 			{
@@ -470,7 +470,10 @@ namespace TalvoNix.JobProgressServices.GUI
 			}
 			finally
 			{
-				BusinessObjectFactory.UnlockTask("DownloadTimesheets" + mJob.Code);
+				if (currentUser == null)
+				{
+					BusinessObjectFactory.UnlockTask("DownloadTimesheets" + mJob.Code);
+				}
 			}
 		}
 
