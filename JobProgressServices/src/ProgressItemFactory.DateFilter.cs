@@ -111,25 +111,16 @@ namespace TalvoNix.JobProgressServices
 								{
 									int j = i + 1;
 									// Drops following rows on the same leg as an item with
-									// recorded progress, so they are added again only in the
-									// second pass below. The loop condition requires one of the
+									// recorded progress, so they keep the percent it gave them in
+									// both passes. The loop condition requires one of the
 									// pair to be a cost-item row; two account rows on the same leg
 									// are both kept here.
 									while (j < progressItems.Count && (progressItem is CostItemProgressItem || progressItems[j] is CostItemProgressItem) && progressItem.IsSameLeg((ProgressItem) progressItems[j]))
 									{
 										progressItems.RemoveAt(j);
-										// Each removal shifts later rows down, so i is moved back
-										// to keep pointing at the current row; j stays fixed
-										// because the next candidate slides into position j.
-										--i;
-									}
-
-									// After removals i can drop below zero, which would make the
-									// next i++ revisit index zero or leave the loop in an
-									// inconsistent state, so the pass ends here.
-									if (i < 0)
-									{
-										break;
+										// Each removal shifts only the rows after i down, so i
+										// still points at the current row; j stays fixed because
+										// the next candidate slides into position j.
 									}
 								}
 							}
