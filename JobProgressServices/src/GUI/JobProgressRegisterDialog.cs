@@ -427,8 +427,8 @@ namespace TalvoNix.JobProgressServices.GUI
 		private void DownloadTimesheets(object sender, System.EventArgs e)
 		{
 			// RequestTaskLock returns the user who already holds the lock, or null when the lock
-			// was granted. The finally block always unlocks the task, including on the early
-			// return when the lock was not granted.
+			// was granted. The finally block unlocks the task only when this call was granted it,
+			// so the early return leaves another user's lock in place.
 			string currentUser = BusinessObjectFactory.RequestTaskLock("DownloadTimesheets" + mJob.Code);
 			try
 			{
@@ -470,7 +470,10 @@ namespace TalvoNix.JobProgressServices.GUI
 			}
 			finally
 			{
-				BusinessObjectFactory.UnlockTask("DownloadTimesheets" + mJob.Code);
+				if (currentUser == null)
+				{
+					BusinessObjectFactory.UnlockTask("DownloadTimesheets" + mJob.Code);
+				}
 			}
 		}
 
@@ -617,9 +620,12 @@ namespace TalvoNix.JobProgressServices.GUI
 						if (changeForecastMethod)
 						{
 							// Only when the method changes to the average method are invalid items
-							// dropped. Otherwise every item passed in is used, including items of
-							// the other type when the full job list was loaded.
+							// dropped. Otherwise every item of the current tab's type is used.
 							allProgressItems = new ArrayList(CheckForecastMethodValidity(progressItems, ForecastMethodFactory.GetFactory().GetAverageForecastMethod(mJob)).Where(e => string.IsNullOrEmpty(e.Value)).Select(e => e.Key).OrderBy(pi => pi.HiddenSort).ToArray());
+						}
+						else
+						{
+							allProgressItems = new ArrayList(progressItems);
 						}
 						if (allProgressItems.Count>0)
 						{
