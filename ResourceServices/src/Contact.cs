@@ -55,11 +55,11 @@ namespace TalvoNix.ResourceServices
 		//********************************************************************************************
 		public override BusinessObject GetLikeInstance( Job job, BusinessObject parent )
 		{
+			if ( mJob == job ) return this;
+
 			// Between two library jobs there is no counterpart, so null is returned rather than
 			// matching contacts across libraries.
 			if ( mJob.IsLibraryJob && job.IsLibraryJob ) return null;
-
-			if ( mJob == job ) return this;
 
 			// In other jobs the match goes through OutlookEntryID, which holds the library
 			// contact's UID in copies made from the library.

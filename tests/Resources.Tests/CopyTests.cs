@@ -34,6 +34,18 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void LibraryContactIsItsOwnLikeInstanceInTheLibraryJob()
+		{
+			ResourceFixture.Initialize();
+			Job library = MainInterface.Startup.OpenLibraryJob();
+			Contact contact = (Contact)BusinessObjectFactory.RequestWork(new[] { library }, ContactFactory.GetFactory(), "CreateDefaultBusinessObject", true, library);
+
+			BusinessObject like = (BusinessObject)BusinessObjectFactory.RequestWork(new[] { library }, contact, "GetLikeInstance", true, library, null);
+
+			Assert.Same(contact, like);
+		}
+
+		[Fact]
 		public void WorkersCompOverrideCopiedIntoAJobWithOtherAreasKeepsEachAreasRate()
 		{
 			Job source = ResourceFixture.CreateJob();
