@@ -51,6 +51,13 @@ namespace TalvoNix.ResourceServices
 			return (cell.IsEmpty() ? string.Empty : cell.GetFormattedString());
 		}
 
+		/// <summary>The last row of the column that holds a value; 0 when the column has none.</summary>
+		public int GetLastRow(int column)
+		{
+			IXLCell cell = mCurrentWorksheet.Sheet.Column(column).LastCellUsed(XLCellsUsedOptions.Contents);
+			return (cell == null ? 0 : cell.Address.RowNumber);
+		}
+
 		/// <summary>
 		/// The cell's date; DateTime.MinValue for an empty cell; any other value as it is.
 		/// </summary>

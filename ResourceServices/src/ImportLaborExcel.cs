@@ -374,6 +374,7 @@ namespace TalvoNix.ResourceServices
                                                 // adjust the value according to different labor rate templates.
             int RowIndx = ROW_FIRST_CONTENT;
 			int columnIndx = COLUMN_CODE;
+			int lastRow = excel.GetLastRow( columnIndx );
 
             // delaration.
             string nextValue, codeValue;
@@ -382,14 +383,14 @@ namespace TalvoNix.ResourceServices
 			do
 			{
                 // Scans down column 3 from row 38 until a cell holds exactly "ID"; a sheet without
-                // it keeps this loop running.
+                // it is scanned to its last value in the column and gives no records.
                 nextValue = excel.GetValue( RowIndx++, columnIndx).Trim();
                 codeValue = nextValue;
 			}
-			while( !nextValue.Equals("ID") );
+			while( !nextValue.Equals("ID") && RowIndx <= lastRow );
 
             // skip if there are unnecessary blanks beneath the first 'ID'. (1행분을 skip)
-            while ( (codeValue = excel.GetValue( RowIndx, columnIndx).Trim() ).Length == 0 ) 
+            while ( RowIndx <= lastRow && (codeValue = excel.GetValue( RowIndx, columnIndx).Trim() ).Length == 0 ) 
             { 
                 RowIndx ++;
             }
@@ -474,7 +475,7 @@ namespace TalvoNix.ResourceServices
 				values[mCategoryIndexOther3]        = ParseDouble( excel.GetValue( RowIndx, columnIndx + 17 ) );
 				
 				// Reading stops after the row holding the last code of section 3, so anything
-				// below that row is not read.
+				// below that row is not read; a sheet of fewer sections ends at its last code.
 				if( sectionCount == 3 && codeValue.Equals( lastCode ) )
 				{
 					// 3개의 그룹을 반영하고 
@@ -485,7 +486,7 @@ namespace TalvoNix.ResourceServices
 				// 그룹핑되지 않은 당면한 코드를 최근 핵심 key로 갱신하고 다음 Row로 이동한다.
                 prevCode = codeValue;
             }
-			while( true );
+			while( RowIndx < lastRow );
 
             ArrayList sortedWorksheetList = new ArrayList(sheet.Values);
 			sortedWorksheetList.Sort();

@@ -141,6 +141,102 @@ namespace TalvoNix.Tests
 			job.Close();
 		}
 
+		/// <summary>Import Labour Rates from Excel of the whole workbook; then the weights dialog of a craft of two sheets, when one is given.</summary>
+		private static void ImportLabourRates(ResourceRegisterDialog register, string path, List<string> messages, params string[] weights)
+		{
+			List<Func<Form, bool>> steps = new List<Func<Form, bool>>();
+			steps.Add(form =>
+			{
+				ImportLaborExcelDialog dialog = form as ImportLaborExcelDialog;
+				if (dialog == null)
+				{
+					return false;
+				}
+				dialog.txtPath.Text = path;
+				dialog.btnOpen.PerformClick();
+				dialog.btnImport.PerformClick();
+				return true;
+			});
+			if (weights.Length > 0)
+			{
+				steps.Add(form =>
+				{
+					ImportLaborMergeDialog dialog = form as ImportLaborMergeDialog;
+					if (dialog == null)
+					{
+						return false;
+					}
+					for (int i = 0; i < weights.Length; i++)
+					{
+						dialog.mTextBoxes[i].Text = weights[i];
+					}
+					dialog.btnOk.PerformClick();
+					return true;
+				});
+			}
+			steps.Add(UiDriver.AnswerMessageBox(messages, DialogResult.OK));
+			UiDriver.Run(() => Command(register.resourceRegisterControl.gridLabor, "ImportLaborExcel").PerformClick(), steps.ToArray());
+		}
+
+		private static double LabourBase(Job job, string code, int scale)
+		{
+			Resource resource = (Resource)ResourceFactory.GetFactory().GetBusinessObject(job, "Code", code);
+			return resource.GetUnitCost(scale, CostCategoryManager.GetCostCategoryIndex("Labor Base")).StoredValue;
+		}
+
+		[Fact]
+		public void LabourRatesImport_OfASheetOfTwoWageScales_EndsAtItsLastCode()
+		{
+			Job job = UIFixture.NewJob("UILabourTwoScales");
+			string path = Path.Combine(Path.GetTempPath(), "TalvoNix.LabourRatesTwoScales.xlsx");
+			WriteLabourRates(path);
+			using (XLWorkbook workbook = new XLWorkbook(path))
+			{
+				workbook.Worksheet(1).Rows(45, 46).Clear();
+				workbook.Save();
+			}
+			List<string> messages = new List<string>();
+
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			{
+				ImportLabourRates(register, path, messages);
+			}
+
+			Assert.Equal(30.0, LabourBase(job, "CARP", 1));
+			Assert.Equal(33.0, LabourBase(job, "CARP", 2));
+			Assert.Equal(44.0, LabourBase(job, "FORE", 2));
+			Assert.Contains(UIContent.ImportLaborExcelMessageFinished, Assert.Single(messages));
+			job.Close();
+		}
+
+		[Fact]
+		public void LabourRatesImport_WithASheetThatHasNoIdRow_ImportsTheOtherSheet()
+		{
+			Job job = UIFixture.NewJob("UILabourNoId");
+			string path = Path.Combine(Path.GetTempPath(), "TalvoNix.LabourRatesNoId.xlsx");
+			WriteLabourRates(path);
+			using (XLWorkbook workbook = new XLWorkbook(path))
+			{
+				IXLWorksheet notes = workbook.AddWorksheet("Labourers 2026");
+				notes.Cell(2, 1).Value = "Labourer";
+				notes.Cell(3, 1).Value = "Springfield";
+				notes.Cell(4, 1).Value = new DateTime(2026, 1, 1);
+				notes.Cell(5, 1).Value = new DateTime(2026, 12, 31);
+				notes.Cell(40, 3).Value = "Rates to follow";
+				workbook.Save();
+			}
+			List<string> messages = new List<string>();
+
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			{
+				ImportLabourRates(register, path, messages);
+			}
+
+			Assert.Equal(30.0, LabourBase(job, "CARP", 1));
+			Assert.Contains(UIContent.ImportLaborExcelMessageFinished, Assert.Single(messages));
+			job.Close();
+		}
+
 		[Fact]
 		public void EmployeesRegister_Deactivate_MakesTheSelectedEmployeeInactive()
 		{
