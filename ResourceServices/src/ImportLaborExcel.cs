@@ -214,16 +214,11 @@ namespace TalvoNix.ResourceServices
                             // craft 별로 군집화된 배열을 combinedCraftWorksheetTable에 하나씩 집어넣음.
 							ArrayList[] combinedCraftWorksheetTable = new ArrayList[weights.Length];
 
-							// Weights are normalised by their sum, so 60 and 40, or 3 and 2, both
-							// give 0.6 and 0.4. A zero sum makes every weight zero.
-							double weightSum = 0;
 							ArrayList locations = new ArrayList();
 							for( int i = 0; i < sheetRows.Count; i++ )
 							{
 								GUI.ImportLaborDataSet.SheetsRow sheetRow = (GUI.ImportLaborDataSet.SheetsRow)sheetRows[i];
 								ProgressBarDialog.Instance.Step( sheetRow.Label );
-
-								weightSum += weights[i];
 
 								excel.SelectSheet( sheetRow.SheetNumber );
 
@@ -261,12 +256,21 @@ namespace TalvoNix.ResourceServices
 								LaborImportInfo worksheetLine = new LaborImportInfo();
 								worksheetLine.Code = code;
 
+								// Weights are normalised by the sum of the sheets that hold the code,
+								// so 60 and 40, or 3 and 2, both give 0.6 and 0.4, and a code of one
+								// sheet takes that sheet's values. A zero sum makes every weight zero.
+								double weightSum = 0;
+								for( int i = 0; i < sheetRows.Count; i++ )
+								{
+									if( combinedCraftWorksheetTable[i].BinarySearch( worksheetLine ) >= 0 )
+									{
+										weightSum += weights[i];
+									}
+								}
+
 								for( int i = 0; i < sheetRows.Count; i++ )
 								{
 									ArrayList worksheet = combinedCraftWorksheetTable[i];
-									// Codes missing from a sheet get nothing from it, so their
-									// merged values are not rescaled and come out lower than the
-									// other codes.
 									double weight = (weightSum == 0) ? 0 : (weights[i] / weightSum);
 									// BinarySearch relies on ProcessWorksheet returning a list
 									// sorted by Code, matching LaborImportInfo.CompareTo.

@@ -238,6 +238,36 @@ namespace TalvoNix.Tests
 		}
 
 		[Fact]
+		public void LabourRatesImport_MergingTwoSheetsOfACraft_GivesACodeOfOneSheetThatSheetsRates()
+		{
+			Job job = UIFixture.NewJob("UILabourMerge");
+			string path = Path.Combine(Path.GetTempPath(), "TalvoNix.LabourRatesMerge.xlsx");
+			WriteLabourRates(path);
+			using (XLWorkbook workbook = new XLWorkbook(path))
+			{
+				// The second agreement of the craft lists only the carpenter, at 50 in each scale.
+				IXLWorksheet second = workbook.Worksheet(1).CopyTo("Carpenters 2026 B");
+				for (int section = 0; section < 3; section++)
+				{
+					second.Cell(39 + 3 * section, 6).Value = 50;
+					second.Row(40 + 3 * section).Clear();
+				}
+				workbook.Save();
+			}
+			List<string> messages = new List<string>();
+
+			using (ResourceRegisterDialog register = OpenRegister<ResourceRegisterDialog>(job, ResourceFactory.GetFactory()))
+			{
+				ImportLabourRates(register, path, messages, "60", "40");
+			}
+
+			Assert.Equal(38.0, LabourBase(job, "CARP", 1), 6);
+			Assert.Equal(40.0, LabourBase(job, "FORE", 1), 6);
+			Assert.Equal(48.0, LabourBase(job, "FORE", 3), 6);
+			job.Close();
+		}
+
+		[Fact]
 		public void EmployeesRegister_Deactivate_MakesTheSelectedEmployeeInactive()
 		{
 			Job job = UIFixture.NewJob("UIEmployees");
