@@ -68,16 +68,14 @@ namespace TalvoNix.ResourceServices.GUI
             }
             else
             {
-                mDialogController = controller;
-                // Handlers are removed before the common re-add below, so a reused dialog never
-                // receives each event twice.
+                // Handlers are removed from the old controller and its job before the common
+                // re-add below, so a reused dialog never receives each event twice.
                 mDialogController.BusinessObjectsSet -= mBusinessObjectsSetHandler;
                 mDialogController.FormAboutToClose -= mFormAboutToCloseHandler;
 
-                // Removal uses the new controller's Job, so it only detaches the handler if the
-                // job is unchanged.
                 TimesheetAddOnFactory.GetFactory().RemoveBusinessObjectsUpdatedEventHandler(
                     mDialogController.Job, mBusinessObjectsUpdatedHandler);
+                mDialogController = controller;
             }
 
             mDialogController.BusinessObjectsSet += mBusinessObjectsSetHandler;
