@@ -214,16 +214,11 @@ namespace TalvoNix.ResourceServices
                             // craft 별로 군집화된 배열을 combinedCraftWorksheetTable에 하나씩 집어넣음.
 							ArrayList[] combinedCraftWorksheetTable = new ArrayList[weights.Length];
 
-							// Weights are normalised by their sum, so 60 and 40, or 3 and 2, both
-							// give 0.6 and 0.4. A zero sum makes every weight zero.
-							double weightSum = 0;
 							ArrayList locations = new ArrayList();
 							for( int i = 0; i < sheetRows.Count; i++ )
 							{
 								GUI.ImportLaborDataSet.SheetsRow sheetRow = (GUI.ImportLaborDataSet.SheetsRow)sheetRows[i];
 								ProgressBarDialog.Instance.Step( sheetRow.Label );
-
-								weightSum += weights[i];
 
 								excel.SelectSheet( sheetRow.SheetNumber );
 
@@ -261,12 +256,21 @@ namespace TalvoNix.ResourceServices
 								LaborImportInfo worksheetLine = new LaborImportInfo();
 								worksheetLine.Code = code;
 
+								// Weights are normalised by the sum of the sheets that hold the code,
+								// so 60 and 40, or 3 and 2, both give 0.6 and 0.4, and a code of one
+								// sheet takes that sheet's values. A zero sum makes every weight zero.
+								double weightSum = 0;
+								for( int i = 0; i < sheetRows.Count; i++ )
+								{
+									if( combinedCraftWorksheetTable[i].BinarySearch( worksheetLine ) >= 0 )
+									{
+										weightSum += weights[i];
+									}
+								}
+
 								for( int i = 0; i < sheetRows.Count; i++ )
 								{
 									ArrayList worksheet = combinedCraftWorksheetTable[i];
-									// Codes missing from a sheet get nothing from it, so their
-									// merged values are not rescaled and come out lower than the
-									// other codes.
 									double weight = (weightSum == 0) ? 0 : (weights[i] / weightSum);
 									// BinarySearch relies on ProcessWorksheet returning a list
 									// sorted by Code, matching LaborImportInfo.CompareTo.
@@ -374,6 +378,7 @@ namespace TalvoNix.ResourceServices
                                                 // adjust the value according to different labor rate templates.
             int RowIndx = ROW_FIRST_CONTENT;
 			int columnIndx = COLUMN_CODE;
+			int lastRow = excel.GetLastRow( columnIndx );
 
             // delaration.
             string nextValue, codeValue;
@@ -382,14 +387,14 @@ namespace TalvoNix.ResourceServices
 			do
 			{
                 // Scans down column 3 from row 38 until a cell holds exactly "ID"; a sheet without
-                // it keeps this loop running.
+                // it is scanned to its last value in the column and gives no records.
                 nextValue = excel.GetValue( RowIndx++, columnIndx).Trim();
                 codeValue = nextValue;
 			}
-			while( !nextValue.Equals("ID") );
+			while( !nextValue.Equals("ID") && RowIndx <= lastRow );
 
             // skip if there are unnecessary blanks beneath the first 'ID'. (1행분을 skip)
-            while ( (codeValue = excel.GetValue( RowIndx, columnIndx).Trim() ).Length == 0 ) 
+            while ( RowIndx <= lastRow && (codeValue = excel.GetValue( RowIndx, columnIndx).Trim() ).Length == 0 ) 
             { 
                 RowIndx ++;
             }
@@ -474,7 +479,7 @@ namespace TalvoNix.ResourceServices
 				values[mCategoryIndexOther3]        = ParseDouble( excel.GetValue( RowIndx, columnIndx + 17 ) );
 				
 				// Reading stops after the row holding the last code of section 3, so anything
-				// below that row is not read.
+				// below that row is not read; a sheet of fewer sections ends at its last code.
 				if( sectionCount == 3 && codeValue.Equals( lastCode ) )
 				{
 					// 3개의 그룹을 반영하고 
@@ -485,7 +490,7 @@ namespace TalvoNix.ResourceServices
 				// 그룹핑되지 않은 당면한 코드를 최근 핵심 key로 갱신하고 다음 Row로 이동한다.
                 prevCode = codeValue;
             }
-			while( true );
+			while( RowIndx < lastRow );
 
             ArrayList sortedWorksheetList = new ArrayList(sheet.Values);
 			sortedWorksheetList.Sort();
