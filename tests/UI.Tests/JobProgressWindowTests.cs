@@ -122,6 +122,20 @@ namespace TalvoNix.Tests
 			job.Close();
 		}
 
+		/// <summary>SetRangeOption on the Accounts tab of a job tracked by account whose file holds no account: nothing to set, so no dialog.</summary>
+		[Fact]
+		public void JobProgressRegister_SetRangeOptionOnAnAccountsTabWithoutAccounts_OpensNoDialog()
+		{
+			Job job = UIFixture.NewJob("UIRangeNoAccounts");
+			job.IsTrackingByAccount = true;
+			UIFixture.ActivateJobTracking(job);
+			JobProgressRegisterDialog register = (JobProgressRegisterDialog)DialogManager.Instance.ShowRegisterDialog(job, ProgressItemFactory.GetFactory());
+
+			Assert.False(WhileWindowOpens<ForecastAverageRangeOptionDialog>(() => ChooseAction(register, "SetRangeOption"), f => true, dialog => dialog.DialogResult = DialogResult.Cancel));
+			register.Close();
+			job.Close();
+		}
+
 		[Fact]
 		public void JobProgressRegister_EditPlugForecastSelected_OpensItsPlugForecast_WhoseDriverCaretsToggle()
 		{

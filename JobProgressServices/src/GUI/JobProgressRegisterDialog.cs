@@ -615,7 +615,7 @@ namespace TalvoNix.JobProgressServices.GUI
 					ProgressItem.ForecastAverageRangeIntervalTypes intervalType;
 					int interval;
 					bool changeForecastMethod;
-					if (ShowRangeOptionsDialog(progressItems, onlySelected, out option, out start, out end, out intervalType, out interval, out changeForecastMethod))
+					if (progressItems.Count > 0 && ShowRangeOptionsDialog(progressItems, onlySelected, out option, out start, out end, out intervalType, out interval, out changeForecastMethod))
 					{
 						if (changeForecastMethod)
 						{
